@@ -1,0 +1,1008 @@
+namespace A
+{
+    using System;
+    using System.Globalization;
+
+    /// <summary>
+    /// Calendar entry read from and written to a node tree. Every field is optional: null means the
+    /// element was absent, and an absent field is neither written nor equal to a present one.
+    /// </summary>
+    internal sealed class CalendarData : KN, IComparable<CalendarData>
+    {
+        internal string Uid;
+        internal string TimeZone;
+        internal byte? AllDayEvent;
+        internal BodyData Body;
+        internal byte? BusyStatus;
+        internal string OrganizerName;
+        internal string OrganizerEmail;
+        internal string DtStamp;
+        internal string EndTime;
+        internal string Location;
+        internal uint? Reminder;
+        internal byte? Sensitivity;
+        internal string Subject;
+        internal string StartTime;
+        internal byte? MeetingStatus;
+        internal AB Attendees;
+        internal CB Categories;
+        internal EB Recurrence;
+        internal FB Exceptions;
+        internal uint? NativeBodyType;
+        internal HB LocationDetails;
+
+        /// <summary>
+        /// Fields are filled by each child's get_A() code. Codes not listed are ignored, and a code
+        /// seen twice keeps the later value. Numeric text is parsed with the current culture, while
+        /// A() writes it with the invariant culture. Null text leaves the field null; text out of
+        /// range, such as "256" for a byte field, throws OverflowException, and non-numeric text
+        /// throws FormatException.
+        /// </summary>
+        internal CalendarData(HP node)
+        {
+            foreach (HP child in node.get_H())
+            {
+                switch (child.get_A())
+                {
+                    case 1064:
+                        this.Uid = child.get_C();
+                        break;
+                    case 1029:
+                        this.TimeZone = child.get_C();
+                        break;
+                    case 1030:
+                        this.AllDayEvent = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        break;
+                    // BodyData.ToNode writes this same 4362 code back, so a body read here
+                    // survives a round trip through A().
+                    case 4362:
+                        this.Body = new BodyData(child);
+                        break;
+                    case 1037:
+                        this.BusyStatus = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        break;
+                    case 1050:
+                        this.OrganizerName = child.get_C();
+                        break;
+                    case 1049:
+                        this.OrganizerEmail = child.get_C();
+                        break;
+                    case 1041:
+                        this.DtStamp = child.get_C();
+                        break;
+                    case 1042:
+                        this.EndTime = child.get_C();
+                        break;
+                    case 1047:
+                        this.Location = child.get_C();
+                        break;
+                    case 1060:
+                        // A negative reminder such as "-5" throws OverflowException, since uint
+                        // cannot hold it.
+                        this.Reminder = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        break;
+                    case 1061:
+                        this.Sensitivity = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        break;
+                    case 1062:
+                        this.Subject = child.get_C();
+                        break;
+                    case 1063:
+                        this.StartTime = child.get_C();
+                        break;
+                    case 1048:
+                        this.MeetingStatus = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        break;
+                    case 1031:
+                        this.Attendees = new AB(child);
+                        break;
+                    case 1038:
+                        this.Categories = new CB(child);
+                        break;
+                    case 1051:
+                        this.Recurrence = new EB(child);
+                        break;
+                    case 1044:
+                        this.Exceptions = new FB(child);
+                        break;
+                    case 4374:
+                        this.NativeBodyType = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        break;
+                    case 4384:
+                        this.LocationDetails = new HB(child);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Entry with every field null; A() on it yields a node with no children.
+        /// </summary>
+        public CalendarData()
+        {
+        }
+
+        /// <summary>
+        /// Adds a child only for each field that is set. Output order is fixed here and differs
+        /// from the order CompareTo checks fields; the constructor accepts children in any order.
+        /// Each scalar code written here is one the constructor reads back into the same field.
+        /// </summary>
+        public HP A()
+        {
+            HP node = new HP(29);
+            if (this.TimeZone != null)
+            {
+                HP timeZoneNode = new HP(1029);
+                timeZoneNode.set_C(this.TimeZone);
+                node.F(timeZoneNode);
+            }
+
+            if (this.DtStamp != null)
+            {
+                HP dtStampNode = new HP(1041);
+                dtStampNode.set_C(this.DtStamp);
+                node.F(dtStampNode);
+            }
+
+            if (this.StartTime != null)
+            {
+                HP startTimeNode = new HP(1063);
+                startTimeNode.set_C(this.StartTime);
+                node.F(startTimeNode);
+            }
+
+            if (this.Subject != null)
+            {
+                HP subjectNode = new HP(1062);
+                subjectNode.set_C(this.Subject);
+                node.F(subjectNode);
+            }
+
+            if (this.Uid != null)
+            {
+                HP uidNode = new HP(1064);
+                uidNode.set_C(this.Uid);
+                node.F(uidNode);
+            }
+
+            if (this.OrganizerName != null)
+            {
+                HP organizerNameNode = new HP(1050);
+                organizerNameNode.set_C(this.OrganizerName);
+                node.F(organizerNameNode);
+            }
+
+            if (this.OrganizerEmail != null)
+            {
+                HP organizerEmailNode = new HP(1049);
+                organizerEmailNode.set_C(this.OrganizerEmail);
+                node.F(organizerEmailNode);
+            }
+
+            if (this.Attendees != null)
+            {
+                node.F(this.Attendees.A());
+            }
+
+            if (this.Location != null)
+            {
+                HP locationNode = new HP(1047);
+                locationNode.set_C(this.Location);
+                node.F(locationNode);
+            }
+
+            if (this.EndTime != null)
+            {
+                HP endTimeNode = new HP(1042);
+                endTimeNode.set_C(this.EndTime);
+                node.F(endTimeNode);
+            }
+
+            if (this.Recurrence != null)
+            {
+                node.F(this.Recurrence.A());
+            }
+
+            if (this.Body != null)
+            {
+                node.F(this.Body.ToNode());
+            }
+
+            if (this.Categories != null)
+            {
+                node.F(this.Categories.A());
+            }
+
+            // Numeric fields are written with the invariant culture, so the text does not depend
+            // on the machine's regional settings.
+            if (this.Sensitivity.HasValue != false)
+            {
+                HP sensitivityNode = new HP(1061);
+                sensitivityNode.set_C(this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(sensitivityNode);
+            }
+
+            if (this.BusyStatus.HasValue != false)
+            {
+                HP busyStatusNode = new HP(1037);
+                busyStatusNode.set_C(this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(busyStatusNode);
+            }
+
+            if (this.AllDayEvent.HasValue != false)
+            {
+                HP allDayEventNode = new HP(1030);
+                allDayEventNode.set_C(this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(allDayEventNode);
+            }
+
+            if (this.Reminder.HasValue != false)
+            {
+                HP reminderNode = new HP(1060);
+                reminderNode.set_C(this.Reminder.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(reminderNode);
+            }
+
+            if (this.Exceptions != null)
+            {
+                node.F(this.Exceptions.A());
+            }
+
+            if (this.MeetingStatus.HasValue != false)
+            {
+                HP meetingStatusNode = new HP(1048);
+                meetingStatusNode.set_C(this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(meetingStatusNode);
+            }
+
+            if (this.NativeBodyType.HasValue != false)
+            {
+                HP nativeBodyTypeNode = new HP(4374);
+                nativeBodyTypeNode.set_C(this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(nativeBodyTypeNode);
+            }
+
+            if (this.LocationDetails != null)
+            {
+                node.F(this.LocationDetails.A());
+            }
+
+            return node;
+        }
+
+        /// <summary>
+        /// Non-generic entry point. other must be a CalendarData, or the cast throws
+        /// InvalidCastException.
+        /// </summary>
+        public int C(KN other)
+        {
+            return this.CompareTo((CalendarData)other);
+        }
+
+        /// <summary>
+        /// Checks fields in a fixed sequence and returns at the first difference, so earlier fields
+        /// dominate: two entries with different Uid never reach the TimeZone check. An absent field
+        /// sorts before a present one. Only -1, 0 or 1 is returned, nested comparisons included.
+        /// other must not be null; it is dereferenced directly.
+        /// </summary>
+        public int CompareTo(CalendarData other)
+        {
+            if (this.Uid == null && other.Uid != null)
+            {
+                return -1;
+            }
+            else if (this.Uid != null && other.Uid == null)
+            {
+                return 1;
+            }
+            else if (this.Uid != null && other.Uid != null)
+            {
+                // Ordinal comparison is case-sensitive and culture-independent: "B" (code 66)
+                // sorts before "a" (code 97). Once Ordinal is given, the culture argument does not
+                // change the result.
+                int result = String.Compare(this.Uid, other.Uid, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.TimeZone == null && other.TimeZone != null)
+            {
+                return -1;
+            }
+            else if (this.TimeZone != null && other.TimeZone == null)
+            {
+                return 1;
+            }
+            else if (this.TimeZone != null && other.TimeZone != null)
+            {
+                int result = String.Compare(this.TimeZone, other.TimeZone, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.AllDayEvent.HasValue == false && other.AllDayEvent.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.AllDayEvent.HasValue != false && other.AllDayEvent.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.AllDayEvent.HasValue != false && other.AllDayEvent.HasValue != false)
+            {
+                // Values are widened to int before comparing. Both sides are known to have values
+                // here, so the HasValue tests in these conditions always pass. Equal values fall
+                // through to the next field. For example, AllDayEvent 0 against 1 returns -1.
+                int? left = (int?)this.AllDayEvent;
+                int? right = (int?)other.AllDayEvent;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                // The names are swapped for the greater-than test: right now holds this entry's
+                // value and left the other's.
+                right = (int?)this.AllDayEvent;
+                left = (int?)other.AllDayEvent;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Body == null && other.Body != null)
+            {
+                return -1;
+            }
+            else if (this.Body != null && other.Body == null)
+            {
+                return 1;
+            }
+            else if (this.Body != null && other.Body != null)
+            {
+                // A nested result is folded to -1 or 1, so callers never see any other magnitude.
+                int result = this.Body.CompareTo(other.Body);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.BusyStatus.HasValue == false && other.BusyStatus.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.BusyStatus.HasValue != false && other.BusyStatus.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.BusyStatus.HasValue != false && other.BusyStatus.HasValue != false)
+            {
+                int? left = (int?)this.BusyStatus;
+                int? right = (int?)other.BusyStatus;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (int?)this.BusyStatus;
+                left = (int?)other.BusyStatus;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.OrganizerName == null && other.OrganizerName != null)
+            {
+                return -1;
+            }
+            else if (this.OrganizerName != null && other.OrganizerName == null)
+            {
+                return 1;
+            }
+            else if (this.OrganizerName != null && other.OrganizerName != null)
+            {
+                int result = String.Compare(this.OrganizerName, other.OrganizerName, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.OrganizerEmail == null && other.OrganizerEmail != null)
+            {
+                return -1;
+            }
+            else if (this.OrganizerEmail != null && other.OrganizerEmail == null)
+            {
+                return 1;
+            }
+            else if (this.OrganizerEmail != null && other.OrganizerEmail != null)
+            {
+                int result = String.Compare(this.OrganizerEmail, other.OrganizerEmail, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.EndTime == null && other.EndTime != null)
+            {
+                return -1;
+            }
+            else if (this.EndTime != null && other.EndTime == null)
+            {
+                return 1;
+            }
+            else if (this.EndTime != null && other.EndTime != null)
+            {
+                int result = String.Compare(this.EndTime, other.EndTime, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Location == null && other.Location != null)
+            {
+                return -1;
+            }
+            else if (this.Location != null && other.Location == null)
+            {
+                return 1;
+            }
+            else if (this.Location != null && other.Location != null)
+            {
+                int result = String.Compare(this.Location, other.Location, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Reminder.HasValue == false && other.Reminder.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.Reminder.HasValue != false && other.Reminder.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.Reminder.HasValue != false && other.Reminder.HasValue != false)
+            {
+                // Values are compared rather than subtracted. With uint, 0 - 1 would wrap to
+                // 4294967295 and give the wrong sign.
+                uint? left = (uint?)this.Reminder;
+                uint? right = (uint?)other.Reminder;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (uint?)this.Reminder;
+                left = (uint?)other.Reminder;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Sensitivity.HasValue == false && other.Sensitivity.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.Sensitivity.HasValue != false && other.Sensitivity.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.Sensitivity.HasValue != false && other.Sensitivity.HasValue != false)
+            {
+                int? left = (int?)this.Sensitivity;
+                int? right = (int?)other.Sensitivity;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (int?)this.Sensitivity;
+                left = (int?)other.Sensitivity;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Subject == null && other.Subject != null)
+            {
+                return -1;
+            }
+            else if (this.Subject != null && other.Subject == null)
+            {
+                return 1;
+            }
+            else if (this.Subject != null && other.Subject != null)
+            {
+                int result = String.Compare(this.Subject, other.Subject, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.StartTime == null && other.StartTime != null)
+            {
+                return -1;
+            }
+            else if (this.StartTime != null && other.StartTime == null)
+            {
+                return 1;
+            }
+            else if (this.StartTime != null && other.StartTime != null)
+            {
+                int result = String.Compare(this.StartTime, other.StartTime, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.MeetingStatus.HasValue == false && other.MeetingStatus.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.MeetingStatus.HasValue != false && other.MeetingStatus.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.MeetingStatus.HasValue != false && other.MeetingStatus.HasValue != false)
+            {
+                int? left = (int?)this.MeetingStatus;
+                int? right = (int?)other.MeetingStatus;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (int?)this.MeetingStatus;
+                left = (int?)other.MeetingStatus;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Attendees == null && other.Attendees != null)
+            {
+                return -1;
+            }
+            else if (this.Attendees != null && other.Attendees == null)
+            {
+                return 1;
+            }
+            else if (this.Attendees != null && other.Attendees != null)
+            {
+                // The nested collections are compared through their own CompareTo, and an equal
+                // result falls through to the next field.
+                int result = this.Attendees.CompareTo(other.Attendees);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Categories == null && other.Categories != null)
+            {
+                return -1;
+            }
+            else if (this.Categories != null && other.Categories == null)
+            {
+                return 1;
+            }
+            else if (this.Categories != null && other.Categories != null)
+            {
+                int result = this.Categories.CompareTo(other.Categories);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Recurrence == null && other.Recurrence != null)
+            {
+                return -1;
+            }
+            else if (this.Recurrence != null && other.Recurrence == null)
+            {
+                return 1;
+            }
+            else if (this.Recurrence != null && other.Recurrence != null)
+            {
+                int result = this.Recurrence.CompareTo(other.Recurrence);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Exceptions == null && other.Exceptions != null)
+            {
+                return -1;
+            }
+            else if (this.Exceptions != null && other.Exceptions == null)
+            {
+                return 1;
+            }
+            else if (this.Exceptions != null && other.Exceptions != null)
+            {
+                int result = this.Exceptions.CompareTo(other.Exceptions);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.NativeBodyType.HasValue == false && other.NativeBodyType.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.NativeBodyType.HasValue != false && other.NativeBodyType.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.NativeBodyType.HasValue != false && other.NativeBodyType.HasValue != false)
+            {
+                uint? left = (uint?)this.NativeBodyType;
+                uint? right = (uint?)other.NativeBodyType;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (uint?)this.NativeBodyType;
+                left = (uint?)other.NativeBodyType;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.LocationDetails == null && other.LocationDetails != null)
+            {
+                return -1;
+            }
+            else if (this.LocationDetails != null && other.LocationDetails == null)
+            {
+                return 1;
+            }
+            else if (this.LocationDetails != null && other.LocationDetails != null)
+            {
+                int result = this.LocationDetails.CompareTo(other.LocationDetails);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            // Reached only when every field is absent on both sides or compares equal.
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// Message body of a calendar entry, read from and written as the 4362 node. Fields are
+    /// optional in the same way as in CalendarData.
+    /// </summary>
+    internal sealed class BodyData : IComparable<BodyData>
+    {
+        internal uint? Type;
+        internal uint? EstimatedDataSize;
+        internal bool? Truncated;
+        internal string Data;
+        internal uint? Part;
+        internal string Preview;
+
+        /// <summary>
+        /// Reads children under the same rules as CalendarData: unknown codes are ignored, a later
+        /// duplicate wins, and numeric text is parsed with the current culture.
+        /// </summary>
+        internal BodyData(HP node)
+        {
+            foreach (HP child in node.get_H())
+            {
+                switch (child.get_A())
+                {
+                    case 4358:
+                        this.Type = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        break;
+                    case 4364:
+                        this.EstimatedDataSize = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        break;
+                    case 4365:
+                        // Only integer text equal to 0 gives false. Missing text, and any other
+                        // integer such as 1 or 2, give true; non-integer text throws
+                        // FormatException. Unlike the other fields, missing text never leaves this
+                        // null.
+                        this.Truncated = !(child.get_C() != null && Int32.Parse(child.get_C()) == 0);
+                        break;
+                    case 4363:
+                        this.Data = child.get_C();
+                        break;
+                    case 5137:
+                        this.Part = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        break;
+                    case 4376:
+                        this.Preview = child.get_C();
+                        break;
+                }
+            }
+        }
+
+        public BodyData()
+        {
+        }
+
+        /// <summary>
+        /// Builds the 4362 node that CalendarData's constructor hands back to this class. Children
+        /// are written in the same order CompareTo checks them.
+        /// </summary>
+        public HP ToNode()
+        {
+            HP node = new HP(4362);
+            if (this.Type.HasValue != false)
+            {
+                HP typeNode = new HP(4358);
+                typeNode.set_C(this.Type.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(typeNode);
+            }
+
+            if (this.EstimatedDataSize.HasValue != false)
+            {
+                HP sizeNode = new HP(4364);
+                sizeNode.set_C(this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(sizeNode);
+            }
+
+            if (this.Truncated.HasValue != false)
+            {
+                HP truncatedNode = new HP(4365);
+                // Reading turns only an integer 0 into false, so the text written for false must
+                // parse as 0 for the value to survive a round trip.
+                truncatedNode.set_C(this.Truncated.Value == true ? AR.A(42) : AR.A(39));
+                node.F(truncatedNode);
+            }
+
+            if (this.Data != null)
+            {
+                HP dataNode = new HP(4363);
+                dataNode.set_C(this.Data);
+                node.F(dataNode);
+            }
+
+            if (this.Part.HasValue != false)
+            {
+                HP partNode = new HP(5137);
+                partNode.set_C(this.Part.Value.ToString(CultureInfo.InvariantCulture));
+                node.F(partNode);
+            }
+
+            if (this.Preview != null)
+            {
+                HP previewNode = new HP(4376);
+                previewNode.set_C(this.Preview);
+                node.F(previewNode);
+            }
+
+            return node;
+        }
+
+        /// <summary>
+        /// Uses the same ordering rules as CalendarData.CompareTo: absent before present, the first
+        /// differing field decides, and the result is -1, 0 or 1. other must not be null.
+        /// </summary>
+        public int CompareTo(BodyData other)
+        {
+            if (this.Type.HasValue == false && other.Type.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.Type.HasValue != false && other.Type.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.Type.HasValue != false && other.Type.HasValue != false)
+            {
+                uint? left = (uint?)this.Type;
+                uint? right = (uint?)other.Type;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (uint?)this.Type;
+                left = (uint?)other.Type;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.EstimatedDataSize.HasValue == false && other.EstimatedDataSize.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.EstimatedDataSize.HasValue != false && other.EstimatedDataSize.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.EstimatedDataSize.HasValue != false && other.EstimatedDataSize.HasValue != false)
+            {
+                uint? left = (uint?)this.EstimatedDataSize;
+                uint? right = (uint?)other.EstimatedDataSize;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (uint?)this.EstimatedDataSize;
+                left = (uint?)other.EstimatedDataSize;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Truncated.HasValue == false && other.Truncated.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.Truncated.HasValue != false && other.Truncated.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.Truncated.HasValue != false && other.Truncated.HasValue != false)
+            {
+                // false sorts before true.
+                if (other.Truncated.Value == true && this.Truncated.Value == false)
+                {
+                    return -1;
+                }
+                else if (this.Truncated.Value == true && other.Truncated.Value == false)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Data == null && other.Data != null)
+            {
+                return -1;
+            }
+            else if (this.Data != null && other.Data == null)
+            {
+                return 1;
+            }
+            else if (this.Data != null && other.Data != null)
+            {
+                // Compares the full body text ordinally, so bodies that differ only in letter
+                // case, or in a single character, are unequal.
+                int result = String.Compare(this.Data, other.Data, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Part.HasValue == false && other.Part.HasValue != false)
+            {
+                return -1;
+            }
+            else if (this.Part.HasValue != false && other.Part.HasValue == false)
+            {
+                return 1;
+            }
+            else if (this.Part.HasValue != false && other.Part.HasValue != false)
+            {
+                uint? left = (uint?)this.Part;
+                uint? right = (uint?)other.Part;
+                if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
+                {
+                    return -1;
+                }
+
+                right = (uint?)this.Part;
+                left = (uint?)other.Part;
+                if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
+                {
+                    return 1;
+                }
+            }
+
+            if (this.Preview == null && other.Preview != null)
+            {
+                return -1;
+            }
+            else if (this.Preview != null && other.Preview == null)
+            {
+                return 1;
+            }
+            else if (this.Preview != null && other.Preview != null)
+            {
+                int result = String.Compare(this.Preview, other.Preview, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,759 @@
+using A;
+using System;
+using System.Data.SQLite;
+using System.Collections.Generic;
+using System.Threading;
+
+
+//  This contains routines that access the database
+
+//  A NOTE ON CONCURRENCY
+//  We use mutexes to put database accesses inside critical sections,
+//  which should ensure that they are dealt with in the natural order
+//  that they are issued.
+
+namespace A
+{
+    /// <summary>
+    /// All members share one static connection. Most methods bracket their database work between
+    /// C() and D() on one member of xk, and each method uses a different member. A throw between
+    /// the two calls leaves D() unrun.
+    /// </summary>
+    static class Data
+    {
+        /// <summary>
+        /// This is null until Init runs. Every other member uses it, so Init must come first.
+        /// </summary>
+        static private SQLiteConnection Db = null;
+        /// <summary>
+        /// This counter holds the last entry id handed out, and AddFolder increments it before each
+        /// insert.
+        /// </summary>
+        static private long EntryIdForIgnoredScanEntry = -1;
+
+        internal static void Init(SQLiteConnection db)
+        {
+            // Db has to be set before the query below, because the command is built on it.
+            Db = db;
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(11980), Db))  // read current max entry_id
+            {
+                var scalar = cmd.ExecuteScalar();
+                // A DBNull result leaves the counter at -1, so the first AddFolder gets id 0.
+                // Otherwise the value read here is the last id in use: 41 read here makes the next
+                // AddFolder id 42.
+                EntryIdForIgnoredScanEntry = DBNull.Value.Equals(scalar) ? -1 : long.Parse(scalar.ToString());
+            }
+
+            // This runs only after both Db and the counter are set.
+            P.A(Db);
+        }
+
+        internal static int DeleteAllFolderEntries(XK xk, long idOfEnclFolder)
+        {
+            // The return value is the number of rows the command removed, which is 0 when the
+            // folder had none.
+            xk.anu.C();
+
+            int result;
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12077), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                result = cmd.ExecuteNonQuery();
+            }
+
+            xk.anu.D();
+
+            return result;
+        }
+
+        internal static int DeleteIfExtraFileExists(XK xk, long idOfEnclFolder, long idOfEntry)
+        {
+            // This returns 0 when no row matched the folder and entry pair.
+            xk.anu.C();
+
+            int result;
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12200), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), idOfEntry));
+                result = cmd.ExecuteNonQuery();  // returns # of rows actually deleted
+            }
+
+            xk.anu.D();
+
+            return result;
+        }
+
+        internal static bool AddIfEntryExists(XK xk, string name, long modTime, long idOfEnclFolder, string type)
+        {
+            xk.H.C();
+
+            int rowsAffected;
+
+            // Here the value bound under AR.A(870) is modTime as given and the one under AR.A(811)
+            // is its negation. AddOrDeleteIfExtraFileExists binds them the other way round. With
+            // modTime 1000, this method sends -1000 and 1000, while that one sends 1000 and -1000.
+            long negativeModTime = modTime;
+            long partialModTime = -modTime;
+
+            // Every method must compute the name hash the same way, because AddFolder stores it
+            // and the lookups match on it. Arithmetic is unchecked, so long names wrap and the
+            // hash may be negative. For "ab": 97 * 31 + 98 = 3105. An empty name hashes to 0.
+            int nameHash = 0;
+            int nameLen = name.Length;
+            for (int n = 0; n < nameLen; n++)
+            {
+                int c = name[n];
+                nameHash = (nameHash * 31) + c;
+            }
+
+            // This first query only reads the matching rows so they can be logged before the write
+            // below. It does not affect the result.
+            using (SQLiteCommand cmd2 = new SQLiteCommand(AR.A(463), Db))
+            {
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(811), partialModTime));
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(853), name));
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(870), negativeModTime));
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(448), idOfEnclFolder));
+                cmd2.Parameters.Add(new SQLiteParameter(AR.A(891), type));
+                using (SQLiteDataReader reader = cmd2.ExecuteReader())
+                {
+                    var names = new List<Tuple<long, long>>();
+                    while (reader.Read())
+                    {
+                        var moreRecentModTime = reader.GetInt64(0);
+                        var matchingEntryId = reader.GetInt64(1);
+                        names.Add(Tuple.Create(moreRecentModTime, matchingEntryId));
+                    }
+                    // A count line is logged only when several rows match. Each matching row is
+                    // then logged on its own line.
+                    if (names.Count > 1)
+                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(909) + names.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
+                    for (int i = 0; i < names.Count; i++)
+                    {
+                        var n = names[i];
+                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1021) + n.Item1.ToString() + AR.A(906) + type + AR.A(906) + n.Item2.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
+                    }
+                }
+            }
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12368), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(811), partialModTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(870), negativeModTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(891), type));
+
+                rowsAffected = cmd.ExecuteNonQuery();
+            }
+
+            xk.H.D();
+
+            // The throw comes after xk.H.D(), so the bracket is already closed when more than one
+            // row was changed. The result is true only when exactly one row was affected.
+            if (rowsAffected > 1)
+                throw new Exception(AR.A(1403) + rowsAffected.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
+
+            return (rowsAffected != 0);
+        }
+
+        internal static Action AddOrDeleteIfExtraFileExists(XK xk, string name, long modTime, long idOfEnclFolder)
+        {
+            // Only the lookup runs between xk.I.C() and xk.I.D(). The logging, the exception and
+            // the callback creation happen after the bracket is released.
+            xk.I.C();
+
+            int nameLen = name.Length;
+            long negativeModTime = -modTime;
+            int nameHash = 0;
+            for (int n = 0; n < nameLen; n++)
+            {
+                int c = name[n];
+                nameHash = (nameHash * 31) + c;
+            }
+
+            //  Note use of List, since hash is not unique and there are sometimes hash collisions
+
+            var ids = new List<Tuple<long, string, long>>();
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(1442), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(811), modTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(870), negativeModTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), idOfEnclFolder));
+
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var id = reader.GetInt64(0);
+                        var type = reader.GetString(1);
+                        var partialModTime = reader.GetInt64(2);
+                        ids.Add(Tuple.Create(id, type, partialModTime));
+                    }
+                }
+            }
+
+            xk.I.D();
+
+            // Every match is logged, including the single match in the normal case, before the
+            // count is checked.
+            if (ids.Count > 1)
+                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1768) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
+            for (int i = 0; i < ids.Count; i++)
+            {
+                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1803) + ids[i].Item1.ToString() + AR.A(906) + ids[i].Item2 + AR.A(906) + ids[i].Item3.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
+            }
+
+            // As in AddIfEntryExists, this check runs after xk.I.D(), so the bracket is closed
+            // before the exception leaves.
+            if (ids.Count > 1)
+                throw new Exception(AR.A(1834) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
+
+            // The write is not done here. The caller gets a callback that runs it later, or null
+            // when nothing matched.
+            if (ids.Count != 0)  //  ids.Count == 1
+            {
+                // The callback captures the values computed above, so it binds the same five
+                // values the lookup used.
+                var callback = new Action(delegate { ExecuteAddOrDelete(xk, name, nameHash, negativeModTime, modTime, idOfEnclFolder); });
+                return callback;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// This makes no C()/D() calls of its own. It runs when the callback from
+        /// AddOrDeleteIfExtraFileExists is invoked, which happens after xk.I.D() in that method.
+        /// </summary>
+        internal static void ExecuteAddOrDelete(XK xk, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
+        {
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12700), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(811), modTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(870), negativeModTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), idOfEnclFolder));
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        internal static bool AddFolder(XK xk, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, J appData)
+        {
+            xk.ant.C();
+
+            int rowsAffected;
+
+            // These are UTC ticks, in 100 ns units.
+            long nowTicks = DateTime.UtcNow.Ticks;
+            // Unlike the lookups, the modification time is stored here as given, not negated.
+            long partialModTime = modTime;
+            // Interlocked.Increment gives each concurrent caller a distinct id even though the
+            // other writers bracket their work with different members of xk. The id is used up
+            // even when the insert below affects no rows, so stored ids can have gaps.
+            long maxEntryId = System.Threading.Interlocked.Increment(ref EntryIdForIgnoredScanEntry);
+
+            int nameHash = 0;
+            {
+                int nameLen = nameOfFile.Length;
+                for (int n = 0; n < nameLen; n++)
+                {
+                    int c = nameOfFile[n];
+                    nameHash = (nameHash * 31) + c;
+                }
+            }
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12994), Db))
+            {
+                // With appData null, every optional column gets DBNull and the three presence
+                // flags below get 0. The flags record whether ae, af and aj exist. The readers use
+                // columns 1, 8 and 13 to decide whether to build K, L and M, so a flag of 0 makes
+                // them ignore the columns of that group.
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.ad == null ? DBNull.Value : (object)appData.ad));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.ae != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.ae != null && appData.ae.am != null ? (object)appData.ae.am : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19407), appData != null && appData.ae != null && appData.ae.C != null ? (object)appData.ae.C : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19452), appData != null && appData.ae != null && appData.ae.an != null ? (object)appData.ae.an : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.ae != null && appData.ae.ao != null ? (object)appData.ae.ao : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.ae != null && appData.ae.D != null ? (object)appData.ae.D : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.ae != null && appData.ae.ap != null ? (object)appData.ae.ap : DBNull.Value));
+                // Only the presence of af becomes a column. Its aq items are written through P.C
+                // with maxEntryId, and the readers refill aq from P.D with the id in column 37.
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.af != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.ag != null ? (object)appData.ag : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.ah != null ? (object)appData.ah : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19641), appData != null && appData.D != null ? (object)appData.D : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19668), appData != null && appData.ai != null ? (object)appData.ai : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19701), appData != null && appData.aj != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19734), appData != null && appData.aj != null && appData.aj.ar != null ? (object)appData.aj.ar : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19775), appData != null && appData.aj != null && appData.aj.at != null ? (object)appData.aj.at : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19818), appData != null && appData.aj != null && appData.aj.C != null ? (object)appData.aj.C : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19861), appData != null && appData.aj != null && appData.aj.au != null ? (object)appData.aj.au : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19916), appData != null && appData.aj != null && appData.aj.av != null ? (object)appData.aj.av : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19965), appData != null && appData.aj != null && appData.aj.aw != null ? (object)appData.aj.aw : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20016), appData != null && appData.aj != null && appData.aj.D != null ? (object)appData.aj.D : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20069), appData != null && appData.aj != null && appData.aj.E != null ? (object)appData.aj.E : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20124), appData != null && appData.aj != null && appData.aj.F != null ? (object)appData.aj.F : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20179), appData != null && appData.aj != null && appData.aj.G != null ? (object)appData.aj.G : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20232), appData != null && appData.aj != null && appData.aj.H != null ? (object)appData.aj.H : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20283), appData != null && appData.aj != null && appData.aj.I != null ? (object)appData.aj.I : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20320), appData != null && appData.aj != null && appData.aj.J != null ? (object)appData.aj.J : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20355), appData != null && appData.aj != null && appData.aj.K != null ? (object)appData.aj.K : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20396), appData != null && appData.ak != null ? (object)appData.ak : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20431), appData != null && appData.E != null ? (object)appData.E : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20468), appData != null && appData.al != null ? (object)appData.al : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20503), appData != null && appData.F != null ? (object)appData.F : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20534), appData != null && appData.G != null ? (object)appData.G : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20567), appData != null && appData.H != null ? (object)appData.H : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5186), idOfFile));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), partialModTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), nameOfFile));    // name
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(891), expectedType));    //  type
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5203), false));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5220), nowTicks));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5257), 1));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), maxEntryId));
+
+                rowsAffected = cmd.ExecuteNonQuery();
+            }
+            
+            if (appData != null && appData.af != null && appData.af.aq != null)
+            {
+                foreach (var dataBlock in appData.af.aq)
+                    P.C(dataBlock, maxEntryId);
+            }
+
+            Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
+            // The log line is written before xk.ant.D(), so it stays inside the bracket.
+            xk.ant.D();
+
+            // This returns true when the insert changed at least one row.
+            return rowsAffected > 0;
+        }
+
+        internal static long? FindFolder(XK xk, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
+        {
+            xk.anv.C();
+
+            long? result = null;
+            string sql;
+
+            int nameHash = 0;
+            {
+                int nameLen = nameOfFile.Length;
+                for (int n = 0; n < nameLen; n++)
+                {
+                    int c = nameOfFile[n];
+                    nameHash = (nameHash * 31) + c;
+                }
+            }
+
+            // Both queries take the same four parameters, and only the SQL text differs.
+            if (exists)
+            {
+                sql = AR.A(20604);
+            }
+            else
+            {
+                sql = AR.A(21026);
+            }
+
+            using (SQLiteCommand cmd = new SQLiteCommand(sql, Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), nameOfFile));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(6231), modTime));
+
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    // Only the first row is used, and any further rows are ignored. This returns
+                    // null when nothing matches.
+                    if (reader.Read())
+                    {
+                        result = reader.GetInt64(0);
+                    }
+                }
+            }
+
+            xk.anv.D();
+
+            return result;
+        }
+
+        //  NOTE:  the caller of this method is responsible for making the call in the proper circumstances!
+
+        internal static List<MN> GetExtraFileInfo(long idOfEnclFolder)
+        {
+            var result = new List<MN>();
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(21518), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), idOfEnclFolder));
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+
+                        var appData = new J();
+                        var ma = new MN();
+                        ma.appData = appData;
+
+                        // The four readers share this column layout. Columns 0 to 33 fill J and
+                        // its K and M parts, and 34 to 37 fill MN. A change to the column order in
+                        // one query needs the same change in the other three and in AddFolder's
+                        // parameters.
+                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        if (reader.GetBoolean(1))
+                        {
+                            appData.ae = new K();
+                            // The casts are unchecked. A stored uint above its range wraps, and a
+                            // byte column keeps only its low 8 bits, so 300 reads back as 44.
+                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            // Any nonzero stored value reads as true.
+                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                        }
+                        if (reader.GetBoolean(8))
+                        {
+                            appData.af = new L();
+                        }
+                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        if (reader.GetBoolean(13))
+                        {
+                            appData.aj = new M();
+                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                        }
+                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+
+                        // Columns 34 to 37 are read without a null check, so a NULL there throws.
+                        // Column 35 is read as text.
+                        ma.ModTime = reader.GetInt64(34);
+                        ma.EntryId = reader.GetString(35);
+                        ma.ActionIfKnown = reader.GetString(36);
+                        var n = reader.GetInt64(37);
+                        ma.IdIfKnown = n;
+
+                        if ((appData != null) && (appData.af != null))
+                        {
+                            // aq is refilled only when column 8 marked af present, and it is keyed
+                            // by the id from column 37.
+                            appData.af.aq = P.D(n);
+                        }
+
+                        result.Add(ma);
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        //  NOTE:  the caller of this method is responsible for making the call in the proper circumstances!
+        //  NOTE:  this somewhat duplicates the above GetExtraFileInfo() method (but has different query)
+
+        internal static List<MN> GetScannedFileInfo(XK xk, string name, long idOfEnclFolder, long modTime)
+        {
+            xk.E.C();
+
+            var result = new List<MN>();
+            var nameLen = name.Length;
+            int nameHash = 0;
+            // The hash must match the one AddFolder stored for the same name, or no row will be
+            // found.
+            for (int n = 0; n < nameLen; n++)
+            {
+                int c = name[n];
+                nameHash = (nameHash * 31) + c;
+            }
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(24384), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(832), nameHash));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(853), name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(6231), modTime));
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var appData = new J();
+                        var ma = new MN();
+                        ma.appData = appData;
+
+                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        if (reader.GetBoolean(1))
+                        {
+                            appData.ae = new K();
+                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                        }
+                        if (reader.GetBoolean(8))
+                        {
+                            appData.af = new L();
+                        }
+                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        if (reader.GetBoolean(13))
+                        {
+                            appData.aj = new M();
+                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                        }
+                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+
+                        ma.ModTime = reader.GetInt64(34);
+                        ma.EntryId = reader.GetString(35);
+                        ma.ActionIfKnown = reader.GetString(36);
+                        var n = reader.GetInt64(37);
+                        ma.IdIfKnown = n;
+
+                        if ((appData != null) && (appData.af != null))
+                        {
+                            appData.af.aq = P.D(n);
+                        }
+
+                        result.Add(ma);
+                    }
+                }
+            }
+
+            xk.E.D();
+
+            return result;
+        }
+
+        /// <summary>
+        /// nameHash is not computed here, so the caller must pass the value hashed the same way as
+        /// in the other methods.
+        /// </summary>
+        internal static List<MN> GetScanEntriesByDateOfEnclFolder(XK xk, long idOfEnclFolder, long nameHash, string name)
+        {
+            xk.F.C();
+
+            var result = new List<MN>();
+
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(27496), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(891), name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(9886), nameHash));
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+
+                        var appData = new J();
+                        var ma = new MN();
+                        ma.appData = appData;
+
+                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        if (reader.GetBoolean(1))
+                        {
+                            appData.ae = new K();
+                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                        }
+                        if (reader.GetBoolean(8))
+                        {
+                            appData.af = new L();
+                        }
+                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        if (reader.GetBoolean(13))
+                        {
+                            appData.aj = new M();
+                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                        }
+                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+
+                        ma.ModTime = reader.GetInt64(34);
+                        ma.EntryId = reader.GetString(35);
+                        ma.ActionIfKnown = reader.GetString(36);
+                        var n = reader.GetInt64(37);
+                        ma.IdIfKnown = n;
+
+                        if ((appData != null) && (appData.af != null))
+                        {
+                            appData.af.aq = P.D(n);
+                        }
+
+                        result.Add(ma);
+                    }
+                }
+            }
+
+            xk.F.D();
+
+            return result;
+        }
+
+        internal static List<MN> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(XK xk, long idOfEnclFolder, long modTime)
+        {
+            xk.G.C();
+
+            var result = new List<MN>();
+
+            // Rows are added in the order the query returns them.
+            using (SQLiteCommand cmd = new SQLiteCommand(AR.A(30552), Db))
+            {
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(448), modTime));
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+
+                        var appData = new J();
+                        var ma = new MN();
+                        ma.appData = appData;
+
+                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        if (reader.GetBoolean(1))
+                        {
+                            appData.ae = new K();
+                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                        }
+                        if (reader.GetBoolean(8))
+                        {
+                            appData.af = new L();
+                        }
+                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        if (reader.GetBoolean(13))
+                        {
+                            appData.aj = new M();
+                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                        }
+                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+
+                        ma.ModTime = reader.GetInt64(34);
+                        ma.EntryId = reader.GetString(35);
+                        ma.ActionIfKnown = reader.GetString(36);
+                        var n = reader.GetInt64(37);
+                        ma.IdIfKnown = n;
+
+                        if ((appData != null) && (appData.af != null))
+                        {
+                            appData.af.aq = P.D(n);
+                        }
+
+                        result.Add(ma);
+                    }
+                }
+            }
+
+            xk.G.D();
+
+            return result;
+        }
+    }
+}

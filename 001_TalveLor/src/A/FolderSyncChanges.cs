@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace A {
+  internal sealed class FolderSyncChanges {
+
+    internal uint? Count;
+    internal List<FolderSyncAdd> Adds;
+    internal List<FolderSyncDelete> Deletes;
+    internal List<FolderSyncUpdate> Updates;
+
+    public FolderSyncChanges() {
+
+    }
+
+    /// <summary>
+    /// Count holds whatever the caller set, and nothing here checks it against the sizes of Adds,
+    /// Deletes and Updates. The order is fixed: count, adds, deletes, updates.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(1806);
+      if (this.Count.HasValue) {
+        HP dd = new HP(1815);
+        dd.C = this.Count.Value.ToString(CultureInfo.InvariantCulture);
+        d.F(dd);
+      }
+      if (this.Adds != null) {
+        foreach (FolderSyncAdd ueIter in this.Adds) {
+          d.F(ueIter.ToNode());
+        }
+      }
+      if (this.Deletes != null) {
+        foreach (FolderSyncDelete veIter in this.Deletes) {
+          d.F(veIter.ToNode());
+        }
+      }
+      if (this.Updates != null) {
+        foreach (FolderSyncUpdate weIter in this.Updates) {
+          d.F(weIter.ToNode());
+        }
+      }
+      return d;
+    }
+  }
+}

@@ -1,0 +1,20 @@
+namespace A {
+  internal sealed class FolderSyncRequest {
+
+    internal string SyncKey;
+
+    /// <summary>
+    /// Only a child matching 1810 is read. If there is none, SyncKey stays null.
+    /// </summary>
+    internal FolderSyncRequest(HP d) {
+
+      foreach (HP dIter in d.H) {
+        switch (dIter.A) {
+          case 1810:
+            this.SyncKey = dIter.C;
+            break;
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,46 @@
+using System.Globalization;
+
+namespace A {
+  internal sealed class FolderSyncUpdate {
+
+    internal string ServerId;
+    internal string ParentId;
+    internal string DisplayName;
+    internal uint? Type;
+
+    public FolderSyncUpdate() {
+
+    }
+
+    /// <summary>
+    /// This uses the same fields and order as FolderSyncAdd, and only the number passed to the
+    /// outer constructor differs. Unset fields are omitted.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(1807);
+      if (this.ServerId != null) {
+        HP dd = new HP(1800);
+        dd.C = this.ServerId;
+        d.F(dd);
+      }
+      if (this.ParentId != null) {
+        HP dd = new HP(1801);
+        dd.C = this.ParentId;
+        d.F(dd);
+      }
+      if (this.DisplayName != null) {
+        HP dd = new HP(1799);
+        dd.C = this.DisplayName;
+        d.F(dd);
+      }
+      if (this.Type.HasValue) {
+        HP dd = new HP(1802);
+        // The invariant culture keeps the digits culture-neutral.
+        dd.C = this.Type.Value.ToString(CultureInfo.InvariantCulture);
+        d.F(dd);
+      }
+      return d;
+    }
+  }
+}

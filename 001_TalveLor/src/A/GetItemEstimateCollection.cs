@@ -1,0 +1,30 @@
+using System.Globalization;
+
+namespace A {
+  internal sealed class GetItemEstimateCollection {
+    internal string CollectionId;
+    internal byte? Estimate;
+
+    public GetItemEstimateCollection() {
+
+    }
+
+    public HP ToNode() {
+
+      HP d = new HP(1544);
+      if (this.CollectionId != null) {
+        HP dd = new HP(1546);
+        dd.C = this.CollectionId;
+        d.F(dd);
+      }
+      // Estimate is a byte, so it cannot hold counts above 255. The invariant culture keeps the
+      // digits culture-neutral.
+      if (this.Estimate.HasValue) {
+        HP dd = new HP(1548);
+        dd.C = this.Estimate.Value.ToString(CultureInfo.InvariantCulture);
+        d.F(dd);
+      }
+      return d;
+    }
+  }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace A {
+  internal sealed class GetItemEstimateCollectionsRequest {
+
+    internal List<GetItemEstimateCollectionRequest> Items;
+
+    /// <summary>
+    /// Items is created lazily and stays null when no child matches 1544. Other children are
+    /// ignored.
+    /// </summary>
+    internal GetItemEstimateCollectionsRequest(HP d) {
+
+      foreach (HP dIter in d.H) {
+        switch (dIter.A) {
+          case 1544:
+            if (this.Items == null) {
+              this.Items = new List<GetItemEstimateCollectionRequest>();
+            }
+            this.Items.Add(new GetItemEstimateCollectionRequest(dIter));
+            break;
+        }
+      }
+    }
+  }
+}

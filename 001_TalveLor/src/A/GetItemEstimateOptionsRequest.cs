@@ -1,0 +1,31 @@
+using System;
+
+namespace A {
+  internal sealed class GetItemEstimateOptionsRequest {
+
+    internal string Class;
+    internal uint? FilterType;
+    internal uint? MaxItems;
+
+    /// <summary>
+    /// Each field stays null until a matching child appears. UInt32.Parse throws on text that is
+    /// not an unsigned 32-bit number.
+    /// </summary>
+    internal GetItemEstimateOptionsRequest(HP d) {
+
+      foreach (HP dIter in d.H) {
+        switch (dIter.A) {
+          case 16:
+            this.Class = dIter.C;
+            break;
+          case 24:
+            this.FilterType = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            break;
+          case 40:
+            this.MaxItems = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            break;
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace A {
+  internal sealed class GetItemEstimateResponse {
+    internal List<GetItemEstimateResult> Responses;
+
+    public GetItemEstimateResponse() {
+
+    }
+
+    /// <summary>
+    /// When Responses is null, F is never called. Otherwise entries keep their list order.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(1541);
+      if (this.Responses != null) {
+        foreach (GetItemEstimateResult meIter in this.Responses) {
+          d.F(meIter.ToNode());
+        }
+      }
+      return d;
+    }
+  }
+}

@@ -1,0 +1,35 @@
+using System.Globalization;
+
+namespace A {
+  internal sealed class ProvisionResponse {
+
+    internal ProvisionDeviceInformation DeviceInformation;
+    internal byte? Status;
+    internal BF Policies;
+
+    public ProvisionResponse() {
+
+    }
+
+    /// <summary>
+    /// The order is device information, status, then policies. Each part is skipped when it is null
+    /// or has no value.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(3589);
+      if (this.DeviceInformation != null) {
+        d.F(this.DeviceInformation.ToNode());
+      }
+      if (this.Status.HasValue) {
+        HP dd = new HP(3595);
+        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.F(dd);
+      }
+      if (this.Policies != null) {
+        d.F(this.Policies.A());
+      }
+      return d;
+    }
+  }
+}

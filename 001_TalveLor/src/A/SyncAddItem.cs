@@ -1,0 +1,50 @@
+using System.Globalization;
+
+namespace A {
+  internal sealed class SyncAddItem {
+
+    internal string ClientId;
+    internal string ServerId;
+    internal HP ApplicationData;
+    internal string Class;
+    internal uint? Status;
+
+    public SyncAddItem() {
+
+    }
+
+    /// <summary>
+    /// A null field adds nothing. The checks fix the order: client id, server id, application data,
+    /// class, then status.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(7);
+      if (this.ClientId != null) {
+        HP dd = new HP(12);
+        dd.C = this.ClientId;
+        d.F(dd);
+      }
+      if (this.ServerId != null) {
+        HP dd = new HP(13);
+        dd.C = this.ServerId;
+        d.F(dd);
+      }
+      if (this.ApplicationData != null) {
+        d.F(this.ApplicationData);
+      }
+      if (this.Class != null) {
+        HP dd = new HP(16);
+        dd.C = this.Class;
+        d.F(dd);
+      }
+      if (this.Status.HasValue) {
+        HP dd = new HP(14);
+        // Invariant culture means the text never follows the machine's regional settings.
+        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.F(dd);
+      }
+      return d;
+    }
+  }
+}

@@ -1,0 +1,32 @@
+namespace A {
+  internal sealed class SyncAddRequest {
+
+    internal string ClientId;
+    internal HP ApplicationData;
+    internal string Class;
+    internal string Send;
+
+    /// <summary>
+    /// Fields with no matching child stay null. If a child repeats, the last one wins.
+    /// </summary>
+    internal SyncAddRequest(HP d) {
+
+      foreach (HP dIter in d.H) {
+        switch (dIter.A) {
+          case 12:
+            this.ClientId = dIter.C;
+            break;
+          case 29:
+            this.ApplicationData = dIter;
+            break;
+          case 16:
+            this.Class = dIter.C;
+            break;
+          case 5655:
+            this.Send = dIter.C;
+            break;
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,33 @@
+namespace A {
+  internal sealed class SyncChangeRequest {
+
+    internal string ServerId;
+    internal HP ApplicationData;
+    internal string InstanceId;
+    internal string Send;
+
+    /// <summary>
+    /// Any of the four fields can stay null. For a repeated child, only the last occurrence is
+    /// kept.
+    /// </summary>
+    internal SyncChangeRequest(HP d) {
+
+      foreach (HP dIter in d.H) {
+        switch (dIter.A) {
+          case 13:
+            this.ServerId = dIter.C;
+            break;
+          case 29:
+            this.ApplicationData = dIter;
+            break;
+          case 4397:
+            this.InstanceId = dIter.C;
+            break;
+          case 5655:
+            this.Send = dIter.C;
+            break;
+        }
+      }
+    }
+  }
+}

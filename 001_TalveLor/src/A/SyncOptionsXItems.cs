@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace A
+{
+    internal sealed class SyncCollectionRequest
+    {
+        internal string SyncKey;
+        internal string CollectionId;
+        internal BE Supported;
+        internal bool? DeletesAsMoves;
+        internal bool? GetChanges;
+        internal uint? WindowSize;
+        internal bool? ConversationMode;
+        internal List<SyncOptions> Options;
+        internal FE Commands;
+
+        internal SyncCollectionRequest(HP element)
+        {
+            // Children whose A matches no case are skipped. If a single-valued field appears
+            // twice, the later child overwrites the earlier one.
+            foreach (HP child in element.H)
+            {
+                switch (child.A)
+                {
+                    case 11: { SyncKey = child.C; break; }
+                    case 18: { CollectionId = child.C; break; }
+                    case 32: { Supported = new BE(child); break; }
+                    // A null C counts as true, so a bare element with no text turns the flag on.
+                    // Otherwise 0 is false and any other integer is true. Non-integer text makes
+                    // int.Parse throw, and the whole request fails to build.
+                    case 30: { DeletesAsMoves = (child.C == null || int.Parse(child.C) != 0); break; }
+                    case 19: { GetChanges = (child.C == null || int.Parse(child.C) != 0); break; }
+                    // uint.Parse throws on negative or too-large text. A null C leaves the size
+                    // null rather than zero.
+                    case 21: { WindowSize = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
+                    case 39: { ConversationMode = (child.C == null || int.Parse(child.C) != 0); break; }
+                    // Options may repeat, and each one adds an entry in document order. The list
+                    // stays null when none are present.
+                    case 23: { if (Options == null) Options = new List<SyncOptions>(); Options.Add(new SyncOptions(child)); break; }
+                    case 22: { Commands = new FE(child); break; }
+                }
+            }
+        }
+    }
+
+    internal sealed class SyncOptions
+    {
+        internal byte? FilterType;
+        internal byte? Conflict;
+        internal byte? MimeTruncation;
+        internal byte? MimeSupport;
+        internal string ClassName;
+        internal uint? MaxItems;
+        internal List<BodyPreference> BodyPreferences;
+        internal EE BodyPartPreference;
+        internal bool? RightsManagementSupport;
+
+        internal SyncOptions(HP element)
+        {
+            foreach (HP child in element.H)
+            {
+                switch (child.A)
+                {
+                    // byte.Parse throws above 255, so any value from 256 up fails the whole
+                    // options block.
+                    case 24: { FilterType = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                    case 27: { Conflict = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                    case 35: { MimeTruncation = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                    case 34: { MimeSupport = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                    case 16: { ClassName = child.C; break; }
+                    case 40: { MaxItems = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
+                    // Preferences accumulate in document order. The list stays null if none
+                    // appear.
+                    case 4357: { if (BodyPreferences == null) BodyPreferences = new List<BodyPreference>(); BodyPreferences.Add(new BodyPreference(child)); break; }
+                    case 4377: { BodyPartPreference = new EE(child); break; }
+                    case 6149: { RightsManagementSupport = (child.C == null || int.Parse(child.C) != 0); break; }
+                }
+            }
+        }
+    }
+
+    internal sealed class BodyPreference
+    {
+        internal uint? Type;
+        internal uint? TruncationSize;
+        internal bool? AllOrNone;
+        internal byte? Preview;
+
+        internal BodyPreference(HP element)
+        {
+            foreach (HP child in element.H)
+            {
+                switch (child.A)
+                {
+                    case 4358: { Type = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
+                    case 4359: { TruncationSize = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
+                    case 4360: { AllOrNone = (child.C == null || int.Parse(child.C) != 0); break; }
+                    case 4376: { Preview = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                }
+            }
+        }
+    }
+
+    internal sealed class ProvisionPolicies
+    {
+        internal List<ProvisionPolicy> Policies;
+
+        public HP Build()
+        {
+            HP element = new HP(3590);
+
+            // A null list still yields the outer element, just with no children.
+            if (Policies != null)
+            {
+                foreach (ProvisionPolicy policy in Policies)
+                {
+                    element.F(policy.Build());
+                }
+            }
+
+            return element;
+        }
+    }
+
+    internal sealed class ProvisionPolicy
+    {
+        internal string PolicyType;
+        internal byte? Status;
+        internal string PolicyKey;
+        internal ProvisionData Data;
+
+        /// <summary>
+        /// Children are added in the order type, status, key, data. A null field is left out
+        /// instead of being written empty.
+        /// </summary>
+        public HP Build()
+        {
+            HP element = new HP(3591);
+
+            if (PolicyType != null)
+            {
+                HP policyTypeElement = new HP(3592);
+                policyTypeElement.C = PolicyType;
+                element.F(policyTypeElement);
+            }
+
+            if (Status != null)
+            {
+                HP statusElement = new HP(3595);
+                // Invariant culture keeps the digits the same on every locale, so 1 is always
+                // written as "1".
+                statusElement.C = Status.Value.ToString(CultureInfo.InvariantCulture);
+                element.F(statusElement);
+            }
+
+            if (PolicyKey != null)
+            {
+                HP policyKeyElement = new HP(3593);
+                policyKeyElement.C = PolicyKey;
+                element.F(policyKeyElement);
+            }
+
+            if (Data != null)
+            {
+                element.F(Data.Build());
+            }
+
+            return element;
+        }
+    }
+
+    internal sealed class ProvisionData
+    {
+        internal EF ProvisionDocument;
+
+        public HP Build()
+        {
+            HP element = new HP(3594);
+
+            if (ProvisionDocument != null)
+            {
+                element.F(ProvisionDocument.A());
+            }
+
+            return element;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace A {
+  internal sealed class SyncPartialRequest {
+
+    /// <summary>
+    /// The argument is not read, so no content is kept.
+    /// </summary>
+    internal SyncPartialRequest(HP d) {
+
+    }
+  }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+
+namespace A {
+  internal sealed class SyncResponses {
+
+    internal List<SyncAddItem> Adds;
+    internal List<SyncFetchItem> Fetches;
+    internal List<SyncChangeItem> Changes;
+    internal List<SyncDeleteItem> Deletes;
+
+    public SyncResponses() {
+
+    }
+
+    /// <summary>
+    /// Null lists are skipped. The order differs from SyncCommands: adds, fetches, changes, then
+    /// deletes. Reordering these blocks changes the order handed to F.
+    /// </summary>
+    public HP ToNode() {
+
+      HP d = new HP(6);
+      if (this.Adds != null) {
+        foreach (SyncAddItem udIter in this.Adds) {
+          d.F(udIter.ToNode());
+        }
+      }
+      if (this.Fetches != null) {
+        foreach (SyncFetchItem tdIter in this.Fetches) {
+          d.F(tdIter.ToNode());
+        }
+      }
+      if (this.Changes != null) {
+        foreach (SyncChangeItem wdIter in this.Changes) {
+          d.F(wdIter.ToNode());
+        }
+      }
+      if (this.Deletes != null) {
+        foreach (SyncDeleteItem vdIter in this.Deletes) {
+          d.F(vdIter.ToNode());
+        }
+      }
+      return d;
+    }
+  }
+}

@@ -1,0 +1,196 @@
+namespace A
+{
+    using System;
+    using System.Globalization;
+
+    /// <summary>
+    /// Message body record held as optional fields, each mapped to one child tag. Absent fields
+    /// stay null and are not written back.
+    /// </summary>
+    internal sealed class T : IComparable<T>
+    {
+        internal uint? Type;
+        internal uint? EstimatedDataSize;
+        internal bool? Truncated;
+        internal string Data;
+        internal uint? Part;
+        internal string Preview;
+
+        /// <summary>
+        /// Unknown tags are skipped, and a repeated tag overwrites the earlier value. Numeric text
+        /// goes through uint.Parse, so non-numeric or negative text throws.
+        /// </summary>
+        internal T(HP item)
+        {
+            foreach(HP ol in item.get_H())
+            {
+                switch(ol.get_A())
+                {
+                    case 4358:
+                    {
+                        Type = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        continue;
+                    }
+                    case 4364:
+                    {
+                        EstimatedDataSize = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        continue;
+                    }
+                    case 4365:
+                    {
+                        // A tag without text counts as truncated, and any non-zero integer means
+                        // true.
+                        Truncated = ol.get_C() == null || Int32.Parse(ol.get_C()) != 0;
+                        continue;
+                    }
+                    case 4363:
+                    {
+                        Data = ol.get_C();
+                        continue;
+                    }
+                    case 5137:
+                    {
+                        Part = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        continue;
+                    }
+                    case 4376:
+                    {
+                        Preview = ol.get_C();
+                        continue;
+                    }
+                }
+            }
+        }
+
+        public T()
+        {
+        }
+
+        /// <summary>
+        /// Children are written in a fixed order, with numbers in invariant culture, so the text
+        /// reads back through the constructor. Truncated is written as "1" or "0", so a read value
+        /// of "5" comes back as "1".
+        /// </summary>
+        public HP ToItem()
+        {
+            HP item = new HP(4362);
+            if(Type.HasValue)
+            {
+                HP subItem = new HP(4358);
+                subItem.set_C(Type.Value.ToString(CultureInfo.InvariantCulture));
+                item.F(subItem);
+            }
+            if(EstimatedDataSize.HasValue)
+            {
+                HP subItem = new HP(4364);
+                subItem.set_C(EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture));
+                item.F(subItem);
+            }
+            if(Truncated.HasValue)
+            {
+                HP subItem = new HP(4365);
+                subItem.set_C(Truncated.Value ? "1" : "0");
+                item.F(subItem);
+            }
+            if(Data != null)
+            {
+                HP subItem = new HP(4363);
+                subItem.set_C(Data);
+                item.F(subItem);
+            }
+            if(Part.HasValue)
+            {
+                HP subItem = new HP(5137);
+                subItem.set_C(Part.Value.ToString(CultureInfo.InvariantCulture));
+                item.F(subItem);
+            }
+            if(Preview != null)
+            {
+                HP subItem = new HP(4376);
+                subItem.set_C(Preview);
+                item.F(subItem);
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Fields are compared in the order Type, EstimatedDataSize, Truncated, Data, Part,
+        /// Preview, and the first difference decides. Within each field, a missing value sorts
+        /// first.
+        /// </summary>
+        public int CompareTo(T other)
+        {
+            if(!Type.HasValue && other.Type.HasValue)
+                return -1;
+            if(Type.HasValue && !other.Type.HasValue)
+                return 1;
+            if(Type.HasValue && other.Type.HasValue)
+            {
+                if(Type < other.Type)
+                    return -1;
+                if(Type > other.Type)
+                    return 1;
+            }
+            if(!EstimatedDataSize.HasValue && other.EstimatedDataSize.HasValue)
+                return -1;
+            if(EstimatedDataSize.HasValue && !other.EstimatedDataSize.HasValue)
+                return 1;
+            if(EstimatedDataSize.HasValue && other.EstimatedDataSize.HasValue)
+            {
+                if(EstimatedDataSize < other.EstimatedDataSize)
+                    return -1;
+                if(EstimatedDataSize > other.EstimatedDataSize)
+                    return 1;
+            }
+            if(!Truncated.HasValue && other.Truncated.HasValue)
+                return -1;
+            if(Truncated.HasValue && !other.Truncated.HasValue)
+                return 1;
+            if(Truncated.HasValue && other.Truncated.HasValue)
+            {
+                // False sorts before true.
+                if(other.Truncated.Value && !Truncated.Value)
+                    return -1;
+                if(Truncated.Value && !other.Truncated.Value)
+                    return 1;
+            }
+            if(Data == null && other.Data != null)
+                return -1;
+            if(Data != null && other.Data == null)
+                return 1;
+            if(Data != null && other.Data != null)
+            {
+                // Ordinal comparison keeps the order independent of the current culture.
+                int stringComparison = String.Compare(Data, other.Data, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if(stringComparison < 0)
+                    return -1;
+                if(stringComparison > 0)
+                    return 1;
+            }
+            if(!Part.HasValue && other.Part.HasValue)
+                return -1;
+            if(Part.HasValue && !other.Part.HasValue)
+                return 1;
+            if(Part.HasValue && other.Part.HasValue)
+            {
+                if(Part < other.Part)
+                    return -1;
+                if(Part > other.Part)
+                    return 1;
+            }
+            if(Preview == null && other.Preview != null)
+                return -1;
+            if(Preview != null && other.Preview == null)
+                return 1;
+            if(Preview != null && other.Preview != null)
+            {
+                int stringComparison = String.Compare(Preview, other.Preview, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if(stringComparison < 0)
+                    return -1;
+                if(stringComparison > 0)
+                    return 1;
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,268 @@
+using System;
+using System.Globalization;
+using Libs.Common;
+using Libs.Common.Model;
+using Libs.Common.Model.KeywoldsModel;
+using Libs.Common.Model.DirModel;
+using Libs.Common.Model.FileModel;
+
+namespace Libs.Common.Model.DirModel.Managed
+{
+    /// <summary>
+    /// Synced folder record. It is read from a node by numeric tag, written back by A(), and
+    /// ordered field by field in CompareTo.
+    /// </summary>
+    internal sealed class Folder : KN, IComparable<Folder>
+    {
+        internal String OfficialPath;
+        internal Identity Identity;
+        internal Settings Settings;
+        internal Byte? CompilePF;
+        internal String GenericPathType;
+        internal String SyncToRDevUUID;
+        internal Byte? SharingStatus;
+        internal M Options;
+        internal Byte? FSWatcherChangeTypes;
+        internal String SyncToLocalPath;
+        internal Byte? SyncStatus;
+        internal String LoginUsername;
+        internal String NewOfficialPath;
+        internal String ParentFolderPath;
+
+        internal Folder(HP d)
+        {
+            // Child order does not matter when reading. A repeated tag overwrites the earlier
+            // value, so the last occurrence wins, and unlisted tags are ignored.
+            foreach (HP node in d.get_H())
+            {
+                switch (node.get_A())
+                {
+                    // These tags are accepted but dropped at this level. 2313 is also the tag
+                    // Settings reads for each path inside its own node.
+                    case 2313:
+                    case 2320:
+                    case 2321:
+                    case 2322:
+                    case 2323:
+                    case 2324:
+                    case 2325:
+                    case 2326:
+                    case 2327:
+                    case 2328:
+                    case 2329:
+                    case 2330: break;
+                    case 2336: this.OfficialPath = node.get_C(); break;
+                    // Identity.A() emits a node tagged 4362, so a written Folder rebuilds its
+                    // Identity through this case.
+                    case 4362: this.Identity = new Model.DirModel.Managed.Identity(node); break;
+                    // Settings.A() emits a node tagged 2312, matching this case on read.
+                    case 2312: this.Settings = new Model.DirModel.Managed.Settings(node); break;
+                    // A missing value leaves the field null. byte.Parse throws on text that is not
+                    // a number or is above 255; tags 2318, 2331 and 2333 follow the same rule.
+                    case 2314: this.CompilePF = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
+                    case 2315: this.GenericPathType = node.get_C(); break;
+                    case 2316: this.SyncToRDevUUID = node.get_C(); break;
+                    case 2318: this.SharingStatus = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
+                    case 2319: this.Options = new M(node); break;
+                    case 2331: this.FSWatcherChangeTypes = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
+                    case 2332: this.SyncToLocalPath = node.get_C(); break;
+                    case 2333: this.SyncStatus = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
+                    case 2334: this.LoginUsername = node.get_C(); break;
+                    case 2317: this.NewOfficialPath = node.get_C(); break;
+                    case 2335: this.ParentFolderPath = node.get_C(); break;
+                }
+            }
+        }
+        /// <summary>
+        /// All fields start null, and A() then emits only the empty container node.
+        /// </summary>
+        public Folder()
+        {
+
+        }
+        /// <summary>
+        /// Writes only non-null fields, so a null field and an absent tag read back the same. Bytes
+        /// are written with InvariantCulture so byte.Parse can read them back. The write order
+        /// differs from the comparison order, which is harmless because reading ignores order.
+        /// </summary>
+        public HP A()
+        {
+            HP d = new HP(29);
+            if (this.Identity != null) { d.F(this.Identity.A()); }
+            if (this.OfficialPath != null)
+            { HP _ = new HP(2336); _.set_C(this.OfficialPath); d.F(_); }
+            if (this.SharingStatus != null)
+            { HP _ = new HP(2318); _.set_C(this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            if (this.Settings != null) { d.F(this.Settings.A()); }
+            if (this.ParentFolderPath != null)
+            { HP _ = new HP(2335); _.set_C(this.ParentFolderPath); d.F(_); }
+            if (this.LoginUsername != null)
+            { HP _ = new HP(2334); _.set_C(this.LoginUsername); d.F(_); }
+            if (this.NewOfficialPath != null)
+            { HP _ = new HP(2317); _.set_C(this.NewOfficialPath); d.F(_); }
+            if (this.SyncToRDevUUID != null)
+            { HP _ = new HP(2316); _.set_C(this.SyncToRDevUUID); d.F(_); }
+            if (this.Options != null) { d.F(this.Options.A()); }
+            if (this.CompilePF != null)
+            { HP _ = new HP(2314); _.set_C(this.CompilePF.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            if (this.GenericPathType != null)
+            { HP _ = new HP(2315); _.set_C(this.GenericPathType); d.F(_); }
+            if (this.SyncStatus != null)
+            { HP _ = new HP(2333); _.set_C(this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            if (this.SyncToLocalPath != null)
+            { HP _ = new HP(2332); _.set_C(this.SyncToLocalPath); d.F(_); }
+            if (this.FSWatcherChangeTypes != null)
+            { HP _ = new HP(2331); _.set_C(this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+
+            return d;
+        }
+
+        /// <summary>
+        /// The argument must be a non-null Folder: another KN type fails the cast, and null fails
+        /// on the first field access in CompareTo.
+        /// </summary>
+        public int C(KN d)
+        {
+            return this.CompareTo((Folder)d);
+        }
+
+        /// <summary>
+        /// Lexicographic order over fields in declaration order. The first field that differs
+        /// decides, null sorts before any value, and the result is always -1, 0 or 1. Strings
+        /// compare by ordinal, so "B" (0x42) sorts before "a" (0x61) under any culture. It returns
+        /// 0 only when every field compares equal.
+        /// </summary>
+        public int CompareTo(Model.DirModel.Managed.Folder other)
+        {
+            if (this.OfficialPath == null && other.OfficialPath != null) { return -1; }
+            if (this.OfficialPath != null && other.OfficialPath == null) { return 1; }
+            if (this.OfficialPath != null && other.OfficialPath != null)
+            {
+                int result = String.Compare(this.OfficialPath, other.OfficialPath, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.Identity == null && other.Identity != null) { return -1; }
+            if (this.Identity != null && other.Identity == null) { return 1; }
+            if (this.Identity != null && other.Identity != null)
+            {
+                // Both sides are non-null here, because Identity.CompareTo reads other's fields
+                // directly.
+                int result = this.Identity.CompareTo(other.Identity);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.Settings == null && other.Settings != null) { return -1; }
+            if (this.Settings != null && other.Settings == null) { return 1; }
+            if (this.Settings != null && other.Settings != null)
+            {
+                // Settings orders by path count first, then by sorted path contents.
+                int result = this.Settings.CompareTo(other.Settings);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.CompilePF == null && other.CompilePF != null) { return -1; }
+            if (this.CompilePF != null && other.CompilePF == null) { return 1; }
+            if (this.CompilePF != null && other.CompilePF != null)
+            {
+                // Both values are non-null here, so the lifted comparison is a plain byte
+                // comparison.
+                if (this.CompilePF < other.CompilePF) { return -1; }
+                else if (this.CompilePF > other.CompilePF) { return 1; }
+            }
+
+            if (this.GenericPathType == null && other.GenericPathType != null) { return -1; }
+            if (this.GenericPathType != null && other.GenericPathType == null) { return 1; }
+            if (this.GenericPathType != null && other.GenericPathType != null)
+            {
+                int result = String.Compare(this.GenericPathType, other.GenericPathType, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.SyncToRDevUUID == null && other.SyncToRDevUUID != null) { return -1; }
+            if (this.SyncToRDevUUID != null && other.SyncToRDevUUID == null) { return 1; }
+            if (this.SyncToRDevUUID != null && other.SyncToRDevUUID != null)
+            {
+                int result = String.Compare(this.SyncToRDevUUID, other.SyncToRDevUUID, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.SharingStatus == null && other.SharingStatus != null) { return -1; }
+            if (this.SharingStatus != null && other.SharingStatus == null) { return 1; }
+            if (this.SharingStatus != null && other.SharingStatus != null)
+            {
+                if (this.SharingStatus < other.SharingStatus) { return -1; }
+                else if (this.SharingStatus > other.SharingStatus) { return 1; }
+            }
+
+            if (this.Options == null && other.Options != null) { return -1; }
+            if (this.Options != null && other.Options == null) { return 1; }
+            if (this.Options != null && other.Options != null)
+            {
+                int result = this.Options.CompareTo(other.Options);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.FSWatcherChangeTypes == null && other.FSWatcherChangeTypes != null) { return -1; }
+            if (this.FSWatcherChangeTypes != null && other.FSWatcherChangeTypes == null) { return 1; }
+            if (this.FSWatcherChangeTypes != null && other.FSWatcherChangeTypes != null)
+            {
+                if (this.FSWatcherChangeTypes < other.FSWatcherChangeTypes) { return -1; }
+                else if (this.FSWatcherChangeTypes > other.FSWatcherChangeTypes) { return 1; }
+            }
+
+            if (this.SyncToLocalPath == null && other.SyncToLocalPath != null) { return -1; }
+            if (this.SyncToLocalPath != null && other.SyncToLocalPath == null) { return 1; }
+            if (this.SyncToLocalPath != null && other.SyncToLocalPath != null)
+            {
+                int result = String.Compare(this.SyncToLocalPath, other.SyncToLocalPath, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.SyncStatus == null && other.SyncStatus != null) { return -1; }
+            if (this.SyncStatus != null && other.SyncStatus == null) { return 1; }
+            if (this.SyncStatus != null && other.SyncStatus != null)
+            {
+                if (this.SyncStatus < other.SyncStatus) { return -1; }
+                else if (this.SyncStatus > other.SyncStatus) { return 1; }
+            }
+
+            if (this.LoginUsername == null && other.LoginUsername != null) { return -1; }
+            if (this.LoginUsername != null && other.LoginUsername == null) { return 1; }
+            if (this.LoginUsername != null && other.LoginUsername != null)
+            {
+                int result = String.Compare(this.LoginUsername, other.LoginUsername, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.NewOfficialPath == null && other.NewOfficialPath != null) { return -1; }
+            if (this.NewOfficialPath != null && other.NewOfficialPath == null) { return 1; }
+            if (this.NewOfficialPath != null && other.NewOfficialPath != null)
+            {
+                int result = String.Compare(this.NewOfficialPath, other.NewOfficialPath, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            if (this.ParentFolderPath == null && other.ParentFolderPath != null) { return -1; }
+            if (this.ParentFolderPath != null && other.ParentFolderPath == null) { return 1; }
+            if (this.ParentFolderPath != null && other.ParentFolderPath != null)
+            {
+                int result = String.Compare(this.ParentFolderPath, other.ParentFolderPath, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) { return -1; }
+                else if (result > 0) { return 1; }
+            }
+
+            return 0;
+        }
+
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+using Libs.Common;
+using Libs.Common.Model;
+using Libs.Common.Model.KeywoldsModel;
+
+namespace Libs.Common.Model.DirModel.Managed
+{
+    /// <summary>
+    /// Path list of a Folder; each path is read from and written to its own child tagged 2313.
+    /// </summary>
+    internal sealed class Settings : IComparable<Settings>
+    {
+        internal List<String> Paths;
+
+        internal Settings(HP d)
+        {
+            foreach (HP node in d.get_H())
+            {
+                if (node.get_A() == 2313)
+                {
+                    // Paths stays null when no 2313 child exists, which A() and CompareTo treat
+                    // differently from an empty list. Null path values are kept.
+                    if (Paths == null) { Paths = new List<String>(); }
+                    Paths.Add(node.get_C());
+                }
+            }
+        }
+        public Settings()
+        {
+
+        }
+        public HP A()
+        {
+            HP d = new HP(2312);
+            if (this.Paths != null)
+            {
+                foreach (String path in this.Paths)
+                { HP _ = new HP(2313); _.set_C(path); d.F(_); }
+            }
+            return d;
+        }
+        public int CompareTo(Settings other)
+        {
+            if (this.Paths == null && other.Paths != null) { return -1; }
+            if (this.Paths != null && other.Paths == null) { return 1; }
+            if (this.Paths != null && other.Paths != null)
+            {
+                // Count decides first, so two paths always sort before three, whatever the
+                // contents.
+                if (this.Paths.Count < other.Paths.Count) { return -1; }
+                else if (this.Paths.Count > other.Paths.Count) { return 1; }
+
+                // Sorted copies make list order irrelevant, so ["b","a"] equals ["a","b"], and the
+                // stored lists are left unchanged.
+                String[] mine = this.Paths.ToArray();
+                String[] theirs = other.Paths.ToArray();
+                Array.Sort(mine);
+                Array.Sort(theirs);
+                for (int i = 0; i < mine.Length; i++)
+                {
+                    int result = String.Compare(mine[i], theirs[i], CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                    if (result < 0) { return -1; }
+                    else if (result > 0) { return 1; }
+                }
+            }
+
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace TalveLor
+{
+    internal interface IOrderedItem
+    {
+        HP GetKey();
+
+        /// <summary>
+        /// This interface doesn't extend IComparable, so default comparers in sorting helpers won't
+        /// call this method without an explicit comparer.
+        /// </summary>
+        int CompareTo(IOrderedItem other);
+    }
+}

@@ -1,0 +1,26 @@
+namespace TalveLor
+{
+    /// <summary>
+    /// Nine static slots. Each stays 0 until a value is written at run time.
+    /// </summary>
+    internal static class IndexTable6
+    {
+        internal static int Index1;
+
+        internal static int Index2;
+
+        internal static int Index3;
+
+        internal static int Index4;
+
+        internal static int Index5;
+
+        internal static int Index6;
+
+        internal static int Index7;
+
+        internal static int Index8;
+
+        internal static int Index9;
+    }
+}

@@ -1,0 +1,62 @@
+namespace TalveLor.SystemInformation
+{
+    internal sealed class OperatingSystemRecord
+    {
+        internal OperatingSystemInstance Instance;
+
+        public InfoNode ToNode()
+        {
+            InfoNode node = new InfoNode(4644);
+            if ((this.Instance!=null)) node.Add(this.Instance.ToNode());
+            return node;
+        }
+    }
+
+    internal sealed class OperatingSystemInstance
+    {
+        internal string       Domain;
+        internal string       Name;
+        internal string       OSLanguage;
+        internal bool?        PortableOperatingSystem;
+        internal PosSettings  Pos;
+
+        /// <summary>
+        /// Only fields that are set become children, added in this fixed order; a record with
+        /// nothing set gives a bare 4645 node.
+        /// </summary>
+        public InfoNode ToNode()
+        {
+            InfoNode node = new InfoNode(4645);
+            if ((this.Domain!=null)) node.Add(new InfoNode(4646) { Value = this.Domain });
+            if ((this.Name!=null)) node.Add(new InfoNode(4647) { Value = this.Name });
+            if ((this.OSLanguage!=null)) node.Add(new InfoNode(4648) { Value = this.OSLanguage });
+            // The flag is written as one of two StringTable entries rather than bool.ToString(); a
+            // null flag adds no child.
+            if ((this.PortableOperatingSystem!=null)) node.Add(new InfoNode(4649) { Value = this.PortableOperatingSystem.Value ? StringTable.Get(42) : StringTable.Get(39) });
+            if ((this.Pos!=null)) node.Add(this.Pos.ToNode());
+            return node;
+        }
+    }
+
+    internal sealed class OperatingSystemDetails
+    {
+        internal AdvancedInformation      Advanced;
+        internal MiscellaneousInformation Miscellaneous;
+        internal PosInformation           PosInformation;
+        internal string                   RelativePath;
+    
+        /// <summary>
+        /// Nested records come first and the path is added last as a 4625 leaf; null members are
+        /// left out.
+        /// </summary>
+        public InfoNode ToNode()
+        {
+            InfoNode node = new InfoNode(4621);
+            if ((this.Advanced!=null)) node.Add(this.Advanced.ToNode());
+            if ((this.Miscellaneous!=null)) node.Add(this.Miscellaneous.ToNode());
+            if ((this.PosInformation!=null)) node.Add(this.PosInformation.ToNode());
+            if ((this.RelativePath!=null)) node.Add(new InfoNode(4625) { Value = this.RelativePath });
+            return node;
+        }
+    }
+}
