@@ -1,0 +1,19 @@
+namespace Aldetor.DirectSync
+{
+	internal static class ConfigReader
+	{
+		/// <summary>
+		/// The store to open: the one that the stores unwrap store to, else store itself.
+		/// </summary>
+		internal static Redemption.RDOStore TryUnwrap(Redemption.RDOStores stores, Redemption.RDOStore store)
+		{
+			Redemption.RDOStore unwrapped = stores.UnwrapStore(store);
+			return unwrapped != null ? unwrapped : store;
+		}
+
+		internal static void WaitAndLogOff(Redemption.RDOSession session)
+		{
+			session.Logoff();
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Aldetor.DirectSync
+{
+	internal enum IsDefault { No, Yes }
+}

@@ -1,0 +1,2 @@
+// The stores and the console are static, so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
