@@ -46,211 +46,211 @@ namespace A {
                 // Each boolean picks one of two fixed AR.A values for true and false. Every
                 // boolean block below uses the same pair, so changing one pair alone makes that
                 // field disagree with the rest.
-                element.C(DevicePasswordEnabled.Value ? AR.A(42) : AR.A(39));
+                element.C = DevicePasswordEnabled.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AlphanumericDevicePasswordRequired != null) {
                 HP element = new HP(3599);
-                element.C(AlphanumericDevicePasswordRequired.Value ? AR.A(42) : AR.A(39));
+                element.C = AlphanumericDevicePasswordRequired.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (PasswordRecoveryEnabled != null) {
                 HP element = new HP(3601);
-                element.C(PasswordRecoveryEnabled.Value ? AR.A(42) : AR.A(39));
+                element.C = PasswordRecoveryEnabled.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (RequireStorageCardEncryption != null) {
                 // This block is appended after the 3601 block even though its code is lower.
                 // Output order follows the code order, not the numeric order of the codes.
                 HP element = new HP(3600);
-                element.C(RequireStorageCardEncryption.Value ? AR.A(42) : AR.A(39));
+                element.C = RequireStorageCardEncryption.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AttachmentsEnabled != null) {
                 HP element = new HP(3603);
-                element.C(AttachmentsEnabled.Value ? AR.A(42) : AR.A(39));
+                element.C = AttachmentsEnabled.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (MinDevicePasswordLength != null) {
                 HP element = new HP(3604);
                 // Numbers are formatted with the invariant culture so the text never depends on
                 // the desktop's regional settings. A byte of 4 is written as "4".
-                element.C(MinDevicePasswordLength.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MinDevicePasswordLength.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (MaxInactivityTimeDeviceLock != null) {
                 HP element = new HP(3605);
-                element.C(MaxInactivityTimeDeviceLock.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MaxInactivityTimeDeviceLock.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (MaxDevicePasswordFailedAttempts != null) {
                 HP element = new HP(3606);
-                element.C(MaxDevicePasswordFailedAttempts.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MaxDevicePasswordFailedAttempts.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (MaxAttachmentSize != null) {
                 HP element = new HP(3607);
-                element.C(MaxAttachmentSize.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MaxAttachmentSize.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowSimpleDevicePassword != null) {
                 HP element = new HP(3608);
-                element.C(AllowSimpleDevicePassword.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowSimpleDevicePassword.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (DevicePasswordExpiration != null) {
                 HP element = new HP(3609);
-                element.C(DevicePasswordExpiration.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = DevicePasswordExpiration.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (DevicePasswordHistory != null) {
                 HP element = new HP(3610);
-                element.C(DevicePasswordHistory.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = DevicePasswordHistory.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowStorageCard != null) {
                 HP element = new HP(3611);
-                element.C(AllowStorageCard.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowStorageCard.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowCamera != null) {
                 HP element = new HP(3612);
-                element.C(AllowCamera.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowCamera.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (RequireDeviceEncryption != null) {
                 HP element = new HP(3613);
-                element.C(RequireDeviceEncryption.Value ? AR.A(42) : AR.A(39));
+                element.C = RequireDeviceEncryption.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowUnsignedApplications != null) {
                 HP element = new HP(3614);
-                element.C(AllowUnsignedApplications.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowUnsignedApplications.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowUnsignedInstallationPackages != null) {
                 HP element = new HP(3615);
-                element.C(AllowUnsignedInstallationPackages.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowUnsignedInstallationPackages.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (MinDevicePasswordComplexCharacters != null) {
                 HP element = new HP(3616);
-                element.C(MinDevicePasswordComplexCharacters.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MinDevicePasswordComplexCharacters.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowWiFi != null) {
                 HP element = new HP(3617);
-                element.C(AllowWiFi.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowWiFi.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowTextMessaging != null) {
                 HP element = new HP(3618);
-                element.C(AllowTextMessaging.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowTextMessaging.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowPopImapEmail != null) {
                 HP element = new HP(3619);
-                element.C(AllowPopImapEmail.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowPopImapEmail.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             // This setting is a byte, not a bool, so it is written as its number rather than
             // through the true/false pair. Any value from 0 to 255 passes through unchecked.
             if (AllowBluetooth != null) {
                 HP element = new HP(3620);
-                element.C(AllowBluetooth.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = AllowBluetooth.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowIrDA != null) {
                 HP element = new HP(3621);
-                element.C(AllowIrDA.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowIrDA.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (RequireManualSyncWhenRoaming != null) {
                 HP element = new HP(3622);
-                element.C(RequireManualSyncWhenRoaming.Value ? AR.A(42) : AR.A(39));
+                element.C = RequireManualSyncWhenRoaming.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowDesktopSync != null) {
                 HP element = new HP(3623);
-                element.C(AllowDesktopSync.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowDesktopSync.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (MaxCalendarAgeFilter != null) {
                 HP element = new HP(3624);
-                element.C(MaxCalendarAgeFilter.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MaxCalendarAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowHtmlEmail != null) {
                 HP element = new HP(3625);
-                element.C(AllowHtmlEmail.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowHtmlEmail.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (MaxEmailAgeFilter != null) {
                 HP element = new HP(3626);
-                element.C(MaxEmailAgeFilter.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = MaxEmailAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             // These two sizes are held as strings and written unchanged, with no formatting or
             // range check. Any non-null string, including an empty one, still produces an element.
             if (MaxEmailBodyTruncationSize != null) {
                 HP element = new HP(3627);
-                element.C(MaxEmailBodyTruncationSize);
+                element.C = MaxEmailBodyTruncationSize;
                 doc.F(element);
             }
             if (MaxEmailHtmlBodyTruncationSize != null) {
                 HP element = new HP(3628);
-                element.C(MaxEmailHtmlBodyTruncationSize);
+                element.C = MaxEmailHtmlBodyTruncationSize;
                 doc.F(element);
             }
             if (RequireSignedSmimeMessages != null) {
                 HP element = new HP(3629);
-                element.C(RequireSignedSmimeMessages.Value ? AR.A(42) : AR.A(39));
+                element.C = RequireSignedSmimeMessages.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (RequireEncryptedSmimeMessages != null) {
                 HP element = new HP(3630);
-                element.C(RequireEncryptedSmimeMessages.Value ? AR.A(42) : AR.A(39));
+                element.C = RequireEncryptedSmimeMessages.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (RequireSignedSmimeAlgorithm != null) {
                 HP element = new HP(3631);
-                element.C(RequireSignedSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = RequireSignedSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (RequireEncryptionSmimeAlgorithm != null) {
                 HP element = new HP(3632);
-                element.C(RequireEncryptionSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = RequireEncryptionSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             // This field is a uint, not a bool, so it is written as a number.
             if (AllowSmimeEncryptionAlgorithmNegotiation != null) {
                 HP element = new HP(3633);
-                element.C(AllowSmimeEncryptionAlgorithmNegotiation.Value.ToString(CultureInfo.InvariantCulture));
+                element.C = AllowSmimeEncryptionAlgorithmNegotiation.Value.ToString(CultureInfo.InvariantCulture);
                 doc.F(element);
             }
             if (AllowSmimeSoftCerts != null) {
                 HP element = new HP(3634);
-                element.C(AllowSmimeSoftCerts.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowSmimeSoftCerts.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowBrowser != null) {
                 HP element = new HP(3635);
-                element.C(AllowBrowser.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowBrowser.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowConsumerEmail != null) {
                 HP element = new HP(3636);
-                element.C(AllowConsumerEmail.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowConsumerEmail.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowRemoteDesktop != null) {
                 HP element = new HP(3637);
-                element.C(AllowRemoteDesktop.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowRemoteDesktop.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             if (AllowInternetSharing != null) {
                 HP element = new HP(3638);
-                element.C(AllowInternetSharing.Value ? AR.A(42) : AR.A(39));
+                element.C = AllowInternetSharing.Value ? AR.A(42) : AR.A(39);
                 doc.F(element);
             }
             // A non-null list object always adds its container, even when it holds no names. Only
@@ -279,7 +279,7 @@ namespace A {
             if (ApplicationNames != null) {
                 foreach (var name in ApplicationNames) {
                     HP val = new HP(3640);
-                    val.C(name);
+                    val.C = name;
                     list.F(val);
                 }
             }
@@ -301,7 +301,7 @@ namespace A {
             if (Hashes != null) {
                 foreach (var hash in Hashes) {
                     HP val = new HP(3642);
-                    val.C(hash);
+                    val.C = hash;
                     list.F(val);
                 }
             }

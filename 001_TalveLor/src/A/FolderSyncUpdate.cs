@@ -18,7 +18,7 @@ namespace A {
     /// </summary>
     public HP ToNode() {
 
-      HP d = new HP(1807);
+      HP d = new HP(1809);
       if (this.ServerId != null) {
         HP dd = new HP(1800);
         dd.C = this.ServerId;

@@ -27,7 +27,7 @@ namespace A {
         d.F(dd);
       }
       if (this.Policies != null) {
-        d.F(this.Policies.A());
+        d.F(this.Policies.Build());
       }
       return d;
     }

@@ -181,7 +181,7 @@ namespace A
 
             if (ProvisionDocument != null)
             {
-                element.F(ProvisionDocument.A());
+                element.F(ProvisionDocument.ToNode());
             }
 
             return element;

@@ -195,7 +195,7 @@ namespace TalveLor
 
             if (this.accounts != null)
             {
-                root.Add(this.accounts.XSerialize());
+                root.Add(this.accounts.ToNode());
             }
 
             if (this.oofState.HasValue)
@@ -226,7 +226,7 @@ namespace TalveLor
                 // Writes one message element per entry, in list order. Entries must not be null.
                 foreach (OofMessageResponse oofMessage in this.oofMessages)
                 {
-                    root.Add(oofMessage.XSerialize());
+                    root.Add(oofMessage.ToNode());
                 }
             }
 

@@ -140,12 +140,12 @@ namespace TalveLor
 
             if (this.commands != null)
             {
-                root.Add(this.commands.XSerialize());
+                root.Add(this.commands.ToNode());
             }
 
             if (this.responses != null)
             {
-                root.Add(this.responses.XSerialize());
+                root.Add(this.responses.ToNode());
             }
 
             return root;

@@ -33,7 +33,7 @@ namespace TalveLor.SystemInformation
             // The flag is written as one of two StringTable entries rather than bool.ToString(); a
             // null flag adds no child.
             if ((this.PortableOperatingSystem!=null)) node.Add(new InfoNode(4649) { Value = this.PortableOperatingSystem.Value ? StringTable.Get(42) : StringTable.Get(39) });
-            if ((this.Pos!=null)) node.Add(this.Pos.ToNode());
+            if ((this.Pos!=null)) node.Add(this.Pos.XSerialize());
             return node;
         }
     }
@@ -52,9 +52,9 @@ namespace TalveLor.SystemInformation
         public InfoNode ToNode()
         {
             InfoNode node = new InfoNode(4621);
-            if ((this.Advanced!=null)) node.Add(this.Advanced.ToNode());
-            if ((this.Miscellaneous!=null)) node.Add(this.Miscellaneous.ToNode());
-            if ((this.PosInformation!=null)) node.Add(this.PosInformation.ToNode());
+            if ((this.Advanced!=null)) node.Add(this.Advanced.XSerialize());
+            if ((this.Miscellaneous!=null)) node.Add(this.Miscellaneous.XSerialize());
+            if ((this.PosInformation!=null)) node.Add(this.PosInformation.XSerialize());
             if ((this.RelativePath!=null)) node.Add(new InfoNode(4625) { Value = this.RelativePath });
             return node;
         }

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+namespace TalveLor
+{
+    /// <summary>
+    /// One node of a WBXML-style tree: its tag ((code page << 8) | token), its text, and its
+    /// children in order. HP, InfoNode and MessageNode are this class under other names, and speak
+    /// the aliases below.
+    /// </summary>
+    internal sealed class WbxmlNode
+    {
+        internal WbxmlNode(int tag)
+        {
+            this.Tag = tag;
+        }
+
+        internal int Tag { get; }
+
+        internal string Text { get; set; }
+
+        internal List<WbxmlNode> Children { get; } = new List<WbxmlNode>();
+
+        internal void Add(WbxmlNode child)
+        {
+            this.Children.Add(child);
+        }
+
+        // As HP.
+        internal int A => this.Tag;
+        internal string C { get => this.Text; set => this.Text = value; }
+        internal List<WbxmlNode> H => this.Children;
+        internal void F(WbxmlNode child) => this.Add(child);
+
+        // As InfoNode.
+        internal int Id => this.Tag;
+        internal string Value { get => this.Text; set => this.Text = value; }
+
+        // As MessageNode.
+        internal void AddChild(WbxmlNode child) => this.Add(child);
+    }
+}
