@@ -32,7 +32,7 @@ namespace A
         internal HB LocationDetails;
 
         /// <summary>
-        /// Fields are filled by each child's get_A() code. Codes not listed are ignored, and a code
+        /// Fields are filled by each child's A code. Codes not listed are ignored, and a code
         /// seen twice keeps the later value. Numeric text is parsed with the current culture, while
         /// A() writes it with the invariant culture. Null text leaves the field null; text out of
         /// range, such as "256" for a byte field, throws OverflowException, and non-numeric text
@@ -40,18 +40,18 @@ namespace A
         /// </summary>
         internal CalendarData(HP node)
         {
-            foreach (HP child in node.get_H())
+            foreach (HP child in node.H)
             {
-                switch (child.get_A())
+                switch (child.A)
                 {
                     case 1064:
-                        this.Uid = child.get_C();
+                        this.Uid = child.C;
                         break;
                     case 1029:
-                        this.TimeZone = child.get_C();
+                        this.TimeZone = child.C;
                         break;
                     case 1030:
-                        this.AllDayEvent = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        this.AllDayEvent = child.C == null ? new byte?() : byte.Parse(child.C);
                         break;
                     // BodyData.ToNode writes this same 4362 code back, so a body read here
                     // survives a round trip through A().
@@ -59,39 +59,39 @@ namespace A
                         this.Body = new BodyData(child);
                         break;
                     case 1037:
-                        this.BusyStatus = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        this.BusyStatus = child.C == null ? new byte?() : byte.Parse(child.C);
                         break;
                     case 1050:
-                        this.OrganizerName = child.get_C();
+                        this.OrganizerName = child.C;
                         break;
                     case 1049:
-                        this.OrganizerEmail = child.get_C();
+                        this.OrganizerEmail = child.C;
                         break;
                     case 1041:
-                        this.DtStamp = child.get_C();
+                        this.DtStamp = child.C;
                         break;
                     case 1042:
-                        this.EndTime = child.get_C();
+                        this.EndTime = child.C;
                         break;
                     case 1047:
-                        this.Location = child.get_C();
+                        this.Location = child.C;
                         break;
                     case 1060:
                         // A negative reminder such as "-5" throws OverflowException, since uint
                         // cannot hold it.
-                        this.Reminder = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        this.Reminder = child.C == null ? new uint?() : uint.Parse(child.C);
                         break;
                     case 1061:
-                        this.Sensitivity = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        this.Sensitivity = child.C == null ? new byte?() : byte.Parse(child.C);
                         break;
                     case 1062:
-                        this.Subject = child.get_C();
+                        this.Subject = child.C;
                         break;
                     case 1063:
-                        this.StartTime = child.get_C();
+                        this.StartTime = child.C;
                         break;
                     case 1048:
-                        this.MeetingStatus = child.get_C() == null ? new byte?() : byte.Parse(child.get_C());
+                        this.MeetingStatus = child.C == null ? new byte?() : byte.Parse(child.C);
                         break;
                     case 1031:
                         this.Attendees = new AB(child);
@@ -106,7 +106,7 @@ namespace A
                         this.Exceptions = new FB(child);
                         break;
                     case 4374:
-                        this.NativeBodyType = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        this.NativeBodyType = child.C == null ? new uint?() : uint.Parse(child.C);
                         break;
                     case 4384:
                         this.LocationDetails = new HB(child);
@@ -133,74 +133,74 @@ namespace A
             if (this.TimeZone != null)
             {
                 HP timeZoneNode = new HP(1029);
-                timeZoneNode.set_C(this.TimeZone);
+                timeZoneNode.C = this.TimeZone;
                 node.F(timeZoneNode);
             }
 
             if (this.DtStamp != null)
             {
                 HP dtStampNode = new HP(1041);
-                dtStampNode.set_C(this.DtStamp);
+                dtStampNode.C = this.DtStamp;
                 node.F(dtStampNode);
             }
 
             if (this.StartTime != null)
             {
                 HP startTimeNode = new HP(1063);
-                startTimeNode.set_C(this.StartTime);
+                startTimeNode.C = this.StartTime;
                 node.F(startTimeNode);
             }
 
             if (this.Subject != null)
             {
                 HP subjectNode = new HP(1062);
-                subjectNode.set_C(this.Subject);
+                subjectNode.C = this.Subject;
                 node.F(subjectNode);
             }
 
             if (this.Uid != null)
             {
                 HP uidNode = new HP(1064);
-                uidNode.set_C(this.Uid);
+                uidNode.C = this.Uid;
                 node.F(uidNode);
             }
 
             if (this.OrganizerName != null)
             {
                 HP organizerNameNode = new HP(1050);
-                organizerNameNode.set_C(this.OrganizerName);
+                organizerNameNode.C = this.OrganizerName;
                 node.F(organizerNameNode);
             }
 
             if (this.OrganizerEmail != null)
             {
                 HP organizerEmailNode = new HP(1049);
-                organizerEmailNode.set_C(this.OrganizerEmail);
+                organizerEmailNode.C = this.OrganizerEmail;
                 node.F(organizerEmailNode);
             }
 
             if (this.Attendees != null)
             {
-                node.F(this.Attendees.A());
+                node.F(this.Attendees.ToNode());
             }
 
             if (this.Location != null)
             {
                 HP locationNode = new HP(1047);
-                locationNode.set_C(this.Location);
+                locationNode.C = this.Location;
                 node.F(locationNode);
             }
 
             if (this.EndTime != null)
             {
                 HP endTimeNode = new HP(1042);
-                endTimeNode.set_C(this.EndTime);
+                endTimeNode.C = this.EndTime;
                 node.F(endTimeNode);
             }
 
             if (this.Recurrence != null)
             {
-                node.F(this.Recurrence.A());
+                node.F(this.Recurrence.ToElement());
             }
 
             if (this.Body != null)
@@ -210,7 +210,7 @@ namespace A
 
             if (this.Categories != null)
             {
-                node.F(this.Categories.A());
+                node.F(this.Categories.ToElement());
             }
 
             // Numeric fields are written with the invariant culture, so the text does not depend
@@ -218,47 +218,47 @@ namespace A
             if (this.Sensitivity.HasValue != false)
             {
                 HP sensitivityNode = new HP(1061);
-                sensitivityNode.set_C(this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture));
+                sensitivityNode.C = this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(sensitivityNode);
             }
 
             if (this.BusyStatus.HasValue != false)
             {
                 HP busyStatusNode = new HP(1037);
-                busyStatusNode.set_C(this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture));
+                busyStatusNode.C = this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(busyStatusNode);
             }
 
             if (this.AllDayEvent.HasValue != false)
             {
                 HP allDayEventNode = new HP(1030);
-                allDayEventNode.set_C(this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture));
+                allDayEventNode.C = this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(allDayEventNode);
             }
 
             if (this.Reminder.HasValue != false)
             {
                 HP reminderNode = new HP(1060);
-                reminderNode.set_C(this.Reminder.Value.ToString(CultureInfo.InvariantCulture));
+                reminderNode.C = this.Reminder.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(reminderNode);
             }
 
             if (this.Exceptions != null)
             {
-                node.F(this.Exceptions.A());
+                node.F(this.Exceptions.ToMessage());
             }
 
             if (this.MeetingStatus.HasValue != false)
             {
                 HP meetingStatusNode = new HP(1048);
-                meetingStatusNode.set_C(this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture));
+                meetingStatusNode.C = this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(meetingStatusNode);
             }
 
             if (this.NativeBodyType.HasValue != false)
             {
                 HP nativeBodyTypeNode = new HP(4374);
-                nativeBodyTypeNode.set_C(this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture));
+                nativeBodyTypeNode.C = this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(nativeBodyTypeNode);
             }
 
@@ -768,31 +768,31 @@ namespace A
         /// </summary>
         internal BodyData(HP node)
         {
-            foreach (HP child in node.get_H())
+            foreach (HP child in node.H)
             {
-                switch (child.get_A())
+                switch (child.A)
                 {
                     case 4358:
-                        this.Type = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        this.Type = child.C == null ? new uint?() : uint.Parse(child.C);
                         break;
                     case 4364:
-                        this.EstimatedDataSize = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        this.EstimatedDataSize = child.C == null ? new uint?() : uint.Parse(child.C);
                         break;
                     case 4365:
                         // Only integer text equal to 0 gives false. Missing text, and any other
                         // integer such as 1 or 2, give true; non-integer text throws
                         // FormatException. Unlike the other fields, missing text never leaves this
                         // null.
-                        this.Truncated = !(child.get_C() != null && Int32.Parse(child.get_C()) == 0);
+                        this.Truncated = !(child.C != null && Int32.Parse(child.C) == 0);
                         break;
                     case 4363:
-                        this.Data = child.get_C();
+                        this.Data = child.C;
                         break;
                     case 5137:
-                        this.Part = child.get_C() == null ? new uint?() : uint.Parse(child.get_C());
+                        this.Part = child.C == null ? new uint?() : uint.Parse(child.C);
                         break;
                     case 4376:
-                        this.Preview = child.get_C();
+                        this.Preview = child.C;
                         break;
                 }
             }
@@ -812,14 +812,14 @@ namespace A
             if (this.Type.HasValue != false)
             {
                 HP typeNode = new HP(4358);
-                typeNode.set_C(this.Type.Value.ToString(CultureInfo.InvariantCulture));
+                typeNode.C = this.Type.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(typeNode);
             }
 
             if (this.EstimatedDataSize.HasValue != false)
             {
                 HP sizeNode = new HP(4364);
-                sizeNode.set_C(this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture));
+                sizeNode.C = this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(sizeNode);
             }
 
@@ -828,28 +828,28 @@ namespace A
                 HP truncatedNode = new HP(4365);
                 // Reading turns only an integer 0 into false, so the text written for false must
                 // parse as 0 for the value to survive a round trip.
-                truncatedNode.set_C(this.Truncated.Value == true ? AR.A(42) : AR.A(39));
+                truncatedNode.C = this.Truncated.Value == true ? AR.A(42) : AR.A(39);
                 node.F(truncatedNode);
             }
 
             if (this.Data != null)
             {
                 HP dataNode = new HP(4363);
-                dataNode.set_C(this.Data);
+                dataNode.C = this.Data;
                 node.F(dataNode);
             }
 
             if (this.Part.HasValue != false)
             {
                 HP partNode = new HP(5137);
-                partNode.set_C(this.Part.Value.ToString(CultureInfo.InvariantCulture));
+                partNode.C = this.Part.Value.ToString(CultureInfo.InvariantCulture);
                 node.F(partNode);
             }
 
             if (this.Preview != null)
             {
                 HP previewNode = new HP(4376);
-                previewNode.set_C(this.Preview);
+                previewNode.C = this.Preview;
                 node.F(previewNode);
             }
 

@@ -347,7 +347,7 @@ namespace A
 			// is, with no extra wrapper from this method.
 			if (Body != null)
 			{
-				d.F(Body.A());
+				d.F(Body.ToItem());
 			}
 
 			if (WebPage != null)
@@ -359,7 +359,7 @@ namespace A
 
 			if (Children != null)
 			{
-				d.F(Children.A());
+				d.F(Children.ToItem());
 			}
 
 			if (BusinessAddressCountry != null)
@@ -653,7 +653,7 @@ namespace A
 			// CompareTo handle it near the start.
 			if (Categories != null)
 			{
-				d.F(Categories.A());
+				d.F(Categories.ToItem());
 			}
 
 			if (Picture != null)

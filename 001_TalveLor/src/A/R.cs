@@ -18,15 +18,15 @@ namespace A
         /// </summary>
         internal R(HP item)
         {
-            foreach(HP ol in item.get_H())
+            foreach(HP ol in item.H)
             {
-                switch(ol.get_A())
+                switch(ol.A)
                 {
                     case 278:
                     {
                         if(Categories == null)
                             Categories = new List<string>();
-                        Categories.Add(ol.get_C());
+                        Categories.Add(ol.C);
                         break;
                     }
                 }
@@ -49,7 +49,7 @@ namespace A
                 foreach(var name in Categories)
                 {
                     HP subItem = new HP(278);
-                    subItem.set_C(name);
+                    subItem.C = name;
                     item.F(subItem);
                 }
             }

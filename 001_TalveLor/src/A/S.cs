@@ -18,15 +18,15 @@ namespace A
         /// </summary>
         internal S(HP item)
         {
-            foreach(HP ol in item.get_H())
+            foreach(HP ol in item.H)
             {
-                switch(ol.get_A())
+                switch(ol.A)
                 {
                     case 280:
                     {
                         if(Children == null)
                             Children = new List<string>();
-                        Children.Add(ol.get_C());
+                        Children.Add(ol.C);
                         break;
                     }
                 }
@@ -49,7 +49,7 @@ namespace A
                 foreach(var name in Children)
                 {
                     HP subItem = new HP(280);
-                    subItem.set_C(name);
+                    subItem.C = name;
                     item.F(subItem);
                 }
             }

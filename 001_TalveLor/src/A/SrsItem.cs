@@ -136,7 +136,7 @@ namespace A {
             // tag 1031, the tag the constructor dispatches on; a node with any other tag is
             // skipped on read.
             if (field1031 != null) {
-                node.F(field1031.A());
+                node.F(field1031.ToNode());
             }
             if (field1047 != null) {
                 var child = new HP(1047);
@@ -150,10 +150,10 @@ namespace A {
             }
             // The same tag rule holds here for 4362 and below for 1038.
             if (field4362 != null) {
-                node.F(field4362.A());
+                node.F(field4362.ToItem());
             }
             if (field1038 != null) {
-                node.F(field1038.A());
+                node.F(field1038.ToElement());
             }
             if (field1061.HasValue) {
                 var child = new HP(1061);

@@ -22,40 +22,40 @@ namespace A
         /// </summary>
         internal T(HP item)
         {
-            foreach(HP ol in item.get_H())
+            foreach(HP ol in item.H)
             {
-                switch(ol.get_A())
+                switch(ol.A)
                 {
                     case 4358:
                     {
-                        Type = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        Type = ol.C != null ? uint.Parse(ol.C) : new uint?();
                         continue;
                     }
                     case 4364:
                     {
-                        EstimatedDataSize = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        EstimatedDataSize = ol.C != null ? uint.Parse(ol.C) : new uint?();
                         continue;
                     }
                     case 4365:
                     {
                         // A tag without text counts as truncated, and any non-zero integer means
                         // true.
-                        Truncated = ol.get_C() == null || Int32.Parse(ol.get_C()) != 0;
+                        Truncated = ol.C == null || Int32.Parse(ol.C) != 0;
                         continue;
                     }
                     case 4363:
                     {
-                        Data = ol.get_C();
+                        Data = ol.C;
                         continue;
                     }
                     case 5137:
                     {
-                        Part = ol.get_C() != null ? uint.Parse(ol.get_C()) : new uint?();
+                        Part = ol.C != null ? uint.Parse(ol.C) : new uint?();
                         continue;
                     }
                     case 4376:
                     {
-                        Preview = ol.get_C();
+                        Preview = ol.C;
                         continue;
                     }
                 }
@@ -77,37 +77,37 @@ namespace A
             if(Type.HasValue)
             {
                 HP subItem = new HP(4358);
-                subItem.set_C(Type.Value.ToString(CultureInfo.InvariantCulture));
+                subItem.C = Type.Value.ToString(CultureInfo.InvariantCulture);
                 item.F(subItem);
             }
             if(EstimatedDataSize.HasValue)
             {
                 HP subItem = new HP(4364);
-                subItem.set_C(EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture));
+                subItem.C = EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
                 item.F(subItem);
             }
             if(Truncated.HasValue)
             {
                 HP subItem = new HP(4365);
-                subItem.set_C(Truncated.Value ? "1" : "0");
+                subItem.C = Truncated.Value ? "1" : "0";
                 item.F(subItem);
             }
             if(Data != null)
             {
                 HP subItem = new HP(4363);
-                subItem.set_C(Data);
+                subItem.C = Data;
                 item.F(subItem);
             }
             if(Part.HasValue)
             {
                 HP subItem = new HP(5137);
-                subItem.set_C(Part.Value.ToString(CultureInfo.InvariantCulture));
+                subItem.C = Part.Value.ToString(CultureInfo.InvariantCulture);
                 item.F(subItem);
             }
             if(Preview != null)
             {
                 HP subItem = new HP(4376);
-                subItem.set_C(Preview);
+                subItem.C = Preview;
                 item.F(subItem);
             }
             return item;

@@ -17,9 +17,9 @@ namespace A
         /// </summary>
         internal TaggedItemList(HP node)
         {
-            foreach (HP child in node.get_H())
+            foreach (HP child in node.H)
             {
-                if (child.get_A() != 1032) { continue; }
+                if (child.A != 1032) { continue; }
                 if (Items == null) { Items = new List<BB>(); }
                 Items.Add(new BB(child));
             }
@@ -41,7 +41,7 @@ namespace A
             {
                 foreach (BB item in Items)
                 {
-                    node.F(item.A());
+                    node.F(item.ToElement());
                 }
             }
             return node;

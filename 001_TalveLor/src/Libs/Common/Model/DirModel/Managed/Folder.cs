@@ -2,9 +2,7 @@ using System;
 using System.Globalization;
 using Libs.Common;
 using Libs.Common.Model;
-using Libs.Common.Model.KeywoldsModel;
 using Libs.Common.Model.DirModel;
-using Libs.Common.Model.FileModel;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -33,9 +31,9 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             // Child order does not matter when reading. A repeated tag overwrites the earlier
             // value, so the last occurrence wins, and unlisted tags are ignored.
-            foreach (HP node in d.get_H())
+            foreach (HP node in d.H)
             {
-                switch (node.get_A())
+                switch (node.A)
                 {
                     // These tags are accepted but dropped at this level. 2313 is also the tag
                     // Settings reads for each path inside its own node.
@@ -51,7 +49,7 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2328:
                     case 2329:
                     case 2330: break;
-                    case 2336: this.OfficialPath = node.get_C(); break;
+                    case 2336: this.OfficialPath = node.C; break;
                     // Identity.A() emits a node tagged 4362, so a written Folder rebuilds its
                     // Identity through this case.
                     case 4362: this.Identity = new Model.DirModel.Managed.Identity(node); break;
@@ -59,17 +57,17 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2312: this.Settings = new Model.DirModel.Managed.Settings(node); break;
                     // A missing value leaves the field null. byte.Parse throws on text that is not
                     // a number or is above 255; tags 2318, 2331 and 2333 follow the same rule.
-                    case 2314: this.CompilePF = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
-                    case 2315: this.GenericPathType = node.get_C(); break;
-                    case 2316: this.SyncToRDevUUID = node.get_C(); break;
-                    case 2318: this.SharingStatus = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
+                    case 2314: this.CompilePF = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
+                    case 2315: this.GenericPathType = node.C; break;
+                    case 2316: this.SyncToRDevUUID = node.C; break;
+                    case 2318: this.SharingStatus = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
                     case 2319: this.Options = new M(node); break;
-                    case 2331: this.FSWatcherChangeTypes = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
-                    case 2332: this.SyncToLocalPath = node.get_C(); break;
-                    case 2333: this.SyncStatus = (node.get_C() != null) ? (Byte?)byte.Parse(node.get_C()) : null; break;
-                    case 2334: this.LoginUsername = node.get_C(); break;
-                    case 2317: this.NewOfficialPath = node.get_C(); break;
-                    case 2335: this.ParentFolderPath = node.get_C(); break;
+                    case 2331: this.FSWatcherChangeTypes = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
+                    case 2332: this.SyncToLocalPath = node.C; break;
+                    case 2333: this.SyncStatus = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
+                    case 2334: this.LoginUsername = node.C; break;
+                    case 2317: this.NewOfficialPath = node.C; break;
+                    case 2335: this.ParentFolderPath = node.C; break;
                 }
             }
         }
@@ -90,29 +88,29 @@ namespace Libs.Common.Model.DirModel.Managed
             HP d = new HP(29);
             if (this.Identity != null) { d.F(this.Identity.A()); }
             if (this.OfficialPath != null)
-            { HP _ = new HP(2336); _.set_C(this.OfficialPath); d.F(_); }
+            { HP _ = new HP(2336); _.C = this.OfficialPath; d.F(_); }
             if (this.SharingStatus != null)
-            { HP _ = new HP(2318); _.set_C(this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(2318); _.C = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.Settings != null) { d.F(this.Settings.A()); }
             if (this.ParentFolderPath != null)
-            { HP _ = new HP(2335); _.set_C(this.ParentFolderPath); d.F(_); }
+            { HP _ = new HP(2335); _.C = this.ParentFolderPath; d.F(_); }
             if (this.LoginUsername != null)
-            { HP _ = new HP(2334); _.set_C(this.LoginUsername); d.F(_); }
+            { HP _ = new HP(2334); _.C = this.LoginUsername; d.F(_); }
             if (this.NewOfficialPath != null)
-            { HP _ = new HP(2317); _.set_C(this.NewOfficialPath); d.F(_); }
+            { HP _ = new HP(2317); _.C = this.NewOfficialPath; d.F(_); }
             if (this.SyncToRDevUUID != null)
-            { HP _ = new HP(2316); _.set_C(this.SyncToRDevUUID); d.F(_); }
-            if (this.Options != null) { d.F(this.Options.A()); }
+            { HP _ = new HP(2316); _.C = this.SyncToRDevUUID; d.F(_); }
+            if (this.Options != null) { d.F(this.Options.ToNode()); }
             if (this.CompilePF != null)
-            { HP _ = new HP(2314); _.set_C(this.CompilePF.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(2314); _.C = this.CompilePF.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.GenericPathType != null)
-            { HP _ = new HP(2315); _.set_C(this.GenericPathType); d.F(_); }
+            { HP _ = new HP(2315); _.C = this.GenericPathType; d.F(_); }
             if (this.SyncStatus != null)
-            { HP _ = new HP(2333); _.set_C(this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(2333); _.C = this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.SyncToLocalPath != null)
-            { HP _ = new HP(2332); _.set_C(this.SyncToLocalPath); d.F(_); }
+            { HP _ = new HP(2332); _.C = this.SyncToLocalPath; d.F(_); }
             if (this.FSWatcherChangeTypes != null)
-            { HP _ = new HP(2331); _.set_C(this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(2331); _.C = this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
 
             return d;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Libs.Common;
 using Libs.Common.Model;
-using Libs.Common.Model.KeywoldsModel;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -22,20 +21,20 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             // Child order does not matter, a repeated tag keeps the last value, and unlisted tags
             // are ignored.
-            foreach (HP node in d.get_H())
+            foreach (HP node in d.H)
             {
-                switch (node.get_A())
+                switch (node.A)
                 {
                     // uint.Parse throws on negative text or on values above 4294967295. Tags 4364
                     // and 5137 follow the same rule.
-                    case 4358: Id = (node.get_C() != null) ? (UInt32?)uint.Parse(node.get_C()) : null; break;
-                    case 4364: Revision = (node.get_C() != null) ? (UInt32?)uint.Parse(node.get_C()) : null; break;
+                    case 4358: Id = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
+                    case 4364: Revision = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
                     // Once this tag is seen, IsEnabled is never null. A missing value counts as
                     // true, any nonzero integer is true, and int.Parse throws on non-numeric text.
-                    case 4365: IsEnabled = (node.get_C() == null || int.Parse(node.get_C()) != 0) ? true : false; break;
-                    case 4363: ComponentID = node.get_C(); break;
-                    case 5137: Increment = (node.get_C() != null) ? (UInt32?)uint.Parse(node.get_C()) : null; break;
-                    case 4376: Comment = node.get_C(); break;
+                    case 4365: IsEnabled = (node.C == null || int.Parse(node.C) != 0) ? true : false; break;
+                    case 4363: ComponentID = node.C; break;
+                    case 5137: Increment = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
+                    case 4376: Comment = node.C; break;
                 }
             }
 
@@ -52,17 +51,17 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             HP d = new HP(4362);
             if (this.Id != null)
-            { HP _ = new HP(4358); _.set_C(this.Id.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(4358); _.C = this.Id.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.Revision != null)
-            { HP _ = new HP(4364); _.set_C(this.Revision.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(4364); _.C = this.Revision.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.IsEnabled != null)
-            { HP _ = new HP(4365); _.set_C(this.IsEnabled.Value ? AR.A(42) : AR.A(39)); d.F(_); }
+            { HP _ = new HP(4365); _.C = this.IsEnabled.Value ? AR.A(42) : AR.A(39); d.F(_); }
             if (this.ComponentID != null)
-            { HP _ = new HP(4363); _.set_C(this.ComponentID); d.F(_); }
+            { HP _ = new HP(4363); _.C = this.ComponentID; d.F(_); }
             if (this.Increment != null)
-            { HP _ = new HP(5137); _.set_C(this.Increment.Value.ToString(CultureInfo.InvariantCulture)); d.F(_); }
+            { HP _ = new HP(5137); _.C = this.Increment.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
             if (this.Comment != null)
-            { HP _ = new HP(4376); _.set_C(this.Comment); d.F(_); }
+            { HP _ = new HP(4376); _.C = this.Comment; d.F(_); }
 
             return d;
         }

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Libs.Common;
 using Libs.Common.Model;
-using Libs.Common.Model.KeywoldsModel;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -18,14 +17,14 @@ namespace Libs.Common.Model.DirModel.Managed
 
         internal Settings(HP d)
         {
-            foreach (HP node in d.get_H())
+            foreach (HP node in d.H)
             {
-                if (node.get_A() == 2313)
+                if (node.A == 2313)
                 {
                     // Paths stays null when no 2313 child exists, which A() and CompareTo treat
                     // differently from an empty list. Null path values are kept.
                     if (Paths == null) { Paths = new List<String>(); }
-                    Paths.Add(node.get_C());
+                    Paths.Add(node.C);
                 }
             }
         }
@@ -39,7 +38,7 @@ namespace Libs.Common.Model.DirModel.Managed
             if (this.Paths != null)
             {
                 foreach (String path in this.Paths)
-                { HP _ = new HP(2313); _.set_C(path); d.F(_); }
+                { HP _ = new HP(2313); _.C = path; d.F(_); }
             }
             return d;
         }
