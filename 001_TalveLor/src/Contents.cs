@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Threading;
+using TalveLor.Common.DatabaseUtil;
 internal static class Contents {
   private static SQLiteConnection dbCon = null; // connection to sync state database
   private static long prereserve = -1;  // last Id handed out, -1 if unset
@@ -19,7 +20,7 @@ internal static class Contents {
       prereserve = (DBNull.Value.Equals(result)) ? -1 : long.Parse(result.ToString());
     }
     // BlobDat shares this connection, so link targets live in the same database as Contents.
-    BlobDat.Initialize(dbCon);
+    SqliteDatabaseUtil.SetConn(dbCon);
   }
   // bump count of references to sourceId; return number of rows updated
   internal static int AddContentRef(DBIO dbIO, long sourceId) {
@@ -83,10 +84,10 @@ internal static class Contents {
       dbCmd.Parameters.Add(new SQLiteParameter("contentHome", contentHome));
       dbCmd.Parameters.Add(new SQLiteParameter("contentHash", contentHash));
       using (var dbRdr = dbCmd.ExecuteReader()) {
-        var idList = new List<Tuple<long, long> >();
+        var idList = new List<Tuple<long, string> >();
         while (dbRdr.Read()) {
           var sourceIdVal = dbRdr.GetInt64(0);
-          var secondVal = dbRdr.GetInt64(1);
+          var secondVal = (!dbRdr.IsDBNull(1)) ? dbRdr.GetString(1) : null;
           idList.Add(Tuple.Create(sourceIdVal, secondVal));
         }
 
@@ -99,7 +100,7 @@ internal static class Contents {
         // Every match is logged, so a single normal hit also writes one "Duplicate Id" line.
         for (int n = 0; n < idList.Count; n++) {
           Console.WriteLine(string.Concat(DateTime.Now.ToString(), " ", Thread.CurrentThread.ManagedThreadId.ToString(), " Duplicate Id ", idList[n].Item1.ToString(),
-                                          " ", contentHome, " ", idList[n].Item2.ToString(), " files ", contentHash.ToString(), " ", contentSize.ToString(),
+                                          " ", contentHome, " ", idList[n].Item2, " files ", contentHash.ToString(), " ", contentSize.ToString(),
                                           " ", contentKey));
         }
       }
@@ -154,7 +155,7 @@ internal static class Contents {
                                                        "AND KeyB=@contentKeyHash ",
                                                        "AND KeyC=@contentKey ",
                                                        "AND KeyD=@contentSize ",
-                                                       "AND KeyE=@contentHash ",
+                                                       "AND KeyF=@contentHash ",
                                                        "AND NOT IsCompleted"), dbCon)) {
       // FinishAddContent binds contentSize and keyVal to the same placeholders as this SELECT;
       // change both together or the deferred update misses the rows found here.
@@ -209,7 +210,7 @@ internal static class Contents {
                                         long keyVal, long contentSize, long contentHash) {
     using (var dbCmd = new SQLiteCommand(string.Concat("UPDATE Contents SET RefCount=RefCount+1 WHERE KeyA=@keyVal ",
                                                        "AND KeyB=@contentKeyHash AND KeyC=@contentKey AND KeyD=@contentSize ",
-                                                       "AND KeyE=@contentHash AND NOT IsCompleted"), dbCon)) {
+                                                       "AND KeyF=@contentHash AND NOT IsCompleted"), dbCon)) {
       dbCmd.Parameters.Add(new SQLiteParameter("keyVal", contentSize));
       dbCmd.Parameters.Add(new SQLiteParameter("contentKeyHash", contentKeyHash));
       dbCmd.Parameters.Add(new SQLiteParameter("contentKey", contentKey));
@@ -267,7 +268,7 @@ internal static class Contents {
       // Pieces are stored after the row under newId, the same Id the row was given.
       if (appData != null && appData.Links != null && appData.Links.linkTargetPieces != null) {
         foreach (string piece in appData.Links.linkTargetPieces) {
-          BlobDat.AddLinkTarget(piece, newId);
+          SqliteDatabaseUtil.InsertDirPath(piece, newId);
         }
       }
       Console.WriteLine(string.Concat(DateTime.Now.ToString(), " ", Thread.CurrentThread.ManagedThreadId.ToString(), AR.A(5277), newId.ToString(),
@@ -301,12 +302,14 @@ internal static class Contents {
                               "AND SourceAttributes IS NOT NULL ",
                               "AND ContentPath IS NOT NULL ",
                               "AND CopiedTime IS NOT NULL ",
+                              "AND Id!=@exceptId ",
                               "AND IsCompleted");
     } else {
       cmdText = string.Concat("SELECT Id FROM Contents ",
                               "WHERE SourcePathHash=@pathHash ",
                               "AND SourcePath=@sourcePath ",
                               "AND SourceModTime=@sourceModTime ",
+                              "AND Id!=@exceptId ",
                               "AND IsCompleted");
     }
     using (var dbCmd = new SQLiteCommand(cmdText, dbCon)) {
@@ -330,10 +333,9 @@ internal static class Contents {
   /// </summary>
   internal static List<ManifestNode> ForeachActiveBySource(long ageFlag) {
     var result = new List<ManifestNode>();
-    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourcePath, SourcePathHash, ContentPath, ",
-                                                                   "ContentAttributesValid, ContentAttributes, ContentFindKey, ContentSize, ContentHash, ",
-                                                                   "LinksValid, RefCount, AgeFlag, SizeToFree, ",
-                                                                   "CopiedTime, CopiedAttributesValid, CopiedAttributes, CopiedMethod, SourceModTime, ForceCopy ",
+    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourceModTime, SourceAttributesPresent, SourceTarget, ",
+                                                                   "SourceLength, SourceAltName, SourcePath, ContentHome, RelPath, ",
+                                                                   "LinksValid, ModTime, EntryId, ActionIfKnown, Id ",
                                          "FROM Contents ",
                                          "WHERE AgeFlag>=@ageFlag AND IsCompleted AND SourcePath IS NOT NULL"), dbCon)) {
       dbCmd.Parameters.Add(new SQLiteParameter("ageFlag", ageFlag));
@@ -365,7 +367,7 @@ internal static class Contents {
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
             // One BlobDat lookup per linked row, made while this reader is still open.
-            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
+            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
           }
           result.Add(mn);
         }
@@ -388,10 +390,9 @@ internal static class Contents {
       // SourceKey text.
       keyPathHash = 31 * keyPathHash + c;
     }
-    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourcePath, SourcePathHash, ContentPath, ",
-                                                       "ContentAttributesValid, ContentAttributes, ContentFindKey, ContentSize, ContentHash, ",
-                                                       "LinksValid, RefCount, AgeFlag, SizeToFree, ",
-                                                       "CopiedTime, CopiedAttributesValid, CopiedAttributes, CopiedMethod, SourceModTime, Id, SourceKey ",
+    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourceModTime, SourceAttributesPresent, SourceTarget, ",
+                                                       "SourceLength, SourceAltName, SourcePath, ContentHome, RelPath, ",
+                                                       "LinksValid, ModTime, EntryId, ActionIfKnown, Id ",
                                                        "FROM Contents ",
                                                        "WHERE SourceKeyHash=@pathHash ",
                                                        "AND SourceKey=@keyPath ",
@@ -428,7 +429,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
+            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
           }
           result.Add(mn);
         }
@@ -444,10 +445,9 @@ internal static class Contents {
   internal static List<ManifestNode> GetChangedContents(DBIO dbIO, long ageFlag, long modTime, string root) {
     dbIO.contentGetChangedContents.StartOrWait();
     var result = new List<ManifestNode>();
-    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourcePath, SourcePathHash, ContentPath, ",
-                                         "ContentAttributesValid, ContentAttributes, ContentFindKey, ContentSize, ContentHash, ",
-                                         "LinksValid, RefCount, AgeFlag, SizeToFree, ",
-                                         "CopiedTime, CopiedAttributesValid, CopiedAttributes, CopiedMethod, SourceModTime ",
+    using (var dbCmd = new SQLiteCommand(string.Concat("SELECT SourceAttributesValid, SourceAttributes, SourceModTime, SourceAttributesPresent, SourceTarget, ",
+                                         "SourceLength, SourceAltName, SourcePath, ContentHome, RelPath, ",
+                                         "LinksValid, ModTime, EntryId, ActionIfKnown, Id ",
                                          "FROM Contents ",
                                          "WHERE SourceModTime>@modTime AND AgeFlag=@ageFlag AND SourcePath LIKE @root "), dbCon)) {
       dbCmd.Parameters.Add(new SQLiteParameter("modTime", modTime));
@@ -481,7 +481,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
+            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
           }
           result.Add(mn);
         }
@@ -526,7 +526,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
+            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
           }
           result.Add(mn);
         }

@@ -8,7 +8,7 @@ namespace A
         /// Attendee details that round-trip through a child list. CompareTo returns 0 only when all
         /// four fields match, so a nonzero result means a change.
         /// </summary>
-        internal sealed class CalendarAttendee : IComparable<CalendarAttendee>
+        internal sealed partial class CalendarAttendee : IComparable<CalendarAttendee>
         {
             internal string Email;
             internal string Name;
@@ -215,7 +215,7 @@ namespace A
         /// Category names that round-trip through a list of 1039 children. Their order is ignored
         /// when comparing.
         /// </summary>
-        internal sealed class CalendarCategories : IComparable<CalendarCategories>
+        internal sealed partial class CalendarCategories : IComparable<CalendarCategories>
         {
             internal List<string> Items;
 

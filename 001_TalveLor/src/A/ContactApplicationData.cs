@@ -8,7 +8,7 @@ namespace A
 	/// exactly one tag. The constructor reads the fields, A() writes them, and CompareTo orders two
 	/// instances so that a result of 0 means no stored field differs.
 	/// </summary>
-	internal sealed class ContactApplicationData :
+	internal sealed partial class ContactApplicationData :
 		KN,
 		IComparable<ContactApplicationData>
 	{

@@ -3,6 +3,7 @@ using System;
 using System.Data.SQLite;
 using System.Collections.Generic;
 using System.Threading;
+using TalveLor.Common.DatabaseUtil;
 
 
 //  This contains routines that access the database
@@ -46,7 +47,7 @@ namespace A
             }
 
             // This runs only after both Db and the counter are set.
-            P.A(Db);
+            SqliteDatabaseUtil.SetConn(Db);
         }
 
         internal static int DeleteAllFolderEntries(XK xk, long idOfEnclFolder)
@@ -332,7 +333,7 @@ namespace A
             if (appData != null && appData.af != null && appData.af.aq != null)
             {
                 foreach (var dataBlock in appData.af.aq)
-                    P.C(dataBlock, maxEntryId);
+                    SqliteDatabaseUtil.InsertDirPath(dataBlock, maxEntryId);
             }
 
             Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
@@ -474,7 +475,7 @@ namespace A
                         {
                             // aq is refilled only when column 8 marked af present, and it is keyed
                             // by the id from column 37.
-                            appData.af.aq = P.D(n);
+                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -569,7 +570,7 @@ namespace A
 
                         if ((appData != null) && (appData.af != null))
                         {
-                            appData.af.aq = P.D(n);
+                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -658,7 +659,7 @@ namespace A
 
                         if ((appData != null) && (appData.af != null))
                         {
-                            appData.af.aq = P.D(n);
+                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -743,7 +744,7 @@ namespace A
 
                         if ((appData != null) && (appData.af != null))
                         {
-                            appData.af.aq = P.D(n);
+                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);

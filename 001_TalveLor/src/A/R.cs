@@ -8,7 +8,7 @@ namespace A
     /// Category list of a 277 item, ordered by content so that the order of names in the list does
     /// not matter.
     /// </summary>
-    internal sealed class R : IComparable<R>
+    internal sealed partial class R : IComparable<R>
     {
         internal List<string> Categories;
 

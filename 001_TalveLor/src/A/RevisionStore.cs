@@ -36,8 +36,8 @@ namespace A
             }
 
             // These receive the same connection, after this store's counter is loaded.
-            NB.A(_db);
-            OB.A(_db);
+            SummaryStore.Init(_db);
+            TagStore.Init(_db);
         }
 
         /// <summary>
@@ -116,12 +116,12 @@ namespace A
                     if (revision.df != null)
                         if (revision.df.cu != null)
                             foreach (var record in revision.df.cu)
-                                NB.C(record, seq);
+                                SummaryStore.Create(record, seq);
 
                     if (revision.dj != null)
                         if (revision.dj.cy != null)
                             foreach (var record in revision.dj.cy)
-                                OB.C(record, seq);
+                                TagStore.Create(record, seq);
                 }
 
                 // The result reports only the revision row. Child inserts do not affect it.
@@ -210,10 +210,10 @@ namespace A
                         var seq = rdr.GetInt64(38);
 
                         if (record != null && record.df != null)
-                            record.df.cu = NB.D(seq);
+                            record.df.cu = SummaryStore.Read(seq);
 
                         if (record != null && record.dj != null)
-                            record.dj.cy = OB.D(seq);
+                            record.dj.cy = TagStore.Read(seq);
 
                         list.Add(record);
                     }

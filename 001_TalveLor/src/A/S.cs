@@ -8,7 +8,7 @@ namespace A
     /// Child list of a 279 item, ordered by content so that the order of names in the list does not
     /// matter.
     /// </summary>
-    internal sealed class S : IComparable<S>
+    internal sealed partial class S : IComparable<S>
     {
         internal List<string> Children;
 

@@ -7,7 +7,7 @@ namespace A {
     /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent. A()
     /// leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
-    internal sealed class SrsItem : IComparable<SrsItem> {
+    internal sealed partial class SrsItem : IComparable<SrsItem> {
         internal AB field1031;
         internal Byte? field1045;
         internal String field1046;

@@ -7,7 +7,7 @@ namespace A {
     /// Text-only nested block of a record, carried under tag 4384. Every field is a string, and
     /// null means the tag was absent.
     /// </summary>
-    internal sealed class SrsItemDetails : IComparable<SrsItemDetails> {
+    internal sealed partial class SrsItemDetails : IComparable<SrsItemDetails> {
         internal String field4393;
         internal String field4394;
         internal String field4395;

@@ -7,7 +7,7 @@ namespace A
     /// Message body record held as optional fields, each mapped to one child tag. Absent fields
     /// stay null and are not written back.
     /// </summary>
-    internal sealed class T : IComparable<T>
+    internal sealed partial class T : IComparable<T>
     {
         internal uint? Type;
         internal uint? EstimatedDataSize;

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace A
 {
-    internal sealed class TaggedItemList : IComparable<TaggedItemList>
+    internal sealed partial class TaggedItemList : IComparable<TaggedItemList>
     {
         #region Property
         internal List<BB> Items;

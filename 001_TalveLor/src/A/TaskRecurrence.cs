@@ -8,7 +8,7 @@ namespace A
     /// the reading constructor leaves it null, ToNode leaves it out, and CompareTo sorts it ahead
     /// of any value.
     /// </summary>
-    internal sealed class TaskRecurrence : IComparable<TaskRecurrence>
+    internal sealed partial class TaskRecurrence : IComparable<TaskRecurrence>
     {
         internal byte? RecurrenceType, DayOfMonth, WeekOfMonth, MonthOfYear, Regenerate, DeadOccur, CalendarType, IsLeapMonth, FirstDayOfWeek;
         internal string Start, Until;

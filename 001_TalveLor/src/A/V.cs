@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data.SQLite;
+using TalveLor;
+using TalveLor.Common.DatabaseUtil;
 
 namespace A
 {
@@ -29,9 +31,9 @@ namespace A
         static internal void A(SQLiteConnection dbConnection)
         {
             connection = dbConnection;
-            // The counter starts at the row count. With 5 rows it becomes 5, and the first call to
-            // H draws 6.
-            using (var cmd = new SQLiteCommand("SELECT count(*) FROM DirSync", connection))
+            // The counter starts at the largest DirId, so ids stay unique after deletes. With a
+            // largest DirId of 5, the first call to H draws 6.
+            using (var cmd = new SQLiteCommand("SELECT MAX(DirId) FROM DirSync", connection))
             {
                 var result = cmd.ExecuteScalar();
                 // The DBNull branch leaves the counter at -1, so the first id drawn would then be
@@ -41,8 +43,8 @@ namespace A
 
             // W and X are called only after the counter is seeded, and they receive the same
             // connection.
-            W.A(connection);
-            X.A(connection);
+            NoteAuthorData.Connect(connection);
+            SqliteDatabaseUtil.SetConn(connection);
         }
 
         /// <summary>
@@ -277,6 +279,8 @@ namespace A
             using (var cmd = new SQLiteCommand("UPDATE DirSync SET Dir = @NewDir, DirHash = @NewDirHash, ModTime = @NewModTime WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId = @ObjectId", connection))
             {
                 cmd.Parameters.Add(new SQLiteParameter("@NewModTime", newModTime));
+                cmd.Parameters.Add(new SQLiteParameter("@NewDir", dir));
+                cmd.Parameters.Add(new SQLiteParameter("@NewDirHash", dirHash));
                 cmd.Parameters.Add(new SQLiteParameter("@DirHash", dirHash));
                 cmd.Parameters.Add(new SQLiteParameter("@Dir", dir));
                 cmd.Parameters.Add(new SQLiteParameter("@ModTime", modTime));
@@ -311,8 +315,8 @@ namespace A
             // id drawn for an insert that fails is not handed out again.
             long newDirId = System.Threading.Interlocked.Increment(ref lastDirId);
 
-            using (var cmd = new SQLiteCommand("INSERT INTO DirSync (DirId, ObjectId, Dir, DirHash, ObjectName, ModTime, IntRevRecyclePath, IntCloudJoinLuids, IsFakeJoinLuid, IsSpecificITunes, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNew, ModifierTimeNew, NotNullNew ) " +
-                                                             " VALUES             (@DirId, @ObjectId, @Dir, @DirHash, @ObjectName, @ModTime, @IntRevRecyclePath, @IntCloudJoinLuids, @IsFakeJoinLuid, @IsSpecificITunes, @DisplayName, @Status, @HexHash, @VersionName, @Size, @ContentType, @SpecificHexHash, @ImageHeight, @ImageWidth, @HasFakeJoinLuid, @VendorFingerprint, @ObjectUniqueImmutableTag, @ObjectUniqueTag, @SectionName, @HasAppData, @CreationTime, @LastModified, @LastModifierDisplayName, @LastModifierEMailAddress, @FileMetadataVersion, @AppDataDisplayName, @AppDataFileName, @AppDataContentType, @AppDataFileSize, @ExtendedAttributesContentType, @ExtendedAttributesInteropVersion, @ExtendedAttributesContentPrimaryCategory, @ExtendedAttributesContentCategories, @ExtendedAttributesHasUniqueShortcutId, @ExtendedAttributesRequiresNewUniqueShortcutId, @ExtendedAttributesDocumentServer, @ExtendedAttributesTargetFileExtension, @ExtendedAttributesContentFilterName, @ExtendedAttributesContentAttributes, @ExtendedAttributesTargetMajorVersion, @ExtendedAttributesForExchange, @ExtendedAttributesCreationTime, @ExtendedAttributesLastModificationTime, @ExtendedAttributesLastModifierCompany, @ExtendedAttributesLastModifierPersonalName, @ExtendedAttributesLastModifierMailingAddress, @ExtendedAttributesLastModifierLanguageTag, @ExtendedAttributesLastModifierEMailAddress, @ExtendedAttributesLastModifierWin32Sid, @ExtendedAttributesLastModifierComputerName, @ExtendedAttributesLastModifierUserName, @ExtendedAttributesCreatorCompany, @ExtendedAttributesCreatorPersonalName, @ExtendedAttributesCreatorMailingAddress, @ExtendedAttributesCreatorLanguageTag, @ExtendedAttributesCreatorEMailAddress, @ExtendedAttributesCreatorWin32Sid, @ExtendedAttributesCreatorComputerName, @ExtendedAttributesCreatorUserName, @ExtendedAttributesCreatorLocalApplicationId, @ExtendedAttributeIsDeleted, @ModTimeNew, @ModifierTimeNew, @NotNullNew) ", connection))
+            using (var cmd = new SQLiteCommand("INSERT INTO DirSync (DirId, ObjectId, Dir, DirHash, ObjectName, ModTime, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTimeNew, ModifierTimeNew, NotNullNew ) " +
+                                                             " VALUES             (@DirId, @ObjectId, @Dir, @DirHash, @ObjectName, @ModTime, @DisplayName, @Status, @HexHash, @VersionName, @Size, @ContentType, @SpecificHexHash, @ImageHeight, @ImageWidth, @HasFakeJoinLuid, @VendorFingerprint, @ObjectUniqueImmutableTag, @ObjectUniqueTag, @SectionName, @HasAppData, @CreationTime, @LastModified, @LastModifierDisplayName, @LastModifierEMailAddress, @FileMetadataVersion, @AppDataDisplayName, @AppDataFileName, @AppDataContentType, @AppDataFileSize, @ExtendedAttributesContentType, @ExtendedAttributesInteropVersion, @ExtendedAttributesContentPrimaryCategory, @ExtendedAttributesContentCategories, @ExtendedAttributesHasUniqueShortcutId, @ExtendedAttributesRequiresNewUniqueShortcutId, @ExtendedAttributesDocumentServer, @ExtendedAttributesTargetFileExtension, @ExtendedAttributesContentFilterName, @ExtendedAttributesContentAttributes, @ExtendedAttributesTargetMajorVersion, @ExtendedAttributesForExchange, @ExtendedAttributesCreationTime, @ExtendedAttributesLastModificationTime, @ExtendedAttributesLastModifierCompany, @ExtendedAttributesLastModifierPersonalName, @ExtendedAttributesLastModifierMailingAddress, @ExtendedAttributesLastModifierLanguageTag, @ExtendedAttributesLastModifierEMailAddress, @ExtendedAttributesLastModifierWin32Sid, @ExtendedAttributesLastModifierComputerName, @ExtendedAttributesLastModifierUserName, @ExtendedAttributesCreatorCompany, @ExtendedAttributesCreatorPersonalName, @ExtendedAttributesCreatorMailingAddress, @ExtendedAttributesCreatorLanguageTag, @ExtendedAttributesCreatorEMailAddress, @ExtendedAttributesCreatorWin32Sid, @ExtendedAttributesCreatorComputerName, @ExtendedAttributesCreatorUserName, @ExtendedAttributesCreatorLocalApplicationId, @ExtendedAttributeIsDeleted, @ModTimeNewText, @ModifierTimeNewText, @VersionNumberNew, @ContentLengthNew, @HydrationNew, @RecycleBinItemLocationNew, @RecycleBinItemOnlyUploadFromFileUriPartNew, @RecycleBinItemTotalParentsPathComponentCountNew, @LastSameParentPathComponentCountNew, @NotMarkedNew, @PinnedNew, @MarkedForManualUploadNew, @ExtendedAttributeContentBasedName, @ModTimeNew, @ModifierTimeNew, @NotNullNew) ", connection))
             {
                 cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.bc != null ? appData.bc : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.bd != null ? appData.bd : (object) DBNull.Value));
@@ -375,8 +379,8 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorUserName", appData != null && appData.UB != null ? appData.UB : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLocalApplicationId", appData != null && appData.VB != null ? appData.VB : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeIsDeleted", appData != null && appData.WB != null ? appData.WB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNew", appData != null && appData.XB != null ? appData.XB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNew", appData != null && appData.YB != null ? appData.YB : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNewText", appData != null && appData.XB != null ? appData.XB : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNewText", appData != null && appData.YB != null ? appData.YB : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@VersionNumberNew", appData != null && appData.ZB != null ? appData.ZB : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@ContentLengthNew", appData != null && appData.AC != null ? appData.AC : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@HydrationNew", appData != null && appData.BC != null ? appData.BC : (object) DBNull.Value));
@@ -410,7 +414,7 @@ namespace A
                 {
                     foreach (string item in appData.be.bp)
                     {
-                        W.C(item, newDirId);
+                        NoteAuthorData.Insert(item, newDirId);
                     }
                 }
 
@@ -418,7 +422,7 @@ namespace A
                 {
                     foreach (string item in appData.bf.bq)
                     {
-                        X.C(item, newDirId);
+                        SqliteDatabaseUtil.InsertDirPath(item, newDirId);
                     }
                 }
 
@@ -494,7 +498,7 @@ namespace A
         {
             List<MN> entries = new List<MN>();
 
-            using (var cmdSelect = new SQLiteCommand("SELECT IntRevRecyclePath, IntCloudJoinLuids, IsFakeJoinLuid, IsSpecificITunes, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE ModTimeNew = @ModTimeNew", connection))
+            using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE ModTimeNew = @ModTimeNew", connection))
             {
                 cmdSelect.Parameters.Add(new SQLiteParameter("@ModTimeNew", modTimeNew));
 
@@ -615,12 +619,12 @@ namespace A
                             // be or bf costs no extra query.
                             if ( appData != null && appData.be != null )
                             {
-                                appData.be.bp = W.D(rowId);
+                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
                             if ( appData != null && appData.bf != null )
                             {
-                                appData.bf.bq = X.D(rowId);
+                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -651,7 +655,7 @@ namespace A
                 dirHash = 31 * dirHash + character;
             }
 
-            using (var cmdSelect = new SQLiteCommand("SELECT IntRevRecyclePath, IntCloudJoinLuids, IsFakeJoinLuid, IsSpecificITunes, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId != @ObjectId", connection))
+            using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId != @ObjectId", connection))
             {
                 cmdSelect.Parameters.Add(new SQLiteParameter("@DirHash", dirHash));
                 cmdSelect.Parameters.Add(new SQLiteParameter("@Dir", dir));
@@ -768,12 +772,12 @@ namespace A
                             // Each present list costs one extra lookup per row.
                             if ( appData != null && appData.be != null )
                             {
-                                appData.be.bp = W.D(rowId);
+                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
                             if ( appData != null && appData.bf != null )
                             {
-                                appData.bf.bq = X.D(rowId);
+                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -794,11 +798,21 @@ namespace A
 
             List<MN> entries = new List<MN>();
 
-            using (var cmdSelect = new SQLiteCommand("SELECT IntRevRecyclePath, IntCloudJoinLuids, IsFakeJoinLuid, IsSpecificITunes, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND DirId = @DirId AND ObjectId = @ObjectId", connection))
+            // objectName is the rows' Dir, hashed as in the other methods. firstKey is their DirId
+            // and secondKey their ObjectId.
+            int dirHash = 0;
+            for ( int length = objectName.Length, index = 0; index < length; ++index )
             {
-                cmdSelect.Parameters.Add(new SQLiteParameter("@DirId", objectName));
-                cmdSelect.Parameters.Add(new SQLiteParameter("@DirHash", firstKey));
-                cmdSelect.Parameters.Add(new SQLiteParameter("@Dir", secondKey));
+                int character = objectName[index];
+                dirHash = 31 * dirHash + character;
+            }
+
+            using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND DirId = @DirId AND ObjectId = @ObjectId", connection))
+            {
+                cmdSelect.Parameters.Add(new SQLiteParameter("@DirId", firstKey));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@DirHash", dirHash));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@Dir", objectName));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@ObjectId", secondKey));
 
                 using (var reader = cmdSelect.ExecuteReader())
                 {
@@ -908,12 +922,12 @@ namespace A
 
                             if (appData != null && appData.be != null)
                             {
-                                appData.be.bp = W.D(rowId);
+                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
                             if (appData != null && appData.bf != null)
                             {
-                                appData.bf.bq = X.D(rowId);
+                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -938,7 +952,7 @@ namespace A
 
             List<MN> entries = new List<MN>();
 
-            using (var cmdSelect = new SQLiteCommand("SELECT IntRevRecyclePath, IntCloudJoinLuids, IsFakeJoinLuid, IsSpecificITunes, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirId = @DirId AND DirHash = @DirHash", connection))
+            using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirId = @DirId AND DirHash = @DirHash", connection))
             {
                 cmdSelect.Parameters.Add(new SQLiteParameter("@DirId", dirId));
                 cmdSelect.Parameters.Add(new SQLiteParameter("@DirHash", dirHash));
@@ -1054,12 +1068,12 @@ namespace A
 
                             if (appData != null && appData.be != null)
                             {
-                                appData.be.bp = W.D(rowId);
+                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
                             if (appData != null && appData.bf != null)
                             {
-                                appData.bf.bq = X.D(rowId);
+                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);

@@ -6,8 +6,6 @@ using System.Threading;
 using Libs.Common;
 using Libs.Common.Model;
 using Libs.Common.Model.DirModel;
-using Libs.Common.Model.FileModel;
-using Libs.Common.Model.KeywoldsModel;
 using TalveLor.SettingsBackgroundForm.Global;
 using TalveLor.Common;
 

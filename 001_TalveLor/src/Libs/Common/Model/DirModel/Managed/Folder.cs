@@ -10,7 +10,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// Synced folder record. It is read from a node by numeric tag, written back by A(), and
     /// ordered field by field in CompareTo.
     /// </summary>
-    internal sealed class Folder : KN, IComparable<Folder>
+    internal sealed partial class Folder : KN, IComparable<Folder>
     {
         internal String OfficialPath;
         internal Identity Identity;

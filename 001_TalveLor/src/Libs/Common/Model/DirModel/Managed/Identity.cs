@@ -8,7 +8,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// <summary>
     /// Identity part of a Folder, with the same read, write and ordering pattern as Folder.
     /// </summary>
-    internal sealed class Identity : IComparable<Identity>
+    internal sealed partial class Identity : IComparable<Identity>
     {
         internal UInt32? Id;
         internal UInt32? Revision;

@@ -11,7 +11,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// <summary>
     /// Path list of a Folder; each path is read from and written to its own child tagged 2313.
     /// </summary>
-    internal sealed class Settings : IComparable<Settings>
+    internal sealed partial class Settings : IComparable<Settings>
     {
         internal List<String> Paths;
 

@@ -1,0 +1,14 @@
+namespace A
+{
+    /// <summary>
+    /// One row read back from a store, with its record.
+    /// </summary>
+    internal sealed class MN
+    {
+        internal long ModTime;
+        internal string EntryId;
+        internal string ActionIfKnown;
+        internal long IdIfKnown;
+        internal KN appData;
+    }
+}

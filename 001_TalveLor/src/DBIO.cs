@@ -1,0 +1,32 @@
+using System.Threading;
+
+/// <summary>
+/// The gates of the stores, one for each kind of database work; XK is this class under the names
+/// below. StartOrWait (C) enters a gate, waiting while another caller is inside it, and Done (D)
+/// leaves it.
+/// </summary>
+internal sealed class DBIO {
+  internal readonly Gate contentBump = new Gate(), contentFind = new Gate(), contentAdd = new Gate(), contentInsert = new Gate(),
+                         contentFindBySourcePath = new Gate(), contentActiveDirTreeBySource = new Gate(),
+                         contentGetChangedContents = new Gate(), contentGetActiveByHash = new Gate();
+
+  // As XK.
+  internal Gate anu => contentBump;
+  internal Gate H => contentFind;
+  internal Gate I => contentAdd;
+  internal Gate ant => contentInsert;
+  internal Gate anv => contentFindBySourcePath;
+  internal Gate E => contentActiveDirTreeBySource;
+  internal Gate F => contentGetChangedContents;
+  internal Gate G => contentGetActiveByHash;
+  internal readonly Gate BB = new Gate();
+
+  internal sealed class Gate {
+    private readonly SemaphoreSlim inside = new SemaphoreSlim(1, 1);
+
+    internal void StartOrWait() => inside.Wait();
+    internal void Done() => inside.Release();
+    internal void C() => StartOrWait();
+    internal void D() => Done();
+  }
+}
