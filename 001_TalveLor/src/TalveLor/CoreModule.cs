@@ -11,13 +11,15 @@ namespace TalveLor
     /// </summary>
     internal static class CoreModule
     {
+        internal const string DatabaseFileName = "TalveLor.db";
+
         /// <summary>
         /// The database file: the TALVELOR_DATABASE setting, else TalveLor.db in the user's local
         /// application data.
         /// </summary>
         internal static string DatabasePath =>
             Environment.GetEnvironmentVariable("TALVELOR_DATABASE")
-            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TalveLor", "TalveLor.db");
+            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TalveLor", DatabaseFileName);
 
         internal static void Initialize()
         {
