@@ -19,7 +19,7 @@ internal static class Contents {
       var result = dbCmd.ExecuteScalar();
       prereserve = (DBNull.Value.Equals(result)) ? -1 : long.Parse(result.ToString());
     }
-    // BlobDat shares this connection, so link targets live in the same database as Contents.
+    // The link store shares this connection, so link targets live in the same database as Contents.
     SqliteDatabaseUtil.SetConn(dbCon);
   }
   // bump count of references to sourceId; return number of rows updated
@@ -366,7 +366,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            // One BlobDat lookup per linked row, made while this reader is still open.
+            // One link-store lookup per linked row, made while this reader is still open.
             appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
           }
           result.Add(mn);

@@ -288,8 +288,8 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.ae != null && appData.ae.ao != null ? (object)appData.ae.ao : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.ae != null && appData.ae.D != null ? (object)appData.ae.D : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.ae != null && appData.ae.ap != null ? (object)appData.ae.ap : DBNull.Value));
-                // Only the presence of af becomes a column. Its aq items are written through P.C
-                // with maxEntryId, and the readers refill aq from P.D with the id in column 37.
+                // Only the presence of af becomes a column. Its aq items are written to the path store
+                // with maxEntryId, and the readers refill aq from it with the id in column 37.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.af != null ? 1 : 0));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.ag != null ? (object)appData.ag : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.ah != null ? (object)appData.ah : DBNull.Value));

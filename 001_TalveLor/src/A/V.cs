@@ -41,7 +41,7 @@ namespace A
                 lastDirId = DBNull.Value.Equals(result) ? -1 : long.Parse(result.ToString());
             }
 
-            // W and X are called only after the counter is seeded, and they receive the same
+            // The list stores are started only after the counter is seeded, and they receive the same
             // connection.
             NoteAuthorData.Connect(connection);
             SqliteDatabaseUtil.SetConn(connection);
@@ -292,7 +292,7 @@ namespace A
 
         /// <summary>
         /// Inserts one DirSync row for the object and its metadata. It then writes the be and bf
-        /// string lists into W and X under the new id. Returns true when the row was inserted. A
+        /// string lists into the list stores under the new id. Returns true when the row was inserted. A
         /// null appData writes DBNull to every metadata column and false to each presence flag.
         /// </summary>
         static internal bool H(XK context, long dirId, long objectId, string dir, long modTime, string objectName, Q appData)
@@ -311,7 +311,7 @@ namespace A
                 dirHash = 31 * dirHash + character;
             }
 
-            // Drawn before the INSERT so the same id can key the W and X rows written after it. An
+            // Drawn before the INSERT so the same id can key the list rows written after it. An
             // id drawn for an insert that fails is not handed out again.
             long newDirId = System.Threading.Interlocked.Increment(ref lastDirId);
 
@@ -321,7 +321,7 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.bc != null ? appData.bc : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.bd != null ? appData.bd : (object) DBNull.Value));
                 // For be, bf and bg only their existence is written here, as a boolean. The lists
-                // of be and bf go to W.C and X.C below, and the members of bg get their own
+                // of be and bf go to the list stores below, and the members of bg get their own
                 // columns.
                 cmd.Parameters.Add(new SQLiteParameter("@HexHash",     appData != null && appData.be != null));
                 cmd.Parameters.Add(new SQLiteParameter("@VersionName", appData != null && appData.bf != null));
@@ -404,7 +404,7 @@ namespace A
 
                 cmd.Parameters.Add(new SQLiteParameter("@DirId", newDirId));
 
-                // Runs before the list writes, so W and X only ever receive the id of a row that
+                // Runs before the list writes, so the list stores only ever receive the id of a row that
                 // was inserted without throwing.
                 int inserted = cmd.ExecuteNonQuery();
 
@@ -786,7 +786,7 @@ namespace A
                 }
             }
 
-            // Closed only after every row, including its W and X lists, has been read.
+            // Closed only after every row, including its lists, has been read.
             context.E.D();
 
             return entries;
@@ -1061,7 +1061,7 @@ namespace A
 
                             entry.ActionIfKnown = reader.GetString(71);
 
-                            // The same DirId that selected the row keys its W and X lists.
+                            // The same DirId that selected the row keys its lists.
                             long rowId = reader.GetInt64(72);
 
                             entry.IdIfKnown = rowId;
