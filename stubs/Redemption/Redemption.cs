@@ -59,12 +59,7 @@ namespace Redemption
             {
                 throw new COMException("Not logged on");
             }
-            string folder = Path.Combine(this.profileFolder, StoreID);
-            if (StoreID.Length == 0 || !Directory.Exists(folder))
-            {
-                throw new COMException("No store with entry ID '" + StoreID + "'");
-            }
-            return new RDOStore(folder);
+            return new RDOStore(RDOStore.EntryFolder(this.profileFolder, StoreID, "store"));
         }
     }
 
@@ -98,12 +93,20 @@ namespace Redemption
 
         public RDOFolder GetFolderFromID(string EntryIDFolder, object Flags)
         {
-            string folder = Path.Combine(this.Folder, EntryIDFolder);
-            if (EntryIDFolder.Length == 0 || !Directory.Exists(folder))
+            return new RDOFolder(EntryFolder(this.Folder, EntryIDFolder, "folder"));
+        }
+
+        /// <summary>
+        /// The folder that an entry ID names inside parent; an ID that names none is refused.
+        /// </summary>
+        internal static string EntryFolder(string parent, string entryId, string kind)
+        {
+            string folder = Path.Combine(parent, entryId);
+            if (entryId.Length == 0 || !Directory.Exists(folder))
             {
-                throw new COMException("No folder with entry ID '" + EntryIDFolder + "'");
+                throw new COMException("No " + kind + " with entry ID '" + entryId + "'");
             }
-            return new RDOFolder(folder);
+            return folder;
         }
     }
 
