@@ -37,10 +37,13 @@ namespace TalveLor
             languageButton.MinWidth = 96;
         }
 
+        /// <summary>
+        /// Switches the language; the page then shows its texts, the button's among them, again
+        /// through Text.Apply.
+        /// </summary>
         internal static void ToggleLanguage(Button languageButton)
         {
             language = 1 - language;
-            languageButton.Content = Text.OtherLanguageName;
         }
 
         /// <summary>
@@ -49,9 +52,14 @@ namespace TalveLor
         /// </summary>
         internal static class Text
         {
-            internal static string Get(int text) => StringTable.Get(127500 + 100 * language + text);
+            internal static string Get(int text) => In(language, text);
 
-            internal static string OtherLanguageName => StringTable.Get(127500 + 100 * (1 - language) + 5);
+            /// <summary>
+            /// The language button names the language it switches to.
+            /// </summary>
+            internal static string OtherLanguageName => In(1 - language, 5);
+
+            private static string In(int textLanguage, int text) => StringTable.Get(127500 + 100 * textLanguage + text);
 
             internal static string MigrationErrorText => Get(6);
 
