@@ -14,6 +14,11 @@ namespace TalveLor
         internal const string DatabaseFileName = "TalveLor.db";
 
         /// <summary>
+        /// The connection that the stores run on, closed when a later start replaces it.
+        /// </summary>
+        private static SQLiteConnection connection;
+
+        /// <summary>
         /// The database file: the TALVELOR_DATABASE setting, else TalveLor.db in the user's local
         /// application data.
         /// </summary>
@@ -25,7 +30,8 @@ namespace TalveLor
         {
             string path = Path.GetFullPath(DatabasePath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            var connection = new SQLiteConnection("Data Source=" + path);
+            SQLiteConnection previous = connection;
+            connection = new SQLiteConnection("Data Source=" + path);
             connection.Open();
 
             using (var schema = new StreamReader(typeof(CoreModule).Assembly.GetManifestResourceStream("TalveLor.Schema.sql")))
@@ -39,6 +45,7 @@ namespace TalveLor
             V.A(connection);
             NoteData.Connect(connection);
             Contents.Initialize(connection);
+            previous?.Dispose();
         }
     }
 }
