@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Threading;
-using TalveLor.Common.DatabaseUtil;
 internal static class Contents {
   private static SQLiteConnection dbCon = null; // connection to sync state database
   private static long prereserve = -1;  // last Id handed out, -1 if unset
@@ -19,8 +18,8 @@ internal static class Contents {
       var result = dbCmd.ExecuteScalar();
       prereserve = (DBNull.Value.Equals(result)) ? -1 : long.Parse(result.ToString());
     }
-    // The link store shares this connection, so link targets live in the same database as Contents.
-    SqliteDatabaseUtil.SetConn(dbCon);
+    // BlobDat shares this connection, so link targets live in the same database as Contents.
+    BlobDat.Initialize(dbCon);
   }
   // bump count of references to sourceId; return number of rows updated
   internal static int AddContentRef(DBIO dbIO, long sourceId) {
@@ -268,7 +267,7 @@ internal static class Contents {
       // Pieces are stored after the row under newId, the same Id the row was given.
       if (appData != null && appData.Links != null && appData.Links.linkTargetPieces != null) {
         foreach (string piece in appData.Links.linkTargetPieces) {
-          SqliteDatabaseUtil.InsertDirPath(piece, newId);
+          BlobDat.AddLinkTarget(piece, newId);
         }
       }
       Console.WriteLine(string.Concat(DateTime.Now.ToString(), " ", Thread.CurrentThread.ManagedThreadId.ToString(), AR.A(5277), newId.ToString(),
@@ -366,8 +365,8 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            // One link-store lookup per linked row, made while this reader is still open.
-            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
+            // One BlobDat lookup per linked row, made while this reader is still open.
+            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
           }
           result.Add(mn);
         }
@@ -429,7 +428,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
+            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
           }
           result.Add(mn);
         }
@@ -481,7 +480,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
+            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
           }
           result.Add(mn);
         }
@@ -526,7 +525,7 @@ internal static class Contents {
           var sourceId = dbRdr.GetInt64(14);
           mn.IdIfKnown = sourceId;
           if (appData != null && appData.Links != null) {
-            appData.Links.linkTargetPieces = SqliteDatabaseUtil.GetDirpathsByCompilePF(sourceId);
+            appData.Links.linkTargetPieces = BlobDat.LinkTarget(sourceId);
           }
           result.Add(mn);
         }

@@ -207,8 +207,8 @@ public class StoreTests : IDisposable
         Content(1, "a", 1, 1, "/h", true, path: "/src/a", ageFlag: 2, modTime: 50, sourceKey: "/src", links: true);
         Content(2, "b", 1, 1, "/h", true, path: "/src/b", ageFlag: 2, modTime: 60, sourceKey: "/src");
         Content(3, "c", 1, 1, "/h", true, ageFlag: 2);
-        SqliteDatabaseUtil.InsertDirPath("..", 1);
-        SqliteDatabaseUtil.InsertDirPath("t", 1);
+        BlobDat.AddLinkTarget("..", 1);
+        BlobDat.AddLinkTarget("t", 1);
 
         Assert.Equal(1, Contents.FindBySourcePath(gates, "/src/a", 50, 0, false));
         Assert.Null(Contents.FindBySourcePath(gates, "/src/a", 50, 1, false));
@@ -225,6 +225,19 @@ public class StoreTests : IDisposable
         Assert.Equal(new[] { 2L }, Contents.ActiveDirTreeBySource(gates, "/src", 2, 1).Select(row => row.IdIfKnown));
         Assert.Equal(new[] { 2L }, Contents.GetChangedContents(gates, 2, 50, "/src/%").Select(row => row.IdIfKnown));
         Assert.Empty(Contents.ForeachActiveBySource(3));
+    }
+
+    [Fact]
+    public void DirSyncChildrenAndContentLinksUnderOneNumberStayApart()
+    {
+        V.H(gates, 9, 100, "/c", 1, "a", null);
+        V.H(gates, 9, 101, "/c", 2, "b", Contact("Bo"));
+        Content(1, "a", 1, 1, "/h", true, path: "/src/a", sourceKey: "/src", links: true);
+        BlobDat.AddLinkTarget("t", 1);
+        BlobDat.AddLinkTarget(null, 1);
+
+        Assert.Equal(new[] { "Ann", "Bo" }, ((ContactApplicationData)Assert.Single(V.L(gates, 1, 101, "/c")).appData).Children.Children);
+        Assert.Equal(new[] { "t", null }, Assert.Single(Contents.ForeachActiveBySource(1)).appData.Links.linkTargetPieces);
     }
 
     [Fact]

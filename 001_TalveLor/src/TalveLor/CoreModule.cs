@@ -41,7 +41,7 @@ namespace TalveLor
             }
 
             // V starts its two list stores, NoteAuthorData and SqliteDatabaseUtil, and Contents
-            // its link store, SqliteDatabaseUtil.
+            // its link store, BlobDat.
             V.A(connection);
             NoteData.Connect(connection);
             Contents.Initialize(connection);
