@@ -132,10 +132,10 @@ public class RecordTests
     }
 
     [Fact]
-    public void TheStampsAreLeftOutOfTheComparison()
+    public void TheStampsTakePartInTheComparison()
     {
-        Assert.Equal(0, new CalendarData { Uid = "u", DtStamp = "1" }.CompareTo(new CalendarData { Uid = "u", DtStamp = "2" }));
-        Assert.Equal(0, new SrsItem { field1041 = "1" }.CompareTo(new SrsItem { field1041 = "2" }));
+        Assert.Equal(-1, new CalendarData { Uid = "u", DtStamp = "1" }.CompareTo(new CalendarData { Uid = "u", DtStamp = "2" }));
+        Assert.Equal(1, new SrsItem { field1041 = "2" }.CompareTo(new SrsItem { field1041 = "1" }));
     }
 
     [Fact]

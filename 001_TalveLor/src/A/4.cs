@@ -302,8 +302,8 @@ namespace A
                     string[] mine = Items.ToArray();
                     string[] theirs = other.Items.ToArray();
 
-                    Array.Sort(mine);
-                    Array.Sort(theirs);
+                    Array.Sort(mine, StringComparer.Ordinal);
+                    Array.Sort(theirs, StringComparer.Ordinal);
 
                     for (int index = 0; index < mine.Length; index ++)
                     {

@@ -451,6 +451,27 @@ namespace A
                 }
             }
 
+            if (this.DtStamp == null && other.DtStamp != null)
+            {
+                return -1;
+            }
+            else if (this.DtStamp != null && other.DtStamp == null)
+            {
+                return 1;
+            }
+            else if (this.DtStamp != null && other.DtStamp != null)
+            {
+                int result = String.Compare(this.DtStamp, other.DtStamp, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0)
+                {
+                    return -1;
+                }
+                else if (result > 0)
+                {
+                    return 1;
+                }
+            }
+
             if (this.EndTime == null && other.EndTime != null)
             {
                 return -1;

@@ -94,11 +94,10 @@ namespace A
 
             int rowsAffected;
 
-            // Here the value bound under AR.A(870) is modTime as given and the one under AR.A(811)
-            // is its negation. AddOrDeleteIfExtraFileExists binds them the other way round. With
-            // modTime 1000, this method sends -1000 and 1000, while that one sends 1000 and -1000.
-            long negativeModTime = modTime;
-            long partialModTime = -modTime;
+            // As in AddOrDeleteIfExtraFileExists, the value bound under AR.A(811) is modTime as
+            // given and the one under AR.A(870) is its negation: modTime 1000 sends 1000 and -1000.
+            long negativeModTime = -modTime;
+            long partialModTime = modTime;
 
             // Every method must compute the name hash the same way, because AddFolder stores it
             // and the lookups match on it. Arithmetic is unchecked, so long names wrap and the

@@ -76,8 +76,8 @@ namespace A
                 // Sorting copies leaves Categories in its stored order.
                 string[] toc = Categories.ToArray();
                 string[] ooc = other.Categories.ToArray();
-                Array.Sort<string>(toc);
-                Array.Sort<string>(ooc);
+                Array.Sort<string>(toc, StringComparer.Ordinal);
+                Array.Sort<string>(ooc, StringComparer.Ordinal);
                 for(int ii = 0; ii < toc.Length; ++ii)
                 {
                     int stringComparison = String.Compare(toc[ii], ooc[ii], CultureInfo.InvariantCulture, CompareOptions.Ordinal);

@@ -76,8 +76,8 @@ namespace A
                 // Sorting copies leaves Children in its stored order.
                 string[] toc = Children.ToArray();
                 string[] ooc = other.Children.ToArray();
-                Array.Sort<string>(toc);
-                Array.Sort<string>(ooc);
+                Array.Sort<string>(toc, StringComparer.Ordinal);
+                Array.Sort<string>(ooc, StringComparer.Ordinal);
                 for(int ii = 0; ii < toc.Length; ++ii)
                 {
                     int stringComparison = String.Compare(toc[ii], ooc[ii], CultureInfo.InvariantCulture, CompareOptions.Ordinal);

@@ -217,9 +217,8 @@ namespace A {
         /// <summary>
         /// Orders records field by field in the fixed sequence below. The first field that differs
         /// decides, and later fields are not looked at. The result is always -1, 0 or 1. In every
-        /// field a missing value sorts before a present one. field1041 is never compared, so two
-        /// items that differ only there compare as 0. other must not be null, because its fields
-        /// are read without a check.
+        /// field a missing value sorts before a present one. other must not be null, because its
+        /// fields are read without a check.
         /// </summary>
         public int CompareTo(SrsItem other) {
             // Null against non-null gives -1 and the reverse gives 1. Two nulls fall through to
@@ -427,6 +426,21 @@ namespace A {
                 left = field1060;
                 right = other.field1060;
                 if (left > right) {
+                    return 1;
+                }
+            }
+            if (field1041 == null && other.field1041 != null) {
+                return -1;
+            }
+            if (field1041 != null && other.field1041 == null) {
+                return 1;
+            }
+            if (field1041 != null && other.field1041 != null) {
+                var result = String.Compare(field1041, other.field1041, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+                if (result < 0) {
+                    return -1;
+                }
+                if (result > 0) {
                     return 1;
                 }
             }

@@ -23,6 +23,11 @@ namespace TalveLor
         private static Thread someActiveMonitorThread = null; // Thread
         private static String someActiveMonitorGuid = null;
         private TextSource someActiveFixedContinueError = null;
+        /// <summary>
+        /// The page loaded last. The check's outcome is shown on it, even when the page that
+        /// started the check has since been left.
+        /// </summary>
+        private static MigrationPage someActivePage = null;
         internal MigrationPage()
         {
             InitializeComponent();
@@ -37,6 +42,7 @@ namespace TalveLor
             if (CommonGlobals.MigrationBlocked)
             {
                 NavigationService.GoBack();
+                return;
             }
             String threadInfo = StringTable.Get(906) + MoreGlobalModule.CurrentThreadId;
             Console.WriteLine(DateTime.Now.ToString() + threadInfo + StringTable.Get(127094));
@@ -48,6 +54,7 @@ namespace TalveLor
             // スレッド行为
             lock (someActiveMonitorObject)
             {
+                someActivePage = this;
                 // チェック済み
                 if (someActiveMonitorGuid != null)
                 {
@@ -195,7 +202,7 @@ namespace TalveLor
                 // Cleared under the same lock Page_Loaded and retry use, so a later retry can
                 // start a new thread.
                 someActiveMonitorThread = null;
-                ShowSuccess();
+                someActivePage.ShowSuccess();
             }
         }
 
@@ -207,8 +214,8 @@ namespace TalveLor
                 someActiveMonitorThread = null;
                 // Kept as a delegate, not a string, so the text is read again after a language
                 // switch.
-                someActiveFixedContinueError = () => MoreGlobalModule.Text.MigrationErrorText;
-                ShowError(someActiveFixedContinueError);
+                someActivePage.someActiveFixedContinueError = () => MoreGlobalModule.Text.MigrationErrorText;
+                someActivePage.ShowError(someActivePage.someActiveFixedContinueError);
             }
         }
     }

@@ -57,8 +57,8 @@ namespace Libs.Common.Model.DirModel.Managed
                 // stored lists are left unchanged.
                 String[] mine = this.Paths.ToArray();
                 String[] theirs = other.Paths.ToArray();
-                Array.Sort(mine);
-                Array.Sort(theirs);
+                Array.Sort(mine, StringComparer.Ordinal);
+                Array.Sort(theirs, StringComparer.Ordinal);
                 for (int i = 0; i < mine.Length; i++)
                 {
                     int result = String.Compare(mine[i], theirs[i], CultureInfo.InvariantCulture, CompareOptions.Ordinal);
