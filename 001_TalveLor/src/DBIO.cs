@@ -9,16 +9,6 @@ internal sealed class DBIO {
   internal readonly Gate contentBump = new Gate(), contentFind = new Gate(), contentAdd = new Gate(), contentInsert = new Gate(),
                          contentFindBySourcePath = new Gate(), contentActiveDirTreeBySource = new Gate(),
                          contentGetChangedContents = new Gate(), contentGetActiveByHash = new Gate();
-
-  // As XK.
-  internal Gate anu => contentBump;
-  internal Gate H => contentFind;
-  internal Gate I => contentAdd;
-  internal Gate ant => contentInsert;
-  internal Gate anv => contentFindBySourcePath;
-  internal Gate E => contentActiveDirTreeBySource;
-  internal Gate F => contentGetChangedContents;
-  internal Gate G => contentGetActiveByHash;
   internal readonly Gate BB = new Gate();
 
   internal sealed class Gate {
@@ -26,7 +16,5 @@ internal sealed class DBIO {
 
     internal void StartOrWait() => inside.Wait();
     internal void Done() => inside.Release();
-    internal void C() => StartOrWait();
-    internal void D() => Done();
   }
 }

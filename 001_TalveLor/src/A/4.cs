@@ -8,7 +8,7 @@ namespace A
         /// Attendee details that round-trip through a child list. CompareTo returns 0 only when all
         /// four fields match, so a nonzero result means a change.
         /// </summary>
-        internal sealed partial class CalendarAttendee : IComparable<CalendarAttendee>
+        internal sealed class CalendarAttendee : IComparable<CalendarAttendee>
         {
             internal string Email;
             internal string Name;
@@ -23,22 +23,22 @@ namespace A
             /// </summary>
             internal CalendarAttendee(HP element)
             {
-                foreach (HP child in element.H)
+                foreach (HP child in element.Children)
                 {
-                    switch (child.A)
+                    switch (child.Tag)
                     {
                         case 1033:
-                            Email = child.C;
+                            Email = child.Text;
                             break;
                         case 1034:
-                            Name = child.C;
+                            Name = child.Text;
                             break;
                         case 1065:
                             // A null value leaves the field null rather than failing the parse.
-                            Status = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            Status = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1066:
-                            Type = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            Type = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                     }
                 }
@@ -66,36 +66,36 @@ namespace A
                 {
                     HP child = new HP(1033);
 
-                    child.C = Email;
+                    child.Text = Email;
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Name != null)
                 {
                     HP child = new HP(1034);
 
-                    child.C = Name;
+                    child.Text = Name;
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Status != null)
                 {
                     HP child = new HP(1065);
 
-                    child.C = Status.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = Status.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Type != null)
                 {
                     HP child = new HP(1066);
 
-                    child.C = Type.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 return (element);
@@ -215,7 +215,7 @@ namespace A
         /// Category names that round-trip through a list of 1039 children. Their order is ignored
         /// when comparing.
         /// </summary>
-        internal sealed partial class CalendarCategories : IComparable<CalendarCategories>
+        internal sealed class CalendarCategories : IComparable<CalendarCategories>
         {
             internal List<string> Items;
 
@@ -225,16 +225,16 @@ namespace A
             /// </summary>
             internal CalendarCategories(HP element)
             {
-                foreach (HP child in element.H)
+                foreach (HP child in element.Children)
                 {
-                    if (child.A == 1039)
+                    if (child.Tag == 1039)
                     {
                         if (Items == null)
                         {
                             Items = new List<string>();
                         }
 
-                        Items.Add(child.C);
+                        Items.Add(child.Text);
                     }
                 }
             }
@@ -256,9 +256,9 @@ namespace A
                     {
                         HP child = new HP(1039);
 
-                        child.C = item;
+                        child.Text = item;
 
-                        element.F(child);
+                        element.Add(child);
                     }
                 }
 
@@ -350,43 +350,43 @@ namespace A
             /// </summary>
             internal CalendarRecurrence(HP element)
             {
-                foreach (HP child in element.H)
+                foreach (HP child in element.Children)
                 {
-                    switch (child.A)
+                    switch (child.Tag)
                     {
                         case 1052:
-                            Type = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            Type = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1054:
-                            Occurrences = child.C != null ? UInt32.Parse(child.C) : (UInt32?)null;
+                            Occurrences = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
                             break;
                         case 1055:
-                            Interval = child.C != null ? UInt32.Parse(child.C) : (UInt32?)null;
+                            Interval = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
                             break;
                         case 1058:
-                            WeekOfMonth = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            WeekOfMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1056:
-                            DayOfWeek = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            DayOfWeek = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1059:
-                            MonthOfYear = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            MonthOfYear = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1053:
                             // Until is kept as the raw string and is never parsed or checked.
-                            Until = child.C;
+                            Until = child.Text;
                             break;
                         case 1057:
-                            DayOfMonth = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            DayOfMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1079:
-                            CalendarType = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            CalendarType = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1080:
-                            IsLeapMonth = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            IsLeapMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                         case 1081:
-                            FirstDayOfWeek = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                            FirstDayOfWeek = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                             break;
                     }
                 }
@@ -410,99 +410,99 @@ namespace A
                 {
                     HP child = new HP(1052);
 
-                    child.C = Type.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Occurrences != null)
                 {
                     HP child = new HP(1054);
 
-                    child.C = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Interval != null)
                 {
                     HP child = new HP(1055);
 
-                    child.C = Interval.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = Interval.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (Until != null)
                 {
                     HP child = new HP(1053);
 
-                    child.C = Until;
+                    child.Text = Until;
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (WeekOfMonth != null)
                 {
                     HP child = new HP(1058);
 
-                    child.C = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (DayOfWeek != null)
                 {
                     HP child = new HP(1056);
 
-                    child.C = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (MonthOfYear != null)
                 {
                     HP child = new HP(1059);
 
-                    child.C = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (DayOfMonth != null)
                 {
                     HP child = new HP(1057);
 
-                    child.C = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (CalendarType != null)
                 {
                     HP child = new HP(1079);
 
-                    child.C = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (IsLeapMonth != null)
                 {
                     HP child = new HP(1080);
 
-                    child.C = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 if (FirstDayOfWeek != null)
                 {
                     HP child = new HP(1081);
 
-                    child.C = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
+                    child.Text = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
 
-                    element.F(child);
+                    element.Add(child);
                 }
 
                 return (element);

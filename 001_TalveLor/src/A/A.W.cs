@@ -40,18 +40,18 @@ namespace A
         /// </summary>
         internal CalendarData(HP node)
         {
-            foreach (HP child in node.H)
+            foreach (HP child in node.Children)
             {
-                switch (child.A)
+                switch (child.Tag)
                 {
                     case 1064:
-                        this.Uid = child.C;
+                        this.Uid = child.Text;
                         break;
                     case 1029:
-                        this.TimeZone = child.C;
+                        this.TimeZone = child.Text;
                         break;
                     case 1030:
-                        this.AllDayEvent = child.C == null ? new byte?() : byte.Parse(child.C);
+                        this.AllDayEvent = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     // BodyData.ToNode writes this same 4362 code back, so a body read here
                     // survives a round trip through A().
@@ -59,39 +59,39 @@ namespace A
                         this.Body = new BodyData(child);
                         break;
                     case 1037:
-                        this.BusyStatus = child.C == null ? new byte?() : byte.Parse(child.C);
+                        this.BusyStatus = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     case 1050:
-                        this.OrganizerName = child.C;
+                        this.OrganizerName = child.Text;
                         break;
                     case 1049:
-                        this.OrganizerEmail = child.C;
+                        this.OrganizerEmail = child.Text;
                         break;
                     case 1041:
-                        this.DtStamp = child.C;
+                        this.DtStamp = child.Text;
                         break;
                     case 1042:
-                        this.EndTime = child.C;
+                        this.EndTime = child.Text;
                         break;
                     case 1047:
-                        this.Location = child.C;
+                        this.Location = child.Text;
                         break;
                     case 1060:
                         // A negative reminder such as "-5" throws OverflowException, since uint
                         // cannot hold it.
-                        this.Reminder = child.C == null ? new uint?() : uint.Parse(child.C);
+                        this.Reminder = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 1061:
-                        this.Sensitivity = child.C == null ? new byte?() : byte.Parse(child.C);
+                        this.Sensitivity = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     case 1062:
-                        this.Subject = child.C;
+                        this.Subject = child.Text;
                         break;
                     case 1063:
-                        this.StartTime = child.C;
+                        this.StartTime = child.Text;
                         break;
                     case 1048:
-                        this.MeetingStatus = child.C == null ? new byte?() : byte.Parse(child.C);
+                        this.MeetingStatus = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     case 1031:
                         this.Attendees = new AB(child);
@@ -106,7 +106,7 @@ namespace A
                         this.Exceptions = new FB(child);
                         break;
                     case 4374:
-                        this.NativeBodyType = child.C == null ? new uint?() : uint.Parse(child.C);
+                        this.NativeBodyType = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 4384:
                         this.LocationDetails = new HB(child);
@@ -133,84 +133,84 @@ namespace A
             if (this.TimeZone != null)
             {
                 HP timeZoneNode = new HP(1029);
-                timeZoneNode.C = this.TimeZone;
-                node.F(timeZoneNode);
+                timeZoneNode.Text = this.TimeZone;
+                node.Add(timeZoneNode);
             }
 
             if (this.DtStamp != null)
             {
                 HP dtStampNode = new HP(1041);
-                dtStampNode.C = this.DtStamp;
-                node.F(dtStampNode);
+                dtStampNode.Text = this.DtStamp;
+                node.Add(dtStampNode);
             }
 
             if (this.StartTime != null)
             {
                 HP startTimeNode = new HP(1063);
-                startTimeNode.C = this.StartTime;
-                node.F(startTimeNode);
+                startTimeNode.Text = this.StartTime;
+                node.Add(startTimeNode);
             }
 
             if (this.Subject != null)
             {
                 HP subjectNode = new HP(1062);
-                subjectNode.C = this.Subject;
-                node.F(subjectNode);
+                subjectNode.Text = this.Subject;
+                node.Add(subjectNode);
             }
 
             if (this.Uid != null)
             {
                 HP uidNode = new HP(1064);
-                uidNode.C = this.Uid;
-                node.F(uidNode);
+                uidNode.Text = this.Uid;
+                node.Add(uidNode);
             }
 
             if (this.OrganizerName != null)
             {
                 HP organizerNameNode = new HP(1050);
-                organizerNameNode.C = this.OrganizerName;
-                node.F(organizerNameNode);
+                organizerNameNode.Text = this.OrganizerName;
+                node.Add(organizerNameNode);
             }
 
             if (this.OrganizerEmail != null)
             {
                 HP organizerEmailNode = new HP(1049);
-                organizerEmailNode.C = this.OrganizerEmail;
-                node.F(organizerEmailNode);
+                organizerEmailNode.Text = this.OrganizerEmail;
+                node.Add(organizerEmailNode);
             }
 
             if (this.Attendees != null)
             {
-                node.F(this.Attendees.ToNode());
+                node.Add(this.Attendees.ToNode());
             }
 
             if (this.Location != null)
             {
                 HP locationNode = new HP(1047);
-                locationNode.C = this.Location;
-                node.F(locationNode);
+                locationNode.Text = this.Location;
+                node.Add(locationNode);
             }
 
             if (this.EndTime != null)
             {
                 HP endTimeNode = new HP(1042);
-                endTimeNode.C = this.EndTime;
-                node.F(endTimeNode);
+                endTimeNode.Text = this.EndTime;
+                node.Add(endTimeNode);
             }
 
             if (this.Recurrence != null)
             {
-                node.F(this.Recurrence.ToElement());
+                node.Add(this.Recurrence.ToElement());
             }
 
             if (this.Body != null)
             {
-                node.F(this.Body.ToNode());
+                node.Add(this.Body.ToNode());
             }
 
             if (this.Categories != null)
             {
-                node.F(this.Categories.ToElement());
+                node.Add(this.Categories.ToElement());
             }
 
             // Numeric fields are written with the invariant culture, so the text does not depend
@@ -218,53 +218,53 @@ namespace A
             if (this.Sensitivity.HasValue != false)
             {
                 HP sensitivityNode = new HP(1061);
-                sensitivityNode.C = this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(sensitivityNode);
+                sensitivityNode.Text = this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(sensitivityNode);
             }
 
             if (this.BusyStatus.HasValue != false)
             {
                 HP busyStatusNode = new HP(1037);
-                busyStatusNode.C = this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(busyStatusNode);
+                busyStatusNode.Text = this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(busyStatusNode);
             }
 
             if (this.AllDayEvent.HasValue != false)
             {
                 HP allDayEventNode = new HP(1030);
-                allDayEventNode.C = this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(allDayEventNode);
+                allDayEventNode.Text = this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(allDayEventNode);
             }
 
             if (this.Reminder.HasValue != false)
             {
                 HP reminderNode = new HP(1060);
-                reminderNode.C = this.Reminder.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(reminderNode);
+                reminderNode.Text = this.Reminder.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(reminderNode);
             }
 
             if (this.Exceptions != null)
             {
-                node.F(this.Exceptions.ToMessage());
+                node.Add(this.Exceptions.ToMessage());
             }
 
             if (this.MeetingStatus.HasValue != false)
             {
                 HP meetingStatusNode = new HP(1048);
-                meetingStatusNode.C = this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(meetingStatusNode);
+                meetingStatusNode.Text = this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(meetingStatusNode);
             }
 
             if (this.NativeBodyType.HasValue != false)
             {
                 HP nativeBodyTypeNode = new HP(4374);
-                nativeBodyTypeNode.C = this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(nativeBodyTypeNode);
+                nativeBodyTypeNode.Text = this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(nativeBodyTypeNode);
             }
 
             if (this.LocationDetails != null)
             {
-                node.F(this.LocationDetails.A());
+                node.Add(this.LocationDetails.A());
             }
 
             return node;
@@ -789,31 +789,31 @@ namespace A
         /// </summary>
         internal BodyData(HP node)
         {
-            foreach (HP child in node.H)
+            foreach (HP child in node.Children)
             {
-                switch (child.A)
+                switch (child.Tag)
                 {
                     case 4358:
-                        this.Type = child.C == null ? new uint?() : uint.Parse(child.C);
+                        this.Type = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 4364:
-                        this.EstimatedDataSize = child.C == null ? new uint?() : uint.Parse(child.C);
+                        this.EstimatedDataSize = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 4365:
                         // Only integer text equal to 0 gives false. Missing text, and any other
                         // integer such as 1 or 2, give true; non-integer text throws
                         // FormatException. Unlike the other fields, missing text never leaves this
                         // null.
-                        this.Truncated = !(child.C != null && Int32.Parse(child.C) == 0);
+                        this.Truncated = !(child.Text != null && Int32.Parse(child.Text) == 0);
                         break;
                     case 4363:
-                        this.Data = child.C;
+                        this.Data = child.Text;
                         break;
                     case 5137:
-                        this.Part = child.C == null ? new uint?() : uint.Parse(child.C);
+                        this.Part = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 4376:
-                        this.Preview = child.C;
+                        this.Preview = child.Text;
                         break;
                 }
             }
@@ -833,15 +833,15 @@ namespace A
             if (this.Type.HasValue != false)
             {
                 HP typeNode = new HP(4358);
-                typeNode.C = this.Type.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(typeNode);
+                typeNode.Text = this.Type.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(typeNode);
             }
 
             if (this.EstimatedDataSize.HasValue != false)
             {
                 HP sizeNode = new HP(4364);
-                sizeNode.C = this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(sizeNode);
+                sizeNode.Text = this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(sizeNode);
             }
 
             if (this.Truncated.HasValue != false)
@@ -849,29 +849,29 @@ namespace A
                 HP truncatedNode = new HP(4365);
                 // Reading turns only an integer 0 into false, so the text written for false must
                 // parse as 0 for the value to survive a round trip.
-                truncatedNode.C = this.Truncated.Value == true ? AR.A(42) : AR.A(39);
-                node.F(truncatedNode);
+                truncatedNode.Text = this.Truncated.Value == true ? AR.A(42) : AR.A(39);
+                node.Add(truncatedNode);
             }
 
             if (this.Data != null)
             {
                 HP dataNode = new HP(4363);
-                dataNode.C = this.Data;
-                node.F(dataNode);
+                dataNode.Text = this.Data;
+                node.Add(dataNode);
             }
 
             if (this.Part.HasValue != false)
             {
                 HP partNode = new HP(5137);
-                partNode.C = this.Part.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(partNode);
+                partNode.Text = this.Part.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(partNode);
             }
 
             if (this.Preview != null)
             {
                 HP previewNode = new HP(4376);
-                previewNode.C = this.Preview;
-                node.F(previewNode);
+                previewNode.Text = this.Preview;
+                node.Add(previewNode);
             }
 
             return node;

@@ -10,22 +10,22 @@ namespace A {
 
     internal BodyPreferenceRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 4358:
-            this.Type = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.Type = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
           case 4359:
-            this.TruncationSize = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.TruncationSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
           case 4360:
             // A null C counts as true. Any non-zero integer is true, and only 0 gives false.
             // Non-integer text throws.
-            this.AllOrNone = (dIter.C == null || Int32.Parse(dIter.C) != 0 ? true : false);
+            this.AllOrNone = (dIter.Text == null || Int32.Parse(dIter.Text) != 0 ? true : false);
             break;
           case 4376:
             // Byte.Parse throws above 255, for example on 256.
-            this.Preview = (dIter.C != null ? Byte.Parse(dIter.C) : (byte?)null);
+            this.Preview = (dIter.Text != null ? Byte.Parse(dIter.Text) : (byte?)null);
             break;
         }
       }

@@ -8,7 +8,7 @@ namespace A
 	/// exactly one tag. The constructor reads the fields, A() writes them, and CompareTo orders two
 	/// instances so that a result of 0 means no stored field differs.
 	/// </summary>
-	internal sealed partial class ContactApplicationData :
+	internal sealed class ContactApplicationData :
 		KN,
 		IComparable<ContactApplicationData>
 	{
@@ -94,17 +94,17 @@ namespace A
 		internal ContactApplicationData(HP data)
 		{
 			// Only the direct children of data are read. Nested content is handled by R, S and T.
-			foreach (var child in data.H)
+			foreach (var child in data.Children)
 			{
 				// Tags with no case fall out of the switch and are dropped. They are not stored
 				// anywhere, so A() cannot write them back, and CompareTo never sees them.
-				switch (child.A)
+				switch (child.Tag)
 				{
 				case 261:
-					Anniversary = child.C;
+					Anniversary = child.Text;
 					break;
 				case 264:
-					Birthday = child.C;
+					Birthday = child.Text;
 					break;
 				// Tags 277, 279 and 4362 carry sub-elements. The whole child element is therefore
 				// passed to R, S and T instead of reading its text.
@@ -118,175 +118,175 @@ namespace A
 					Body = new T(child);
 					break;
 				case 262:
-					AssistantName = child.C;
+					AssistantName = child.Text;
 					break;
 				case 263:
-					AssistantPhoneNumber = child.C;
+					AssistantPhoneNumber = child.Text;
 					break;
 				case 268: 
-					Business2PhoneNumber = child.C;
+					Business2PhoneNumber = child.Text;
 					break;
 				case 269: 
-					BusinessAddressCity = child.C;
+					BusinessAddressCity = child.Text;
 					break;
 				case 275: 
-					BusinessPhoneNumber = child.C;
+					BusinessPhoneNumber = child.Text;
 					break;
 				case 311: 
-					WebPage = child.C;
+					WebPage = child.Text;
 					break;
 				case 270:
-					BusinessAddressCountry = child.C;
+					BusinessAddressCountry = child.Text;
 					break;
 				case 282:
-					Department = child.C;
+					Department = child.Text;
 					break;
 				case 283: 
-					Email1Address = child.C;
+					Email1Address = child.Text;
 					break;
 				case 284:
-					Email2Address = child.C;
+					Email2Address = child.Text;
 					break;
 				case 285: 
-					Email3Address = child.C;
+					Email3Address = child.Text;
 					break;
 				case 274: 
-					BusinessFaxNumber = child.C;
+					BusinessFaxNumber = child.Text;
 					break;
 				case 286: 
-					FileAs = child.C;
+					FileAs = child.Text;
 					break;
 				case 317: 
-					Alias = child.C;
+					Alias = child.Text;
 					break;
 				case 287: 
-					FirstName = child.C;
+					FirstName = child.Text;
 					break;
 				case 298: 
-					MiddleName = child.C;
+					MiddleName = child.Text;
 					break;
 				case 289: 
-					HomeAddressCity = child.C;
+					HomeAddressCity = child.Text;
 					break;
 				case 290: 
-					HomeAddressCountry = child.C;
+					HomeAddressCountry = child.Text;
 					break;
 				case 294: 
-					HomeFaxNumber = child.C;
+					HomeFaxNumber = child.Text;
 					break;
 				case 295: 
-					HomePhoneNumber = child.C;
+					HomePhoneNumber = child.Text;
 					break;
 				case 288: 
-					Home2PhoneNumber = child.C;
+					Home2PhoneNumber = child.Text;
 					break;
 				case 291: 
-					HomeAddressPostalCode = child.C;
+					HomeAddressPostalCode = child.Text;
 					break;
 				case 292:
-					HomeAddressState = child.C;
+					HomeAddressState = child.Text;
 					break;
 				case 293: 
-					HomeAddressStreet = child.C;
+					HomeAddressStreet = child.Text;
 					break;
 				case 299: 
-					MobilePhoneNumber = child.C;
+					MobilePhoneNumber = child.Text;
 					break;
 				case 309:
-					Suffix = child.C;
+					Suffix = child.Text;
 					break;
 				case 281: 
-					CompanyName = child.C;
+					CompanyName = child.Text;
 					break;
 				case 301:
-					OtherAddressCity = child.C;
+					OtherAddressCity = child.Text;
 					break;
 				case 302: 
-					OtherAddressCountry = child.C;
+					OtherAddressCountry = child.Text;
 					break;
 				case 276: 
-					CarPhoneNumber = child.C;
+					CarPhoneNumber = child.Text;
 					break;
 				case 303:
-					OtherAddressPostalCode = child.C;
+					OtherAddressPostalCode = child.Text;
 					break;
 				case 304:
-					OtherAddressState = child.C;
+					OtherAddressState = child.Text;
 					break;
 				case 305:
-					OtherAddressStreet = child.C;
+					OtherAddressStreet = child.Text;
 					break;
 				case 306:
-					PagerNumber = child.C;
+					PagerNumber = child.Text;
 					break;
 				case 310:
-					Title = child.C;
+					Title = child.Text;
 					break;
 				case 271:
-					BusinessAddressPostalCode = child.C;
+					BusinessAddressPostalCode = child.Text;
 					break;
 				case 297: 
-					LastName = child.C;
+					LastName = child.Text;
 					break;
 				case 308: 
-					Spouse = child.C;
+					Spouse = child.Text;
 					break;
 				case 272: 
-					BusinessAddressState = child.C;
+					BusinessAddressState = child.Text;
 					break;
 				case 273: 
-					BusinessAddressStreet = child.C;
+					BusinessAddressStreet = child.Text;
 					break;
 				case 296: 
-					JobTitle = child.C;
+					JobTitle = child.Text;
 					break;
 				case 313:
-					YomiFirstName = child.C;
+					YomiFirstName = child.Text;
 					break;
 				case 314:
-					YomiLastName = child.C;
+					YomiLastName = child.Text;
 					break;
 				case 312: 
-					YomiCompanyName = child.C;
+					YomiCompanyName = child.Text;
 					break;
 				case 300: 
-					OfficeLocation = child.C;
+					OfficeLocation = child.Text;
 					break;
 				case 307: 
-					RadioPhoneNumber = child.C;
+					RadioPhoneNumber = child.Text;
 					break;
 				case 316:
-					Picture = child.C;
+					Picture = child.Text;
 					break;
 				case 3077: 
-					CustomerId = child.C;
+					CustomerId = child.Text;
 					break;
 				case 3078: 
-					GovernmentId = child.C;
+					GovernmentId = child.Text;
 					break;
 				case 3079: 
-					IMAddress = child.C;
+					IMAddress = child.Text;
 					break;
 				case 3080: 
-					IMAddress2 = child.C;
+					IMAddress2 = child.Text;
 					break;
 				case 3081:
-					IMAddress3 = child.C;
+					IMAddress3 = child.Text;
 					break;
 				case 3082:
-					ManagerName = child.C;
+					ManagerName = child.Text;
 					break;
 				case 3083: 
-					CompanyMainPhone = child.C;
+					CompanyMainPhone = child.Text;
 					break;
 				case 3084: 
-					AccountName = child.C;
+					AccountName = child.Text;
 					break;
 				case 3085: 
-					NickName = child.C;
+					NickName = child.Text;
 					break;
 				case 3086: 
-					MMS = child.C;
+					MMS = child.Text;
 					break;
 				case 4374: 
 					// uint.Parse throws FormatException for text that is not an integer and
@@ -294,7 +294,7 @@ namespace A
 					// exception ends the constructor, so the caller gets no contact at all rather
 					// than one with this field missing. If the element has no text, the field is
 					// left null rather than set to 0.
-					NativeBodyType = child.C != null ? uint.Parse(child.C) : ((uint?)null);
+					NativeBodyType = child.Text != null ? uint.Parse(child.Text) : ((uint?)null);
 					break;
 				}
 			}
@@ -325,391 +325,391 @@ namespace A
 			if (Alias != null)
 			{
 				var element = new HP(317);
-				element.C = Alias;
-				d.F(element);
+				element.Text = Alias;
+				d.Add(element);
 			}
 
 			if (Anniversary != null)
 			{
 				var element = new HP(261);
-				element.C = Anniversary;
-				d.F(element);
+				element.Text = Anniversary;
+				d.Add(element);
 			}
 
 			if (Birthday != null)
 			{
 				var element = new HP(264);
-				element.C = Birthday;
-				d.F(element);
+				element.Text = Birthday;
+				d.Add(element);
 			}
 
 			// A nested value writes its own element through its A(). That element is added as it
 			// is, with no extra wrapper from this method.
 			if (Body != null)
 			{
-				d.F(Body.ToItem());
+				d.Add(Body.ToItem());
 			}
 
 			if (WebPage != null)
 			{
 				var element = new HP(311);
-				element.C = WebPage;
-				d.F(element);
+				element.Text = WebPage;
+				d.Add(element);
 			}
 
 			if (Children != null)
 			{
-				d.F(Children.ToItem());
+				d.Add(Children.ToItem());
 			}
 
 			if (BusinessAddressCountry != null)
 			{
 				var element = new HP(270);
-				element.C = BusinessAddressCountry;
-				d.F(element);
+				element.Text = BusinessAddressCountry;
+				d.Add(element);
 			}
 
 			if (Department != null)
 			{
 				var element = new HP(282);
-				element.C = Department;
-				d.F(element);
+				element.Text = Department;
+				d.Add(element);
 			}
 
 			if (Email1Address != null)
 			{
 				var element = new HP(283);
-				element.C = Email1Address;
-				d.F(element);
+				element.Text = Email1Address;
+				d.Add(element);
 			}
 
 			if (Email2Address != null)
 			{
 				var element = new HP(284);
-				element.C = Email2Address;
-				d.F(element);
+				element.Text = Email2Address;
+				d.Add(element);
 			}
 
 			if (Email3Address != null)
 			{
 				var element = new HP(285);
-				element.C = Email3Address;
-				d.F(element);
+				element.Text = Email3Address;
+				d.Add(element);
 			}
 
 			if (BusinessFaxNumber != null)
 			{
 				var element = new HP(274);
-				element.C = BusinessFaxNumber;
-				d.F(element);
+				element.Text = BusinessFaxNumber;
+				d.Add(element);
 			}
 
 			if (FileAs != null)
 			{
 				var element = new HP(286);
-				element.C = FileAs;
-				d.F(element);
+				element.Text = FileAs;
+				d.Add(element);
 			}
 
 			if (FirstName != null)
 			{
 				var element = new HP(287);
-				element.C = FirstName;
-				d.F(element);
+				element.Text = FirstName;
+				d.Add(element);
 			}
 
 			if (HomeAddressCity != null)
 			{
 				var element = new HP(289);
-				element.C = HomeAddressCity;
-				d.F(element);
+				element.Text = HomeAddressCity;
+				d.Add(element);
 			}
 
 			if (HomeAddressCountry != null)
 			{
 				var element = new HP(290);
-				element.C = HomeAddressCountry;
-				d.F(element);
+				element.Text = HomeAddressCountry;
+				d.Add(element);
 			}
 
 			if (HomeFaxNumber != null)
 			{
 				var element = new HP(294);
-				element.C = HomeFaxNumber;
-				d.F(element);
+				element.Text = HomeFaxNumber;
+				d.Add(element);
 			}
 
 			if (HomePhoneNumber != null)
 			{
 				var element = new HP(295);
-				element.C = HomePhoneNumber;
-				d.F(element);
+				element.Text = HomePhoneNumber;
+				d.Add(element);
 			}
 
 			if (Home2PhoneNumber != null)
 			{
 				var element = new HP(288);
-				element.C = Home2PhoneNumber;
-				d.F(element);
+				element.Text = Home2PhoneNumber;
+				d.Add(element);
 			}
 
 			if (HomeAddressPostalCode != null)
 			{
 				var element = new HP(291);
-				element.C = HomeAddressPostalCode;
-				d.F(element);
+				element.Text = HomeAddressPostalCode;
+				d.Add(element);
 			}
 
 			if (HomeAddressState != null)
 			{
 				var element = new HP(292);
-				element.C = HomeAddressState;
-				d.F(element);
+				element.Text = HomeAddressState;
+				d.Add(element);
 			}
 
 			if (HomeAddressStreet != null)
 			{
 				var element = new HP(293);
-				element.C = HomeAddressStreet;
-				d.F(element);
+				element.Text = HomeAddressStreet;
+				d.Add(element);
 			}
 
 			if (BusinessAddressCity != null)
 			{
 				var element = new HP(269);
-				element.C = BusinessAddressCity;
-				d.F(element);
+				element.Text = BusinessAddressCity;
+				d.Add(element);
 			}
 
 			if (MiddleName != null)
 			{
 				var element = new HP(298);
-				element.C = MiddleName;
-				d.F(element);
+				element.Text = MiddleName;
+				d.Add(element);
 			}
 
 			if (MobilePhoneNumber != null)
 			{
 				var element = new HP(299);
-				element.C = MobilePhoneNumber;
-				d.F(element);
+				element.Text = MobilePhoneNumber;
+				d.Add(element);
 			}
 
 			if (Suffix != null)
 			{
 				var element = new HP(309);
-				element.C = Suffix;
-				d.F(element);
+				element.Text = Suffix;
+				d.Add(element);
 			}
 
 			if (CompanyName != null)
 			{
 				var element = new HP(281);
-				element.C = CompanyName;
-				d.F(element);
+				element.Text = CompanyName;
+				d.Add(element);
 			}
 
 			if (OtherAddressCity != null)
 			{
 				var element = new HP(301);
-				element.C = OtherAddressCity;
-				d.F(element);
+				element.Text = OtherAddressCity;
+				d.Add(element);
 			}
 
 			if (OtherAddressCountry != null)
 			{
 				var element = new HP(302);
-				element.C = OtherAddressCountry;
-				d.F(element);
+				element.Text = OtherAddressCountry;
+				d.Add(element);
 			}
 
 			if (CarPhoneNumber != null)
 			{
 				var element = new HP(276);
-				element.C = CarPhoneNumber;
-				d.F(element);
+				element.Text = CarPhoneNumber;
+				d.Add(element);
 			}
 
 			if (OtherAddressPostalCode != null)
 			{
 				var element = new HP(303);
-				element.C = OtherAddressPostalCode;
-				d.F(element);
+				element.Text = OtherAddressPostalCode;
+				d.Add(element);
 			}
 
 			if (OtherAddressState != null)
 			{
 				var element = new HP(304);
-				element.C = OtherAddressState;
-				d.F(element);
+				element.Text = OtherAddressState;
+				d.Add(element);
 			}
 
 			if (OtherAddressStreet != null)
 			{
 				var element = new HP(305);
-				element.C = OtherAddressStreet;
-				d.F(element);
+				element.Text = OtherAddressStreet;
+				d.Add(element);
 			}
 
 			if (PagerNumber != null)
 			{
 				var element = new HP(306);
-				element.C = PagerNumber;
-				d.F(element);
+				element.Text = PagerNumber;
+				d.Add(element);
 			}
 
 			if (Title != null)
 			{
 				var element = new HP(310);
-				element.C = Title;
-				d.F(element);
+				element.Text = Title;
+				d.Add(element);
 			}
 
 			if (BusinessAddressPostalCode != null)
 			{
 				var element = new HP(271);
-				element.C = BusinessAddressPostalCode;
-				d.F(element);
+				element.Text = BusinessAddressPostalCode;
+				d.Add(element);
 			}
 
 			if (AssistantName != null)
 			{
 				var element = new HP(262);
-				element.C = AssistantName;
-				d.F(element);
+				element.Text = AssistantName;
+				d.Add(element);
 			}
 
 			if (AssistantPhoneNumber != null)
 			{
 				var element = new HP(263);
-				element.C = AssistantPhoneNumber;
-				d.F(element);
+				element.Text = AssistantPhoneNumber;
+				d.Add(element);
 			}
 
 			if (LastName != null)
 			{
 				var element = new HP(297);
-				element.C = LastName;
-				d.F(element);
+				element.Text = LastName;
+				d.Add(element);
 			}
 
 			if (Spouse != null)
 			{
 				var element = new HP(308);
-				element.C = Spouse;
-				d.F(element);
+				element.Text = Spouse;
+				d.Add(element);
 			}
 
 			if (BusinessAddressState != null)
 			{
 				var element = new HP(272);
-				element.C = BusinessAddressState;
-				d.F(element);
+				element.Text = BusinessAddressState;
+				d.Add(element);
 			}
 
 			if (BusinessAddressStreet != null)
 			{
 				var element = new HP(273);
-				element.C = BusinessAddressStreet;
-				d.F(element);
+				element.Text = BusinessAddressStreet;
+				d.Add(element);
 			}
 
 			if (BusinessPhoneNumber != null)
 			{
 				var element = new HP(275);
-				element.C = BusinessPhoneNumber;
-				d.F(element);
+				element.Text = BusinessPhoneNumber;
+				d.Add(element);
 			}
 
 			if (Business2PhoneNumber != null)
 			{
 				var element = new HP(268);
-				element.C = Business2PhoneNumber;
-				d.F(element);
+				element.Text = Business2PhoneNumber;
+				d.Add(element);
 			}
 
 			if (JobTitle != null)
 			{
 				var element = new HP(296);
-				element.C = JobTitle;
-				d.F(element);
+				element.Text = JobTitle;
+				d.Add(element);
 			}
 
 			if (OfficeLocation != null)
 			{
 				var element = new HP(300);
-				element.C = OfficeLocation;
-				d.F(element);
+				element.Text = OfficeLocation;
+				d.Add(element);
 			}
 
 			if (RadioPhoneNumber != null)
 			{
 				var element = new HP(307);
-				element.C = RadioPhoneNumber;
-				d.F(element);
+				element.Text = RadioPhoneNumber;
+				d.Add(element);
 			}
 
 			// Categories is written here, after RadioPhoneNumber, even though the constructor and
 			// CompareTo handle it near the start.
 			if (Categories != null)
 			{
-				d.F(Categories.ToItem());
+				d.Add(Categories.ToItem());
 			}
 
 			if (Picture != null)
 			{
 				var element = new HP(316);
-				element.C = Picture;
-				d.F(element);
+				element.Text = Picture;
+				d.Add(element);
 			}
 
 			if (CustomerId != null)
 			{
 				var element = new HP(3077);
-				element.C = CustomerId;
-				d.F(element);
+				element.Text = CustomerId;
+				d.Add(element);
 			}
 
 			if (GovernmentId != null)
 			{
 				var element = new HP(3078);
-				element.C = GovernmentId;
-				d.F(element);
+				element.Text = GovernmentId;
+				d.Add(element);
 			}
 
 			if (IMAddress != null)
 			{
 				var element = new HP(3079);
-				element.C = IMAddress;
-				d.F(element);
+				element.Text = IMAddress;
+				d.Add(element);
 			}
 
 			if (ManagerName != null)
 			{
 				var element = new HP(3082);
-				element.C = ManagerName;
-				d.F(element);
+				element.Text = ManagerName;
+				d.Add(element);
 			}
 
 			if (CompanyMainPhone != null)
 			{
 				var element = new HP(3083);
-				element.C = CompanyMainPhone;
-				d.F(element);
+				element.Text = CompanyMainPhone;
+				d.Add(element);
 			}
 
 			if (AccountName != null)
 			{
 				var element = new HP(3084);
-				element.C = AccountName;
-				d.F(element);
+				element.Text = AccountName;
+				d.Add(element);
 			}
 
 			if (NickName != null)
 			{
 				var element = new HP(3085);
-				element.C = NickName;
-				d.F(element);
+				element.Text = NickName;
+				d.Add(element);
 			}
 
 			if (NativeBodyType != null)
@@ -717,8 +717,8 @@ namespace A
 				var element = new HP(4374);
 				// Invariant formatting produces a plain digit string, for example 2 becomes "2",
 				// whatever the current culture is.
-				element.C = ((uint)NativeBodyType).ToString(System.Globalization.CultureInfo.InvariantCulture);
-				d.F(element);
+				element.Text = ((uint)NativeBodyType).ToString(System.Globalization.CultureInfo.InvariantCulture);
+				d.Add(element);
 			}
 
 			// The Yomi names, IMAddress2, IMAddress3 and MMS are written last, after
@@ -726,43 +726,43 @@ namespace A
 			if (YomiFirstName != null)
 			{
 				var element = new HP(313);
-				element.C = YomiFirstName;
-				d.F(element);
+				element.Text = YomiFirstName;
+				d.Add(element);
 			}
 
 			if (YomiLastName != null)
 			{
 				var element = new HP(314);
-				element.C = YomiLastName;
-				d.F(element);
+				element.Text = YomiLastName;
+				d.Add(element);
 			}
 
 			if (YomiCompanyName != null)
 			{
 				var element = new HP(312);
-				element.C = YomiCompanyName;
-				d.F(element);
+				element.Text = YomiCompanyName;
+				d.Add(element);
 			}
 
 			if (IMAddress2 != null)
 			{
 				var element = new HP(3080);
-				element.C = IMAddress2;
-				d.F(element);
+				element.Text = IMAddress2;
+				d.Add(element);
 			}
 
 			if (IMAddress3 != null)
 			{
 				var element = new HP(3081);
-				element.C = IMAddress3;
-				d.F(element);
+				element.Text = IMAddress3;
+				d.Add(element);
 			}
 
 			if (MMS != null)
 			{
 				var element = new HP(3086);
-				element.C = MMS;
-				d.F(element);
+				element.Text = MMS;
+				d.Add(element);
 			}
 
 			return d;

@@ -54,7 +54,7 @@ namespace A
         {
             // The return value is the number of rows the command removed, which is 0 when the
             // folder had none.
-            xk.anu.C();
+            xk.contentBump.StartOrWait();
 
             int result;
 
@@ -64,7 +64,7 @@ namespace A
                 result = cmd.ExecuteNonQuery();
             }
 
-            xk.anu.D();
+            xk.contentBump.Done();
 
             return result;
         }
@@ -72,7 +72,7 @@ namespace A
         internal static int DeleteIfExtraFileExists(XK xk, long idOfEnclFolder, long idOfEntry)
         {
             // This returns 0 when no row matched the folder and entry pair.
-            xk.anu.C();
+            xk.contentBump.StartOrWait();
 
             int result;
 
@@ -83,14 +83,14 @@ namespace A
                 result = cmd.ExecuteNonQuery();  // returns # of rows actually deleted
             }
 
-            xk.anu.D();
+            xk.contentBump.Done();
 
             return result;
         }
 
         internal static bool AddIfEntryExists(XK xk, string name, long modTime, long idOfEnclFolder, string type)
         {
-            xk.H.C();
+            xk.contentFind.StartOrWait();
 
             int rowsAffected;
 
@@ -153,7 +153,7 @@ namespace A
                 rowsAffected = cmd.ExecuteNonQuery();
             }
 
-            xk.H.D();
+            xk.contentFind.Done();
 
             // The throw comes after xk.H.D(), so the bracket is already closed when more than one
             // row was changed. The result is true only when exactly one row was affected.
@@ -167,7 +167,7 @@ namespace A
         {
             // Only the lookup runs between xk.I.C() and xk.I.D(). The logging, the exception and
             // the callback creation happen after the bracket is released.
-            xk.I.C();
+            xk.contentAdd.StartOrWait();
 
             int nameLen = name.Length;
             long negativeModTime = -modTime;
@@ -202,7 +202,7 @@ namespace A
                 }
             }
 
-            xk.I.D();
+            xk.contentAdd.Done();
 
             // Every match is logged, including the single match in the normal case, before the
             // count is checked.
@@ -250,7 +250,7 @@ namespace A
 
         internal static bool AddFolder(XK xk, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, J appData)
         {
-            xk.ant.C();
+            xk.contentInsert.StartOrWait();
 
             int rowsAffected;
 
@@ -279,42 +279,42 @@ namespace A
                 // flags below get 0. The flags record whether ae, af and aj exist. The readers use
                 // columns 1, 8 and 13 to decide whether to build K, L and M, so a flag of 0 makes
                 // them ignore the columns of that group.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.ad == null ? DBNull.Value : (object)appData.ad));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.ae != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.ae != null && appData.ae.am != null ? (object)appData.ae.am : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19407), appData != null && appData.ae != null && appData.ae.C != null ? (object)appData.ae.C : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19452), appData != null && appData.ae != null && appData.ae.an != null ? (object)appData.ae.an : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.ae != null && appData.ae.ao != null ? (object)appData.ae.ao : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.ae != null && appData.ae.D != null ? (object)appData.ae.D : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.ae != null && appData.ae.ap != null ? (object)appData.ae.ap : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.OfficialPath == null ? DBNull.Value : (object)appData.OfficialPath));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.Identity != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.Identity != null && appData.Identity.Id != null ? (object)appData.Identity.Id : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19407), appData != null && appData.Identity != null && appData.Identity.Revision != null ? (object)appData.Identity.Revision : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19452), appData != null && appData.Identity != null && appData.Identity.IsEnabled != null ? (object)appData.Identity.IsEnabled : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.Identity != null && appData.Identity.ComponentID != null ? (object)appData.Identity.ComponentID : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.Identity != null && appData.Identity.Increment != null ? (object)appData.Identity.Increment : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.Identity != null && appData.Identity.Comment != null ? (object)appData.Identity.Comment : DBNull.Value));
                 // Only the presence of af becomes a column. Its aq items are written to the path store
                 // with maxEntryId, and the readers refill aq from it with the id in column 37.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.af != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.ag != null ? (object)appData.ag : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.ah != null ? (object)appData.ah : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19641), appData != null && appData.D != null ? (object)appData.D : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19668), appData != null && appData.ai != null ? (object)appData.ai : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19701), appData != null && appData.aj != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19734), appData != null && appData.aj != null && appData.aj.ar != null ? (object)appData.aj.ar : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19775), appData != null && appData.aj != null && appData.aj.at != null ? (object)appData.aj.at : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19818), appData != null && appData.aj != null && appData.aj.C != null ? (object)appData.aj.C : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19861), appData != null && appData.aj != null && appData.aj.au != null ? (object)appData.aj.au : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19916), appData != null && appData.aj != null && appData.aj.av != null ? (object)appData.aj.av : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19965), appData != null && appData.aj != null && appData.aj.aw != null ? (object)appData.aj.aw : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20016), appData != null && appData.aj != null && appData.aj.D != null ? (object)appData.aj.D : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20069), appData != null && appData.aj != null && appData.aj.E != null ? (object)appData.aj.E : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20124), appData != null && appData.aj != null && appData.aj.F != null ? (object)appData.aj.F : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20179), appData != null && appData.aj != null && appData.aj.G != null ? (object)appData.aj.G : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20232), appData != null && appData.aj != null && appData.aj.H != null ? (object)appData.aj.H : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20283), appData != null && appData.aj != null && appData.aj.I != null ? (object)appData.aj.I : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20320), appData != null && appData.aj != null && appData.aj.J != null ? (object)appData.aj.J : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20355), appData != null && appData.aj != null && appData.aj.K != null ? (object)appData.aj.K : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20396), appData != null && appData.ak != null ? (object)appData.ak : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20431), appData != null && appData.E != null ? (object)appData.E : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20468), appData != null && appData.al != null ? (object)appData.al : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20503), appData != null && appData.F != null ? (object)appData.F : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20534), appData != null && appData.G != null ? (object)appData.G : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20567), appData != null && appData.H != null ? (object)appData.H : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.Settings != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.CompilePF != null ? (object)appData.CompilePF : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.GenericPathType != null ? (object)appData.GenericPathType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19641), appData != null && appData.SyncToRDevUUID != null ? (object)appData.SyncToRDevUUID : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19668), appData != null && appData.SharingStatus != null ? (object)appData.SharingStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19701), appData != null && appData.Options != null ? 1 : 0));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19734), appData != null && appData.Options != null && appData.Options.RecurrenceType != null ? (object)appData.Options.RecurrenceType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19775), appData != null && appData.Options != null && appData.Options.Start != null ? (object)appData.Options.Start : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19818), appData != null && appData.Options != null && appData.Options.Until != null ? (object)appData.Options.Until : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19861), appData != null && appData.Options != null && appData.Options.Occurrences != null ? (object)appData.Options.Occurrences : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19916), appData != null && appData.Options != null && appData.Options.Interval != null ? (object)appData.Options.Interval : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19965), appData != null && appData.Options != null && appData.Options.DayOfWeek != null ? (object)appData.Options.DayOfWeek : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20016), appData != null && appData.Options != null && appData.Options.DayOfMonth != null ? (object)appData.Options.DayOfMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20069), appData != null && appData.Options != null && appData.Options.WeekOfMonth != null ? (object)appData.Options.WeekOfMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20124), appData != null && appData.Options != null && appData.Options.MonthOfYear != null ? (object)appData.Options.MonthOfYear : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20179), appData != null && appData.Options != null && appData.Options.Regenerate != null ? (object)appData.Options.Regenerate : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20232), appData != null && appData.Options != null && appData.Options.DeadOccur != null ? (object)appData.Options.DeadOccur : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20283), appData != null && appData.Options != null && appData.Options.CalendarType != null ? (object)appData.Options.CalendarType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20320), appData != null && appData.Options != null && appData.Options.IsLeapMonth != null ? (object)appData.Options.IsLeapMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20355), appData != null && appData.Options != null && appData.Options.FirstDayOfWeek != null ? (object)appData.Options.FirstDayOfWeek : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20396), appData != null && appData.FSWatcherChangeTypes != null ? (object)appData.FSWatcherChangeTypes : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20431), appData != null && appData.SyncToLocalPath != null ? (object)appData.SyncToLocalPath : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20468), appData != null && appData.SyncStatus != null ? (object)appData.SyncStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20503), appData != null && appData.LoginUsername != null ? (object)appData.LoginUsername : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20534), appData != null && appData.NewOfficialPath != null ? (object)appData.NewOfficialPath : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20567), appData != null && appData.ParentFolderPath != null ? (object)appData.ParentFolderPath : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5186), idOfFile));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(448), partialModTime));
@@ -329,15 +329,15 @@ namespace A
                 rowsAffected = cmd.ExecuteNonQuery();
             }
             
-            if (appData != null && appData.af != null && appData.af.aq != null)
+            if (appData != null && appData.Settings != null && appData.Settings.Paths != null)
             {
-                foreach (var dataBlock in appData.af.aq)
+                foreach (var dataBlock in appData.Settings.Paths)
                     SqliteDatabaseUtil.InsertDirPath(dataBlock, maxEntryId);
             }
 
             Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
             // The log line is written before xk.ant.D(), so it stays inside the bracket.
-            xk.ant.D();
+            xk.contentInsert.Done();
 
             // This returns true when the insert changed at least one row.
             return rowsAffected > 0;
@@ -345,7 +345,7 @@ namespace A
 
         internal static long? FindFolder(XK xk, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
         {
-            xk.anv.C();
+            xk.contentFindBySourcePath.StartOrWait();
 
             long? result = null;
             string sql;
@@ -388,7 +388,7 @@ namespace A
                 }
             }
 
-            xk.anv.D();
+            xk.contentFindBySourcePath.Done();
 
             return result;
         }
@@ -415,52 +415,52 @@ namespace A
                         // its K and M parts, and 34 to 37 fill MN. A change to the column order in
                         // one query needs the same change in the other three and in AddFolder's
                         // parameters.
-                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.ae = new K();
+                            appData.Identity = new K();
                             // The casts are unchecked. A stored uint above its range wraps, and a
                             // byte column keeps only its low 8 bits, so 300 reads back as 44.
-                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
                             // Any nonzero stored value reads as true.
-                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.af = new L();
+                            appData.Settings = new L();
                         }
-                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.aj = new M();
-                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options = new M();
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
                         }
-                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
 
                         // Columns 34 to 37 are read without a null check, so a NULL there throws.
                         // Column 35 is read as text.
@@ -470,11 +470,11 @@ namespace A
                         var n = reader.GetInt64(37);
                         ma.IdIfKnown = n;
 
-                        if ((appData != null) && (appData.af != null))
+                        if ((appData != null) && (appData.Settings != null))
                         {
                             // aq is refilled only when column 8 marked af present, and it is keyed
                             // by the id from column 37.
-                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
+                            appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -490,7 +490,7 @@ namespace A
 
         internal static List<MN> GetScannedFileInfo(XK xk, string name, long idOfEnclFolder, long modTime)
         {
-            xk.E.C();
+            xk.contentActiveDirTreeBySource.StartOrWait();
 
             var result = new List<MN>();
             var nameLen = name.Length;
@@ -517,49 +517,49 @@ namespace A
                         var ma = new MN();
                         ma.appData = appData;
 
-                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.ae = new K();
-                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity = new K();
+                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.af = new L();
+                            appData.Settings = new L();
                         }
-                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.aj = new M();
-                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options = new M();
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
                         }
-                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);
@@ -567,9 +567,9 @@ namespace A
                         var n = reader.GetInt64(37);
                         ma.IdIfKnown = n;
 
-                        if ((appData != null) && (appData.af != null))
+                        if ((appData != null) && (appData.Settings != null))
                         {
-                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
+                            appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -577,7 +577,7 @@ namespace A
                 }
             }
 
-            xk.E.D();
+            xk.contentActiveDirTreeBySource.Done();
 
             return result;
         }
@@ -588,7 +588,7 @@ namespace A
         /// </summary>
         internal static List<MN> GetScanEntriesByDateOfEnclFolder(XK xk, long idOfEnclFolder, long nameHash, string name)
         {
-            xk.F.C();
+            xk.contentGetChangedContents.StartOrWait();
 
             var result = new List<MN>();
 
@@ -606,49 +606,49 @@ namespace A
                         var ma = new MN();
                         ma.appData = appData;
 
-                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.ae = new K();
-                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity = new K();
+                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.af = new L();
+                            appData.Settings = new L();
                         }
-                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.aj = new M();
-                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options = new M();
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
                         }
-                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);
@@ -656,9 +656,9 @@ namespace A
                         var n = reader.GetInt64(37);
                         ma.IdIfKnown = n;
 
-                        if ((appData != null) && (appData.af != null))
+                        if ((appData != null) && (appData.Settings != null))
                         {
-                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
+                            appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -666,14 +666,14 @@ namespace A
                 }
             }
 
-            xk.F.D();
+            xk.contentGetChangedContents.Done();
 
             return result;
         }
 
         internal static List<MN> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(XK xk, long idOfEnclFolder, long modTime)
         {
-            xk.G.C();
+            xk.contentGetActiveByHash.StartOrWait();
 
             var result = new List<MN>();
 
@@ -691,49 +691,49 @@ namespace A
                         var ma = new MN();
                         ma.appData = appData;
 
-                        appData.ad = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.ae = new K();
-                            appData.ae.am = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.ae.C = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.ae.an = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.ae.ao = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.ae.D = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.ae.ap = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity = new K();
+                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.af = new L();
+                            appData.Settings = new L();
                         }
-                        appData.ag = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.ah = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.D = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.ai = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.aj = new M();
-                            appData.aj.ar = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.aj.at = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.aj.C = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.aj.au = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.aj.av = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.aj.aw = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.aj.D = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.aj.E = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.aj.F = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.aj.G = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.aj.H = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.aj.I = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.aj.J = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.aj.K = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options = new M();
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
                         }
-                        appData.ak = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.E = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.al = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.F = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.G = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.H = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);
@@ -741,9 +741,9 @@ namespace A
                         var n = reader.GetInt64(37);
                         ma.IdIfKnown = n;
 
-                        if ((appData != null) && (appData.af != null))
+                        if ((appData != null) && (appData.Settings != null))
                         {
-                            appData.af.aq = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
+                            appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 
                         result.Add(ma);
@@ -751,7 +751,7 @@ namespace A
                 }
             }
 
-            xk.G.D();
+            xk.contentGetActiveByHash.Done();
 
             return result;
         }

@@ -46,220 +46,220 @@ namespace A {
                 // Each boolean picks one of two fixed AR.A values for true and false. Every
                 // boolean block below uses the same pair, so changing one pair alone makes that
                 // field disagree with the rest.
-                element.C = DevicePasswordEnabled.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = DevicePasswordEnabled.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AlphanumericDevicePasswordRequired != null) {
                 HP element = new HP(3599);
-                element.C = AlphanumericDevicePasswordRequired.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AlphanumericDevicePasswordRequired.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (PasswordRecoveryEnabled != null) {
                 HP element = new HP(3601);
-                element.C = PasswordRecoveryEnabled.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = PasswordRecoveryEnabled.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (RequireStorageCardEncryption != null) {
                 // This block is appended after the 3601 block even though its code is lower.
                 // Output order follows the code order, not the numeric order of the codes.
                 HP element = new HP(3600);
-                element.C = RequireStorageCardEncryption.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = RequireStorageCardEncryption.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AttachmentsEnabled != null) {
                 HP element = new HP(3603);
-                element.C = AttachmentsEnabled.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AttachmentsEnabled.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (MinDevicePasswordLength != null) {
                 HP element = new HP(3604);
                 // Numbers are formatted with the invariant culture so the text never depends on
                 // the desktop's regional settings. A byte of 4 is written as "4".
-                element.C = MinDevicePasswordLength.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MinDevicePasswordLength.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (MaxInactivityTimeDeviceLock != null) {
                 HP element = new HP(3605);
-                element.C = MaxInactivityTimeDeviceLock.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MaxInactivityTimeDeviceLock.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (MaxDevicePasswordFailedAttempts != null) {
                 HP element = new HP(3606);
-                element.C = MaxDevicePasswordFailedAttempts.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MaxDevicePasswordFailedAttempts.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (MaxAttachmentSize != null) {
                 HP element = new HP(3607);
-                element.C = MaxAttachmentSize.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MaxAttachmentSize.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowSimpleDevicePassword != null) {
                 HP element = new HP(3608);
-                element.C = AllowSimpleDevicePassword.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowSimpleDevicePassword.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (DevicePasswordExpiration != null) {
                 HP element = new HP(3609);
-                element.C = DevicePasswordExpiration.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = DevicePasswordExpiration.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (DevicePasswordHistory != null) {
                 HP element = new HP(3610);
-                element.C = DevicePasswordHistory.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = DevicePasswordHistory.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowStorageCard != null) {
                 HP element = new HP(3611);
-                element.C = AllowStorageCard.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowStorageCard.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowCamera != null) {
                 HP element = new HP(3612);
-                element.C = AllowCamera.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowCamera.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (RequireDeviceEncryption != null) {
                 HP element = new HP(3613);
-                element.C = RequireDeviceEncryption.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = RequireDeviceEncryption.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowUnsignedApplications != null) {
                 HP element = new HP(3614);
-                element.C = AllowUnsignedApplications.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowUnsignedApplications.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowUnsignedInstallationPackages != null) {
                 HP element = new HP(3615);
-                element.C = AllowUnsignedInstallationPackages.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowUnsignedInstallationPackages.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (MinDevicePasswordComplexCharacters != null) {
                 HP element = new HP(3616);
-                element.C = MinDevicePasswordComplexCharacters.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MinDevicePasswordComplexCharacters.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowWiFi != null) {
                 HP element = new HP(3617);
-                element.C = AllowWiFi.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowWiFi.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowTextMessaging != null) {
                 HP element = new HP(3618);
-                element.C = AllowTextMessaging.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowTextMessaging.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowPopImapEmail != null) {
                 HP element = new HP(3619);
-                element.C = AllowPopImapEmail.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowPopImapEmail.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             // This setting is a byte, not a bool, so it is written as its number rather than
             // through the true/false pair. Any value from 0 to 255 passes through unchecked.
             if (AllowBluetooth != null) {
                 HP element = new HP(3620);
-                element.C = AllowBluetooth.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = AllowBluetooth.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowIrDA != null) {
                 HP element = new HP(3621);
-                element.C = AllowIrDA.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowIrDA.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (RequireManualSyncWhenRoaming != null) {
                 HP element = new HP(3622);
-                element.C = RequireManualSyncWhenRoaming.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = RequireManualSyncWhenRoaming.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowDesktopSync != null) {
                 HP element = new HP(3623);
-                element.C = AllowDesktopSync.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowDesktopSync.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (MaxCalendarAgeFilter != null) {
                 HP element = new HP(3624);
-                element.C = MaxCalendarAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MaxCalendarAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowHtmlEmail != null) {
                 HP element = new HP(3625);
-                element.C = AllowHtmlEmail.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowHtmlEmail.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (MaxEmailAgeFilter != null) {
                 HP element = new HP(3626);
-                element.C = MaxEmailAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = MaxEmailAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             // These two sizes are held as strings and written unchanged, with no formatting or
             // range check. Any non-null string, including an empty one, still produces an element.
             if (MaxEmailBodyTruncationSize != null) {
                 HP element = new HP(3627);
-                element.C = MaxEmailBodyTruncationSize;
-                doc.F(element);
+                element.Text = MaxEmailBodyTruncationSize;
+                doc.Add(element);
             }
             if (MaxEmailHtmlBodyTruncationSize != null) {
                 HP element = new HP(3628);
-                element.C = MaxEmailHtmlBodyTruncationSize;
-                doc.F(element);
+                element.Text = MaxEmailHtmlBodyTruncationSize;
+                doc.Add(element);
             }
             if (RequireSignedSmimeMessages != null) {
                 HP element = new HP(3629);
-                element.C = RequireSignedSmimeMessages.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = RequireSignedSmimeMessages.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (RequireEncryptedSmimeMessages != null) {
                 HP element = new HP(3630);
-                element.C = RequireEncryptedSmimeMessages.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = RequireEncryptedSmimeMessages.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (RequireSignedSmimeAlgorithm != null) {
                 HP element = new HP(3631);
-                element.C = RequireSignedSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = RequireSignedSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (RequireEncryptionSmimeAlgorithm != null) {
                 HP element = new HP(3632);
-                element.C = RequireEncryptionSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = RequireEncryptionSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             // This field is a uint, not a bool, so it is written as a number.
             if (AllowSmimeEncryptionAlgorithmNegotiation != null) {
                 HP element = new HP(3633);
-                element.C = AllowSmimeEncryptionAlgorithmNegotiation.Value.ToString(CultureInfo.InvariantCulture);
-                doc.F(element);
+                element.Text = AllowSmimeEncryptionAlgorithmNegotiation.Value.ToString(CultureInfo.InvariantCulture);
+                doc.Add(element);
             }
             if (AllowSmimeSoftCerts != null) {
                 HP element = new HP(3634);
-                element.C = AllowSmimeSoftCerts.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowSmimeSoftCerts.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowBrowser != null) {
                 HP element = new HP(3635);
-                element.C = AllowBrowser.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowBrowser.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowConsumerEmail != null) {
                 HP element = new HP(3636);
-                element.C = AllowConsumerEmail.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowConsumerEmail.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowRemoteDesktop != null) {
                 HP element = new HP(3637);
-                element.C = AllowRemoteDesktop.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowRemoteDesktop.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             if (AllowInternetSharing != null) {
                 HP element = new HP(3638);
-                element.C = AllowInternetSharing.Value ? AR.A(42) : AR.A(39);
-                doc.F(element);
+                element.Text = AllowInternetSharing.Value ? AR.A(42) : AR.A(39);
+                doc.Add(element);
             }
             // A non-null list object always adds its container, even when it holds no names. Only
             // a null reference leaves the container out.
             if (UnapprovedInRomApplicationList != null) {
-                doc.F(UnapprovedInRomApplicationList.ToNode());
+                doc.Add(UnapprovedInRomApplicationList.ToNode());
             }
             if (ApprovedApplicationList != null) {
-                doc.F(ApprovedApplicationList.ToNode());
+                doc.Add(ApprovedApplicationList.ToNode());
             }
             return doc;
         }
@@ -279,8 +279,8 @@ namespace A {
             if (ApplicationNames != null) {
                 foreach (var name in ApplicationNames) {
                     HP val = new HP(3640);
-                    val.C = name;
-                    list.F(val);
+                    val.Text = name;
+                    list.Add(val);
                 }
             }
             return list;
@@ -301,8 +301,8 @@ namespace A {
             if (Hashes != null) {
                 foreach (var hash in Hashes) {
                     HP val = new HP(3642);
-                    val.C = hash;
-                    list.F(val);
+                    val.Text = hash;
+                    list.Add(val);
                 }
             }
             return list;
@@ -319,8 +319,8 @@ namespace A {
         /// callers must check both.
         /// </summary>
         internal Provision(HP node) {
-            foreach (HP child in node.H) {
-                switch (child.A) {
+            foreach (HP child in node.Children) {
+                switch (child.Tag) {
                     case 3590:
                         Policies = new Policies(child);
                         break;
@@ -340,8 +340,8 @@ namespace A {
         /// Set stays null when no matching child is present. If several match, the last one wins.
         /// </summary>
         internal DeviceInformation(HP node) {
-            foreach (HP child in node.H) {
-                if (child.A == 4616) {
+            foreach (HP child in node.Children) {
+                if (child.Tag == 4616) {
                     Set = new DeviceInformationSet(child);
                 }
             }
@@ -358,34 +358,34 @@ namespace A {
         /// converted to a bool.
         /// </summary>
         internal DeviceInformationSet(HP node) {
-            foreach (HP child in node.H) {
-                switch (child.A) {
+            foreach (HP child in node.Children) {
+                switch (child.Tag) {
                     case 4631:
-                        Model = child.C;
+                        Model = child.Text;
                         break;
                     case 4632:
-                        Imei = child.C;
+                        Imei = child.Text;
                         break;
                     case 4633:
-                        FriendlyName = child.C;
+                        FriendlyName = child.Text;
                         break;
                     case 4634:
-                        OS = child.C;
+                        OS = child.Text;
                         break;
                     case 4635:
-                        OSLanguage = child.C;
+                        OSLanguage = child.Text;
                         break;
                     case 4636:
-                        PhoneNumber = child.C;
+                        PhoneNumber = child.Text;
                         break;
                     case 4640:
-                        UserAgent = child.C;
+                        UserAgent = child.Text;
                         break;
                     case 4641:
-                        EnableOutboundSms = child.C;
+                        EnableOutboundSms = child.Text;
                         break;
                     case 4642:
-                        MobileOperator = child.C;
+                        MobileOperator = child.Text;
                         break;
                 }
             }
@@ -401,8 +401,8 @@ namespace A {
         /// leaves it null rather than empty. Check for null before iterating.
         /// </summary>
         internal Policies(HP node) {
-            foreach (HP child in node.H) {
-                if (child.A == 3591) {
+            foreach (HP child in node.Children) {
+                if (child.Tag == 3591) {
                     if (Items == null) {
                         Items = new List<Policy>();
                     }
@@ -423,19 +423,19 @@ namespace A {
         /// text and never parsed.
         /// </summary>
         internal Policy(HP node) {
-            foreach (HP child in node.H) {
-                switch (child.A) {
+            foreach (HP child in node.Children) {
+                switch (child.Tag) {
                     case 3592:
-                        PolicyType = child.C;
+                        PolicyType = child.Text;
                         break;
                     case 3593:
-                        PolicyKey = child.C;
+                        PolicyKey = child.Text;
                         break;
                     case 3595:
                         // Byte.Parse throws FormatException for non-numeric text and
                         // OverflowException above 255. Either one aborts building the whole
                         // Provision. A null text leaves Status null instead.
-                        Status = child.C != null ? Byte.Parse(child.C) : (byte?)null;
+                        Status = child.Text != null ? Byte.Parse(child.Text) : (byte?)null;
                         break;
                 }
             }

@@ -21,24 +21,24 @@ namespace A {
       HP d = new HP(1807);
       if (this.ServerId != null) {
         HP dd = new HP(1800);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       if (this.ParentId != null) {
         HP dd = new HP(1801);
-        dd.C = this.ParentId;
-        d.F(dd);
+        dd.Text = this.ParentId;
+        d.Add(dd);
       }
       if (this.DisplayName != null) {
         HP dd = new HP(1799);
-        dd.C = this.DisplayName;
-        d.F(dd);
+        dd.Text = this.DisplayName;
+        d.Add(dd);
       }
       // Invariant culture keeps the number plain digits.
       if (this.Type.HasValue) {
         HP dd = new HP(1802);
-        dd.C = this.Type.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Type.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       return d;
     }

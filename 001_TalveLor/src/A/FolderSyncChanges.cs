@@ -22,22 +22,22 @@ namespace A {
       HP d = new HP(1806);
       if (this.Count.HasValue) {
         HP dd = new HP(1815);
-        dd.C = this.Count.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Count.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.Adds != null) {
         foreach (FolderSyncAdd ueIter in this.Adds) {
-          d.F(ueIter.ToNode());
+          d.Add(ueIter.ToNode());
         }
       }
       if (this.Deletes != null) {
         foreach (FolderSyncDelete veIter in this.Deletes) {
-          d.F(veIter.ToNode());
+          d.Add(veIter.ToNode());
         }
       }
       if (this.Updates != null) {
         foreach (FolderSyncUpdate weIter in this.Updates) {
-          d.F(weIter.ToNode());
+          d.Add(weIter.ToNode());
         }
       }
       return d;

@@ -15,8 +15,8 @@ namespace A {
       HP d = new HP(1808);
       if (this.ServerId != null) {
         HP dd = new HP(1800);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       return d;
     }

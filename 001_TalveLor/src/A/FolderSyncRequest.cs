@@ -8,10 +8,10 @@ namespace A {
     /// </summary>
     internal FolderSyncRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 1810:
-            this.SyncKey = dIter.C;
+            this.SyncKey = dIter.Text;
             break;
         }
       }

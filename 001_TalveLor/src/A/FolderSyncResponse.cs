@@ -20,16 +20,16 @@ namespace A {
       HP d = new HP(1814);
       if (this.Status.HasValue) {
         HP dd = new HP(1804);
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.SyncKey != null) {
         HP dd = new HP(1810);
-        dd.C = this.SyncKey;
-        d.F(dd);
+        dd.Text = this.SyncKey;
+        d.Add(dd);
       }
       if (this.Changes != null) {
-        d.F(this.Changes.ToNode());
+        d.Add(this.Changes.ToNode());
       }
       return d;
     }

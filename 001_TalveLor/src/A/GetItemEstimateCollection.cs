@@ -14,15 +14,15 @@ namespace A {
       HP d = new HP(1544);
       if (this.CollectionId != null) {
         HP dd = new HP(1546);
-        dd.C = this.CollectionId;
-        d.F(dd);
+        dd.Text = this.CollectionId;
+        d.Add(dd);
       }
       // Estimate is a byte, so it cannot hold counts above 255. The invariant culture keeps the
       // digits culture-neutral.
       if (this.Estimate.HasValue) {
         HP dd = new HP(1548);
-        dd.C = this.Estimate.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Estimate.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       return d;
     }

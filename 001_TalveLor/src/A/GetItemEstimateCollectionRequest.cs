@@ -11,18 +11,18 @@ namespace A {
 
     internal GetItemEstimateCollectionRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 11:
-            this.SyncKey = dIter.C;
+            this.SyncKey = dIter.Text;
             break;
           case 1546:
-            this.CollectionId = dIter.C;
+            this.CollectionId = dIter.Text;
             break;
           case 39:
             // A null C means true. "0" means false, any other integer means true, and non-integer
             // text throws.
-            this.ConversationMode = (dIter.C == null || Int32.Parse(dIter.C) != 0 ? true : false);
+            this.ConversationMode = (dIter.Text == null || Int32.Parse(dIter.Text) != 0 ? true : false);
             break;
           case 23:
             this.Options = new GetItemEstimateOptionsRequest(dIter);
@@ -30,7 +30,7 @@ namespace A {
           case 24:
             // This top-level FilterType is separate from the one inside Options, and both may be
             // set.
-            this.FilterType = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
         }
       }

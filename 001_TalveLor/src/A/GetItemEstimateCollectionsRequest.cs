@@ -11,8 +11,8 @@ namespace A {
     /// </summary>
     internal GetItemEstimateCollectionsRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 1544:
             if (this.Items == null) {
               this.Items = new List<GetItemEstimateCollectionRequest>();

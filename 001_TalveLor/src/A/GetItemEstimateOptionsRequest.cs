@@ -13,16 +13,16 @@ namespace A {
     /// </summary>
     internal GetItemEstimateOptionsRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 16:
-            this.Class = dIter.C;
+            this.Class = dIter.Text;
             break;
           case 24:
-            this.FilterType = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
           case 40:
-            this.MaxItems = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.MaxItems = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
         }
       }

@@ -8,8 +8,8 @@ namespace A {
     /// </summary>
     internal GetItemEstimateRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 1543:
             this.Collections = new GetItemEstimateCollectionsRequest(dIter);
             break;

@@ -16,7 +16,7 @@ namespace A {
       HP d = new HP(1541);
       if (this.Responses != null) {
         foreach (GetItemEstimateResult meIter in this.Responses) {
-          d.F(meIter.ToNode());
+          d.Add(meIter.ToNode());
         }
       }
       return d;

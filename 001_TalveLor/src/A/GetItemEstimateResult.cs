@@ -18,11 +18,11 @@ namespace A {
       HP d = new HP(1549);
       if (this.Status.HasValue) {
         HP dd = new HP(1550);
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.Collection != null) {
-        d.F(this.Collection.ToNode());
+        d.Add(this.Collection.ToNode());
       }
       return d;
     }

@@ -18,11 +18,11 @@ namespace A {
       HP d = new HP(4630);
       if (this.Status.HasValue) {
         HP dd = new HP(4614);
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.RemoteWipe != null) {
-        d.F(this.RemoteWipe.ToNode());
+        d.Add(this.RemoteWipe.ToNode());
       }
       return d;
     }

@@ -19,15 +19,15 @@ namespace A {
 
       HP d = new HP(3589);
       if (this.DeviceInformation != null) {
-        d.F(this.DeviceInformation.ToNode());
+        d.Add(this.DeviceInformation.ToNode());
       }
       if (this.Status.HasValue) {
         HP dd = new HP(3595);
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.Policies != null) {
-        d.F(this.Policies.Build());
+        d.Add(this.Policies.Build());
       }
       return d;
     }

@@ -8,7 +8,7 @@ namespace A
     /// Category list of a 277 item, ordered by content so that the order of names in the list does
     /// not matter.
     /// </summary>
-    internal sealed partial class R : IComparable<R>
+    internal sealed class R : IComparable<R>
     {
         internal List<string> Categories;
 
@@ -18,15 +18,15 @@ namespace A
         /// </summary>
         internal R(HP item)
         {
-            foreach(HP ol in item.H)
+            foreach(HP ol in item.Children)
             {
-                switch(ol.A)
+                switch(ol.Tag)
                 {
                     case 278:
                     {
                         if(Categories == null)
                             Categories = new List<string>();
-                        Categories.Add(ol.C);
+                        Categories.Add(ol.Text);
                         break;
                     }
                 }
@@ -49,8 +49,8 @@ namespace A
                 foreach(var name in Categories)
                 {
                     HP subItem = new HP(278);
-                    subItem.C = name;
-                    item.F(subItem);
+                    subItem.Text = name;
+                    item.Add(subItem);
                 }
             }
             return item;

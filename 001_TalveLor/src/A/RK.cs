@@ -50,7 +50,7 @@ namespace A
         /// </summary>
         internal IEnumerable<long> SetBitPositions(XK K)
         {
-            K.BB.C();
+            K.BB.StartOrWait();
             for (long w = 0L; w< _words.Length; w++)
             {
                 if (_words[w] == 0u)
@@ -65,14 +65,14 @@ namespace A
                         continue;
                     // D runs before each yield and C after the caller resumes, so the caller's
                     // loop body runs between them.
-                    K.BB.D();
+                    K.BB.Done();
                     // For example, word 2 bit 5 gives 2 * 32 + 5 = 69.
                     yield return w * 32L + bit;
-                    K.BB.C();
+                    K.BB.StartOrWait();
                 }
             }
             // Pairs with the C at the start, and also runs when no bit is set.
-            K.BB.D();
+            K.BB.Done();
         }
     }
 }

@@ -56,51 +56,51 @@ namespace A
             {
                 // df, dj, di and dr are each stored with a presence flag. A null revision still
                 // writes a row of false flags and NULLs instead of being skipped.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111113), revision != null && revision.df != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.dg != null ? (object)revision.dg : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.dh == null ? DBNull.Value : (object)revision.dh));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111232), revision == null || revision.C == null ? DBNull.Value : (object)revision.C));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111113), revision != null && revision.field1031 != null));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.field1045 != null ? (object)revision.field1045 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.field1046 == null ? DBNull.Value : (object)revision.field1046));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111232), revision == null || revision.field1042 == null ? DBNull.Value : (object)revision.field1042));
                 // The flag is kept apart from the fields, so Read can tell an absent di from one
                 // whose fields are all null.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(46984), revision != null && revision.di != null));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(46984), revision != null && revision.field4362 != null));
                 // uint values fit in a 64-bit column and come back through GetInt64.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47003), revision != null && revision.di != null && revision.di.cq != null ? (object)revision.di.cq : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47022), revision != null && revision.di != null && revision.di.C != null ? (object)revision.di.C : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47067), revision != null && revision.di != null && revision.di.cr != null ? (object)revision.di.cr : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47096), revision == null || revision.di == null || revision.di.cs == null ? DBNull.Value : (object)revision.di.cs));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.di != null && revision.di.D != null ? (object)revision.di.D : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.di == null || revision.di.ct == null ? DBNull.Value : (object)revision.di.ct));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.D == null ? DBNull.Value : (object)revision.D));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47003), revision != null && revision.field4362 != null && revision.field4362.Type != null ? (object)revision.field4362.Type : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47022), revision != null && revision.field4362 != null && revision.field4362.EstimatedDataSize != null ? (object)revision.field4362.EstimatedDataSize : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47067), revision != null && revision.field4362 != null && revision.field4362.Truncated != null ? (object)revision.field4362.Truncated : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47096), revision == null || revision.field4362 == null || revision.field4362.Data == null ? DBNull.Value : (object)revision.field4362.Data));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.field4362 != null && revision.field4362.Part != null ? (object)revision.field4362.Part : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.field4362 == null || revision.field4362.Preview == null ? DBNull.Value : (object)revision.field4362.Preview));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.field1047 == null ? DBNull.Value : (object)revision.field1047));
                 // Only the presence of dj goes into this row. Its entries are written after the
                 // insert.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111286), revision != null && revision.dj != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.dk != null ? (object)revision.dk : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111354), revision != null && revision.dl != null ? (object)revision.dl : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111387), revision != null && revision.E != null ? (object)revision.E : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(84123), revision != null && revision.dm != null ? (object)revision.dm : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111422), revision == null || revision.dn == null ? DBNull.Value : (object)revision.dn));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111449), revision != null && revision.F != null ? (object)revision.F : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111488), revision == null || revision.dp == null ? DBNull.Value : (object)revision.dp));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.G != null ? (object)revision.G : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.dq == null ? DBNull.Value : (object)revision.dq));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.H == null ? DBNull.Value : (object)revision.H));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111286), revision != null && revision.field1038 != null));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.field1061 != null ? (object)revision.field1061 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111354), revision != null && revision.field1037 != null ? (object)revision.field1037 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111387), revision != null && revision.field1030 != null ? (object)revision.field1030 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(84123), revision != null && revision.field1060 != null ? (object)revision.field1060 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111422), revision == null || revision.field1041 == null ? DBNull.Value : (object)revision.field1041));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111449), revision != null && revision.field1048 != null ? (object)revision.field1048 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111488), revision == null || revision.field1077 == null ? DBNull.Value : (object)revision.field1077));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.field1078 != null ? (object)revision.field1078 : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.field1063 == null ? DBNull.Value : (object)revision.field1063));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.field1062 == null ? DBNull.Value : (object)revision.field1062));
                 // dr's fields get their own columns, but Read only rebuilds them when this flag is
                 // true.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111636), revision != null && revision.dr != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.dr == null || revision.dr.ds == null ? DBNull.Value : (object)revision.dr.ds));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111714), revision == null || revision.dr == null || revision.dr.C == null ? DBNull.Value : (object)revision.dr.C));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111743), revision == null || revision.dr == null || revision.dr.D == null ? DBNull.Value : (object)revision.dr.D));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111788), revision == null || revision.dr == null || revision.dr.E == null ? DBNull.Value : (object)revision.dr.E));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111821), revision == null || revision.dr == null || revision.dr.F == null ? DBNull.Value : (object)revision.dr.F));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111842), revision == null || revision.dr == null || revision.dr.G == null ? DBNull.Value : (object)revision.dr.G));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111869), revision == null || revision.dr == null || revision.dr.H == null ? DBNull.Value : (object)revision.dr.H));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111904), revision == null || revision.dr == null || revision.dr.I == null ? DBNull.Value : (object)revision.dr.I));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111933), revision == null || revision.dr == null || revision.dr.J == null ? DBNull.Value : (object)revision.dr.J));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111968), revision == null || revision.dr == null || revision.dr.K == null ? DBNull.Value : (object)revision.dr.K));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111999), revision == null || revision.dr == null || revision.dr.L == null ? DBNull.Value : (object)revision.dr.L));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112032), revision == null || revision.dr == null || revision.dr.M == null ? DBNull.Value : (object)revision.dr.M));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112055), revision == null || revision.dr == null || revision.dr.N == null ? DBNull.Value : (object)revision.dr.N));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112080), revision == null || revision.I == null ? DBNull.Value : (object)revision.I));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111636), revision != null && revision.field4384 != null));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.field4384 == null || revision.field4384.field4393 == null ? DBNull.Value : (object)revision.field4384.field4393));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111714), revision == null || revision.field4384 == null || revision.field4384.field4394 == null ? DBNull.Value : (object)revision.field4384.field4394));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111743), revision == null || revision.field4384 == null || revision.field4384.field4395 == null ? DBNull.Value : (object)revision.field4384.field4395));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111788), revision == null || revision.field4384 == null || revision.field4384.field4385 == null ? DBNull.Value : (object)revision.field4384.field4385));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111821), revision == null || revision.field4384 == null || revision.field4384.field4387 == null ? DBNull.Value : (object)revision.field4384.field4387));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111842), revision == null || revision.field4384 == null || revision.field4384.field4389 == null ? DBNull.Value : (object)revision.field4384.field4389));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111869), revision == null || revision.field4384 == null || revision.field4384.field4368 == null ? DBNull.Value : (object)revision.field4384.field4368));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111904), revision == null || revision.field4384 == null || revision.field4384.field4391 == null ? DBNull.Value : (object)revision.field4384.field4391));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111933), revision == null || revision.field4384 == null || revision.field4384.field4396 == null ? DBNull.Value : (object)revision.field4384.field4396));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111968), revision == null || revision.field4384 == null || revision.field4384.field4392 == null ? DBNull.Value : (object)revision.field4384.field4392));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111999), revision == null || revision.field4384 == null || revision.field4384.field4390 == null ? DBNull.Value : (object)revision.field4384.field4390));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112032), revision == null || revision.field4384 == null || revision.field4384.field4388 == null ? DBNull.Value : (object)revision.field4384.field4388));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112055), revision == null || revision.field4384 == null || revision.field4384.field4386 == null ? DBNull.Value : (object)revision.field4384.field4386));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112080), revision == null || revision.field4397 == null ? DBNull.Value : (object)revision.field4397));
                 // ID is the parent identifier that Read filters on. seq identifies the row itself.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), ID));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), seq));
@@ -113,14 +113,14 @@ namespace A
                 {
                     // Besides its presence flag, cu is the only part of df that is written. A null
                     // list writes nothing.
-                    if (revision.df != null)
-                        if (revision.df.cu != null)
-                            foreach (var record in revision.df.cu)
+                    if (revision.field1031 != null)
+                        if (revision.field1031.Items != null)
+                            foreach (var record in revision.field1031.Items)
                                 SummaryStore.Create(record, seq);
 
-                    if (revision.dj != null)
-                        if (revision.dj.cy != null)
-                            foreach (var record in revision.dj.cy)
+                    if (revision.field1038 != null)
+                        if (revision.field1038.Items != null)
+                            foreach (var record in revision.field1038.Items)
                                 TagStore.Create(record, seq);
                 }
 
@@ -151,69 +151,69 @@ namespace A
                         // Only an empty AB is rebuilt from the flag. Its cu list is filled below
                         // from the stored seq.
                         if (rdr.GetBoolean(0))
-                            record.df = new AB();
+                            record.field1031 = new AB();
 
-                        record.dg = rdr.IsDBNull(1) ? null : (byte?)rdr.GetInt32(1);
-                        record.dh = rdr.IsDBNull(2) ? null : rdr.GetString(2);
-                        record.C = rdr.IsDBNull(3) ? null : rdr.GetString(3);
+                        record.field1045 = rdr.IsDBNull(1) ? null : (byte?)rdr.GetInt32(1);
+                        record.field1046 = rdr.IsDBNull(2) ? null : rdr.GetString(2);
+                        record.field1042 = rdr.IsDBNull(3) ? null : rdr.GetString(3);
                         // di's columns are read only when the flag is set, so an absent di stays
                         // null even if those columns hold values.
                         if (rdr.GetBoolean(4))
                         {
-                            record.di = new Z();
+                            record.field4362 = new Z();
                             // uint values are read as 64-bit integers and cast back to uint.
-                            record.di.cq = rdr.IsDBNull(5) ? null : (uint?)rdr.GetInt64(5);
-                            record.di.C = rdr.IsDBNull(6) ? null : (uint?)rdr.GetInt64(6);
+                            record.field4362.Type = rdr.IsDBNull(5) ? null : (uint?)rdr.GetInt64(5);
+                            record.field4362.EstimatedDataSize = rdr.IsDBNull(6) ? null : (uint?)rdr.GetInt64(6);
                             // Stored as an integer, and any nonzero value reads back as true.
-                            record.di.cr = rdr.IsDBNull(7) ? null : (bool?)(rdr.GetInt32(7) != 0);
-                            record.di.cs = rdr.IsDBNull(8) ? null : rdr.GetString(8);
-                            record.di.D = rdr.IsDBNull(9) ? null : (uint?)rdr.GetInt64(9);
-                            record.di.ct = rdr.IsDBNull(10) ? null : rdr.GetString(10);
+                            record.field4362.Truncated = rdr.IsDBNull(7) ? null : (bool?)(rdr.GetInt32(7) != 0);
+                            record.field4362.Data = rdr.IsDBNull(8) ? null : rdr.GetString(8);
+                            record.field4362.Part = rdr.IsDBNull(9) ? null : (uint?)rdr.GetInt64(9);
+                            record.field4362.Preview = rdr.IsDBNull(10) ? null : rdr.GetString(10);
                         }
-                        record.D = rdr.IsDBNull(11) ? null : rdr.GetString(11);
+                        record.field1047 = rdr.IsDBNull(11) ? null : rdr.GetString(11);
                         if (rdr.GetBoolean(12))
-                            record.dj = new CB();
+                            record.field1038 = new CB();
 
                         // Byte values are stored as integers and narrowed back to byte on read.
-                        record.dk = rdr.IsDBNull(13) ? null : (byte?)rdr.GetInt32(13);
-                        record.dl = rdr.IsDBNull(14) ? null : (byte?)rdr.GetInt32(14);
-                        record.E = rdr.IsDBNull(15) ? null : (byte?)rdr.GetInt32(15);
-                        record.dm = rdr.IsDBNull(16) ? null : (uint?)rdr.GetInt64(16);
-                        record.dn = rdr.IsDBNull(17) ? null : rdr.GetString(17);
-                        record.F = rdr.IsDBNull(18) ? null : (byte?)rdr.GetInt32(18);
-                        record.dp = rdr.IsDBNull(19) ? null : rdr.GetString(19);
-                        record.G = rdr.IsDBNull(20) ? null : (byte?)rdr.GetInt32(20);
-                        record.dq = rdr.IsDBNull(21) ? null : rdr.GetString(21);
-                        record.H = rdr.IsDBNull(22) ? null : rdr.GetString(22);
+                        record.field1061 = rdr.IsDBNull(13) ? null : (byte?)rdr.GetInt32(13);
+                        record.field1037 = rdr.IsDBNull(14) ? null : (byte?)rdr.GetInt32(14);
+                        record.field1030 = rdr.IsDBNull(15) ? null : (byte?)rdr.GetInt32(15);
+                        record.field1060 = rdr.IsDBNull(16) ? null : (uint?)rdr.GetInt64(16);
+                        record.field1041 = rdr.IsDBNull(17) ? null : rdr.GetString(17);
+                        record.field1048 = rdr.IsDBNull(18) ? null : (byte?)rdr.GetInt32(18);
+                        record.field1077 = rdr.IsDBNull(19) ? null : rdr.GetString(19);
+                        record.field1078 = rdr.IsDBNull(20) ? null : (byte?)rdr.GetInt32(20);
+                        record.field1063 = rdr.IsDBNull(21) ? null : rdr.GetString(21);
+                        record.field1062 = rdr.IsDBNull(22) ? null : rdr.GetString(22);
                         // dr is rebuilt only when its flag is true. Otherwise it stays null and
                         // columns 24 to 36 are not read.
                         if (rdr.GetBoolean(23))
                         {
-                            record.dr = new HB();
-                            record.dr.ds = rdr.IsDBNull(24) ? null : rdr.GetString(24);
-                            record.dr.C = rdr.IsDBNull(25) ? null : rdr.GetString(25);
-                            record.dr.D = rdr.IsDBNull(26) ? null : rdr.GetString(26);
-                            record.dr.E = rdr.IsDBNull(27) ? null : rdr.GetString(27);
-                            record.dr.F = rdr.IsDBNull(28) ? null : rdr.GetString(28);
-                            record.dr.G = rdr.IsDBNull(29) ? null : rdr.GetString(29);
-                            record.dr.H = rdr.IsDBNull(30) ? null : rdr.GetString(30);
-                            record.dr.I = rdr.IsDBNull(31) ? null : rdr.GetString(31);
-                            record.dr.J = rdr.IsDBNull(32) ? null : rdr.GetString(32);
-                            record.dr.K = rdr.IsDBNull(33) ? null : rdr.GetString(33);
-                            record.dr.L = rdr.IsDBNull(34) ? null : rdr.GetString(34);
-                            record.dr.M = rdr.IsDBNull(35) ? null : rdr.GetString(35);
-                            record.dr.N = rdr.IsDBNull(36) ? null : rdr.GetString(36);
+                            record.field4384 = new HB();
+                            record.field4384.field4393 = rdr.IsDBNull(24) ? null : rdr.GetString(24);
+                            record.field4384.field4394 = rdr.IsDBNull(25) ? null : rdr.GetString(25);
+                            record.field4384.field4395 = rdr.IsDBNull(26) ? null : rdr.GetString(26);
+                            record.field4384.field4385 = rdr.IsDBNull(27) ? null : rdr.GetString(27);
+                            record.field4384.field4387 = rdr.IsDBNull(28) ? null : rdr.GetString(28);
+                            record.field4384.field4389 = rdr.IsDBNull(29) ? null : rdr.GetString(29);
+                            record.field4384.field4368 = rdr.IsDBNull(30) ? null : rdr.GetString(30);
+                            record.field4384.field4391 = rdr.IsDBNull(31) ? null : rdr.GetString(31);
+                            record.field4384.field4396 = rdr.IsDBNull(32) ? null : rdr.GetString(32);
+                            record.field4384.field4392 = rdr.IsDBNull(33) ? null : rdr.GetString(33);
+                            record.field4384.field4390 = rdr.IsDBNull(34) ? null : rdr.GetString(34);
+                            record.field4384.field4388 = rdr.IsDBNull(35) ? null : rdr.GetString(35);
+                            record.field4384.field4386 = rdr.IsDBNull(36) ? null : rdr.GetString(36);
                         }
-                        record.I = rdr.IsDBNull(37) ? null : rdr.GetString(37);
+                        record.field4397 = rdr.IsDBNull(37) ? null : rdr.GetString(37);
                         // This is the row's own sequence number, the same key Create passed when
                         // writing the attached records.
                         var seq = rdr.GetInt64(38);
 
-                        if (record != null && record.df != null)
-                            record.df.cu = SummaryStore.Read(seq);
+                        if (record != null && record.field1031 != null)
+                            record.field1031.Items = SummaryStore.Read(seq);
 
-                        if (record != null && record.dj != null)
-                            record.dj.cy = TagStore.Read(seq);
+                        if (record != null && record.field1038 != null)
+                            record.field1038.Items = TagStore.Read(seq);
 
                         list.Add(record);
                     }

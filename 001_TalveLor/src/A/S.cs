@@ -8,7 +8,7 @@ namespace A
     /// Child list of a 279 item, ordered by content so that the order of names in the list does not
     /// matter.
     /// </summary>
-    internal sealed partial class S : IComparable<S>
+    internal sealed class S : IComparable<S>
     {
         internal List<string> Children;
 
@@ -18,15 +18,15 @@ namespace A
         /// </summary>
         internal S(HP item)
         {
-            foreach(HP ol in item.H)
+            foreach(HP ol in item.Children)
             {
-                switch(ol.A)
+                switch(ol.Tag)
                 {
                     case 280:
                     {
                         if(Children == null)
                             Children = new List<string>();
-                        Children.Add(ol.C);
+                        Children.Add(ol.Text);
                         break;
                     }
                 }
@@ -49,8 +49,8 @@ namespace A
                 foreach(var name in Children)
                 {
                     HP subItem = new HP(280);
-                    subItem.C = name;
-                    item.F(subItem);
+                    subItem.Text = name;
+                    item.Add(subItem);
                 }
             }
             return item;

@@ -7,7 +7,7 @@ namespace A {
     /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent. A()
     /// leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
-    internal sealed partial class SrsItem : IComparable<SrsItem> {
+    internal sealed class SrsItem : IComparable<SrsItem> {
         internal AB field1031;
         internal Byte? field1045;
         internal String field1046;
@@ -33,8 +33,8 @@ namespace A {
         /// earlier value, so the last one wins.
         /// </summary>
         internal SrsItem(HP node) {
-            foreach (var child in node.H) {
-                switch (child.A) {
+            foreach (var child in node.Children) {
+                switch (child.Tag) {
                     case 1031:
                         field1031 = new AB(child);
                         continue;
@@ -42,54 +42,54 @@ namespace A {
                         // A present tag with null text leaves the field null. Non-numeric text, or
                         // a number outside 0..255, makes Byte.Parse throw, and that aborts the
                         // whole record. The same applies to every Byte field below.
-                        field1045 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1045 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1046:
-                        field1046 = child.C;
+                        field1046 = child.Text;
                         continue;
                     case 1042:
-                        field1042 = child.C;
+                        field1042 = child.Text;
                         continue;
                     case 4362:
                         field4362 = new Z(child);
                         continue;
                     case 1047:
-                        field1047 = child.C;
+                        field1047 = child.Text;
                         continue;
                     case 1038:
                         field1038 = new CB(child);
                         continue;
                     case 1061:
-                        field1061 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1061 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1037:
-                        field1037 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1037 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1030:
-                        field1030 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1030 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1060:
                         // Same rule as the Byte fields, but the accepted range is 0..4294967295;
                         // text outside it throws.
-                        field1060 = child.C != null ? UInt32.Parse(child.C) : (UInt32?)null;
+                        field1060 = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
                         continue;
                     case 1041:
-                        field1041 = child.C;
+                        field1041 = child.Text;
                         continue;
                     case 1048:
-                        field1048 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1048 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1077:
-                        field1077 = child.C;
+                        field1077 = child.Text;
                         continue;
                     case 1078:
-                        field1078 = child.C != null ? Byte.Parse(child.C) : (Byte?)null;
+                        field1078 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1063:
-                        field1063 = child.C;
+                        field1063 = child.Text;
                         continue;
                     case 1062:
-                        field1062 = child.C;
+                        field1062 = child.Text;
                         continue;
                     case 4384:
                         // The nested block is read by SrsItemDetails in the same tag-by-tag way.
@@ -97,7 +97,7 @@ namespace A {
                         field4384 = new SrsItemDetails(child);
                         continue;
                     case 4397:
-                        field4397 = child.C;
+                        field4397 = child.Text;
                         continue;
                 }
             }
@@ -119,97 +119,97 @@ namespace A {
             HP node = new HP(1043);
             if (field1041 != null) {
                 var child = new HP(1041);
-                child.C = field1041;
-                node.F(child);
+                child.Text = field1041;
+                node.Add(child);
             }
             if (field1063 != null) {
                 var child = new HP(1063);
-                child.C = field1063;
-                node.F(child);
+                child.Text = field1063;
+                node.Add(child);
             }
             if (field1062 != null) {
                 var child = new HP(1062);
-                child.C = field1062;
-                node.F(child);
+                child.Text = field1062;
+                node.Add(child);
             }
             // The nested object builds its own node. To survive a round trip, that node must carry
             // tag 1031, the tag the constructor dispatches on; a node with any other tag is
             // skipped on read.
             if (field1031 != null) {
-                node.F(field1031.ToNode());
+                node.Add(field1031.ToNode());
             }
             if (field1047 != null) {
                 var child = new HP(1047);
-                child.C = field1047;
-                node.F(child);
+                child.Text = field1047;
+                node.Add(child);
             }
             if (field1042 != null) {
                 var child = new HP(1042);
-                child.C = field1042;
-                node.F(child);
+                child.Text = field1042;
+                node.Add(child);
             }
             // The same tag rule holds here for 4362 and below for 1038.
             if (field4362 != null) {
-                node.F(field4362.ToItem());
+                node.Add(field4362.ToItem());
             }
             if (field1038 != null) {
-                node.F(field1038.ToElement());
+                node.Add(field1038.ToElement());
             }
             if (field1061.HasValue) {
                 var child = new HP(1061);
                 // Numbers are written with the invariant culture so the text does not change with
                 // the machine's regional settings.
-                child.C = field1061.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1061.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1037.HasValue) {
                 var child = new HP(1037);
-                child.C = field1037.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1037.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1030.HasValue) {
                 var child = new HP(1030);
-                child.C = field1030.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1030.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1060.HasValue) {
                 var child = new HP(1060);
-                child.C = field1060.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1060.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1048.HasValue) {
                 var child = new HP(1048);
-                child.C = field1048.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1048.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1045.HasValue) {
                 var child = new HP(1045);
-                child.C = field1045.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1045.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             if (field1046 != null) {
                 var child = new HP(1046);
-                child.C = field1046;
-                node.F(child);
+                child.Text = field1046;
+                node.Add(child);
             }
             if (field1077 != null) {
                 var child = new HP(1077);
-                child.C = field1077;
-                node.F(child);
+                child.Text = field1077;
+                node.Add(child);
             }
             if (field1078.HasValue) {
                 var child = new HP(1078);
-                child.C = field1078.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = field1078.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
             // SrsItemDetails.A() tags its node 4384, matching the case the constructor reads.
             if (field4384 != null) {
-                node.F(field4384.A());
+                node.Add(field4384.A());
             }
             if (field4397 != null) {
                 var child = new HP(4397);
-                child.C = field4397;
-                node.F(child);
+                child.Text = field4397;
+                node.Add(child);
             }
             return node;
         }

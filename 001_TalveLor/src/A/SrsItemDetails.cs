@@ -7,7 +7,7 @@ namespace A {
     /// Text-only nested block of a record, carried under tag 4384. Every field is a string, and
     /// null means the tag was absent.
     /// </summary>
-    internal sealed partial class SrsItemDetails : IComparable<SrsItemDetails> {
+    internal sealed class SrsItemDetails : IComparable<SrsItemDetails> {
         internal String field4393;
         internal String field4394;
         internal String field4395;
@@ -27,48 +27,48 @@ namespace A {
         /// null.
         /// </summary>
         internal SrsItemDetails(HP node) {
-            foreach (var child in node.H) {
-                switch (child.A) {
+            foreach (var child in node.Children) {
+                switch (child.Tag) {
                     case 4393:
                         // No parsing happens here, unlike the numeric fields of SrsItem, so bad
                         // text in this block cannot throw.
-                        field4393 = child.C;
+                        field4393 = child.Text;
                         continue;
                     case 4394:
-                        field4394 = child.C;
+                        field4394 = child.Text;
                         continue;
                     case 4395:
-                        field4395 = child.C;
+                        field4395 = child.Text;
                         continue;
                     case 4385:
-                        field4385 = child.C;
+                        field4385 = child.Text;
                         continue;
                     case 4387:
-                        field4387 = child.C;
+                        field4387 = child.Text;
                         continue;
                     case 4389:
-                        field4389 = child.C;
+                        field4389 = child.Text;
                         continue;
                     case 4368:
-                        field4368 = child.C;
+                        field4368 = child.Text;
                         continue;
                     case 4391:
-                        field4391 = child.C;
+                        field4391 = child.Text;
                         continue;
                     case 4396:
-                        field4396 = child.C;
+                        field4396 = child.Text;
                         continue;
                     case 4392:
-                        field4392 = child.C;
+                        field4392 = child.Text;
                         continue;
                     case 4390:
-                        field4390 = child.C;
+                        field4390 = child.Text;
                         continue;
                     case 4388:
-                        field4388 = child.C;
+                        field4388 = child.Text;
                         continue;
                     case 4386:
-                        field4386 = child.C;
+                        field4386 = child.Text;
                         continue;
                 }
             }
@@ -89,68 +89,68 @@ namespace A {
             HP node = new HP(4384);
             if (field4393 != null) {
                 var child = new HP(4393);
-                child.C = field4393;
-                node.F(child);
+                child.Text = field4393;
+                node.Add(child);
             }
             if (field4394 != null) {
                 var child = new HP(4394);
-                child.C = field4394;
-                node.F(child);
+                child.Text = field4394;
+                node.Add(child);
             }
             if (field4395 != null) {
                 var child = new HP(4395);
-                child.C = field4395;
-                node.F(child);
+                child.Text = field4395;
+                node.Add(child);
             }
             if (field4385 != null) {
                 var child = new HP(4385);
-                child.C = field4385;
-                node.F(child);
+                child.Text = field4385;
+                node.Add(child);
             }
             if (field4387 != null) {
                 var child = new HP(4387);
-                child.C = field4387;
-                node.F(child);
+                child.Text = field4387;
+                node.Add(child);
             }
             if (field4389 != null) {
                 var child = new HP(4389);
-                child.C = field4389;
-                node.F(child);
+                child.Text = field4389;
+                node.Add(child);
             }
             if (field4368 != null) {
                 var child = new HP(4368);
-                child.C = field4368;
-                node.F(child);
+                child.Text = field4368;
+                node.Add(child);
             }
             if (field4391 != null) {
                 var child = new HP(4391);
-                child.C = field4391;
-                node.F(child);
+                child.Text = field4391;
+                node.Add(child);
             }
             if (field4396 != null) {
                 var child = new HP(4396);
-                child.C = field4396;
-                node.F(child);
+                child.Text = field4396;
+                node.Add(child);
             }
             if (field4392 != null) {
                 var child = new HP(4392);
-                child.C = field4392;
-                node.F(child);
+                child.Text = field4392;
+                node.Add(child);
             }
             if (field4390 != null) {
                 var child = new HP(4390);
-                child.C = field4390;
-                node.F(child);
+                child.Text = field4390;
+                node.Add(child);
             }
             if (field4388 != null) {
                 var child = new HP(4388);
-                child.C = field4388;
-                node.F(child);
+                child.Text = field4388;
+                node.Add(child);
             }
             if (field4386 != null) {
                 var child = new HP(4386);
-                child.C = field4386;
-                node.F(child);
+                child.Text = field4386;
+                node.Add(child);
             }
             return node;
         }

@@ -52,10 +52,10 @@ namespace A
             {
                 // A null summary or null field is stored as NULL rather than skipped, so a row is
                 // written either way.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103861), summary == null || summary.cv == null ? DBNull.Value : (object)summary.cv));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103898), summary == null || summary.C == null ? DBNull.Value : (object)summary.C));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103933), summary != null && summary.cw != null ? (object)summary.cw : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103972), summary != null && summary.cx != null ? (object)summary.cx : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103861), summary == null || summary.Email == null ? DBNull.Value : (object)summary.Email));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103898), summary == null || summary.Name == null ? DBNull.Value : (object)summary.Name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103933), summary != null && summary.Status != null ? (object)summary.Status : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103972), summary != null && summary.Type != null ? (object)summary.Type : (object)DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), ID));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), seq));
 
@@ -82,11 +82,11 @@ namespace A
                     {
                         var record = new BB();
                         // Column positions must stay in step with the order of the select query.
-                        record.cv = rdr.IsDBNull(0) ? null : rdr.GetString(0);
-                        record.C = rdr.IsDBNull(1) ? null : rdr.GetString(1);
+                        record.Email = rdr.IsDBNull(0) ? null : rdr.GetString(0);
+                        record.Name = rdr.IsDBNull(1) ? null : rdr.GetString(1);
                         // Byte values are stored as integers and narrowed back to byte on read.
-                        record.cw = rdr.IsDBNull(2) ? null : (byte?)rdr.GetInt32(2);
-                        record.cx = rdr.IsDBNull(3) ? null : (byte?)rdr.GetInt32(3);
+                        record.Status = rdr.IsDBNull(2) ? null : (byte?)rdr.GetInt32(2);
+                        record.Type = rdr.IsDBNull(3) ? null : (byte?)rdr.GetInt32(3);
                         rdr.GetInt64(4);
 
                         list.Add(record);

@@ -22,27 +22,27 @@ namespace A {
       HP d = new HP(7);
       if (this.ClientId != null) {
         HP dd = new HP(12);
-        dd.C = this.ClientId;
-        d.F(dd);
+        dd.Text = this.ClientId;
+        d.Add(dd);
       }
       if (this.ServerId != null) {
         HP dd = new HP(13);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       if (this.ApplicationData != null) {
-        d.F(this.ApplicationData);
+        d.Add(this.ApplicationData);
       }
       if (this.Class != null) {
         HP dd = new HP(16);
-        dd.C = this.Class;
-        d.F(dd);
+        dd.Text = this.Class;
+        d.Add(dd);
       }
       if (this.Status.HasValue) {
         HP dd = new HP(14);
         // Invariant culture means the text never follows the machine's regional settings.
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       return d;
     }

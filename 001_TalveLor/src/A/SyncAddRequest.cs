@@ -11,19 +11,19 @@ namespace A {
     /// </summary>
     internal SyncAddRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 12:
-            this.ClientId = dIter.C;
+            this.ClientId = dIter.Text;
             break;
           case 29:
             this.ApplicationData = dIter;
             break;
           case 16:
-            this.Class = dIter.C;
+            this.Class = dIter.Text;
             break;
           case 5655:
-            this.Send = dIter.C;
+            this.Send = dIter.Text;
             break;
         }
       }

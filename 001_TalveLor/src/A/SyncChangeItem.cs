@@ -22,28 +22,28 @@ namespace A {
       HP d = new HP(8);
       if (this.ServerId != null) {
         HP dd = new HP(13);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       if (this.Class != null) {
         HP dd = new HP(16);
-        dd.C = this.Class;
-        d.F(dd);
+        dd.Text = this.Class;
+        d.Add(dd);
       }
       if (this.ApplicationData != null) {
-        d.F(this.ApplicationData);
+        d.Add(this.ApplicationData);
       }
       if (this.Status.HasValue) {
         HP dd = new HP(14);
         // With the invariant culture, a status of 1 always becomes "1", whatever the regional
         // settings.
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.InstanceId != null) {
         HP dd = new HP(4397);
-        dd.C = this.InstanceId;
-        d.F(dd);
+        dd.Text = this.InstanceId;
+        d.Add(dd);
       }
       return d;
     }

@@ -12,19 +12,19 @@ namespace A {
     /// </summary>
     internal SyncChangeRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 13:
-            this.ServerId = dIter.C;
+            this.ServerId = dIter.Text;
             break;
           case 29:
             this.ApplicationData = dIter;
             break;
           case 4397:
-            this.InstanceId = dIter.C;
+            this.InstanceId = dIter.Text;
             break;
           case 5655:
-            this.Send = dIter.C;
+            this.Send = dIter.Text;
             break;
         }
       }

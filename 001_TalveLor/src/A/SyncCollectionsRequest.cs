@@ -7,8 +7,8 @@ namespace A {
 
     internal SyncCollectionsRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        if (dIter.A == 15) {
+      foreach (HP dIter in d.Children) {
+        if (dIter.Tag == 15) {
           // Items stays null when no child matches 15, so readers must check for null.
           if (this.Items == null) {
             this.Items = new List<AE>();

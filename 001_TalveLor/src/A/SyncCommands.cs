@@ -20,22 +20,22 @@ namespace A {
       HP d = new HP(22);
       if (this.Adds != null) {
         foreach (SyncAddItem udIter in this.Adds) {
-          d.F(udIter.ToNode());
+          d.Add(udIter.ToNode());
         }
       }
       if (this.Deletes != null) {
         foreach (SyncDeleteItem vdIter in this.Deletes) {
-          d.F(vdIter.ToNode());
+          d.Add(vdIter.ToNode());
         }
       }
       if (this.Changes != null) {
         foreach (SyncChangeItem wdIter in this.Changes) {
-          d.F(wdIter.ToNode());
+          d.Add(wdIter.ToNode());
         }
       }
       if (this.SoftDeletes != null) {
         foreach (SyncSoftDeleteItem xdIter in this.SoftDeletes) {
-          d.F(xdIter.ToNode());
+          d.Add(xdIter.ToNode());
         }
       }
       return d;

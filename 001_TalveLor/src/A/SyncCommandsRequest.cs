@@ -15,8 +15,8 @@ namespace A {
     /// </summary>
     internal SyncCommandsRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 7:
             if (this.Adds == null) {
               this.Adds = new List<SyncAddRequest>();

@@ -18,18 +18,18 @@ namespace A {
       HP d = new HP(9);
       if (this.ServerId != null) {
         HP dd = new HP(13);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       if (this.Class != null) {
         HP dd = new HP(16);
-        dd.C = this.Class;
-        d.F(dd);
+        dd.Text = this.Class;
+        d.Add(dd);
       }
       if (this.InstanceId != null) {
         HP dd = new HP(4397);
-        dd.C = this.InstanceId;
-        d.F(dd);
+        dd.Text = this.InstanceId;
+        d.Add(dd);
       }
       return d;
     }

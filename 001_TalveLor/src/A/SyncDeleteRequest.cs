@@ -9,13 +9,13 @@ namespace A {
     /// </summary>
     internal SyncDeleteRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 13:
-            this.ServerId = dIter.C;
+            this.ServerId = dIter.Text;
             break;
           case 4397:
-            this.InstanceId = dIter.C;
+            this.InstanceId = dIter.Text;
             break;
         }
       }

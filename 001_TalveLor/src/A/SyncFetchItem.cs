@@ -19,17 +19,17 @@ namespace A {
       HP d = new HP(10);
       if (this.ServerId != null) {
         HP dd = new HP(13);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       if (this.Status.HasValue) {
         HP dd = new HP(14);
         // Invariant culture keeps the digits independent of the thread's culture settings.
-        dd.C = this.Status.Value.ToString(CultureInfo.InvariantCulture);
-        d.F(dd);
+        dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
+        d.Add(dd);
       }
       if (this.ApplicationData != null) {
-        d.F(this.ApplicationData);
+        d.Add(this.ApplicationData);
       }
       return d;
     }

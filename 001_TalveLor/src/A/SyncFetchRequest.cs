@@ -8,9 +8,9 @@ namespace A {
     /// </summary>
     internal SyncFetchRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        if (dIter.A == 13) {
-          this.ServerId = dIter.C;
+      foreach (HP dIter in d.Children) {
+        if (dIter.Tag == 13) {
+          this.ServerId = dIter.Text;
         }
       }
     }

@@ -20,22 +20,22 @@ namespace A
         {
             // Children whose A matches no case are skipped. If a single-valued field appears
             // twice, the later child overwrites the earlier one.
-            foreach (HP child in element.H)
+            foreach (HP child in element.Children)
             {
-                switch (child.A)
+                switch (child.Tag)
                 {
-                    case 11: { SyncKey = child.C; break; }
-                    case 18: { CollectionId = child.C; break; }
+                    case 11: { SyncKey = child.Text; break; }
+                    case 18: { CollectionId = child.Text; break; }
                     case 32: { Supported = new BE(child); break; }
                     // A null C counts as true, so a bare element with no text turns the flag on.
                     // Otherwise 0 is false and any other integer is true. Non-integer text makes
                     // int.Parse throw, and the whole request fails to build.
-                    case 30: { DeletesAsMoves = (child.C == null || int.Parse(child.C) != 0); break; }
-                    case 19: { GetChanges = (child.C == null || int.Parse(child.C) != 0); break; }
+                    case 30: { DeletesAsMoves = (child.Text == null || int.Parse(child.Text) != 0); break; }
+                    case 19: { GetChanges = (child.Text == null || int.Parse(child.Text) != 0); break; }
                     // uint.Parse throws on negative or too-large text. A null C leaves the size
                     // null rather than zero.
-                    case 21: { WindowSize = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
-                    case 39: { ConversationMode = (child.C == null || int.Parse(child.C) != 0); break; }
+                    case 21: { WindowSize = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 39: { ConversationMode = (child.Text == null || int.Parse(child.Text) != 0); break; }
                     // Options may repeat, and each one adds an entry in document order. The list
                     // stays null when none are present.
                     case 23: { if (Options == null) Options = new List<SyncOptions>(); Options.Add(new SyncOptions(child)); break; }
@@ -59,23 +59,23 @@ namespace A
 
         internal SyncOptions(HP element)
         {
-            foreach (HP child in element.H)
+            foreach (HP child in element.Children)
             {
-                switch (child.A)
+                switch (child.Tag)
                 {
                     // byte.Parse throws above 255, so any value from 256 up fails the whole
                     // options block.
-                    case 24: { FilterType = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
-                    case 27: { Conflict = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
-                    case 35: { MimeTruncation = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
-                    case 34: { MimeSupport = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
-                    case 16: { ClassName = child.C; break; }
-                    case 40: { MaxItems = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
+                    case 24: { FilterType = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 27: { Conflict = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 35: { MimeTruncation = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 34: { MimeSupport = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 16: { ClassName = child.Text; break; }
+                    case 40: { MaxItems = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
                     // Preferences accumulate in document order. The list stays null if none
                     // appear.
                     case 4357: { if (BodyPreferences == null) BodyPreferences = new List<BodyPreference>(); BodyPreferences.Add(new BodyPreference(child)); break; }
                     case 4377: { BodyPartPreference = new EE(child); break; }
-                    case 6149: { RightsManagementSupport = (child.C == null || int.Parse(child.C) != 0); break; }
+                    case 6149: { RightsManagementSupport = (child.Text == null || int.Parse(child.Text) != 0); break; }
                 }
             }
         }
@@ -90,14 +90,14 @@ namespace A
 
         internal BodyPreference(HP element)
         {
-            foreach (HP child in element.H)
+            foreach (HP child in element.Children)
             {
-                switch (child.A)
+                switch (child.Tag)
                 {
-                    case 4358: { Type = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
-                    case 4359: { TruncationSize = (child.C != null ? uint.Parse(child.C) : (uint?) null); break; }
-                    case 4360: { AllOrNone = (child.C == null || int.Parse(child.C) != 0); break; }
-                    case 4376: { Preview = (child.C != null ? byte.Parse(child.C) : (byte?) null); break; }
+                    case 4358: { Type = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 4359: { TruncationSize = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 4360: { AllOrNone = (child.Text == null || int.Parse(child.Text) != 0); break; }
+                    case 4376: { Preview = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
                 }
             }
         }
@@ -116,7 +116,7 @@ namespace A
             {
                 foreach (ProvisionPolicy policy in Policies)
                 {
-                    element.F(policy.Build());
+                    element.Add(policy.Build());
                 }
             }
 
@@ -142,8 +142,8 @@ namespace A
             if (PolicyType != null)
             {
                 HP policyTypeElement = new HP(3592);
-                policyTypeElement.C = PolicyType;
-                element.F(policyTypeElement);
+                policyTypeElement.Text = PolicyType;
+                element.Add(policyTypeElement);
             }
 
             if (Status != null)
@@ -151,20 +151,20 @@ namespace A
                 HP statusElement = new HP(3595);
                 // Invariant culture keeps the digits the same on every locale, so 1 is always
                 // written as "1".
-                statusElement.C = Status.Value.ToString(CultureInfo.InvariantCulture);
-                element.F(statusElement);
+                statusElement.Text = Status.Value.ToString(CultureInfo.InvariantCulture);
+                element.Add(statusElement);
             }
 
             if (PolicyKey != null)
             {
                 HP policyKeyElement = new HP(3593);
-                policyKeyElement.C = PolicyKey;
-                element.F(policyKeyElement);
+                policyKeyElement.Text = PolicyKey;
+                element.Add(policyKeyElement);
             }
 
             if (Data != null)
             {
-                element.F(Data.Build());
+                element.Add(Data.Build());
             }
 
             return element;
@@ -181,7 +181,7 @@ namespace A
 
             if (ProvisionDocument != null)
             {
-                element.F(ProvisionDocument.ToNode());
+                element.Add(ProvisionDocument.ToNode());
             }
 
             return element;

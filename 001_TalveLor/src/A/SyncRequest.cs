@@ -14,8 +14,8 @@ namespace A {
     /// </summary>
     internal SyncRequest(HP d) {
 
-      foreach (HP dIter in d.H) {
-        switch (dIter.A) {
+      foreach (HP dIter in d.Children) {
+        switch (dIter.Tag) {
           case 28:
             this.Collections = new SyncCollectionsRequest(dIter);
             break;
@@ -25,13 +25,13 @@ namespace A {
           case 36:
             // A null C leaves the field null. Non-numeric or out-of-range text, such as
             // 4294967296, makes UInt32.Parse throw.
-            this.Wait = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.Wait = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
           case 41:
-            this.HeartbeatInterval = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.HeartbeatInterval = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
           case 21:
-            this.WindowSize = (dIter.C != null ? UInt32.Parse(dIter.C) : (uint?)null);
+            this.WindowSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
             break;
         }
       }

@@ -21,22 +21,22 @@ namespace A {
       HP d = new HP(6);
       if (this.Adds != null) {
         foreach (SyncAddItem udIter in this.Adds) {
-          d.F(udIter.ToNode());
+          d.Add(udIter.ToNode());
         }
       }
       if (this.Fetches != null) {
         foreach (SyncFetchItem tdIter in this.Fetches) {
-          d.F(tdIter.ToNode());
+          d.Add(tdIter.ToNode());
         }
       }
       if (this.Changes != null) {
         foreach (SyncChangeItem wdIter in this.Changes) {
-          d.F(wdIter.ToNode());
+          d.Add(wdIter.ToNode());
         }
       }
       if (this.Deletes != null) {
         foreach (SyncDeleteItem vdIter in this.Deletes) {
-          d.F(vdIter.ToNode());
+          d.Add(vdIter.ToNode());
         }
       }
       return d;

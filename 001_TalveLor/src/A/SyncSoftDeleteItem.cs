@@ -15,8 +15,8 @@ namespace A {
       HP d = new HP(33);
       if (this.ServerId != null) {
         HP dd = new HP(13);
-        dd.C = this.ServerId;
-        d.F(dd);
+        dd.Text = this.ServerId;
+        d.Add(dd);
       }
       return d;
     }

@@ -7,7 +7,7 @@ namespace A
     /// Message body record held as optional fields, each mapped to one child tag. Absent fields
     /// stay null and are not written back.
     /// </summary>
-    internal sealed partial class T : IComparable<T>
+    internal sealed class T : IComparable<T>
     {
         internal uint? Type;
         internal uint? EstimatedDataSize;
@@ -22,40 +22,40 @@ namespace A
         /// </summary>
         internal T(HP item)
         {
-            foreach(HP ol in item.H)
+            foreach(HP ol in item.Children)
             {
-                switch(ol.A)
+                switch(ol.Tag)
                 {
                     case 4358:
                     {
-                        Type = ol.C != null ? uint.Parse(ol.C) : new uint?();
+                        Type = ol.Text != null ? uint.Parse(ol.Text) : new uint?();
                         continue;
                     }
                     case 4364:
                     {
-                        EstimatedDataSize = ol.C != null ? uint.Parse(ol.C) : new uint?();
+                        EstimatedDataSize = ol.Text != null ? uint.Parse(ol.Text) : new uint?();
                         continue;
                     }
                     case 4365:
                     {
                         // A tag without text counts as truncated, and any non-zero integer means
                         // true.
-                        Truncated = ol.C == null || Int32.Parse(ol.C) != 0;
+                        Truncated = ol.Text == null || Int32.Parse(ol.Text) != 0;
                         continue;
                     }
                     case 4363:
                     {
-                        Data = ol.C;
+                        Data = ol.Text;
                         continue;
                     }
                     case 5137:
                     {
-                        Part = ol.C != null ? uint.Parse(ol.C) : new uint?();
+                        Part = ol.Text != null ? uint.Parse(ol.Text) : new uint?();
                         continue;
                     }
                     case 4376:
                     {
-                        Preview = ol.C;
+                        Preview = ol.Text;
                         continue;
                     }
                 }
@@ -77,38 +77,38 @@ namespace A
             if(Type.HasValue)
             {
                 HP subItem = new HP(4358);
-                subItem.C = Type.Value.ToString(CultureInfo.InvariantCulture);
-                item.F(subItem);
+                subItem.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
+                item.Add(subItem);
             }
             if(EstimatedDataSize.HasValue)
             {
                 HP subItem = new HP(4364);
-                subItem.C = EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
-                item.F(subItem);
+                subItem.Text = EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
+                item.Add(subItem);
             }
             if(Truncated.HasValue)
             {
                 HP subItem = new HP(4365);
-                subItem.C = Truncated.Value ? "1" : "0";
-                item.F(subItem);
+                subItem.Text = Truncated.Value ? "1" : "0";
+                item.Add(subItem);
             }
             if(Data != null)
             {
                 HP subItem = new HP(4363);
-                subItem.C = Data;
-                item.F(subItem);
+                subItem.Text = Data;
+                item.Add(subItem);
             }
             if(Part.HasValue)
             {
                 HP subItem = new HP(5137);
-                subItem.C = Part.Value.ToString(CultureInfo.InvariantCulture);
-                item.F(subItem);
+                subItem.Text = Part.Value.ToString(CultureInfo.InvariantCulture);
+                item.Add(subItem);
             }
             if(Preview != null)
             {
                 HP subItem = new HP(4376);
-                subItem.C = Preview;
-                item.F(subItem);
+                subItem.Text = Preview;
+                item.Add(subItem);
             }
             return item;
         }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace A
 {
-    internal sealed partial class TaggedItemList : IComparable<TaggedItemList>
+    internal sealed class TaggedItemList : IComparable<TaggedItemList>
     {
         #region Property
         internal List<BB> Items;
@@ -17,9 +17,9 @@ namespace A
         /// </summary>
         internal TaggedItemList(HP node)
         {
-            foreach (HP child in node.H)
+            foreach (HP child in node.Children)
             {
-                if (child.A != 1032) { continue; }
+                if (child.Tag != 1032) { continue; }
                 if (Items == null) { Items = new List<BB>(); }
                 Items.Add(new BB(child));
             }
@@ -41,7 +41,7 @@ namespace A
             {
                 foreach (BB item in Items)
                 {
-                    node.F(item.ToElement());
+                    node.Add(item.ToElement());
                 }
             }
             return node;

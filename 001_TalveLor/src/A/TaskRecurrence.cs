@@ -8,7 +8,7 @@ namespace A
     /// the reading constructor leaves it null, ToNode leaves it out, and CompareTo sorts it ahead
     /// of any value.
     /// </summary>
-    internal sealed partial class TaskRecurrence : IComparable<TaskRecurrence>
+    internal sealed class TaskRecurrence : IComparable<TaskRecurrence>
     {
         internal byte? RecurrenceType, DayOfMonth, WeekOfMonth, MonthOfYear, Regenerate, DeadOccur, CalendarType, IsLeapMonth, FirstDayOfWeek;
         internal string Start, Until;
@@ -21,30 +21,30 @@ namespace A
         internal TaskRecurrence(HP node)
         {
             // A repeated child overwrites the field, so the last occurrence wins.
-            foreach (HP child in node.H)
+            foreach (HP child in node.Children)
             {
                 // Children whose A matches no case are skipped without error.
-                switch (child.A)
+                switch (child.Tag)
                 {
                     // A null C leaves the field null. Text that is not a plain number throws
                     // FormatException, and a value above 255 or below 0 throws OverflowException,
                     // which aborts the whole read.
-                    case 2320: RecurrenceType = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2321: Start = child.C; break;
-                    case 2322: Until = child.C; break;
+                    case 2320: RecurrenceType = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2321: Start = child.Text; break;
+                    case 2322: Until = child.Text; break;
                     // uint.Parse accepts 0 to 4294967295. Anything outside that range throws
                     // OverflowException.
-                    case 2323: Occurrences = child.C != null ? (uint?) uint.Parse(child.C) : null; break;
-                    case 2324: Interval = child.C != null ? (uint?) uint.Parse(child.C) : null; break;
-                    case 2326: DayOfWeek = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2325: DayOfMonth = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2327: WeekOfMonth = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2328: MonthOfYear = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2329: Regenerate = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2330: DeadOccur = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2340: CalendarType = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2341: IsLeapMonth = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
-                    case 2342: FirstDayOfWeek = child.C != null ? (byte?) byte.Parse(child.C) : null; break;
+                    case 2323: Occurrences = child.Text != null ? (uint?) uint.Parse(child.Text) : null; break;
+                    case 2324: Interval = child.Text != null ? (uint?) uint.Parse(child.Text) : null; break;
+                    case 2326: DayOfWeek = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2325: DayOfMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2327: WeekOfMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2328: MonthOfYear = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2329: Regenerate = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2330: DeadOccur = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2340: CalendarType = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2341: IsLeapMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2342: FirstDayOfWeek = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
                 }
             }
         }
@@ -69,37 +69,37 @@ namespace A
                 var child = new HP(2320);
                 // Invariant formatting gives plain digits, for example 7 becomes "7", whatever the
                 // machine's regional settings.
-                child.C = RecurrenceType.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = RecurrenceType.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (Start != null)
             {
                 var child = new HP(2321);
                 // Start and Until are passed through as text with no parsing or reformatting.
-                child.C = Start;
-                node.F(child);
+                child.Text = Start;
+                node.Add(child);
             }
 
             if (Until != null)
             {
                 var child = new HP(2322);
-                child.C = Until;
-                node.F(child);
+                child.Text = Until;
+                node.Add(child);
             }
 
             if (Occurrences != null)
             {
                 var child = new HP(2323);
-                child.C = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (Interval != null)
             {
                 var child = new HP(2324);
-                child.C = Interval.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = Interval.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (DayOfWeek != null)
@@ -107,64 +107,64 @@ namespace A
                 // 2326 goes out ahead of 2325, matching the order in which the fields are declared
                 // and compared.
                 var child = new HP(2326);
-                child.C = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (DayOfMonth != null)
             {
                 var child = new HP(2325);
-                child.C = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (WeekOfMonth != null)
             {
                 var child = new HP(2327);
-                child.C = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (MonthOfYear != null)
             {
                 var child = new HP(2328);
-                child.C = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (Regenerate != null)
             {
                 var child = new HP(2329);
-                child.C = Regenerate.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = Regenerate.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (DeadOccur != null)
             {
                 var child = new HP(2330);
-                child.C = DeadOccur.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = DeadOccur.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (CalendarType != null)
             {
                 var child = new HP(2340);
-                child.C = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (IsLeapMonth != null)
             {
                 var child = new HP(2341);
-                child.C = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             if (FirstDayOfWeek != null)
             {
                 var child = new HP(2342);
-                child.C = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
-                node.F(child);
+                child.Text = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
+                node.Add(child);
             }
 
             return node;

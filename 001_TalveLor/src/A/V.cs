@@ -54,7 +54,7 @@ namespace A
         /// </summary>
         static internal int C(XK context, long modTime)
         {
-            context.anu.C();
+            context.contentBump.StartOrWait();
 
             int result;
             using (var cmd = new SQLiteCommand("DELETE FROM DirSync     WHERE ModTime = @ModTime", connection))
@@ -63,7 +63,7 @@ namespace A
                 result = cmd.ExecuteNonQuery();
             }
 
-            context.anu.D();
+            context.contentBump.Done();
             return result;
         }
 
@@ -75,7 +75,7 @@ namespace A
         /// </summary>
         static internal int D(XK context, long modTime, long newModTime)
         {
-            context.anu.C();
+            context.contentBump.StartOrWait();
 
             int result;
             using (var cmd = new SQLiteCommand("UPDATE DirSync SET ModTime = @NewModTime WHERE ModTime = @ModTime", connection))
@@ -85,7 +85,7 @@ namespace A
                 result = cmd.ExecuteNonQuery();
             }
 
-            context.anu.D();
+            context.contentBump.Done();
 
             return result;
         }
@@ -97,7 +97,7 @@ namespace A
         /// </summary>
         static internal bool E(XK context, string dir, long modTime, long objectId, string objectName)
         {
-            context.H.C();
+            context.contentFind.StartOrWait();
 
             // Rows can hold a ModTime either as given or negated, because F and G search for the
             // negated form and restore it. This method matches only the value as given.
@@ -176,7 +176,7 @@ namespace A
 
             // context.H is closed before the possible throw, so an ambiguous delete does not leave
             // it open.
-            context.H.D();
+            context.contentFind.Done();
 
             // The exception is raised after the DELETE has already run. Nothing in this method
             // restores the removed rows.
@@ -197,7 +197,7 @@ namespace A
         /// </summary>
         static internal Action F(XK context, string dir, long modTime, long objectId)
         {
-            context.I.C();
+            context.contentAdd.StartOrWait();
 
             // Example: a modTime of 1200 searches for ModTime -1200, and the Action later stores
             // 1200.
@@ -244,7 +244,7 @@ namespace A
 
             // context.I is closed right after the read, before the logging and the possible throw.
             // The returned Action therefore runs outside it.
-            context.I.D();
+            context.contentAdd.Done();
 
             if ( matches.Count > 1)
             {
@@ -297,7 +297,7 @@ namespace A
         /// </summary>
         static internal bool H(XK context, long dirId, long objectId, string dir, long modTime, string objectName, Q appData)
         {
-            context.ant.C();
+            context.contentInsert.StartOrWait();
 
             int modifierTime = 1;
 
@@ -318,80 +318,80 @@ namespace A
             using (var cmd = new SQLiteCommand("INSERT INTO DirSync (DirId, ObjectId, Dir, DirHash, ObjectName, ModTime, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTimeNew, ModifierTimeNew, NotNullNew ) " +
                                                              " VALUES             (@DirId, @ObjectId, @Dir, @DirHash, @ObjectName, @ModTime, @DisplayName, @Status, @HexHash, @VersionName, @Size, @ContentType, @SpecificHexHash, @ImageHeight, @ImageWidth, @HasFakeJoinLuid, @VendorFingerprint, @ObjectUniqueImmutableTag, @ObjectUniqueTag, @SectionName, @HasAppData, @CreationTime, @LastModified, @LastModifierDisplayName, @LastModifierEMailAddress, @FileMetadataVersion, @AppDataDisplayName, @AppDataFileName, @AppDataContentType, @AppDataFileSize, @ExtendedAttributesContentType, @ExtendedAttributesInteropVersion, @ExtendedAttributesContentPrimaryCategory, @ExtendedAttributesContentCategories, @ExtendedAttributesHasUniqueShortcutId, @ExtendedAttributesRequiresNewUniqueShortcutId, @ExtendedAttributesDocumentServer, @ExtendedAttributesTargetFileExtension, @ExtendedAttributesContentFilterName, @ExtendedAttributesContentAttributes, @ExtendedAttributesTargetMajorVersion, @ExtendedAttributesForExchange, @ExtendedAttributesCreationTime, @ExtendedAttributesLastModificationTime, @ExtendedAttributesLastModifierCompany, @ExtendedAttributesLastModifierPersonalName, @ExtendedAttributesLastModifierMailingAddress, @ExtendedAttributesLastModifierLanguageTag, @ExtendedAttributesLastModifierEMailAddress, @ExtendedAttributesLastModifierWin32Sid, @ExtendedAttributesLastModifierComputerName, @ExtendedAttributesLastModifierUserName, @ExtendedAttributesCreatorCompany, @ExtendedAttributesCreatorPersonalName, @ExtendedAttributesCreatorMailingAddress, @ExtendedAttributesCreatorLanguageTag, @ExtendedAttributesCreatorEMailAddress, @ExtendedAttributesCreatorWin32Sid, @ExtendedAttributesCreatorComputerName, @ExtendedAttributesCreatorUserName, @ExtendedAttributesCreatorLocalApplicationId, @ExtendedAttributeIsDeleted, @ModTimeNewText, @ModifierTimeNewText, @VersionNumberNew, @ContentLengthNew, @HydrationNew, @RecycleBinItemLocationNew, @RecycleBinItemOnlyUploadFromFileUriPartNew, @RecycleBinItemTotalParentsPathComponentCountNew, @LastSameParentPathComponentCountNew, @NotMarkedNew, @PinnedNew, @MarkedForManualUploadNew, @ExtendedAttributeContentBasedName, @ModTimeNew, @ModifierTimeNew, @NotNullNew) ", connection))
             {
-                cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.bc != null ? appData.bc : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.bd != null ? appData.bd : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.Anniversary != null ? appData.Anniversary : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.Birthday != null ? appData.Birthday : (object) DBNull.Value));
                 // For be, bf and bg only their existence is written here, as a boolean. The lists
                 // of be and bf go to the list stores below, and the members of bg get their own
                 // columns.
-                cmd.Parameters.Add(new SQLiteParameter("@HexHash",     appData != null && appData.be != null));
-                cmd.Parameters.Add(new SQLiteParameter("@VersionName", appData != null && appData.bf != null));
-                cmd.Parameters.Add(new SQLiteParameter("@Size",        appData != null && appData.bg != null));
+                cmd.Parameters.Add(new SQLiteParameter("@HexHash",     appData != null && appData.Categories != null));
+                cmd.Parameters.Add(new SQLiteParameter("@VersionName", appData != null && appData.Children != null));
+                cmd.Parameters.Add(new SQLiteParameter("@Size",        appData != null && appData.Body != null));
                 // A member of bg is written only when bg itself is present. Otherwise the column
                 // gets DBNull.
-                cmd.Parameters.Add(new SQLiteParameter("@ContentType", appData != null && appData.bg != null && appData.bg.br != null ? appData.bg.br : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@SpecificHexHash", appData != null && appData.bg != null && appData.bg.C != null ? appData.bg.C : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ImageHeight", appData != null && appData.bg != null && appData.bg.bs != null ? appData.bg.bs : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ImageWidth",  appData != null && appData.bg != null && appData.bg.bt != null ? appData.bg.bt : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HasFakeJoinLuid", appData != null && appData.bg != null && appData.bg.D != null ? appData.bg.D : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@VendorFingerprint", appData != null && appData.bg != null && appData.bg.bu != null ? appData.bg.bu : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueImmutableTag", appData != null && appData.D != null ? appData.D : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueTag", appData != null && appData.E != null ? appData.E : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@SectionName", appData != null && appData.F != null ? appData.F : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HasAppData", appData != null && appData.G != null ? appData.G : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@CreationTime", appData != null && appData.H != null ? appData.H : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModified", appData != null && appData.I != null ? appData.I : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModifierDisplayName", appData != null && appData.J != null ? appData.J : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModifierEMailAddress", appData != null && appData.K != null ? appData.K : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@FileMetadataVersion", appData != null && appData.L != null ? appData.L : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataDisplayName", appData != null && appData.M != null ? appData.M : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileName", appData != null && appData.N != null ? appData.N : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataContentType", appData != null && appData.O != null ? appData.O : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileSize", appData != null && appData.P != null ? appData.P : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentType", appData != null && appData.bh != null ? appData.bh : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesInteropVersion", appData != null && appData.R != null ? appData.R : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentPrimaryCategory", appData != null && appData.S != null ? appData.S : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentCategories", appData != null && appData.T != null ? appData.T : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesHasUniqueShortcutId", appData != null && appData.U != null ? appData.U : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesRequiresNewUniqueShortcutId", appData != null && appData.V != null ? appData.V : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesDocumentServer", appData != null && appData.W != null ? appData.W : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetFileExtension", appData != null && appData.X != null ? appData.X : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentFilterName", appData != null && appData.Y != null ? appData.Y : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentAttributes", appData != null && appData.Z != null ? appData.Z : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetMajorVersion", appData != null && appData.AB != null ? appData.AB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesForExchange", appData != null && appData.BB != null ? appData.BB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreationTime", appData != null && appData.CB != null ? appData.CB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModificationTime", appData != null && appData.EB != null ? appData.EB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierCompany", appData != null && appData.FB != null ? appData.FB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierPersonalName", appData != null && appData.GB != null ? appData.GB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierMailingAddress", appData != null && appData.HB != null ? appData.HB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierLanguageTag", appData != null && appData.IB != null ? appData.IB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierEMailAddress", appData != null && appData.JB != null ? appData.JB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierWin32Sid", appData != null && appData.KB != null ? appData.KB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierComputerName", appData != null && appData.LB != null ? appData.LB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierUserName", appData != null && appData.MB != null ? appData.MB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorCompany", appData != null && appData.NB != null ? appData.NB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorPersonalName", appData != null && appData.OB != null ? appData.OB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorMailingAddress", appData != null && appData.PB != null ? appData.PB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLanguageTag", appData != null && appData.QB != null ? appData.QB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorEMailAddress", appData != null && appData.RB != null ? appData.RB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorWin32Sid", appData != null && appData.SB != null ? appData.SB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorComputerName", appData != null && appData.TB != null ? appData.TB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorUserName", appData != null && appData.UB != null ? appData.UB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLocalApplicationId", appData != null && appData.VB != null ? appData.VB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeIsDeleted", appData != null && appData.WB != null ? appData.WB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNewText", appData != null && appData.XB != null ? appData.XB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNewText", appData != null && appData.YB != null ? appData.YB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@VersionNumberNew", appData != null && appData.ZB != null ? appData.ZB : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ContentLengthNew", appData != null && appData.AC != null ? appData.AC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HydrationNew", appData != null && appData.BC != null ? appData.BC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemLocationNew", appData != null && appData.DC != null ? appData.DC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemOnlyUploadFromFileUriPartNew", appData != null && appData.EC != null ? appData.EC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemTotalParentsPathComponentCountNew", appData != null && appData.FC != null ? appData.FC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastSameParentPathComponentCountNew", appData != null && appData.GC != null ? appData.GC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@NotMarkedNew", appData != null && appData.HC != null ? appData.HC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@PinnedNew", appData != null && appData.IC != null ? appData.IC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@MarkedForManualUploadNew", appData != null && appData.JC != null ? appData.JC : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeContentBasedName", appData != null && appData.bi != null ? appData.bi : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ContentType", appData != null && appData.Body != null && appData.Body.Type != null ? appData.Body.Type : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@SpecificHexHash", appData != null && appData.Body != null && appData.Body.EstimatedDataSize != null ? appData.Body.EstimatedDataSize : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ImageHeight", appData != null && appData.Body != null && appData.Body.Truncated != null ? appData.Body.Truncated : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ImageWidth",  appData != null && appData.Body != null && appData.Body.Data != null ? appData.Body.Data : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HasFakeJoinLuid", appData != null && appData.Body != null && appData.Body.Part != null ? appData.Body.Part : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@VendorFingerprint", appData != null && appData.Body != null && appData.Body.Preview != null ? appData.Body.Preview : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueImmutableTag", appData != null && appData.AssistantName != null ? appData.AssistantName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueTag", appData != null && appData.AssistantPhoneNumber != null ? appData.AssistantPhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@SectionName", appData != null && appData.Business2PhoneNumber != null ? appData.Business2PhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HasAppData", appData != null && appData.BusinessAddressCity != null ? appData.BusinessAddressCity : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@CreationTime", appData != null && appData.BusinessPhoneNumber != null ? appData.BusinessPhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModified", appData != null && appData.WebPage != null ? appData.WebPage : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModifierDisplayName", appData != null && appData.BusinessAddressCountry != null ? appData.BusinessAddressCountry : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModifierEMailAddress", appData != null && appData.Department != null ? appData.Department : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@FileMetadataVersion", appData != null && appData.Email1Address != null ? appData.Email1Address : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataDisplayName", appData != null && appData.Email2Address != null ? appData.Email2Address : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileName", appData != null && appData.Email3Address != null ? appData.Email3Address : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataContentType", appData != null && appData.BusinessFaxNumber != null ? appData.BusinessFaxNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileSize", appData != null && appData.FileAs != null ? appData.FileAs : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentType", appData != null && appData.Alias != null ? appData.Alias : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesInteropVersion", appData != null && appData.FirstName != null ? appData.FirstName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentPrimaryCategory", appData != null && appData.MiddleName != null ? appData.MiddleName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentCategories", appData != null && appData.HomeAddressCity != null ? appData.HomeAddressCity : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesHasUniqueShortcutId", appData != null && appData.HomeAddressCountry != null ? appData.HomeAddressCountry : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesRequiresNewUniqueShortcutId", appData != null && appData.HomeFaxNumber != null ? appData.HomeFaxNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesDocumentServer", appData != null && appData.HomePhoneNumber != null ? appData.HomePhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetFileExtension", appData != null && appData.Home2PhoneNumber != null ? appData.Home2PhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentFilterName", appData != null && appData.HomeAddressPostalCode != null ? appData.HomeAddressPostalCode : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentAttributes", appData != null && appData.HomeAddressState != null ? appData.HomeAddressState : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetMajorVersion", appData != null && appData.HomeAddressStreet != null ? appData.HomeAddressStreet : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesForExchange", appData != null && appData.MobilePhoneNumber != null ? appData.MobilePhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreationTime", appData != null && appData.Suffix != null ? appData.Suffix : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModificationTime", appData != null && appData.CompanyName != null ? appData.CompanyName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierCompany", appData != null && appData.OtherAddressCity != null ? appData.OtherAddressCity : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierPersonalName", appData != null && appData.OtherAddressCountry != null ? appData.OtherAddressCountry : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierMailingAddress", appData != null && appData.CarPhoneNumber != null ? appData.CarPhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierLanguageTag", appData != null && appData.OtherAddressPostalCode != null ? appData.OtherAddressPostalCode : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierEMailAddress", appData != null && appData.OtherAddressState != null ? appData.OtherAddressState : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierWin32Sid", appData != null && appData.OtherAddressStreet != null ? appData.OtherAddressStreet : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierComputerName", appData != null && appData.PagerNumber != null ? appData.PagerNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierUserName", appData != null && appData.Title != null ? appData.Title : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorCompany", appData != null && appData.BusinessAddressPostalCode != null ? appData.BusinessAddressPostalCode : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorPersonalName", appData != null && appData.LastName != null ? appData.LastName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorMailingAddress", appData != null && appData.Spouse != null ? appData.Spouse : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLanguageTag", appData != null && appData.BusinessAddressState != null ? appData.BusinessAddressState : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorEMailAddress", appData != null && appData.BusinessAddressStreet != null ? appData.BusinessAddressStreet : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorWin32Sid", appData != null && appData.JobTitle != null ? appData.JobTitle : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorComputerName", appData != null && appData.YomiFirstName != null ? appData.YomiFirstName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorUserName", appData != null && appData.YomiLastName != null ? appData.YomiLastName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLocalApplicationId", appData != null && appData.YomiCompanyName != null ? appData.YomiCompanyName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeIsDeleted", appData != null && appData.OfficeLocation != null ? appData.OfficeLocation : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNewText", appData != null && appData.RadioPhoneNumber != null ? appData.RadioPhoneNumber : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNewText", appData != null && appData.Picture != null ? appData.Picture : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@VersionNumberNew", appData != null && appData.CustomerId != null ? appData.CustomerId : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ContentLengthNew", appData != null && appData.GovernmentId != null ? appData.GovernmentId : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HydrationNew", appData != null && appData.IMAddress != null ? appData.IMAddress : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemLocationNew", appData != null && appData.IMAddress2 != null ? appData.IMAddress2 : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemOnlyUploadFromFileUriPartNew", appData != null && appData.IMAddress3 != null ? appData.IMAddress3 : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemTotalParentsPathComponentCountNew", appData != null && appData.ManagerName != null ? appData.ManagerName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastSameParentPathComponentCountNew", appData != null && appData.CompanyMainPhone != null ? appData.CompanyMainPhone : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@NotMarkedNew", appData != null && appData.AccountName != null ? appData.AccountName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@PinnedNew", appData != null && appData.NickName != null ? appData.NickName : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@MarkedForManualUploadNew", appData != null && appData.MMS != null ? appData.MMS : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeContentBasedName", appData != null && appData.NativeBodyType != null ? appData.NativeBodyType : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@ModTime", modTime));
                 cmd.Parameters.Add(new SQLiteParameter("@DirId", dirId));
                 cmd.Parameters.Add(new SQLiteParameter("@ObjectId", objectId));
@@ -410,17 +410,17 @@ namespace A
 
                 // One call per string, each keyed by newDirId. Duplicates are passed on as they
                 // are. A null or empty list writes nothing.
-                if ( appData != null && appData.be != null && appData.be.bp != null)
+                if ( appData != null && appData.Categories != null && appData.Categories.Categories != null)
                 {
-                    foreach (string item in appData.be.bp)
+                    foreach (string item in appData.Categories.Categories)
                     {
                         NoteAuthorData.Insert(item, newDirId);
                     }
                 }
 
-                if (appData != null && appData.bf != null && appData.bf.bq != null)
+                if (appData != null && appData.Children != null && appData.Children.Children != null)
                 {
-                    foreach (string item in appData.bf.bq)
+                    foreach (string item in appData.Children.Children)
                     {
                         SqliteDatabaseUtil.InsertDirPath(item, newDirId);
                     }
@@ -429,7 +429,7 @@ namespace A
                 // Logs both the freshly drawn id and the dirId passed in.
                 Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "InsertA   " + newDirId.ToString() + "   " +       objectName + "   " +     ticks.ToString() + "   " + dir + "   " +      dirId.ToString());
 
-                context.ant.D();
+                context.contentInsert.Done();
 
                 // ExecuteNonQuery counts the inserted row, so a normal insert returns true.
                 return inserted > 0;
@@ -444,7 +444,7 @@ namespace A
         /// </summary>
         static internal long? I(XK context, string dir, long dirId, long modTime, bool notEqual)
         {
-            context.anv.C();
+            context.contentFindBySourcePath.StartOrWait();
 
             long? objectId = null;
 
@@ -484,7 +484,7 @@ namespace A
                 }
             }
 
-            context.anv.D();
+            context.contentFindBySourcePath.Done();
 
             return objectId;
         }
@@ -514,94 +514,94 @@ namespace A
                             MN entry = new MN();
                             entry.appData = appData;
 
-                            appData.bc = reader.IsDBNull(0) ? null : reader.GetString(0);
-                            appData.bd = reader.IsDBNull(1) ? null : reader.GetString(1);
+                            appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
+                            appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
                             // be, bf and bg are created only when their flag column is true. A
                             // false flag leaves them null.
                             if ( reader.GetBoolean(2) )
                             {
-                                appData.be = new R();
+                                appData.Categories = new R();
                             }
 
                             if ( reader.GetBoolean(3) )
                             {
-                                appData.bf = new S();
+                                appData.Children = new S();
                             }
 
                             if ( reader.GetBoolean(4) )
                             {
-                                appData.bg = new T();
+                                appData.Body = new T();
 
                                 // The members of bg are read only inside this branch and stay
                                 // unset when bg is absent.
-                                appData.bg.br = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
-                                appData.bg.C = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
-                                appData.bg.bs = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
-                                appData.bg.bt = !reader.IsDBNull(8) ? reader.GetString(8) : null;
-                                appData.bg.D = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
-                                appData.bg.bu = !reader.IsDBNull(10) ? reader.GetString(10) : null;
+                                appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
+                                appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
+                                appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
+                                appData.Body.Part = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
+                                appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
                             }
 
-                            appData.D = reader.IsDBNull(11) ? null : reader.GetString(11);
-                            appData.E = reader.IsDBNull(12) ? null : reader.GetString(12);
-                            appData.F = reader.IsDBNull(13) ? null : reader.GetString(13);
-                            appData.G = reader.IsDBNull(14) ? null : reader.GetString(14);
-                            appData.H = reader.IsDBNull(15) ? null : reader.GetString(15);
-                            appData.I = reader.IsDBNull(16) ? null : reader.GetString(16);
-                            appData.J = reader.IsDBNull(17) ? null : reader.GetString(17);
-                            appData.K = reader.IsDBNull(18) ? null : reader.GetString(18);
-                            appData.L = reader.IsDBNull(19) ? null : reader.GetString(19);
-                            appData.M = reader.IsDBNull(20) ? null : reader.GetString(20);
-                            appData.N = reader.IsDBNull(21) ? null : reader.GetString(21);
-                            appData.O = reader.IsDBNull(22) ? null : reader.GetString(22);
-                            appData.P = reader.IsDBNull(23) ? null : reader.GetString(23);
-                            appData.bh = reader.IsDBNull(24) ? null : reader.GetString(24);
-                            appData.R = reader.IsDBNull(25) ? null : reader.GetString(25);
-                            appData.S = reader.IsDBNull(26) ? null : reader.GetString(26);
-                            appData.T = reader.IsDBNull(27) ? null : reader.GetString(27);
-                            appData.U = reader.IsDBNull(28) ? null : reader.GetString(28);
-                            appData.V = reader.IsDBNull(29) ? null : reader.GetString(29);
-                            appData.W = reader.IsDBNull(30) ? null : reader.GetString(30);
-                            appData.X = reader.IsDBNull(31) ? null : reader.GetString(31);
-                            appData.Y = reader.IsDBNull(32) ? null : reader.GetString(32);
-                            appData.Z = reader.IsDBNull(33) ? null : reader.GetString(33);
-                            appData.AB = reader.IsDBNull(34) ? null : reader.GetString(34);
-                            appData.BB = reader.IsDBNull(35) ? null : reader.GetString(35);
-                            appData.CB = reader.IsDBNull(36) ? null : reader.GetString(36);
-                            appData.EB = reader.IsDBNull(37) ? null : reader.GetString(37);
-                            appData.FB = reader.IsDBNull(38) ? null : reader.GetString(38);
-                            appData.GB = reader.IsDBNull(39) ? null : reader.GetString(39);
-                            appData.HB = reader.IsDBNull(40) ? null : reader.GetString(40);
-                            appData.IB = reader.IsDBNull(41) ? null : reader.GetString(41);
-                            appData.JB = reader.IsDBNull(42) ? null : reader.GetString(42);
-                            appData.KB = reader.IsDBNull(43) ? null : reader.GetString(43);
-                            appData.LB = reader.IsDBNull(44) ? null : reader.GetString(44);
-                            appData.MB = reader.IsDBNull(45) ? null : reader.GetString(45);
-                            appData.NB = reader.IsDBNull(46) ? null : reader.GetString(46);
-                            appData.OB = reader.IsDBNull(47) ? null : reader.GetString(47);
-                            appData.PB = reader.IsDBNull(48) ? null : reader.GetString(48);
-                            appData.QB = reader.IsDBNull(49) ? null : reader.GetString(49);
-                            appData.RB = reader.IsDBNull(50) ? null : reader.GetString(50);
-                            appData.SB = reader.IsDBNull(51) ? null : reader.GetString(51);
-                            appData.TB = reader.IsDBNull(52) ? null : reader.GetString(52);
-                            appData.UB = reader.IsDBNull(53) ? null : reader.GetString(53);
-                            appData.VB = reader.IsDBNull(54) ? null : reader.GetString(54);
-                            appData.WB = reader.IsDBNull(55) ? null : reader.GetString(55);
-                            appData.XB = reader.IsDBNull(56) ? null : reader.GetString(56);
-                            appData.YB = reader.IsDBNull(57) ? null : reader.GetString(57);
-                            appData.ZB = reader.IsDBNull(58) ? null : reader.GetString(58);
-                            appData.AC = reader.IsDBNull(59) ? null : reader.GetString(59);
-                            appData.BC = reader.IsDBNull(60) ? null : reader.GetString(60);
-                            appData.DC = reader.IsDBNull(61) ? null : reader.GetString(61);
-                            appData.EC = reader.IsDBNull(62) ? null : reader.GetString(62);
-                            appData.FC = reader.IsDBNull(63) ? null : reader.GetString(63);
-                            appData.GC = reader.IsDBNull(64) ? null : reader.GetString(64);
-                            appData.HC = reader.IsDBNull(65) ? null : reader.GetString(65);
-                            appData.IC = reader.IsDBNull(66) ? null : reader.GetString(66);
-                            appData.JC = reader.IsDBNull(67) ? null : reader.GetString(67);
+                            appData.AssistantName = reader.IsDBNull(11) ? null : reader.GetString(11);
+                            appData.AssistantPhoneNumber = reader.IsDBNull(12) ? null : reader.GetString(12);
+                            appData.Business2PhoneNumber = reader.IsDBNull(13) ? null : reader.GetString(13);
+                            appData.BusinessAddressCity = reader.IsDBNull(14) ? null : reader.GetString(14);
+                            appData.BusinessPhoneNumber = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.WebPage = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.BusinessAddressCountry = reader.IsDBNull(17) ? null : reader.GetString(17);
+                            appData.Department = reader.IsDBNull(18) ? null : reader.GetString(18);
+                            appData.Email1Address = reader.IsDBNull(19) ? null : reader.GetString(19);
+                            appData.Email2Address = reader.IsDBNull(20) ? null : reader.GetString(20);
+                            appData.Email3Address = reader.IsDBNull(21) ? null : reader.GetString(21);
+                            appData.BusinessFaxNumber = reader.IsDBNull(22) ? null : reader.GetString(22);
+                            appData.FileAs = reader.IsDBNull(23) ? null : reader.GetString(23);
+                            appData.Alias = reader.IsDBNull(24) ? null : reader.GetString(24);
+                            appData.FirstName = reader.IsDBNull(25) ? null : reader.GetString(25);
+                            appData.MiddleName = reader.IsDBNull(26) ? null : reader.GetString(26);
+                            appData.HomeAddressCity = reader.IsDBNull(27) ? null : reader.GetString(27);
+                            appData.HomeAddressCountry = reader.IsDBNull(28) ? null : reader.GetString(28);
+                            appData.HomeFaxNumber = reader.IsDBNull(29) ? null : reader.GetString(29);
+                            appData.HomePhoneNumber = reader.IsDBNull(30) ? null : reader.GetString(30);
+                            appData.Home2PhoneNumber = reader.IsDBNull(31) ? null : reader.GetString(31);
+                            appData.HomeAddressPostalCode = reader.IsDBNull(32) ? null : reader.GetString(32);
+                            appData.HomeAddressState = reader.IsDBNull(33) ? null : reader.GetString(33);
+                            appData.HomeAddressStreet = reader.IsDBNull(34) ? null : reader.GetString(34);
+                            appData.MobilePhoneNumber = reader.IsDBNull(35) ? null : reader.GetString(35);
+                            appData.Suffix = reader.IsDBNull(36) ? null : reader.GetString(36);
+                            appData.CompanyName = reader.IsDBNull(37) ? null : reader.GetString(37);
+                            appData.OtherAddressCity = reader.IsDBNull(38) ? null : reader.GetString(38);
+                            appData.OtherAddressCountry = reader.IsDBNull(39) ? null : reader.GetString(39);
+                            appData.CarPhoneNumber = reader.IsDBNull(40) ? null : reader.GetString(40);
+                            appData.OtherAddressPostalCode = reader.IsDBNull(41) ? null : reader.GetString(41);
+                            appData.OtherAddressState = reader.IsDBNull(42) ? null : reader.GetString(42);
+                            appData.OtherAddressStreet = reader.IsDBNull(43) ? null : reader.GetString(43);
+                            appData.PagerNumber = reader.IsDBNull(44) ? null : reader.GetString(44);
+                            appData.Title = reader.IsDBNull(45) ? null : reader.GetString(45);
+                            appData.BusinessAddressPostalCode = reader.IsDBNull(46) ? null : reader.GetString(46);
+                            appData.LastName = reader.IsDBNull(47) ? null : reader.GetString(47);
+                            appData.Spouse = reader.IsDBNull(48) ? null : reader.GetString(48);
+                            appData.BusinessAddressState = reader.IsDBNull(49) ? null : reader.GetString(49);
+                            appData.BusinessAddressStreet = reader.IsDBNull(50) ? null : reader.GetString(50);
+                            appData.JobTitle = reader.IsDBNull(51) ? null : reader.GetString(51);
+                            appData.YomiFirstName = reader.IsDBNull(52) ? null : reader.GetString(52);
+                            appData.YomiLastName = reader.IsDBNull(53) ? null : reader.GetString(53);
+                            appData.YomiCompanyName = reader.IsDBNull(54) ? null : reader.GetString(54);
+                            appData.OfficeLocation = reader.IsDBNull(55) ? null : reader.GetString(55);
+                            appData.RadioPhoneNumber = reader.IsDBNull(56) ? null : reader.GetString(56);
+                            appData.Picture = reader.IsDBNull(57) ? null : reader.GetString(57);
+                            appData.CustomerId = reader.IsDBNull(58) ? null : reader.GetString(58);
+                            appData.GovernmentId = reader.IsDBNull(59) ? null : reader.GetString(59);
+                            appData.IMAddress = reader.IsDBNull(60) ? null : reader.GetString(60);
+                            appData.IMAddress2 = reader.IsDBNull(61) ? null : reader.GetString(61);
+                            appData.IMAddress3 = reader.IsDBNull(62) ? null : reader.GetString(62);
+                            appData.ManagerName = reader.IsDBNull(63) ? null : reader.GetString(63);
+                            appData.CompanyMainPhone = reader.IsDBNull(64) ? null : reader.GetString(64);
+                            appData.AccountName = reader.IsDBNull(65) ? null : reader.GetString(65);
+                            appData.NickName = reader.IsDBNull(66) ? null : reader.GetString(66);
+                            appData.MMS = reader.IsDBNull(67) ? null : reader.GetString(67);
 
-                            appData.bi = !reader.IsDBNull(68) ? (uint?) reader.GetInt64(68) : null;
+                            appData.NativeBodyType = !reader.IsDBNull(68) ? (uint?) reader.GetInt64(68) : null;
 
                             entry.ModTime = reader.GetInt64(69);
 
@@ -617,14 +617,14 @@ namespace A
 
                             // Lists are fetched only for the objects created above, so an absent
                             // be or bf costs no extra query.
-                            if ( appData != null && appData.be != null )
+                            if ( appData != null && appData.Categories != null )
                             {
-                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
+                                appData.Categories.Categories = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
-                            if ( appData != null && appData.bf != null )
+                            if ( appData != null && appData.Children != null )
                             {
-                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
+                                appData.Children.Children = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -643,7 +643,7 @@ namespace A
         /// </summary>
         static internal List<MN> K(XK context, string dir, long modTime, long objectId)
         {
-            context.E.C();
+            context.contentActiveDirTreeBySource.StartOrWait();
 
             List<MN> entries = new List<MN>();
 
@@ -673,91 +673,91 @@ namespace A
                             MN entry = new MN();
                             entry.appData = appData;
 
-                            appData.bc = reader.IsDBNull(0) ? null : reader.GetString(0);
-                            appData.bd = reader.IsDBNull(1) ? null : reader.GetString(1);
+                            appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
+                            appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
                             // As in J: be, bf and bg exist only when their flag column is true.
                             if ( reader.GetBoolean(2) )
                             {
-                                appData.be = new R();
+                                appData.Categories = new R();
                             }
 
                             if ( reader.GetBoolean(3) )
                             {
-                                appData.bf = new S();
+                                appData.Children = new S();
                             }
 
                             if ( reader.GetBoolean(4) )
                             {
-                                appData.bg = new T();
+                                appData.Body = new T();
 
-                                appData.bg.br = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
-                                appData.bg.C = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
-                                appData.bg.bs = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
-                                appData.bg.bt = !reader.IsDBNull(8) ? reader.GetString(8) : null;
-                                appData.bg.D = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
-                                appData.bg.bu = !reader.IsDBNull(10) ? reader.GetString(10) : null;
+                                appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
+                                appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
+                                appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
+                                appData.Body.Part = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
+                                appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
                             }
 
-                            appData.D = reader.IsDBNull(11) ? null : reader.GetString(11);
-                            appData.E = reader.IsDBNull(12) ? null : reader.GetString(12);
-                            appData.F = reader.IsDBNull(13) ? null : reader.GetString(13);
-                            appData.G = reader.IsDBNull(14) ? null : reader.GetString(14);
-                            appData.H = reader.IsDBNull(15) ? null : reader.GetString(15);
-                            appData.I = reader.IsDBNull(16) ? null : reader.GetString(16);
-                            appData.J = reader.IsDBNull(17) ? null : reader.GetString(17);
-                            appData.K = reader.IsDBNull(18) ? null : reader.GetString(18);
-                            appData.L = reader.IsDBNull(19) ? null : reader.GetString(19);
-                            appData.M = reader.IsDBNull(20) ? null : reader.GetString(20);
-                            appData.N = reader.IsDBNull(21) ? null : reader.GetString(21);
-                            appData.O = reader.IsDBNull(22) ? null : reader.GetString(22);
-                            appData.P = reader.IsDBNull(23) ? null : reader.GetString(23);
-                            appData.bh = reader.IsDBNull(24) ? null : reader.GetString(24);
-                            appData.R = reader.IsDBNull(25) ? null : reader.GetString(25);
-                            appData.S = reader.IsDBNull(26) ? null : reader.GetString(26);
-                            appData.T = reader.IsDBNull(27) ? null : reader.GetString(27);
-                            appData.U = reader.IsDBNull(28) ? null : reader.GetString(28);
-                            appData.V = reader.IsDBNull(29) ? null : reader.GetString(29);
-                            appData.W = reader.IsDBNull(30) ? null : reader.GetString(30);
-                            appData.X = reader.IsDBNull(31) ? null : reader.GetString(31);
-                            appData.Y = reader.IsDBNull(32) ? null : reader.GetString(32);
-                            appData.Z = reader.IsDBNull(33) ? null : reader.GetString(33);
-                            appData.AB = reader.IsDBNull(34) ? null : reader.GetString(34);
-                            appData.BB = reader.IsDBNull(35) ? null : reader.GetString(35);
-                            appData.CB = reader.IsDBNull(36) ? null : reader.GetString(36);
-                            appData.EB = reader.IsDBNull(37) ? null : reader.GetString(37);
-                            appData.FB = reader.IsDBNull(38) ? null : reader.GetString(38);
-                            appData.GB = reader.IsDBNull(39) ? null : reader.GetString(39);
-                            appData.HB = reader.IsDBNull(40) ? null : reader.GetString(40);
-                            appData.IB = reader.IsDBNull(41) ? null : reader.GetString(41);
-                            appData.JB = reader.IsDBNull(42) ? null : reader.GetString(42);
-                            appData.KB = reader.IsDBNull(43) ? null : reader.GetString(43);
-                            appData.LB = reader.IsDBNull(44) ? null : reader.GetString(44);
-                            appData.MB = reader.IsDBNull(45) ? null : reader.GetString(45);
-                            appData.NB = reader.IsDBNull(46) ? null : reader.GetString(46);
-                            appData.OB = reader.IsDBNull(47) ? null : reader.GetString(47);
-                            appData.PB = reader.IsDBNull(48) ? null : reader.GetString(48);
-                            appData.QB = reader.IsDBNull(49) ? null : reader.GetString(49);
-                            appData.RB = reader.IsDBNull(50) ? null : reader.GetString(50);
-                            appData.SB = reader.IsDBNull(51) ? null : reader.GetString(51);
-                            appData.TB = reader.IsDBNull(52) ? null : reader.GetString(52);
-                            appData.UB = reader.IsDBNull(53) ? null : reader.GetString(53);
-                            appData.VB = reader.IsDBNull(54) ? null : reader.GetString(54);
-                            appData.WB = reader.IsDBNull(55) ? null : reader.GetString(55);
-                            appData.XB = reader.IsDBNull(56) ? null : reader.GetString(56);
-                            appData.YB = reader.IsDBNull(57) ? null : reader.GetString(57);
-                            appData.ZB = reader.IsDBNull(58) ? null : reader.GetString(58);
-                            appData.AC = reader.IsDBNull(59) ? null : reader.GetString(59);
-                            appData.BC = reader.IsDBNull(60) ? null : reader.GetString(60);
-                            appData.DC = reader.IsDBNull(61) ? null : reader.GetString(61);
-                            appData.EC = reader.IsDBNull(62) ? null : reader.GetString(62);
-                            appData.FC = reader.IsDBNull(63) ? null : reader.GetString(63);
-                            appData.GC = reader.IsDBNull(64) ? null : reader.GetString(64);
-                            appData.HC = reader.IsDBNull(65) ? null : reader.GetString(65);
-                            appData.IC = reader.IsDBNull(66) ? null : reader.GetString(66);
-                            appData.JC = reader.IsDBNull(67) ? null : reader.GetString(67);
+                            appData.AssistantName = reader.IsDBNull(11) ? null : reader.GetString(11);
+                            appData.AssistantPhoneNumber = reader.IsDBNull(12) ? null : reader.GetString(12);
+                            appData.Business2PhoneNumber = reader.IsDBNull(13) ? null : reader.GetString(13);
+                            appData.BusinessAddressCity = reader.IsDBNull(14) ? null : reader.GetString(14);
+                            appData.BusinessPhoneNumber = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.WebPage = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.BusinessAddressCountry = reader.IsDBNull(17) ? null : reader.GetString(17);
+                            appData.Department = reader.IsDBNull(18) ? null : reader.GetString(18);
+                            appData.Email1Address = reader.IsDBNull(19) ? null : reader.GetString(19);
+                            appData.Email2Address = reader.IsDBNull(20) ? null : reader.GetString(20);
+                            appData.Email3Address = reader.IsDBNull(21) ? null : reader.GetString(21);
+                            appData.BusinessFaxNumber = reader.IsDBNull(22) ? null : reader.GetString(22);
+                            appData.FileAs = reader.IsDBNull(23) ? null : reader.GetString(23);
+                            appData.Alias = reader.IsDBNull(24) ? null : reader.GetString(24);
+                            appData.FirstName = reader.IsDBNull(25) ? null : reader.GetString(25);
+                            appData.MiddleName = reader.IsDBNull(26) ? null : reader.GetString(26);
+                            appData.HomeAddressCity = reader.IsDBNull(27) ? null : reader.GetString(27);
+                            appData.HomeAddressCountry = reader.IsDBNull(28) ? null : reader.GetString(28);
+                            appData.HomeFaxNumber = reader.IsDBNull(29) ? null : reader.GetString(29);
+                            appData.HomePhoneNumber = reader.IsDBNull(30) ? null : reader.GetString(30);
+                            appData.Home2PhoneNumber = reader.IsDBNull(31) ? null : reader.GetString(31);
+                            appData.HomeAddressPostalCode = reader.IsDBNull(32) ? null : reader.GetString(32);
+                            appData.HomeAddressState = reader.IsDBNull(33) ? null : reader.GetString(33);
+                            appData.HomeAddressStreet = reader.IsDBNull(34) ? null : reader.GetString(34);
+                            appData.MobilePhoneNumber = reader.IsDBNull(35) ? null : reader.GetString(35);
+                            appData.Suffix = reader.IsDBNull(36) ? null : reader.GetString(36);
+                            appData.CompanyName = reader.IsDBNull(37) ? null : reader.GetString(37);
+                            appData.OtherAddressCity = reader.IsDBNull(38) ? null : reader.GetString(38);
+                            appData.OtherAddressCountry = reader.IsDBNull(39) ? null : reader.GetString(39);
+                            appData.CarPhoneNumber = reader.IsDBNull(40) ? null : reader.GetString(40);
+                            appData.OtherAddressPostalCode = reader.IsDBNull(41) ? null : reader.GetString(41);
+                            appData.OtherAddressState = reader.IsDBNull(42) ? null : reader.GetString(42);
+                            appData.OtherAddressStreet = reader.IsDBNull(43) ? null : reader.GetString(43);
+                            appData.PagerNumber = reader.IsDBNull(44) ? null : reader.GetString(44);
+                            appData.Title = reader.IsDBNull(45) ? null : reader.GetString(45);
+                            appData.BusinessAddressPostalCode = reader.IsDBNull(46) ? null : reader.GetString(46);
+                            appData.LastName = reader.IsDBNull(47) ? null : reader.GetString(47);
+                            appData.Spouse = reader.IsDBNull(48) ? null : reader.GetString(48);
+                            appData.BusinessAddressState = reader.IsDBNull(49) ? null : reader.GetString(49);
+                            appData.BusinessAddressStreet = reader.IsDBNull(50) ? null : reader.GetString(50);
+                            appData.JobTitle = reader.IsDBNull(51) ? null : reader.GetString(51);
+                            appData.YomiFirstName = reader.IsDBNull(52) ? null : reader.GetString(52);
+                            appData.YomiLastName = reader.IsDBNull(53) ? null : reader.GetString(53);
+                            appData.YomiCompanyName = reader.IsDBNull(54) ? null : reader.GetString(54);
+                            appData.OfficeLocation = reader.IsDBNull(55) ? null : reader.GetString(55);
+                            appData.RadioPhoneNumber = reader.IsDBNull(56) ? null : reader.GetString(56);
+                            appData.Picture = reader.IsDBNull(57) ? null : reader.GetString(57);
+                            appData.CustomerId = reader.IsDBNull(58) ? null : reader.GetString(58);
+                            appData.GovernmentId = reader.IsDBNull(59) ? null : reader.GetString(59);
+                            appData.IMAddress = reader.IsDBNull(60) ? null : reader.GetString(60);
+                            appData.IMAddress2 = reader.IsDBNull(61) ? null : reader.GetString(61);
+                            appData.IMAddress3 = reader.IsDBNull(62) ? null : reader.GetString(62);
+                            appData.ManagerName = reader.IsDBNull(63) ? null : reader.GetString(63);
+                            appData.CompanyMainPhone = reader.IsDBNull(64) ? null : reader.GetString(64);
+                            appData.AccountName = reader.IsDBNull(65) ? null : reader.GetString(65);
+                            appData.NickName = reader.IsDBNull(66) ? null : reader.GetString(66);
+                            appData.MMS = reader.IsDBNull(67) ? null : reader.GetString(67);
 
-                            appData.bi = !reader.IsDBNull(68) ? (uint?) reader.GetInt64(68) : null;
+                            appData.NativeBodyType = !reader.IsDBNull(68) ? (uint?) reader.GetInt64(68) : null;
 
                             entry.ModTime = reader.GetInt64(69);
 
@@ -770,14 +770,14 @@ namespace A
                             entry.IdIfKnown = rowId;
 
                             // Each present list costs one extra lookup per row.
-                            if ( appData != null && appData.be != null )
+                            if ( appData != null && appData.Categories != null )
                             {
-                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
+                                appData.Categories.Categories = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
-                            if ( appData != null && appData.bf != null )
+                            if ( appData != null && appData.Children != null )
                             {
-                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
+                                appData.Children.Children = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -787,14 +787,14 @@ namespace A
             }
 
             // Closed only after every row, including its lists, has been read.
-            context.E.D();
+            context.contentActiveDirTreeBySource.Done();
 
             return entries;
         }
 
         static internal List<MN> L(XK context, long firstKey, long secondKey, string objectName)
         {
-            context.F.C();
+            context.contentGetChangedContents.StartOrWait();
 
             List<MN> entries = new List<MN>();
 
@@ -825,90 +825,90 @@ namespace A
                             MN entry = new MN();
                             entry.appData = appData;
 
-                            appData.bc = reader.IsDBNull(0) ? null : reader.GetString(0);
-                            appData.bd = reader.IsDBNull(1) ? null : reader.GetString(1);
+                            appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
+                            appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
                             if (reader.GetBoolean(2))
                             {
-                                appData.be = new R();
+                                appData.Categories = new R();
                             }
 
                             if (reader.GetBoolean(3))
                             {
-                                appData.bf = new S();
+                                appData.Children = new S();
                             }
 
                             if (reader.GetBoolean(4))
                             {
-                                appData.bg = new T();
+                                appData.Body = new T();
 
-                                appData.bg.br = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
-                                appData.bg.C = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
-                                appData.bg.bs = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
-                                appData.bg.bt = !reader.IsDBNull(8) ? reader.GetString(8) : null;
-                                appData.bg.D = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
-                                appData.bg.bu = !reader.IsDBNull(10) ? reader.GetString(10) : null;
+                                appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
+                                appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
+                                appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
+                                appData.Body.Part = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
+                                appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
                             }
 
-                            appData.D = reader.IsDBNull(11) ? null : reader.GetString(11);
-                            appData.E = reader.IsDBNull(12) ? null : reader.GetString(12);
-                            appData.F = reader.IsDBNull(13) ? null : reader.GetString(13);
-                            appData.G = reader.IsDBNull(14) ? null : reader.GetString(14);
-                            appData.H = reader.IsDBNull(15) ? null : reader.GetString(15);
-                            appData.I = reader.IsDBNull(16) ? null : reader.GetString(16);
-                            appData.J = reader.IsDBNull(17) ? null : reader.GetString(17);
-                            appData.K = reader.IsDBNull(18) ? null : reader.GetString(18);
-                            appData.L = reader.IsDBNull(19) ? null : reader.GetString(19);
-                            appData.M = reader.IsDBNull(20) ? null : reader.GetString(20);
-                            appData.N = reader.IsDBNull(21) ? null : reader.GetString(21);
-                            appData.O = reader.IsDBNull(22) ? null : reader.GetString(22);
-                            appData.P = reader.IsDBNull(23) ? null : reader.GetString(23);
-                            appData.bh = reader.IsDBNull(24) ? null : reader.GetString(24);
-                            appData.R = reader.IsDBNull(25) ? null : reader.GetString(25);
-                            appData.S = reader.IsDBNull(26) ? null : reader.GetString(26);
-                            appData.T = reader.IsDBNull(27) ? null : reader.GetString(27);
-                            appData.U = reader.IsDBNull(28) ? null : reader.GetString(28);
-                            appData.V = reader.IsDBNull(29) ? null : reader.GetString(29);
-                            appData.W = reader.IsDBNull(30) ? null : reader.GetString(30);
-                            appData.X = reader.IsDBNull(31) ? null : reader.GetString(31);
-                            appData.Y = reader.IsDBNull(32) ? null : reader.GetString(32);
-                            appData.Z = reader.IsDBNull(33) ? null : reader.GetString(33);
-                            appData.AB = reader.IsDBNull(34) ? null : reader.GetString(34);
-                            appData.BB = reader.IsDBNull(35) ? null : reader.GetString(35);
-                            appData.CB = reader.IsDBNull(36) ? null : reader.GetString(36);
-                            appData.EB = reader.IsDBNull(37) ? null : reader.GetString(37);
-                            appData.FB = reader.IsDBNull(38) ? null : reader.GetString(38);
-                            appData.GB = reader.IsDBNull(39) ? null : reader.GetString(39);
-                            appData.HB = reader.IsDBNull(40) ? null : reader.GetString(40);
-                            appData.IB = reader.IsDBNull(41) ? null : reader.GetString(41);
-                            appData.JB = reader.IsDBNull(42) ? null : reader.GetString(42);
-                            appData.KB = reader.IsDBNull(43) ? null : reader.GetString(43);
-                            appData.LB = reader.IsDBNull(44) ? null : reader.GetString(44);
-                            appData.MB = reader.IsDBNull(45) ? null : reader.GetString(45);
-                            appData.NB = reader.IsDBNull(46) ? null : reader.GetString(46);
-                            appData.OB = reader.IsDBNull(47) ? null : reader.GetString(47);
-                            appData.PB = reader.IsDBNull(48) ? null : reader.GetString(48);
-                            appData.QB = reader.IsDBNull(49) ? null : reader.GetString(49);
-                            appData.RB = reader.IsDBNull(50) ? null : reader.GetString(50);
-                            appData.SB = reader.IsDBNull(51) ? null : reader.GetString(51);
-                            appData.TB = reader.IsDBNull(52) ? null : reader.GetString(52);
-                            appData.UB = reader.IsDBNull(53) ? null : reader.GetString(53);
-                            appData.VB = reader.IsDBNull(54) ? null : reader.GetString(54);
-                            appData.WB = reader.IsDBNull(55) ? null : reader.GetString(55);
-                            appData.XB = reader.IsDBNull(56) ? null : reader.GetString(56);
-                            appData.YB = reader.IsDBNull(57) ? null : reader.GetString(57);
-                            appData.ZB = reader.IsDBNull(58) ? null : reader.GetString(58);
-                            appData.AC = reader.IsDBNull(59) ? null : reader.GetString(59);
-                            appData.BC = reader.IsDBNull(60) ? null : reader.GetString(60);
-                            appData.DC = reader.IsDBNull(61) ? null : reader.GetString(61);
-                            appData.EC = reader.IsDBNull(62) ? null : reader.GetString(62);
-                            appData.FC = reader.IsDBNull(63) ? null : reader.GetString(63);
-                            appData.GC = reader.IsDBNull(64) ? null : reader.GetString(64);
-                            appData.HC = reader.IsDBNull(65) ? null : reader.GetString(65);
-                            appData.IC = reader.IsDBNull(66) ? null : reader.GetString(66);
-                            appData.JC = reader.IsDBNull(67) ? null : reader.GetString(67);
+                            appData.AssistantName = reader.IsDBNull(11) ? null : reader.GetString(11);
+                            appData.AssistantPhoneNumber = reader.IsDBNull(12) ? null : reader.GetString(12);
+                            appData.Business2PhoneNumber = reader.IsDBNull(13) ? null : reader.GetString(13);
+                            appData.BusinessAddressCity = reader.IsDBNull(14) ? null : reader.GetString(14);
+                            appData.BusinessPhoneNumber = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.WebPage = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.BusinessAddressCountry = reader.IsDBNull(17) ? null : reader.GetString(17);
+                            appData.Department = reader.IsDBNull(18) ? null : reader.GetString(18);
+                            appData.Email1Address = reader.IsDBNull(19) ? null : reader.GetString(19);
+                            appData.Email2Address = reader.IsDBNull(20) ? null : reader.GetString(20);
+                            appData.Email3Address = reader.IsDBNull(21) ? null : reader.GetString(21);
+                            appData.BusinessFaxNumber = reader.IsDBNull(22) ? null : reader.GetString(22);
+                            appData.FileAs = reader.IsDBNull(23) ? null : reader.GetString(23);
+                            appData.Alias = reader.IsDBNull(24) ? null : reader.GetString(24);
+                            appData.FirstName = reader.IsDBNull(25) ? null : reader.GetString(25);
+                            appData.MiddleName = reader.IsDBNull(26) ? null : reader.GetString(26);
+                            appData.HomeAddressCity = reader.IsDBNull(27) ? null : reader.GetString(27);
+                            appData.HomeAddressCountry = reader.IsDBNull(28) ? null : reader.GetString(28);
+                            appData.HomeFaxNumber = reader.IsDBNull(29) ? null : reader.GetString(29);
+                            appData.HomePhoneNumber = reader.IsDBNull(30) ? null : reader.GetString(30);
+                            appData.Home2PhoneNumber = reader.IsDBNull(31) ? null : reader.GetString(31);
+                            appData.HomeAddressPostalCode = reader.IsDBNull(32) ? null : reader.GetString(32);
+                            appData.HomeAddressState = reader.IsDBNull(33) ? null : reader.GetString(33);
+                            appData.HomeAddressStreet = reader.IsDBNull(34) ? null : reader.GetString(34);
+                            appData.MobilePhoneNumber = reader.IsDBNull(35) ? null : reader.GetString(35);
+                            appData.Suffix = reader.IsDBNull(36) ? null : reader.GetString(36);
+                            appData.CompanyName = reader.IsDBNull(37) ? null : reader.GetString(37);
+                            appData.OtherAddressCity = reader.IsDBNull(38) ? null : reader.GetString(38);
+                            appData.OtherAddressCountry = reader.IsDBNull(39) ? null : reader.GetString(39);
+                            appData.CarPhoneNumber = reader.IsDBNull(40) ? null : reader.GetString(40);
+                            appData.OtherAddressPostalCode = reader.IsDBNull(41) ? null : reader.GetString(41);
+                            appData.OtherAddressState = reader.IsDBNull(42) ? null : reader.GetString(42);
+                            appData.OtherAddressStreet = reader.IsDBNull(43) ? null : reader.GetString(43);
+                            appData.PagerNumber = reader.IsDBNull(44) ? null : reader.GetString(44);
+                            appData.Title = reader.IsDBNull(45) ? null : reader.GetString(45);
+                            appData.BusinessAddressPostalCode = reader.IsDBNull(46) ? null : reader.GetString(46);
+                            appData.LastName = reader.IsDBNull(47) ? null : reader.GetString(47);
+                            appData.Spouse = reader.IsDBNull(48) ? null : reader.GetString(48);
+                            appData.BusinessAddressState = reader.IsDBNull(49) ? null : reader.GetString(49);
+                            appData.BusinessAddressStreet = reader.IsDBNull(50) ? null : reader.GetString(50);
+                            appData.JobTitle = reader.IsDBNull(51) ? null : reader.GetString(51);
+                            appData.YomiFirstName = reader.IsDBNull(52) ? null : reader.GetString(52);
+                            appData.YomiLastName = reader.IsDBNull(53) ? null : reader.GetString(53);
+                            appData.YomiCompanyName = reader.IsDBNull(54) ? null : reader.GetString(54);
+                            appData.OfficeLocation = reader.IsDBNull(55) ? null : reader.GetString(55);
+                            appData.RadioPhoneNumber = reader.IsDBNull(56) ? null : reader.GetString(56);
+                            appData.Picture = reader.IsDBNull(57) ? null : reader.GetString(57);
+                            appData.CustomerId = reader.IsDBNull(58) ? null : reader.GetString(58);
+                            appData.GovernmentId = reader.IsDBNull(59) ? null : reader.GetString(59);
+                            appData.IMAddress = reader.IsDBNull(60) ? null : reader.GetString(60);
+                            appData.IMAddress2 = reader.IsDBNull(61) ? null : reader.GetString(61);
+                            appData.IMAddress3 = reader.IsDBNull(62) ? null : reader.GetString(62);
+                            appData.ManagerName = reader.IsDBNull(63) ? null : reader.GetString(63);
+                            appData.CompanyMainPhone = reader.IsDBNull(64) ? null : reader.GetString(64);
+                            appData.AccountName = reader.IsDBNull(65) ? null : reader.GetString(65);
+                            appData.NickName = reader.IsDBNull(66) ? null : reader.GetString(66);
+                            appData.MMS = reader.IsDBNull(67) ? null : reader.GetString(67);
 
-                            appData.bi = !reader.IsDBNull(68) ? (uint?)reader.GetInt64(68) : null;
+                            appData.NativeBodyType = !reader.IsDBNull(68) ? (uint?)reader.GetInt64(68) : null;
 
                             entry.ModTime = reader.GetInt64(69);
 
@@ -920,14 +920,14 @@ namespace A
 
                             entry.IdIfKnown = rowId;
 
-                            if (appData != null && appData.be != null)
+                            if (appData != null && appData.Categories != null)
                             {
-                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
+                                appData.Categories.Categories = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
-                            if (appData != null && appData.bf != null)
+                            if (appData != null && appData.Children != null)
                             {
-                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
+                                appData.Children.Children = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -936,7 +936,7 @@ namespace A
                 }
             }
 
-            context.F.D();
+            context.contentGetChangedContents.Done();
 
             return entries;
         }
@@ -948,7 +948,7 @@ namespace A
         /// </summary>
         static internal List<MN> M(XK context, long dirId, long dirHash)
         {
-            context.G.C();
+            context.contentGetActiveByHash.StartOrWait();
 
             List<MN> entries = new List<MN>();
 
@@ -968,92 +968,92 @@ namespace A
                             MN entry = new MN();
                             entry.appData = appData;
 
-                            appData.bc = reader.IsDBNull(0) ? null : reader.GetString(0);
-                            appData.bd = reader.IsDBNull(1) ? null : reader.GetString(1);
+                            appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
+                            appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
                             if (reader.GetBoolean(2))
                             {
-                                appData.be = new R();
+                                appData.Categories = new R();
                             }
 
                             if (reader.GetBoolean(3))
                             {
-                                appData.bf = new S();
+                                appData.Children = new S();
                             }
 
                             if (reader.GetBoolean(4))
                             {
                                 // As in the other readers, the members of bg are filled only when
                                 // its flag column is true.
-                                appData.bg = new T();
+                                appData.Body = new T();
 
-                                appData.bg.br = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
-                                appData.bg.C = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
-                                appData.bg.bs = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
-                                appData.bg.bt = !reader.IsDBNull(8) ? reader.GetString(8) : null;
-                                appData.bg.D = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
-                                appData.bg.bu = !reader.IsDBNull(10) ? reader.GetString(10) : null;
+                                appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
+                                appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
+                                appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
+                                appData.Body.Part = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
+                                appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
                             }
 
-                            appData.D = reader.IsDBNull(11) ? null : reader.GetString(11);
-                            appData.E = reader.IsDBNull(12) ? null : reader.GetString(12);
-                            appData.F = reader.IsDBNull(13) ? null : reader.GetString(13);
-                            appData.G = reader.IsDBNull(14) ? null : reader.GetString(14);
-                            appData.H = reader.IsDBNull(15) ? null : reader.GetString(15);
-                            appData.I = reader.IsDBNull(16) ? null : reader.GetString(16);
-                            appData.J = reader.IsDBNull(17) ? null : reader.GetString(17);
-                            appData.K = reader.IsDBNull(18) ? null : reader.GetString(18);
-                            appData.L = reader.IsDBNull(19) ? null : reader.GetString(19);
-                            appData.M = reader.IsDBNull(20) ? null : reader.GetString(20);
-                            appData.N = reader.IsDBNull(21) ? null : reader.GetString(21);
-                            appData.O = reader.IsDBNull(22) ? null : reader.GetString(22);
-                            appData.P = reader.IsDBNull(23) ? null : reader.GetString(23);
-                            appData.bh = reader.IsDBNull(24) ? null : reader.GetString(24);
-                            appData.R = reader.IsDBNull(25) ? null : reader.GetString(25);
-                            appData.S = reader.IsDBNull(26) ? null : reader.GetString(26);
-                            appData.T = reader.IsDBNull(27) ? null : reader.GetString(27);
-                            appData.U = reader.IsDBNull(28) ? null : reader.GetString(28);
-                            appData.V = reader.IsDBNull(29) ? null : reader.GetString(29);
-                            appData.W = reader.IsDBNull(30) ? null : reader.GetString(30);
-                            appData.X = reader.IsDBNull(31) ? null : reader.GetString(31);
-                            appData.Y = reader.IsDBNull(32) ? null : reader.GetString(32);
-                            appData.Z = reader.IsDBNull(33) ? null : reader.GetString(33);
-                            appData.AB = reader.IsDBNull(34) ? null : reader.GetString(34);
-                            appData.BB = reader.IsDBNull(35) ? null : reader.GetString(35);
-                            appData.CB = reader.IsDBNull(36) ? null : reader.GetString(36);
-                            appData.EB = reader.IsDBNull(37) ? null : reader.GetString(37);
-                            appData.FB = reader.IsDBNull(38) ? null : reader.GetString(38);
-                            appData.GB = reader.IsDBNull(39) ? null : reader.GetString(39);
-                            appData.HB = reader.IsDBNull(40) ? null : reader.GetString(40);
-                            appData.IB = reader.IsDBNull(41) ? null : reader.GetString(41);
-                            appData.JB = reader.IsDBNull(42) ? null : reader.GetString(42);
-                            appData.KB = reader.IsDBNull(43) ? null : reader.GetString(43);
-                            appData.LB = reader.IsDBNull(44) ? null : reader.GetString(44);
-                            appData.MB = reader.IsDBNull(45) ? null : reader.GetString(45);
-                            appData.NB = reader.IsDBNull(46) ? null : reader.GetString(46);
-                            appData.OB = reader.IsDBNull(47) ? null : reader.GetString(47);
-                            appData.PB = reader.IsDBNull(48) ? null : reader.GetString(48);
-                            appData.QB = reader.IsDBNull(49) ? null : reader.GetString(49);
-                            appData.RB = reader.IsDBNull(50) ? null : reader.GetString(50);
-                            appData.SB = reader.IsDBNull(51) ? null : reader.GetString(51);
-                            appData.TB = reader.IsDBNull(52) ? null : reader.GetString(52);
-                            appData.UB = reader.IsDBNull(53) ? null : reader.GetString(53);
-                            appData.VB = reader.IsDBNull(54) ? null : reader.GetString(54);
-                            appData.WB = reader.IsDBNull(55) ? null : reader.GetString(55);
-                            appData.XB = reader.IsDBNull(56) ? null : reader.GetString(56);
-                            appData.YB = reader.IsDBNull(57) ? null : reader.GetString(57);
-                            appData.ZB = reader.IsDBNull(58) ? null : reader.GetString(58);
-                            appData.AC = reader.IsDBNull(59) ? null : reader.GetString(59);
-                            appData.BC = reader.IsDBNull(60) ? null : reader.GetString(60);
-                            appData.DC = reader.IsDBNull(61) ? null : reader.GetString(61);
-                            appData.EC = reader.IsDBNull(62) ? null : reader.GetString(62);
-                            appData.FC = reader.IsDBNull(63) ? null : reader.GetString(63);
-                            appData.GC = reader.IsDBNull(64) ? null : reader.GetString(64);
-                            appData.HC = reader.IsDBNull(65) ? null : reader.GetString(65);
-                            appData.IC = reader.IsDBNull(66) ? null : reader.GetString(66);
-                            appData.JC = reader.IsDBNull(67) ? null : reader.GetString(67);
+                            appData.AssistantName = reader.IsDBNull(11) ? null : reader.GetString(11);
+                            appData.AssistantPhoneNumber = reader.IsDBNull(12) ? null : reader.GetString(12);
+                            appData.Business2PhoneNumber = reader.IsDBNull(13) ? null : reader.GetString(13);
+                            appData.BusinessAddressCity = reader.IsDBNull(14) ? null : reader.GetString(14);
+                            appData.BusinessPhoneNumber = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.WebPage = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.BusinessAddressCountry = reader.IsDBNull(17) ? null : reader.GetString(17);
+                            appData.Department = reader.IsDBNull(18) ? null : reader.GetString(18);
+                            appData.Email1Address = reader.IsDBNull(19) ? null : reader.GetString(19);
+                            appData.Email2Address = reader.IsDBNull(20) ? null : reader.GetString(20);
+                            appData.Email3Address = reader.IsDBNull(21) ? null : reader.GetString(21);
+                            appData.BusinessFaxNumber = reader.IsDBNull(22) ? null : reader.GetString(22);
+                            appData.FileAs = reader.IsDBNull(23) ? null : reader.GetString(23);
+                            appData.Alias = reader.IsDBNull(24) ? null : reader.GetString(24);
+                            appData.FirstName = reader.IsDBNull(25) ? null : reader.GetString(25);
+                            appData.MiddleName = reader.IsDBNull(26) ? null : reader.GetString(26);
+                            appData.HomeAddressCity = reader.IsDBNull(27) ? null : reader.GetString(27);
+                            appData.HomeAddressCountry = reader.IsDBNull(28) ? null : reader.GetString(28);
+                            appData.HomeFaxNumber = reader.IsDBNull(29) ? null : reader.GetString(29);
+                            appData.HomePhoneNumber = reader.IsDBNull(30) ? null : reader.GetString(30);
+                            appData.Home2PhoneNumber = reader.IsDBNull(31) ? null : reader.GetString(31);
+                            appData.HomeAddressPostalCode = reader.IsDBNull(32) ? null : reader.GetString(32);
+                            appData.HomeAddressState = reader.IsDBNull(33) ? null : reader.GetString(33);
+                            appData.HomeAddressStreet = reader.IsDBNull(34) ? null : reader.GetString(34);
+                            appData.MobilePhoneNumber = reader.IsDBNull(35) ? null : reader.GetString(35);
+                            appData.Suffix = reader.IsDBNull(36) ? null : reader.GetString(36);
+                            appData.CompanyName = reader.IsDBNull(37) ? null : reader.GetString(37);
+                            appData.OtherAddressCity = reader.IsDBNull(38) ? null : reader.GetString(38);
+                            appData.OtherAddressCountry = reader.IsDBNull(39) ? null : reader.GetString(39);
+                            appData.CarPhoneNumber = reader.IsDBNull(40) ? null : reader.GetString(40);
+                            appData.OtherAddressPostalCode = reader.IsDBNull(41) ? null : reader.GetString(41);
+                            appData.OtherAddressState = reader.IsDBNull(42) ? null : reader.GetString(42);
+                            appData.OtherAddressStreet = reader.IsDBNull(43) ? null : reader.GetString(43);
+                            appData.PagerNumber = reader.IsDBNull(44) ? null : reader.GetString(44);
+                            appData.Title = reader.IsDBNull(45) ? null : reader.GetString(45);
+                            appData.BusinessAddressPostalCode = reader.IsDBNull(46) ? null : reader.GetString(46);
+                            appData.LastName = reader.IsDBNull(47) ? null : reader.GetString(47);
+                            appData.Spouse = reader.IsDBNull(48) ? null : reader.GetString(48);
+                            appData.BusinessAddressState = reader.IsDBNull(49) ? null : reader.GetString(49);
+                            appData.BusinessAddressStreet = reader.IsDBNull(50) ? null : reader.GetString(50);
+                            appData.JobTitle = reader.IsDBNull(51) ? null : reader.GetString(51);
+                            appData.YomiFirstName = reader.IsDBNull(52) ? null : reader.GetString(52);
+                            appData.YomiLastName = reader.IsDBNull(53) ? null : reader.GetString(53);
+                            appData.YomiCompanyName = reader.IsDBNull(54) ? null : reader.GetString(54);
+                            appData.OfficeLocation = reader.IsDBNull(55) ? null : reader.GetString(55);
+                            appData.RadioPhoneNumber = reader.IsDBNull(56) ? null : reader.GetString(56);
+                            appData.Picture = reader.IsDBNull(57) ? null : reader.GetString(57);
+                            appData.CustomerId = reader.IsDBNull(58) ? null : reader.GetString(58);
+                            appData.GovernmentId = reader.IsDBNull(59) ? null : reader.GetString(59);
+                            appData.IMAddress = reader.IsDBNull(60) ? null : reader.GetString(60);
+                            appData.IMAddress2 = reader.IsDBNull(61) ? null : reader.GetString(61);
+                            appData.IMAddress3 = reader.IsDBNull(62) ? null : reader.GetString(62);
+                            appData.ManagerName = reader.IsDBNull(63) ? null : reader.GetString(63);
+                            appData.CompanyMainPhone = reader.IsDBNull(64) ? null : reader.GetString(64);
+                            appData.AccountName = reader.IsDBNull(65) ? null : reader.GetString(65);
+                            appData.NickName = reader.IsDBNull(66) ? null : reader.GetString(66);
+                            appData.MMS = reader.IsDBNull(67) ? null : reader.GetString(67);
 
-                            appData.bi = !reader.IsDBNull(68) ? (uint?)reader.GetInt64(68) : null;
+                            appData.NativeBodyType = !reader.IsDBNull(68) ? (uint?)reader.GetInt64(68) : null;
 
                             entry.ModTime = reader.GetInt64(69);
 
@@ -1066,14 +1066,14 @@ namespace A
 
                             entry.IdIfKnown = rowId;
 
-                            if (appData != null && appData.be != null)
+                            if (appData != null && appData.Categories != null)
                             {
-                                appData.be.bp = NoteAuthorData.SelectNoteAuthors(rowId);
+                                appData.Categories.Categories = NoteAuthorData.SelectNoteAuthors(rowId);
                             }
 
-                            if (appData != null && appData.bf != null)
+                            if (appData != null && appData.Children != null)
                             {
-                                appData.bf.bq = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
+                                appData.Children.Children = SqliteDatabaseUtil.GetDirpathsByCompilePF(rowId);
                             }
 
                             entries.Add(entry);
@@ -1082,7 +1082,7 @@ namespace A
                 }
             }
 
-            context.G.D();
+            context.contentGetActiveByHash.Done();
 
             return entries;
         }

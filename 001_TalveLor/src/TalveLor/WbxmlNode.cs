@@ -24,18 +24,5 @@ namespace TalveLor
         {
             this.Children.Add(child);
         }
-
-        // As HP.
-        internal int A => this.Tag;
-        internal string C { get => this.Text; set => this.Text = value; }
-        internal List<WbxmlNode> H => this.Children;
-        internal void F(WbxmlNode child) => this.Add(child);
-
-        // As InfoNode.
-        internal int Id => this.Tag;
-        internal string Value { get => this.Text; set => this.Text = value; }
-
-        // As MessageNode.
-        internal void AddChild(WbxmlNode child) => this.Add(child);
     }
 }

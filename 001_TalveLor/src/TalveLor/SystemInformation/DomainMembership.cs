@@ -11,12 +11,12 @@ namespace TalveLor.SystemInformation
         {
             // Children with other ids are skipped, a repeated id keeps the last child's value, and
             // an absent id leaves its field null.
-            foreach (InfoNode child in node.Children) switch (child.Id)
+            foreach (InfoNode child in node.Children) switch (child.Tag)
             {
-                case 5393: Domain = child.Value; break;
-                case 5395: Workgroup = child.Value; break;
+                case 5393: Domain = child.Text; break;
+                case 5395: Workgroup = child.Text; break;
                 case 5384: Information = new DomainInformation(child); break;
-                case 6164: Role = child.Value; break;
+                case 6164: Role = child.Text; break;
             }
         }
     }

@@ -26,11 +26,11 @@ namespace TalveLor.SystemInformation
         public InfoNode ToNode()
         {
             InfoNode node = new InfoNode(2058);
-            if ((this.EnhancedEdid!=null)) node.Add(new InfoNode(2056) { Value = this.EnhancedEdid });
+            if ((this.EnhancedEdid!=null)) node.Add(new InfoNode(2056) { Text = this.EnhancedEdid });
             // Invariant culture keeps the number's text the same whatever the machine's regional
             // settings are.
-            if ((this.MinimumHeight!=null)) node.Add(new InfoNode(2059) { Value = this.MinimumHeight.Value.ToString(CultureInfo.InvariantCulture) });
-            if ((this.Name!=null)) node.Add(new InfoNode(2053) { Value = this.Name });
+            if ((this.MinimumHeight!=null)) node.Add(new InfoNode(2059) { Text = this.MinimumHeight.Value.ToString(CultureInfo.InvariantCulture) });
+            if ((this.Name!=null)) node.Add(new InfoNode(2053) { Text = this.Name });
             return node;
         }
     }

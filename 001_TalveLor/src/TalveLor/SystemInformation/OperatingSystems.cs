@@ -27,12 +27,12 @@ namespace TalveLor.SystemInformation
         public InfoNode ToNode()
         {
             InfoNode node = new InfoNode(4645);
-            if ((this.Domain!=null)) node.Add(new InfoNode(4646) { Value = this.Domain });
-            if ((this.Name!=null)) node.Add(new InfoNode(4647) { Value = this.Name });
-            if ((this.OSLanguage!=null)) node.Add(new InfoNode(4648) { Value = this.OSLanguage });
+            if ((this.Domain!=null)) node.Add(new InfoNode(4646) { Text = this.Domain });
+            if ((this.Name!=null)) node.Add(new InfoNode(4647) { Text = this.Name });
+            if ((this.OSLanguage!=null)) node.Add(new InfoNode(4648) { Text = this.OSLanguage });
             // The flag is written as one of two StringTable entries rather than bool.ToString(); a
             // null flag adds no child.
-            if ((this.PortableOperatingSystem!=null)) node.Add(new InfoNode(4649) { Value = this.PortableOperatingSystem.Value ? StringTable.Get(42) : StringTable.Get(39) });
+            if ((this.PortableOperatingSystem!=null)) node.Add(new InfoNode(4649) { Text = this.PortableOperatingSystem.Value ? StringTable.Get(42) : StringTable.Get(39) });
             if ((this.Pos!=null)) node.Add(this.Pos.XSerialize());
             return node;
         }
@@ -55,7 +55,7 @@ namespace TalveLor.SystemInformation
             if ((this.Advanced!=null)) node.Add(this.Advanced.XSerialize());
             if ((this.Miscellaneous!=null)) node.Add(this.Miscellaneous.XSerialize());
             if ((this.PosInformation!=null)) node.Add(this.PosInformation.XSerialize());
-            if ((this.RelativePath!=null)) node.Add(new InfoNode(4625) { Value = this.RelativePath });
+            if ((this.RelativePath!=null)) node.Add(new InfoNode(4625) { Text = this.RelativePath });
             return node;
         }
     }

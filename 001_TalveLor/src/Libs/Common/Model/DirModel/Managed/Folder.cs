@@ -10,7 +10,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// Synced folder record. It is read from a node by numeric tag, written back by A(), and
     /// ordered field by field in CompareTo.
     /// </summary>
-    internal sealed partial class Folder : KN, IComparable<Folder>
+    internal sealed class Folder : KN, IComparable<Folder>
     {
         internal String OfficialPath;
         internal Identity Identity;
@@ -31,9 +31,9 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             // Child order does not matter when reading. A repeated tag overwrites the earlier
             // value, so the last occurrence wins, and unlisted tags are ignored.
-            foreach (HP node in d.H)
+            foreach (HP node in d.Children)
             {
-                switch (node.A)
+                switch (node.Tag)
                 {
                     // These tags are accepted but dropped at this level. 2313 is also the tag
                     // Settings reads for each path inside its own node.
@@ -49,7 +49,7 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2328:
                     case 2329:
                     case 2330: break;
-                    case 2336: this.OfficialPath = node.C; break;
+                    case 2336: this.OfficialPath = node.Text; break;
                     // Identity.A() emits a node tagged 4362, so a written Folder rebuilds its
                     // Identity through this case.
                     case 4362: this.Identity = new Model.DirModel.Managed.Identity(node); break;
@@ -57,17 +57,17 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2312: this.Settings = new Model.DirModel.Managed.Settings(node); break;
                     // A missing value leaves the field null. byte.Parse throws on text that is not
                     // a number or is above 255; tags 2318, 2331 and 2333 follow the same rule.
-                    case 2314: this.CompilePF = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
-                    case 2315: this.GenericPathType = node.C; break;
-                    case 2316: this.SyncToRDevUUID = node.C; break;
-                    case 2318: this.SharingStatus = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
+                    case 2314: this.CompilePF = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2315: this.GenericPathType = node.Text; break;
+                    case 2316: this.SyncToRDevUUID = node.Text; break;
+                    case 2318: this.SharingStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
                     case 2319: this.Options = new M(node); break;
-                    case 2331: this.FSWatcherChangeTypes = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
-                    case 2332: this.SyncToLocalPath = node.C; break;
-                    case 2333: this.SyncStatus = (node.C != null) ? (Byte?)byte.Parse(node.C) : null; break;
-                    case 2334: this.LoginUsername = node.C; break;
-                    case 2317: this.NewOfficialPath = node.C; break;
-                    case 2335: this.ParentFolderPath = node.C; break;
+                    case 2331: this.FSWatcherChangeTypes = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2332: this.SyncToLocalPath = node.Text; break;
+                    case 2333: this.SyncStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2334: this.LoginUsername = node.Text; break;
+                    case 2317: this.NewOfficialPath = node.Text; break;
+                    case 2335: this.ParentFolderPath = node.Text; break;
                 }
             }
         }
@@ -86,31 +86,31 @@ namespace Libs.Common.Model.DirModel.Managed
         public HP A()
         {
             HP d = new HP(29);
-            if (this.Identity != null) { d.F(this.Identity.A()); }
+            if (this.Identity != null) { d.Add(this.Identity.A()); }
             if (this.OfficialPath != null)
-            { HP _ = new HP(2336); _.C = this.OfficialPath; d.F(_); }
+            { HP _ = new HP(2336); _.Text = this.OfficialPath; d.Add(_); }
             if (this.SharingStatus != null)
-            { HP _ = new HP(2318); _.C = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
-            if (this.Settings != null) { d.F(this.Settings.A()); }
+            { HP _ = new HP(2318); _.Text = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            if (this.Settings != null) { d.Add(this.Settings.A()); }
             if (this.ParentFolderPath != null)
-            { HP _ = new HP(2335); _.C = this.ParentFolderPath; d.F(_); }
+            { HP _ = new HP(2335); _.Text = this.ParentFolderPath; d.Add(_); }
             if (this.LoginUsername != null)
-            { HP _ = new HP(2334); _.C = this.LoginUsername; d.F(_); }
+            { HP _ = new HP(2334); _.Text = this.LoginUsername; d.Add(_); }
             if (this.NewOfficialPath != null)
-            { HP _ = new HP(2317); _.C = this.NewOfficialPath; d.F(_); }
+            { HP _ = new HP(2317); _.Text = this.NewOfficialPath; d.Add(_); }
             if (this.SyncToRDevUUID != null)
-            { HP _ = new HP(2316); _.C = this.SyncToRDevUUID; d.F(_); }
-            if (this.Options != null) { d.F(this.Options.ToNode()); }
+            { HP _ = new HP(2316); _.Text = this.SyncToRDevUUID; d.Add(_); }
+            if (this.Options != null) { d.Add(this.Options.ToNode()); }
             if (this.CompilePF != null)
-            { HP _ = new HP(2314); _.C = this.CompilePF.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(2314); _.Text = this.CompilePF.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.GenericPathType != null)
-            { HP _ = new HP(2315); _.C = this.GenericPathType; d.F(_); }
+            { HP _ = new HP(2315); _.Text = this.GenericPathType; d.Add(_); }
             if (this.SyncStatus != null)
-            { HP _ = new HP(2333); _.C = this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(2333); _.Text = this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.SyncToLocalPath != null)
-            { HP _ = new HP(2332); _.C = this.SyncToLocalPath; d.F(_); }
+            { HP _ = new HP(2332); _.Text = this.SyncToLocalPath; d.Add(_); }
             if (this.FSWatcherChangeTypes != null)
-            { HP _ = new HP(2331); _.C = this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(2331); _.Text = this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
 
             return d;
         }

@@ -8,7 +8,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// <summary>
     /// Identity part of a Folder, with the same read, write and ordering pattern as Folder.
     /// </summary>
-    internal sealed partial class Identity : IComparable<Identity>
+    internal sealed class Identity : IComparable<Identity>
     {
         internal UInt32? Id;
         internal UInt32? Revision;
@@ -21,20 +21,20 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             // Child order does not matter, a repeated tag keeps the last value, and unlisted tags
             // are ignored.
-            foreach (HP node in d.H)
+            foreach (HP node in d.Children)
             {
-                switch (node.A)
+                switch (node.Tag)
                 {
                     // uint.Parse throws on negative text or on values above 4294967295. Tags 4364
                     // and 5137 follow the same rule.
-                    case 4358: Id = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
-                    case 4364: Revision = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
+                    case 4358: Id = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
+                    case 4364: Revision = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
                     // Once this tag is seen, IsEnabled is never null. A missing value counts as
                     // true, any nonzero integer is true, and int.Parse throws on non-numeric text.
-                    case 4365: IsEnabled = (node.C == null || int.Parse(node.C) != 0) ? true : false; break;
-                    case 4363: ComponentID = node.C; break;
-                    case 5137: Increment = (node.C != null) ? (UInt32?)uint.Parse(node.C) : null; break;
-                    case 4376: Comment = node.C; break;
+                    case 4365: IsEnabled = (node.Text == null || int.Parse(node.Text) != 0) ? true : false; break;
+                    case 4363: ComponentID = node.Text; break;
+                    case 5137: Increment = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
+                    case 4376: Comment = node.Text; break;
                 }
             }
 
@@ -51,17 +51,17 @@ namespace Libs.Common.Model.DirModel.Managed
         {
             HP d = new HP(4362);
             if (this.Id != null)
-            { HP _ = new HP(4358); _.C = this.Id.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(4358); _.Text = this.Id.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.Revision != null)
-            { HP _ = new HP(4364); _.C = this.Revision.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(4364); _.Text = this.Revision.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.IsEnabled != null)
-            { HP _ = new HP(4365); _.C = this.IsEnabled.Value ? AR.A(42) : AR.A(39); d.F(_); }
+            { HP _ = new HP(4365); _.Text = this.IsEnabled.Value ? AR.A(42) : AR.A(39); d.Add(_); }
             if (this.ComponentID != null)
-            { HP _ = new HP(4363); _.C = this.ComponentID; d.F(_); }
+            { HP _ = new HP(4363); _.Text = this.ComponentID; d.Add(_); }
             if (this.Increment != null)
-            { HP _ = new HP(5137); _.C = this.Increment.Value.ToString(CultureInfo.InvariantCulture); d.F(_); }
+            { HP _ = new HP(5137); _.Text = this.Increment.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.Comment != null)
-            { HP _ = new HP(4376); _.C = this.Comment; d.F(_); }
+            { HP _ = new HP(4376); _.Text = this.Comment; d.Add(_); }
 
             return d;
         }

@@ -11,20 +11,20 @@ namespace Libs.Common.Model.DirModel.Managed
     /// <summary>
     /// Path list of a Folder; each path is read from and written to its own child tagged 2313.
     /// </summary>
-    internal sealed partial class Settings : IComparable<Settings>
+    internal sealed class Settings : IComparable<Settings>
     {
         internal List<String> Paths;
 
         internal Settings(HP d)
         {
-            foreach (HP node in d.H)
+            foreach (HP node in d.Children)
             {
-                if (node.A == 2313)
+                if (node.Tag == 2313)
                 {
                     // Paths stays null when no 2313 child exists, which A() and CompareTo treat
                     // differently from an empty list. Null path values are kept.
                     if (Paths == null) { Paths = new List<String>(); }
-                    Paths.Add(node.C);
+                    Paths.Add(node.Text);
                 }
             }
         }
@@ -38,7 +38,7 @@ namespace Libs.Common.Model.DirModel.Managed
             if (this.Paths != null)
             {
                 foreach (String path in this.Paths)
-                { HP _ = new HP(2313); _.C = path; d.F(_); }
+                { HP _ = new HP(2313); _.Text = path; d.Add(_); }
             }
             return d;
         }
