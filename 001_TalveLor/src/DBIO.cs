@@ -1,9 +1,8 @@
 using System.Threading;
 
 /// <summary>
-/// The gates of the stores, one for each kind of database work; XK is this class under the names
-/// below. StartOrWait (C) enters a gate, waiting while another caller is inside it, and Done (D)
-/// leaves it.
+/// The gates of the stores, one for each kind of database work. StartOrWait enters a gate,
+/// waiting while another caller is inside it, and Done leaves it.
 /// </summary>
 internal sealed class DBIO {
   internal readonly Gate contentBump = new Gate(), contentFind = new Gate(), contentAdd = new Gate(), contentInsert = new Gate(),

@@ -176,7 +176,7 @@ public class MessageTests
                 get = new SettingsGetResponse
                 {
                     emailAddresses = new EmailAddressesResponse { smtpAddress = "a@x", primarySmtpAddress = "p@x" },
-                    accounts = new OperatingSystemRecord { Instance = new OperatingSystemInstance { Domain = "1", Name = "Work", PortableOperatingSystem = false, Pos = new EmailAddressesResponse { primarySmtpAddress = "w@x" } } },
+                    accounts = new AccountsResponse { Instance = new AccountResponse { Domain = "1", Name = "Work", PortableOperatingSystem = false, Pos = new EmailAddressesResponse { primarySmtpAddress = "w@x" } } },
                 },
             },
             oof = new OofResponse
@@ -185,10 +185,10 @@ public class MessageTests
                 get = new SettingsGetResponse
                 {
                     oofState = 1, startTime = "s", endTime = "e",
-                    oofMessages = new List<OperatingSystemDetails>
+                    oofMessages = new List<OofMessageResponse>
                     {
-                        new OperatingSystemDetails { Advanced = new AppliesToInternalResponse(), RelativePath = "1" },
-                        new OperatingSystemDetails { Miscellaneous = new AppliesToExternalKnownResponse(), PosInformation = new AppliesToExternalUnknownResponse() },
+                        new OofMessageResponse { Advanced = new AppliesToInternalResponse(), RelativePath = "1" },
+                        new OofMessageResponse { Miscellaneous = new AppliesToExternalKnownResponse(), PosInformation = new AppliesToExternalUnknownResponse() },
                     },
                 },
             },

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TalveLor;
 
 namespace A
 {
@@ -21,9 +22,9 @@ namespace A
             /// not a number from 0 to 255: "300" raises OverflowException and "x" raises
             /// FormatException, which aborts the whole constructor.
             /// </summary>
-            internal CalendarAttendee(HP element)
+            internal CalendarAttendee(WbxmlNode element)
             {
-                foreach (HP child in element.Children)
+                foreach (WbxmlNode child in element.Children)
                 {
                     switch (child.Tag)
                     {
@@ -57,14 +58,14 @@ namespace A
             /// culture keeps numbers as plain digits, so a Status of 7 is written as "7" whatever
             /// the thread culture.
             /// </summary>
-            public HP
+            public WbxmlNode
             ToElement()
             {
-                HP element = new HP(1032);
+                WbxmlNode element = new WbxmlNode(1032);
 
                 if (Email != null)
                 {
-                    HP child = new HP(1033);
+                    WbxmlNode child = new WbxmlNode(1033);
 
                     child.Text = Email;
 
@@ -73,7 +74,7 @@ namespace A
 
                 if (Name != null)
                 {
-                    HP child = new HP(1034);
+                    WbxmlNode child = new WbxmlNode(1034);
 
                     child.Text = Name;
 
@@ -82,7 +83,7 @@ namespace A
 
                 if (Status != null)
                 {
-                    HP child = new HP(1065);
+                    WbxmlNode child = new WbxmlNode(1065);
 
                     child.Text = Status.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -91,7 +92,7 @@ namespace A
 
                 if (Type != null)
                 {
-                    HP child = new HP(1066);
+                    WbxmlNode child = new WbxmlNode(1066);
 
                     child.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -223,9 +224,9 @@ namespace A
             /// Items stays null when no 1039 child is present. Duplicates are kept, and so is the
             /// incoming order.
             /// </summary>
-            internal CalendarCategories(HP element)
+            internal CalendarCategories(WbxmlNode element)
             {
-                foreach (HP child in element.Children)
+                foreach (WbxmlNode child in element.Children)
                 {
                     if (child.Tag == 1039)
                     {
@@ -243,10 +244,10 @@ namespace A
             {
             }
 
-            public HP
+            public WbxmlNode
             ToElement()
             {
-                HP element = new HP(1038);
+                WbxmlNode element = new WbxmlNode(1038);
 
                 // A null list and an empty list both produce an element with no children, so an
                 // empty list written and read back becomes null.
@@ -254,7 +255,7 @@ namespace A
                 {
                     foreach (string item in Items)
                     {
-                        HP child = new HP(1039);
+                        WbxmlNode child = new WbxmlNode(1039);
 
                         child.Text = item;
 
@@ -348,9 +349,9 @@ namespace A
             /// duplicate wins and unknown codes are ignored. The UInt32 fields accept 0 to
             /// 4294967295, so "-1" throws OverflowException. Byte fields throw above 255.
             /// </summary>
-            internal CalendarRecurrence(HP element)
+            internal CalendarRecurrence(WbxmlNode element)
             {
-                foreach (HP child in element.Children)
+                foreach (WbxmlNode child in element.Children)
                 {
                     switch (child.Tag)
                     {
@@ -401,14 +402,14 @@ namespace A
             /// 1055. The constructor reads them in any order, so reordering here does not change a
             /// round trip through this class.
             /// </summary>
-            public HP
+            public WbxmlNode
             ToElement()
             {
-                HP element = new HP(1051);
+                WbxmlNode element = new WbxmlNode(1051);
 
                 if (Type != null)
                 {
-                    HP child = new HP(1052);
+                    WbxmlNode child = new WbxmlNode(1052);
 
                     child.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -417,7 +418,7 @@ namespace A
 
                 if (Occurrences != null)
                 {
-                    HP child = new HP(1054);
+                    WbxmlNode child = new WbxmlNode(1054);
 
                     child.Text = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -426,7 +427,7 @@ namespace A
 
                 if (Interval != null)
                 {
-                    HP child = new HP(1055);
+                    WbxmlNode child = new WbxmlNode(1055);
 
                     child.Text = Interval.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -435,7 +436,7 @@ namespace A
 
                 if (Until != null)
                 {
-                    HP child = new HP(1053);
+                    WbxmlNode child = new WbxmlNode(1053);
 
                     child.Text = Until;
 
@@ -444,7 +445,7 @@ namespace A
 
                 if (WeekOfMonth != null)
                 {
-                    HP child = new HP(1058);
+                    WbxmlNode child = new WbxmlNode(1058);
 
                     child.Text = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -453,7 +454,7 @@ namespace A
 
                 if (DayOfWeek != null)
                 {
-                    HP child = new HP(1056);
+                    WbxmlNode child = new WbxmlNode(1056);
 
                     child.Text = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -462,7 +463,7 @@ namespace A
 
                 if (MonthOfYear != null)
                 {
-                    HP child = new HP(1059);
+                    WbxmlNode child = new WbxmlNode(1059);
 
                     child.Text = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -471,7 +472,7 @@ namespace A
 
                 if (DayOfMonth != null)
                 {
-                    HP child = new HP(1057);
+                    WbxmlNode child = new WbxmlNode(1057);
 
                     child.Text = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -480,7 +481,7 @@ namespace A
 
                 if (CalendarType != null)
                 {
-                    HP child = new HP(1079);
+                    WbxmlNode child = new WbxmlNode(1079);
 
                     child.Text = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -489,7 +490,7 @@ namespace A
 
                 if (IsLeapMonth != null)
                 {
-                    HP child = new HP(1080);
+                    WbxmlNode child = new WbxmlNode(1080);
 
                     child.Text = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
 
@@ -498,7 +499,7 @@ namespace A
 
                 if (FirstDayOfWeek != null)
                 {
-                    HP child = new HP(1081);
+                    WbxmlNode child = new WbxmlNode(1081);
 
                     child.Text = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
 

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A
 {
     using System;
@@ -24,12 +26,12 @@ namespace A
         internal string Subject;
         internal string StartTime;
         internal byte? MeetingStatus;
-        internal AB Attendees;
-        internal CB Categories;
-        internal EB Recurrence;
-        internal FB Exceptions;
+        internal TaggedItemList Attendees;
+        internal CalendarCategories Categories;
+        internal CalendarRecurrence Recurrence;
+        internal TalveLor.Utility.Messages.EntryCollection Exceptions;
         internal uint? NativeBodyType;
-        internal HB LocationDetails;
+        internal SrsItemDetails LocationDetails;
 
         /// <summary>
         /// Fields are filled by each child's A code. Codes not listed are ignored, and a code
@@ -38,9 +40,9 @@ namespace A
         /// range, such as "256" for a byte field, throws OverflowException, and non-numeric text
         /// throws FormatException.
         /// </summary>
-        internal CalendarData(HP node)
+        internal CalendarData(WbxmlNode node)
         {
-            foreach (HP child in node.Children)
+            foreach (WbxmlNode child in node.Children)
             {
                 switch (child.Tag)
                 {
@@ -94,22 +96,22 @@ namespace A
                         this.MeetingStatus = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     case 1031:
-                        this.Attendees = new AB(child);
+                        this.Attendees = new TaggedItemList(child);
                         break;
                     case 1038:
-                        this.Categories = new CB(child);
+                        this.Categories = new CalendarCategories(child);
                         break;
                     case 1051:
-                        this.Recurrence = new EB(child);
+                        this.Recurrence = new CalendarRecurrence(child);
                         break;
                     case 1044:
-                        this.Exceptions = new FB(child);
+                        this.Exceptions = new TalveLor.Utility.Messages.EntryCollection(child);
                         break;
                     case 4374:
                         this.NativeBodyType = child.Text == null ? new uint?() : uint.Parse(child.Text);
                         break;
                     case 4384:
-                        this.LocationDetails = new HB(child);
+                        this.LocationDetails = new SrsItemDetails(child);
                         break;
                 }
             }
@@ -127,54 +129,54 @@ namespace A
         /// from the order CompareTo checks fields; the constructor accepts children in any order.
         /// Each scalar code written here is one the constructor reads back into the same field.
         /// </summary>
-        public HP A()
+        public WbxmlNode A()
         {
-            HP node = new HP(29);
+            WbxmlNode node = new WbxmlNode(29);
             if (this.TimeZone != null)
             {
-                HP timeZoneNode = new HP(1029);
+                WbxmlNode timeZoneNode = new WbxmlNode(1029);
                 timeZoneNode.Text = this.TimeZone;
                 node.Add(timeZoneNode);
             }
 
             if (this.DtStamp != null)
             {
-                HP dtStampNode = new HP(1041);
+                WbxmlNode dtStampNode = new WbxmlNode(1041);
                 dtStampNode.Text = this.DtStamp;
                 node.Add(dtStampNode);
             }
 
             if (this.StartTime != null)
             {
-                HP startTimeNode = new HP(1063);
+                WbxmlNode startTimeNode = new WbxmlNode(1063);
                 startTimeNode.Text = this.StartTime;
                 node.Add(startTimeNode);
             }
 
             if (this.Subject != null)
             {
-                HP subjectNode = new HP(1062);
+                WbxmlNode subjectNode = new WbxmlNode(1062);
                 subjectNode.Text = this.Subject;
                 node.Add(subjectNode);
             }
 
             if (this.Uid != null)
             {
-                HP uidNode = new HP(1064);
+                WbxmlNode uidNode = new WbxmlNode(1064);
                 uidNode.Text = this.Uid;
                 node.Add(uidNode);
             }
 
             if (this.OrganizerName != null)
             {
-                HP organizerNameNode = new HP(1050);
+                WbxmlNode organizerNameNode = new WbxmlNode(1050);
                 organizerNameNode.Text = this.OrganizerName;
                 node.Add(organizerNameNode);
             }
 
             if (this.OrganizerEmail != null)
             {
-                HP organizerEmailNode = new HP(1049);
+                WbxmlNode organizerEmailNode = new WbxmlNode(1049);
                 organizerEmailNode.Text = this.OrganizerEmail;
                 node.Add(organizerEmailNode);
             }
@@ -186,14 +188,14 @@ namespace A
 
             if (this.Location != null)
             {
-                HP locationNode = new HP(1047);
+                WbxmlNode locationNode = new WbxmlNode(1047);
                 locationNode.Text = this.Location;
                 node.Add(locationNode);
             }
 
             if (this.EndTime != null)
             {
-                HP endTimeNode = new HP(1042);
+                WbxmlNode endTimeNode = new WbxmlNode(1042);
                 endTimeNode.Text = this.EndTime;
                 node.Add(endTimeNode);
             }
@@ -217,28 +219,28 @@ namespace A
             // on the machine's regional settings.
             if (this.Sensitivity.HasValue != false)
             {
-                HP sensitivityNode = new HP(1061);
+                WbxmlNode sensitivityNode = new WbxmlNode(1061);
                 sensitivityNode.Text = this.Sensitivity.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(sensitivityNode);
             }
 
             if (this.BusyStatus.HasValue != false)
             {
-                HP busyStatusNode = new HP(1037);
+                WbxmlNode busyStatusNode = new WbxmlNode(1037);
                 busyStatusNode.Text = this.BusyStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(busyStatusNode);
             }
 
             if (this.AllDayEvent.HasValue != false)
             {
-                HP allDayEventNode = new HP(1030);
+                WbxmlNode allDayEventNode = new WbxmlNode(1030);
                 allDayEventNode.Text = this.AllDayEvent.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(allDayEventNode);
             }
 
             if (this.Reminder.HasValue != false)
             {
-                HP reminderNode = new HP(1060);
+                WbxmlNode reminderNode = new WbxmlNode(1060);
                 reminderNode.Text = this.Reminder.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(reminderNode);
             }
@@ -250,14 +252,14 @@ namespace A
 
             if (this.MeetingStatus.HasValue != false)
             {
-                HP meetingStatusNode = new HP(1048);
+                WbxmlNode meetingStatusNode = new WbxmlNode(1048);
                 meetingStatusNode.Text = this.MeetingStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(meetingStatusNode);
             }
 
             if (this.NativeBodyType.HasValue != false)
             {
-                HP nativeBodyTypeNode = new HP(4374);
+                WbxmlNode nativeBodyTypeNode = new WbxmlNode(4374);
                 nativeBodyTypeNode.Text = this.NativeBodyType.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(nativeBodyTypeNode);
             }
@@ -787,9 +789,9 @@ namespace A
         /// Reads children under the same rules as CalendarData: unknown codes are ignored, a later
         /// duplicate wins, and numeric text is parsed with the current culture.
         /// </summary>
-        internal BodyData(HP node)
+        internal BodyData(WbxmlNode node)
         {
-            foreach (HP child in node.Children)
+            foreach (WbxmlNode child in node.Children)
             {
                 switch (child.Tag)
                 {
@@ -827,26 +829,26 @@ namespace A
         /// Builds the 4362 node that CalendarData's constructor hands back to this class. Children
         /// are written in the same order CompareTo checks them.
         /// </summary>
-        public HP ToNode()
+        public WbxmlNode ToNode()
         {
-            HP node = new HP(4362);
+            WbxmlNode node = new WbxmlNode(4362);
             if (this.Type.HasValue != false)
             {
-                HP typeNode = new HP(4358);
+                WbxmlNode typeNode = new WbxmlNode(4358);
                 typeNode.Text = this.Type.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(typeNode);
             }
 
             if (this.EstimatedDataSize.HasValue != false)
             {
-                HP sizeNode = new HP(4364);
+                WbxmlNode sizeNode = new WbxmlNode(4364);
                 sizeNode.Text = this.EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(sizeNode);
             }
 
             if (this.Truncated.HasValue != false)
             {
-                HP truncatedNode = new HP(4365);
+                WbxmlNode truncatedNode = new WbxmlNode(4365);
                 // Reading turns only an integer 0 into false, so the text written for false must
                 // parse as 0 for the value to survive a round trip.
                 truncatedNode.Text = this.Truncated.Value == true ? AR.A(42) : AR.A(39);
@@ -855,21 +857,21 @@ namespace A
 
             if (this.Data != null)
             {
-                HP dataNode = new HP(4363);
+                WbxmlNode dataNode = new WbxmlNode(4363);
                 dataNode.Text = this.Data;
                 node.Add(dataNode);
             }
 
             if (this.Part.HasValue != false)
             {
-                HP partNode = new HP(5137);
+                WbxmlNode partNode = new WbxmlNode(5137);
                 partNode.Text = this.Part.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(partNode);
             }
 
             if (this.Preview != null)
             {
-                HP previewNode = new HP(4376);
+                WbxmlNode previewNode = new WbxmlNode(4376);
                 previewNode.Text = this.Preview;
                 node.Add(previewNode);
             }

@@ -1,4 +1,5 @@
 using System;
+using TalveLor;
 
 namespace A {
   internal sealed class BodyPreferenceRequest {
@@ -8,9 +9,9 @@ namespace A {
     internal bool? AllOrNone;
     internal byte? Preview;
 
-    internal BodyPreferenceRequest(HP d) {
+    internal BodyPreferenceRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 4358:
             this.Type = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);

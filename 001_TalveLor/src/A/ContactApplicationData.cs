@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using TalveLor;
 
 namespace A
 {
@@ -91,7 +92,7 @@ namespace A
 		/// whose tag is absent stays null. If a tag appears more than once, the last occurrence
 		/// wins, because each case simply overwrites the field.
 		/// </summary>
-		internal ContactApplicationData(HP data)
+		internal ContactApplicationData(WbxmlNode data)
 		{
 			// Only the direct children of data are read. Nested content is handled by R, S and T.
 			foreach (var child in data.Children)
@@ -314,31 +315,31 @@ namespace A
 		/// writing it back can reorder its children. Moving a block changes the output. A contact
 		/// made with the empty constructor produces the wrapper element with no children.
 		/// </summary>
-		public HP A()
+		public WbxmlNode A()
 		{
 			// Children are appended to d in call order, and each appended element is created
 			// afresh for this call.
-			var d = new HP(29);
+			var d = new WbxmlNode(29);
 			
 			// Only null is skipped. An empty string still produces an element with empty text, so
 			// null and "" remain distinguishable after writing.
 			if (Alias != null)
 			{
-				var element = new HP(317);
+				var element = new WbxmlNode(317);
 				element.Text = Alias;
 				d.Add(element);
 			}
 
 			if (Anniversary != null)
 			{
-				var element = new HP(261);
+				var element = new WbxmlNode(261);
 				element.Text = Anniversary;
 				d.Add(element);
 			}
 
 			if (Birthday != null)
 			{
-				var element = new HP(264);
+				var element = new WbxmlNode(264);
 				element.Text = Birthday;
 				d.Add(element);
 			}
@@ -352,7 +353,7 @@ namespace A
 
 			if (WebPage != null)
 			{
-				var element = new HP(311);
+				var element = new WbxmlNode(311);
 				element.Text = WebPage;
 				d.Add(element);
 			}
@@ -364,287 +365,287 @@ namespace A
 
 			if (BusinessAddressCountry != null)
 			{
-				var element = new HP(270);
+				var element = new WbxmlNode(270);
 				element.Text = BusinessAddressCountry;
 				d.Add(element);
 			}
 
 			if (Department != null)
 			{
-				var element = new HP(282);
+				var element = new WbxmlNode(282);
 				element.Text = Department;
 				d.Add(element);
 			}
 
 			if (Email1Address != null)
 			{
-				var element = new HP(283);
+				var element = new WbxmlNode(283);
 				element.Text = Email1Address;
 				d.Add(element);
 			}
 
 			if (Email2Address != null)
 			{
-				var element = new HP(284);
+				var element = new WbxmlNode(284);
 				element.Text = Email2Address;
 				d.Add(element);
 			}
 
 			if (Email3Address != null)
 			{
-				var element = new HP(285);
+				var element = new WbxmlNode(285);
 				element.Text = Email3Address;
 				d.Add(element);
 			}
 
 			if (BusinessFaxNumber != null)
 			{
-				var element = new HP(274);
+				var element = new WbxmlNode(274);
 				element.Text = BusinessFaxNumber;
 				d.Add(element);
 			}
 
 			if (FileAs != null)
 			{
-				var element = new HP(286);
+				var element = new WbxmlNode(286);
 				element.Text = FileAs;
 				d.Add(element);
 			}
 
 			if (FirstName != null)
 			{
-				var element = new HP(287);
+				var element = new WbxmlNode(287);
 				element.Text = FirstName;
 				d.Add(element);
 			}
 
 			if (HomeAddressCity != null)
 			{
-				var element = new HP(289);
+				var element = new WbxmlNode(289);
 				element.Text = HomeAddressCity;
 				d.Add(element);
 			}
 
 			if (HomeAddressCountry != null)
 			{
-				var element = new HP(290);
+				var element = new WbxmlNode(290);
 				element.Text = HomeAddressCountry;
 				d.Add(element);
 			}
 
 			if (HomeFaxNumber != null)
 			{
-				var element = new HP(294);
+				var element = new WbxmlNode(294);
 				element.Text = HomeFaxNumber;
 				d.Add(element);
 			}
 
 			if (HomePhoneNumber != null)
 			{
-				var element = new HP(295);
+				var element = new WbxmlNode(295);
 				element.Text = HomePhoneNumber;
 				d.Add(element);
 			}
 
 			if (Home2PhoneNumber != null)
 			{
-				var element = new HP(288);
+				var element = new WbxmlNode(288);
 				element.Text = Home2PhoneNumber;
 				d.Add(element);
 			}
 
 			if (HomeAddressPostalCode != null)
 			{
-				var element = new HP(291);
+				var element = new WbxmlNode(291);
 				element.Text = HomeAddressPostalCode;
 				d.Add(element);
 			}
 
 			if (HomeAddressState != null)
 			{
-				var element = new HP(292);
+				var element = new WbxmlNode(292);
 				element.Text = HomeAddressState;
 				d.Add(element);
 			}
 
 			if (HomeAddressStreet != null)
 			{
-				var element = new HP(293);
+				var element = new WbxmlNode(293);
 				element.Text = HomeAddressStreet;
 				d.Add(element);
 			}
 
 			if (BusinessAddressCity != null)
 			{
-				var element = new HP(269);
+				var element = new WbxmlNode(269);
 				element.Text = BusinessAddressCity;
 				d.Add(element);
 			}
 
 			if (MiddleName != null)
 			{
-				var element = new HP(298);
+				var element = new WbxmlNode(298);
 				element.Text = MiddleName;
 				d.Add(element);
 			}
 
 			if (MobilePhoneNumber != null)
 			{
-				var element = new HP(299);
+				var element = new WbxmlNode(299);
 				element.Text = MobilePhoneNumber;
 				d.Add(element);
 			}
 
 			if (Suffix != null)
 			{
-				var element = new HP(309);
+				var element = new WbxmlNode(309);
 				element.Text = Suffix;
 				d.Add(element);
 			}
 
 			if (CompanyName != null)
 			{
-				var element = new HP(281);
+				var element = new WbxmlNode(281);
 				element.Text = CompanyName;
 				d.Add(element);
 			}
 
 			if (OtherAddressCity != null)
 			{
-				var element = new HP(301);
+				var element = new WbxmlNode(301);
 				element.Text = OtherAddressCity;
 				d.Add(element);
 			}
 
 			if (OtherAddressCountry != null)
 			{
-				var element = new HP(302);
+				var element = new WbxmlNode(302);
 				element.Text = OtherAddressCountry;
 				d.Add(element);
 			}
 
 			if (CarPhoneNumber != null)
 			{
-				var element = new HP(276);
+				var element = new WbxmlNode(276);
 				element.Text = CarPhoneNumber;
 				d.Add(element);
 			}
 
 			if (OtherAddressPostalCode != null)
 			{
-				var element = new HP(303);
+				var element = new WbxmlNode(303);
 				element.Text = OtherAddressPostalCode;
 				d.Add(element);
 			}
 
 			if (OtherAddressState != null)
 			{
-				var element = new HP(304);
+				var element = new WbxmlNode(304);
 				element.Text = OtherAddressState;
 				d.Add(element);
 			}
 
 			if (OtherAddressStreet != null)
 			{
-				var element = new HP(305);
+				var element = new WbxmlNode(305);
 				element.Text = OtherAddressStreet;
 				d.Add(element);
 			}
 
 			if (PagerNumber != null)
 			{
-				var element = new HP(306);
+				var element = new WbxmlNode(306);
 				element.Text = PagerNumber;
 				d.Add(element);
 			}
 
 			if (Title != null)
 			{
-				var element = new HP(310);
+				var element = new WbxmlNode(310);
 				element.Text = Title;
 				d.Add(element);
 			}
 
 			if (BusinessAddressPostalCode != null)
 			{
-				var element = new HP(271);
+				var element = new WbxmlNode(271);
 				element.Text = BusinessAddressPostalCode;
 				d.Add(element);
 			}
 
 			if (AssistantName != null)
 			{
-				var element = new HP(262);
+				var element = new WbxmlNode(262);
 				element.Text = AssistantName;
 				d.Add(element);
 			}
 
 			if (AssistantPhoneNumber != null)
 			{
-				var element = new HP(263);
+				var element = new WbxmlNode(263);
 				element.Text = AssistantPhoneNumber;
 				d.Add(element);
 			}
 
 			if (LastName != null)
 			{
-				var element = new HP(297);
+				var element = new WbxmlNode(297);
 				element.Text = LastName;
 				d.Add(element);
 			}
 
 			if (Spouse != null)
 			{
-				var element = new HP(308);
+				var element = new WbxmlNode(308);
 				element.Text = Spouse;
 				d.Add(element);
 			}
 
 			if (BusinessAddressState != null)
 			{
-				var element = new HP(272);
+				var element = new WbxmlNode(272);
 				element.Text = BusinessAddressState;
 				d.Add(element);
 			}
 
 			if (BusinessAddressStreet != null)
 			{
-				var element = new HP(273);
+				var element = new WbxmlNode(273);
 				element.Text = BusinessAddressStreet;
 				d.Add(element);
 			}
 
 			if (BusinessPhoneNumber != null)
 			{
-				var element = new HP(275);
+				var element = new WbxmlNode(275);
 				element.Text = BusinessPhoneNumber;
 				d.Add(element);
 			}
 
 			if (Business2PhoneNumber != null)
 			{
-				var element = new HP(268);
+				var element = new WbxmlNode(268);
 				element.Text = Business2PhoneNumber;
 				d.Add(element);
 			}
 
 			if (JobTitle != null)
 			{
-				var element = new HP(296);
+				var element = new WbxmlNode(296);
 				element.Text = JobTitle;
 				d.Add(element);
 			}
 
 			if (OfficeLocation != null)
 			{
-				var element = new HP(300);
+				var element = new WbxmlNode(300);
 				element.Text = OfficeLocation;
 				d.Add(element);
 			}
 
 			if (RadioPhoneNumber != null)
 			{
-				var element = new HP(307);
+				var element = new WbxmlNode(307);
 				element.Text = RadioPhoneNumber;
 				d.Add(element);
 			}
@@ -658,63 +659,63 @@ namespace A
 
 			if (Picture != null)
 			{
-				var element = new HP(316);
+				var element = new WbxmlNode(316);
 				element.Text = Picture;
 				d.Add(element);
 			}
 
 			if (CustomerId != null)
 			{
-				var element = new HP(3077);
+				var element = new WbxmlNode(3077);
 				element.Text = CustomerId;
 				d.Add(element);
 			}
 
 			if (GovernmentId != null)
 			{
-				var element = new HP(3078);
+				var element = new WbxmlNode(3078);
 				element.Text = GovernmentId;
 				d.Add(element);
 			}
 
 			if (IMAddress != null)
 			{
-				var element = new HP(3079);
+				var element = new WbxmlNode(3079);
 				element.Text = IMAddress;
 				d.Add(element);
 			}
 
 			if (ManagerName != null)
 			{
-				var element = new HP(3082);
+				var element = new WbxmlNode(3082);
 				element.Text = ManagerName;
 				d.Add(element);
 			}
 
 			if (CompanyMainPhone != null)
 			{
-				var element = new HP(3083);
+				var element = new WbxmlNode(3083);
 				element.Text = CompanyMainPhone;
 				d.Add(element);
 			}
 
 			if (AccountName != null)
 			{
-				var element = new HP(3084);
+				var element = new WbxmlNode(3084);
 				element.Text = AccountName;
 				d.Add(element);
 			}
 
 			if (NickName != null)
 			{
-				var element = new HP(3085);
+				var element = new WbxmlNode(3085);
 				element.Text = NickName;
 				d.Add(element);
 			}
 
 			if (NativeBodyType != null)
 			{
-				var element = new HP(4374);
+				var element = new WbxmlNode(4374);
 				// Invariant formatting produces a plain digit string, for example 2 becomes "2",
 				// whatever the current culture is.
 				element.Text = ((uint)NativeBodyType).ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -725,42 +726,42 @@ namespace A
 			// NativeBodyType. They are kept apart from the other name, IM and address fields.
 			if (YomiFirstName != null)
 			{
-				var element = new HP(313);
+				var element = new WbxmlNode(313);
 				element.Text = YomiFirstName;
 				d.Add(element);
 			}
 
 			if (YomiLastName != null)
 			{
-				var element = new HP(314);
+				var element = new WbxmlNode(314);
 				element.Text = YomiLastName;
 				d.Add(element);
 			}
 
 			if (YomiCompanyName != null)
 			{
-				var element = new HP(312);
+				var element = new WbxmlNode(312);
 				element.Text = YomiCompanyName;
 				d.Add(element);
 			}
 
 			if (IMAddress2 != null)
 			{
-				var element = new HP(3080);
+				var element = new WbxmlNode(3080);
 				element.Text = IMAddress2;
 				d.Add(element);
 			}
 
 			if (IMAddress3 != null)
 			{
-				var element = new HP(3081);
+				var element = new WbxmlNode(3081);
 				element.Text = IMAddress3;
 				d.Add(element);
 			}
 
 			if (MMS != null)
 			{
-				var element = new HP(3086);
+				var element = new WbxmlNode(3086);
 				element.Text = MMS;
 				d.Add(element);
 			}

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Collections.Generic;
 using System.Threading;
 using TalveLor.Common.DatabaseUtil;
+using Libs.Common.Model.DirModel.Managed;
 
 
 //  This contains routines that access the database
@@ -17,8 +18,8 @@ namespace A
 {
     /// <summary>
     /// All members share one static connection. Most methods bracket their database work between
-    /// C() and D() on one member of xk, and each method uses a different member. A throw between
-    /// the two calls leaves D() unrun.
+    /// StartOrWait() and Done() on one member of xk, and each method uses a different member. A
+    /// throw between the two calls leaves Done() unrun.
     /// </summary>
     static class Data
     {
@@ -50,7 +51,7 @@ namespace A
             SqliteDatabaseUtil.SetConn(Db);
         }
 
-        internal static int DeleteAllFolderEntries(XK xk, long idOfEnclFolder)
+        internal static int DeleteAllFolderEntries(DBIO xk, long idOfEnclFolder)
         {
             // The return value is the number of rows the command removed, which is 0 when the
             // folder had none.
@@ -69,7 +70,7 @@ namespace A
             return result;
         }
 
-        internal static int DeleteIfExtraFileExists(XK xk, long idOfEnclFolder, long idOfEntry)
+        internal static int DeleteIfExtraFileExists(DBIO xk, long idOfEnclFolder, long idOfEntry)
         {
             // This returns 0 when no row matched the folder and entry pair.
             xk.contentBump.StartOrWait();
@@ -88,7 +89,7 @@ namespace A
             return result;
         }
 
-        internal static bool AddIfEntryExists(XK xk, string name, long modTime, long idOfEnclFolder, string type)
+        internal static bool AddIfEntryExists(DBIO xk, string name, long modTime, long idOfEnclFolder, string type)
         {
             xk.contentFind.StartOrWait();
 
@@ -155,7 +156,7 @@ namespace A
 
             xk.contentFind.Done();
 
-            // The throw comes after xk.H.D(), so the bracket is already closed when more than one
+            // The throw comes after xk.contentFind.Done(), so the bracket is already closed when more than one
             // row was changed. The result is true only when exactly one row was affected.
             if (rowsAffected > 1)
                 throw new Exception(AR.A(1403) + rowsAffected.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
@@ -163,9 +164,9 @@ namespace A
             return (rowsAffected != 0);
         }
 
-        internal static Action AddOrDeleteIfExtraFileExists(XK xk, string name, long modTime, long idOfEnclFolder)
+        internal static Action AddOrDeleteIfExtraFileExists(DBIO xk, string name, long modTime, long idOfEnclFolder)
         {
-            // Only the lookup runs between xk.I.C() and xk.I.D(). The logging, the exception and
+            // Only the lookup runs between xk.contentAdd.StartOrWait() and xk.contentAdd.Done(). The logging, the exception and
             // the callback creation happen after the bracket is released.
             xk.contentAdd.StartOrWait();
 
@@ -213,7 +214,7 @@ namespace A
                 Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1803) + ids[i].Item1.ToString() + AR.A(906) + ids[i].Item2 + AR.A(906) + ids[i].Item3.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
             }
 
-            // As in AddIfEntryExists, this check runs after xk.I.D(), so the bracket is closed
+            // As in AddIfEntryExists, this check runs after xk.contentAdd.Done(), so the bracket is closed
             // before the exception leaves.
             if (ids.Count > 1)
                 throw new Exception(AR.A(1834) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
@@ -232,10 +233,10 @@ namespace A
         }
 
         /// <summary>
-        /// This makes no C()/D() calls of its own. It runs when the callback from
-        /// AddOrDeleteIfExtraFileExists is invoked, which happens after xk.I.D() in that method.
+        /// This makes no StartOrWait()/Done() calls of its own. It runs when the callback from
+        /// AddOrDeleteIfExtraFileExists is invoked, which happens after xk.contentAdd.Done() in that method.
         /// </summary>
-        internal static void ExecuteAddOrDelete(XK xk, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
+        internal static void ExecuteAddOrDelete(DBIO xk, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12700), Db))
             {
@@ -248,7 +249,7 @@ namespace A
             }
         }
 
-        internal static bool AddFolder(XK xk, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, J appData)
+        internal static bool AddFolder(DBIO xk, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, Folder appData)
         {
             xk.contentInsert.StartOrWait();
 
@@ -276,8 +277,8 @@ namespace A
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12994), Db))
             {
                 // With appData null, every optional column gets DBNull and the three presence
-                // flags below get 0. The flags record whether ae, af and aj exist. The readers use
-                // columns 1, 8 and 13 to decide whether to build K, L and M, so a flag of 0 makes
+                // flags below get 0. The flags record whether Identity, Settings and Options exist. The readers use
+                // columns 1, 8 and 13 to decide whether to build Identity, Settings and TaskRecurrence, so a flag of 0 makes
                 // them ignore the columns of that group.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.OfficialPath == null ? DBNull.Value : (object)appData.OfficialPath));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.Identity != null ? 1 : 0));
@@ -287,8 +288,8 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.Identity != null && appData.Identity.ComponentID != null ? (object)appData.Identity.ComponentID : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.Identity != null && appData.Identity.Increment != null ? (object)appData.Identity.Increment : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.Identity != null && appData.Identity.Comment != null ? (object)appData.Identity.Comment : DBNull.Value));
-                // Only the presence of af becomes a column. Its aq items are written to the path store
-                // with maxEntryId, and the readers refill aq from it with the id in column 37.
+                // Only the presence of Settings becomes a column. Its Paths are written to the path store
+                // with maxEntryId, and the readers refill Paths from it with the id in column 37.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.Settings != null ? 1 : 0));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.CompilePF != null ? (object)appData.CompilePF : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.GenericPathType != null ? (object)appData.GenericPathType : DBNull.Value));
@@ -336,14 +337,14 @@ namespace A
             }
 
             Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
-            // The log line is written before xk.ant.D(), so it stays inside the bracket.
+            // The log line is written before xk.contentInsert.Done(), so it stays inside the bracket.
             xk.contentInsert.Done();
 
             // This returns true when the insert changed at least one row.
             return rowsAffected > 0;
         }
 
-        internal static long? FindFolder(XK xk, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
+        internal static long? FindFolder(DBIO xk, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
         {
             xk.contentFindBySourcePath.StartOrWait();
 
@@ -407,18 +408,18 @@ namespace A
                     while (reader.Read())
                     {
 
-                        var appData = new J();
+                        var appData = new Folder();
                         var ma = new MN();
                         ma.appData = appData;
 
-                        // The four readers share this column layout. Columns 0 to 33 fill J and
-                        // its K and M parts, and 34 to 37 fill MN. A change to the column order in
+                        // The four readers share this column layout. Columns 0 to 33 fill Folder and
+                        // its Identity and TaskRecurrence parts, and 34 to 37 fill MN. A change to the column order in
                         // one query needs the same change in the other three and in AddFolder's
                         // parameters.
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.Identity = new K();
+                            appData.Identity = new Identity();
                             // The casts are unchecked. A stored uint above its range wraps, and a
                             // byte column keeps only its low 8 bits, so 300 reads back as 44.
                             appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
@@ -431,7 +432,7 @@ namespace A
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.Settings = new L();
+                            appData.Settings = new Settings();
                         }
                         appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
                         appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
@@ -439,7 +440,7 @@ namespace A
                         appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.Options = new M();
+                            appData.Options = new TaskRecurrence();
                             appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
                             appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
                             appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
@@ -472,7 +473,7 @@ namespace A
 
                         if ((appData != null) && (appData.Settings != null))
                         {
-                            // aq is refilled only when column 8 marked af present, and it is keyed
+                            // Paths is refilled only when column 8 marked Settings present, and it is keyed
                             // by the id from column 37.
                             appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
@@ -488,7 +489,7 @@ namespace A
         //  NOTE:  the caller of this method is responsible for making the call in the proper circumstances!
         //  NOTE:  this somewhat duplicates the above GetExtraFileInfo() method (but has different query)
 
-        internal static List<MN> GetScannedFileInfo(XK xk, string name, long idOfEnclFolder, long modTime)
+        internal static List<MN> GetScannedFileInfo(DBIO xk, string name, long idOfEnclFolder, long modTime)
         {
             xk.contentActiveDirTreeBySource.StartOrWait();
 
@@ -513,14 +514,14 @@ namespace A
                 {
                     while (reader.Read())
                     {
-                        var appData = new J();
+                        var appData = new Folder();
                         var ma = new MN();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.Identity = new K();
+                            appData.Identity = new Identity();
                             appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
                             appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
                             appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
@@ -530,7 +531,7 @@ namespace A
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.Settings = new L();
+                            appData.Settings = new Settings();
                         }
                         appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
                         appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
@@ -538,7 +539,7 @@ namespace A
                         appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.Options = new M();
+                            appData.Options = new TaskRecurrence();
                             appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
                             appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
                             appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
@@ -586,7 +587,7 @@ namespace A
         /// nameHash is not computed here, so the caller must pass the value hashed the same way as
         /// in the other methods.
         /// </summary>
-        internal static List<MN> GetScanEntriesByDateOfEnclFolder(XK xk, long idOfEnclFolder, long nameHash, string name)
+        internal static List<MN> GetScanEntriesByDateOfEnclFolder(DBIO xk, long idOfEnclFolder, long nameHash, string name)
         {
             xk.contentGetChangedContents.StartOrWait();
 
@@ -602,14 +603,14 @@ namespace A
                     while (reader.Read())
                     {
 
-                        var appData = new J();
+                        var appData = new Folder();
                         var ma = new MN();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.Identity = new K();
+                            appData.Identity = new Identity();
                             appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
                             appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
                             appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
@@ -619,7 +620,7 @@ namespace A
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.Settings = new L();
+                            appData.Settings = new Settings();
                         }
                         appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
                         appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
@@ -627,7 +628,7 @@ namespace A
                         appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.Options = new M();
+                            appData.Options = new TaskRecurrence();
                             appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
                             appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
                             appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
@@ -671,7 +672,7 @@ namespace A
             return result;
         }
 
-        internal static List<MN> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(XK xk, long idOfEnclFolder, long modTime)
+        internal static List<MN> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(DBIO xk, long idOfEnclFolder, long modTime)
         {
             xk.contentGetActiveByHash.StartOrWait();
 
@@ -687,14 +688,14 @@ namespace A
                     while (reader.Read())
                     {
 
-                        var appData = new J();
+                        var appData = new Folder();
                         var ma = new MN();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
-                            appData.Identity = new K();
+                            appData.Identity = new Identity();
                             appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
                             appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
                             appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
@@ -704,7 +705,7 @@ namespace A
                         }
                         if (reader.GetBoolean(8))
                         {
-                            appData.Settings = new L();
+                            appData.Settings = new Settings();
                         }
                         appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
                         appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
@@ -712,7 +713,7 @@ namespace A
                         appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
-                            appData.Options = new M();
+                            appData.Options = new TaskRecurrence();
                             appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
                             appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
                             appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TalveLor;
 
 namespace A {
     /// <summary>
@@ -39,10 +40,10 @@ namespace A {
         /// calls give equal output. Children are appended in the order of the checks below, so
         /// moving a block moves its element in the output.
         /// </summary>
-        public HP ToNode() {
-            var doc = new HP(3597);
+        public WbxmlNode ToNode() {
+            var doc = new WbxmlNode(3597);
             if (DevicePasswordEnabled != null) {
-                HP element = new HP(3598);
+                WbxmlNode element = new WbxmlNode(3598);
                 // Each boolean picks one of two fixed AR.A values for true and false. Every
                 // boolean block below uses the same pair, so changing one pair alone makes that
                 // field disagree with the rest.
@@ -50,206 +51,206 @@ namespace A {
                 doc.Add(element);
             }
             if (AlphanumericDevicePasswordRequired != null) {
-                HP element = new HP(3599);
+                WbxmlNode element = new WbxmlNode(3599);
                 element.Text = AlphanumericDevicePasswordRequired.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (PasswordRecoveryEnabled != null) {
-                HP element = new HP(3601);
+                WbxmlNode element = new WbxmlNode(3601);
                 element.Text = PasswordRecoveryEnabled.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (RequireStorageCardEncryption != null) {
                 // This block is appended after the 3601 block even though its code is lower.
                 // Output order follows the code order, not the numeric order of the codes.
-                HP element = new HP(3600);
+                WbxmlNode element = new WbxmlNode(3600);
                 element.Text = RequireStorageCardEncryption.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AttachmentsEnabled != null) {
-                HP element = new HP(3603);
+                WbxmlNode element = new WbxmlNode(3603);
                 element.Text = AttachmentsEnabled.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (MinDevicePasswordLength != null) {
-                HP element = new HP(3604);
+                WbxmlNode element = new WbxmlNode(3604);
                 // Numbers are formatted with the invariant culture so the text never depends on
                 // the desktop's regional settings. A byte of 4 is written as "4".
                 element.Text = MinDevicePasswordLength.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (MaxInactivityTimeDeviceLock != null) {
-                HP element = new HP(3605);
+                WbxmlNode element = new WbxmlNode(3605);
                 element.Text = MaxInactivityTimeDeviceLock.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (MaxDevicePasswordFailedAttempts != null) {
-                HP element = new HP(3606);
+                WbxmlNode element = new WbxmlNode(3606);
                 element.Text = MaxDevicePasswordFailedAttempts.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (MaxAttachmentSize != null) {
-                HP element = new HP(3607);
+                WbxmlNode element = new WbxmlNode(3607);
                 element.Text = MaxAttachmentSize.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowSimpleDevicePassword != null) {
-                HP element = new HP(3608);
+                WbxmlNode element = new WbxmlNode(3608);
                 element.Text = AllowSimpleDevicePassword.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (DevicePasswordExpiration != null) {
-                HP element = new HP(3609);
+                WbxmlNode element = new WbxmlNode(3609);
                 element.Text = DevicePasswordExpiration.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (DevicePasswordHistory != null) {
-                HP element = new HP(3610);
+                WbxmlNode element = new WbxmlNode(3610);
                 element.Text = DevicePasswordHistory.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowStorageCard != null) {
-                HP element = new HP(3611);
+                WbxmlNode element = new WbxmlNode(3611);
                 element.Text = AllowStorageCard.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowCamera != null) {
-                HP element = new HP(3612);
+                WbxmlNode element = new WbxmlNode(3612);
                 element.Text = AllowCamera.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (RequireDeviceEncryption != null) {
-                HP element = new HP(3613);
+                WbxmlNode element = new WbxmlNode(3613);
                 element.Text = RequireDeviceEncryption.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowUnsignedApplications != null) {
-                HP element = new HP(3614);
+                WbxmlNode element = new WbxmlNode(3614);
                 element.Text = AllowUnsignedApplications.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowUnsignedInstallationPackages != null) {
-                HP element = new HP(3615);
+                WbxmlNode element = new WbxmlNode(3615);
                 element.Text = AllowUnsignedInstallationPackages.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (MinDevicePasswordComplexCharacters != null) {
-                HP element = new HP(3616);
+                WbxmlNode element = new WbxmlNode(3616);
                 element.Text = MinDevicePasswordComplexCharacters.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowWiFi != null) {
-                HP element = new HP(3617);
+                WbxmlNode element = new WbxmlNode(3617);
                 element.Text = AllowWiFi.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowTextMessaging != null) {
-                HP element = new HP(3618);
+                WbxmlNode element = new WbxmlNode(3618);
                 element.Text = AllowTextMessaging.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowPopImapEmail != null) {
-                HP element = new HP(3619);
+                WbxmlNode element = new WbxmlNode(3619);
                 element.Text = AllowPopImapEmail.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             // This setting is a byte, not a bool, so it is written as its number rather than
             // through the true/false pair. Any value from 0 to 255 passes through unchecked.
             if (AllowBluetooth != null) {
-                HP element = new HP(3620);
+                WbxmlNode element = new WbxmlNode(3620);
                 element.Text = AllowBluetooth.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowIrDA != null) {
-                HP element = new HP(3621);
+                WbxmlNode element = new WbxmlNode(3621);
                 element.Text = AllowIrDA.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (RequireManualSyncWhenRoaming != null) {
-                HP element = new HP(3622);
+                WbxmlNode element = new WbxmlNode(3622);
                 element.Text = RequireManualSyncWhenRoaming.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowDesktopSync != null) {
-                HP element = new HP(3623);
+                WbxmlNode element = new WbxmlNode(3623);
                 element.Text = AllowDesktopSync.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (MaxCalendarAgeFilter != null) {
-                HP element = new HP(3624);
+                WbxmlNode element = new WbxmlNode(3624);
                 element.Text = MaxCalendarAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowHtmlEmail != null) {
-                HP element = new HP(3625);
+                WbxmlNode element = new WbxmlNode(3625);
                 element.Text = AllowHtmlEmail.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (MaxEmailAgeFilter != null) {
-                HP element = new HP(3626);
+                WbxmlNode element = new WbxmlNode(3626);
                 element.Text = MaxEmailAgeFilter.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             // These two sizes are held as strings and written unchanged, with no formatting or
             // range check. Any non-null string, including an empty one, still produces an element.
             if (MaxEmailBodyTruncationSize != null) {
-                HP element = new HP(3627);
+                WbxmlNode element = new WbxmlNode(3627);
                 element.Text = MaxEmailBodyTruncationSize;
                 doc.Add(element);
             }
             if (MaxEmailHtmlBodyTruncationSize != null) {
-                HP element = new HP(3628);
+                WbxmlNode element = new WbxmlNode(3628);
                 element.Text = MaxEmailHtmlBodyTruncationSize;
                 doc.Add(element);
             }
             if (RequireSignedSmimeMessages != null) {
-                HP element = new HP(3629);
+                WbxmlNode element = new WbxmlNode(3629);
                 element.Text = RequireSignedSmimeMessages.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (RequireEncryptedSmimeMessages != null) {
-                HP element = new HP(3630);
+                WbxmlNode element = new WbxmlNode(3630);
                 element.Text = RequireEncryptedSmimeMessages.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (RequireSignedSmimeAlgorithm != null) {
-                HP element = new HP(3631);
+                WbxmlNode element = new WbxmlNode(3631);
                 element.Text = RequireSignedSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (RequireEncryptionSmimeAlgorithm != null) {
-                HP element = new HP(3632);
+                WbxmlNode element = new WbxmlNode(3632);
                 element.Text = RequireEncryptionSmimeAlgorithm.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             // This field is a uint, not a bool, so it is written as a number.
             if (AllowSmimeEncryptionAlgorithmNegotiation != null) {
-                HP element = new HP(3633);
+                WbxmlNode element = new WbxmlNode(3633);
                 element.Text = AllowSmimeEncryptionAlgorithmNegotiation.Value.ToString(CultureInfo.InvariantCulture);
                 doc.Add(element);
             }
             if (AllowSmimeSoftCerts != null) {
-                HP element = new HP(3634);
+                WbxmlNode element = new WbxmlNode(3634);
                 element.Text = AllowSmimeSoftCerts.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowBrowser != null) {
-                HP element = new HP(3635);
+                WbxmlNode element = new WbxmlNode(3635);
                 element.Text = AllowBrowser.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowConsumerEmail != null) {
-                HP element = new HP(3636);
+                WbxmlNode element = new WbxmlNode(3636);
                 element.Text = AllowConsumerEmail.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowRemoteDesktop != null) {
-                HP element = new HP(3637);
+                WbxmlNode element = new WbxmlNode(3637);
                 element.Text = AllowRemoteDesktop.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
             if (AllowInternetSharing != null) {
-                HP element = new HP(3638);
+                WbxmlNode element = new WbxmlNode(3638);
                 element.Text = AllowInternetSharing.Value ? AR.A(42) : AR.A(39);
                 doc.Add(element);
             }
@@ -272,13 +273,13 @@ namespace A {
         public UnapprovedInRomApplicationList() {
         }
 
-        public HP ToNode() {
+        public WbxmlNode ToNode() {
             // A null ApplicationNames gives an empty container rather than no container. Names are
             // written in list order and duplicates are kept.
-            var list = new HP(3639);
+            var list = new WbxmlNode(3639);
             if (ApplicationNames != null) {
                 foreach (var name in ApplicationNames) {
-                    HP val = new HP(3640);
+                    WbxmlNode val = new WbxmlNode(3640);
                     val.Text = name;
                     list.Add(val);
                 }
@@ -294,13 +295,13 @@ namespace A {
         public ApprovedApplicationList() {
         }
 
-        public HP ToNode() {
+        public WbxmlNode ToNode() {
             // Hashes are written unchanged and in list order; duplicates are kept. A null list
             // gives an empty container.
-            var list = new HP(3641);
+            var list = new WbxmlNode(3641);
             if (Hashes != null) {
                 foreach (var hash in Hashes) {
-                    HP val = new HP(3642);
+                    WbxmlNode val = new WbxmlNode(3642);
                     val.Text = hash;
                     list.Add(val);
                 }
@@ -318,8 +319,8 @@ namespace A {
         /// child replaces the earlier one. Either field stays null when its child is absent, so
         /// callers must check both.
         /// </summary>
-        internal Provision(HP node) {
-            foreach (HP child in node.Children) {
+        internal Provision(WbxmlNode node) {
+            foreach (WbxmlNode child in node.Children) {
                 switch (child.Tag) {
                     case 3590:
                         Policies = new Policies(child);
@@ -339,8 +340,8 @@ namespace A {
         /// <summary>
         /// Set stays null when no matching child is present. If several match, the last one wins.
         /// </summary>
-        internal DeviceInformation(HP node) {
-            foreach (HP child in node.Children) {
+        internal DeviceInformation(WbxmlNode node) {
+            foreach (WbxmlNode child in node.Children) {
                 if (child.Tag == 4616) {
                     Set = new DeviceInformationSet(child);
                 }
@@ -357,8 +358,8 @@ namespace A {
         /// missing. Repeated codes overwrite earlier values. EnableOutboundSms is kept as text, not
         /// converted to a bool.
         /// </summary>
-        internal DeviceInformationSet(HP node) {
-            foreach (HP child in node.Children) {
+        internal DeviceInformationSet(WbxmlNode node) {
+            foreach (WbxmlNode child in node.Children) {
                 switch (child.Tag) {
                     case 4631:
                         Model = child.Text;
@@ -400,8 +401,8 @@ namespace A {
         /// Items is created only when the first matching child appears, so a reply with no policies
         /// leaves it null rather than empty. Check for null before iterating.
         /// </summary>
-        internal Policies(HP node) {
-            foreach (HP child in node.Children) {
+        internal Policies(WbxmlNode node) {
+            foreach (WbxmlNode child in node.Children) {
                 if (child.Tag == 3591) {
                     if (Items == null) {
                         Items = new List<Policy>();
@@ -422,8 +423,8 @@ namespace A {
         /// Missing children leave PolicyType, PolicyKey and Status null. PolicyKey is kept as raw
         /// text and never parsed.
         /// </summary>
-        internal Policy(HP node) {
-            foreach (HP child in node.Children) {
+        internal Policy(WbxmlNode node) {
+            foreach (WbxmlNode child in node.Children) {
                 switch (child.Tag) {
                     case 3592:
                         PolicyType = child.Text;

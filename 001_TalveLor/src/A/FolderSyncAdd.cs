@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class FolderSyncAdd {
@@ -16,27 +17,27 @@ namespace A {
     /// Fields go in the order server id, parent id, display name, type. A null field, or a Type
     /// without a value, is left out.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1807);
+      WbxmlNode d = new WbxmlNode(1807);
       if (this.ServerId != null) {
-        HP dd = new HP(1800);
+        WbxmlNode dd = new WbxmlNode(1800);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
       if (this.ParentId != null) {
-        HP dd = new HP(1801);
+        WbxmlNode dd = new WbxmlNode(1801);
         dd.Text = this.ParentId;
         d.Add(dd);
       }
       if (this.DisplayName != null) {
-        HP dd = new HP(1799);
+        WbxmlNode dd = new WbxmlNode(1799);
         dd.Text = this.DisplayName;
         d.Add(dd);
       }
       // Invariant culture keeps the number plain digits.
       if (this.Type.HasValue) {
-        HP dd = new HP(1802);
+        WbxmlNode dd = new WbxmlNode(1802);
         dd.Text = this.Type.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class FolderSyncChanges {
@@ -17,11 +18,11 @@ namespace A {
     /// Count holds whatever the caller set, and nothing here checks it against the sizes of Adds,
     /// Deletes and Updates. The order is fixed: count, adds, deletes, updates.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1806);
+      WbxmlNode d = new WbxmlNode(1806);
       if (this.Count.HasValue) {
-        HP dd = new HP(1815);
+        WbxmlNode dd = new WbxmlNode(1815);
         dd.Text = this.Count.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class FolderSyncDelete {
 
@@ -10,11 +12,11 @@ namespace A {
     /// <summary>
     /// When ServerId is null, F is never called on the result.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1808);
+      WbxmlNode d = new WbxmlNode(1808);
       if (this.ServerId != null) {
-        HP dd = new HP(1800);
+        WbxmlNode dd = new WbxmlNode(1800);
         dd.Text = this.ServerId;
         d.Add(dd);
       }

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class FolderSyncRequest {
 
@@ -6,9 +8,9 @@ namespace A {
     /// <summary>
     /// Only a child matching 1810 is read. If there is none, SyncKey stays null.
     /// </summary>
-    internal FolderSyncRequest(HP d) {
+    internal FolderSyncRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 1810:
             this.SyncKey = dIter.Text;

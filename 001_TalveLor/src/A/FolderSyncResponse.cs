@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class FolderSyncResponse {
@@ -15,16 +16,16 @@ namespace A {
     /// The order is status, sync key, then changes. Each is skipped when unset, so with nothing set
     /// F is never called.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1814);
+      WbxmlNode d = new WbxmlNode(1814);
       if (this.Status.HasValue) {
-        HP dd = new HP(1804);
+        WbxmlNode dd = new WbxmlNode(1804);
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }
       if (this.SyncKey != null) {
-        HP dd = new HP(1810);
+        WbxmlNode dd = new WbxmlNode(1810);
         dd.Text = this.SyncKey;
         d.Add(dd);
       }

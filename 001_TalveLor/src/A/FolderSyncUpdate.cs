@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class FolderSyncUpdate {
@@ -16,26 +17,26 @@ namespace A {
     /// This uses the same fields and order as FolderSyncAdd, and only the number passed to the
     /// outer constructor differs. Unset fields are omitted.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1809);
+      WbxmlNode d = new WbxmlNode(1809);
       if (this.ServerId != null) {
-        HP dd = new HP(1800);
+        WbxmlNode dd = new WbxmlNode(1800);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
       if (this.ParentId != null) {
-        HP dd = new HP(1801);
+        WbxmlNode dd = new WbxmlNode(1801);
         dd.Text = this.ParentId;
         d.Add(dd);
       }
       if (this.DisplayName != null) {
-        HP dd = new HP(1799);
+        WbxmlNode dd = new WbxmlNode(1799);
         dd.Text = this.DisplayName;
         d.Add(dd);
       }
       if (this.Type.HasValue) {
-        HP dd = new HP(1802);
+        WbxmlNode dd = new WbxmlNode(1802);
         // The invariant culture keeps the digits culture-neutral.
         dd.Text = this.Type.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);

@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateCollection {
@@ -9,18 +10,18 @@ namespace A {
 
     }
 
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1544);
+      WbxmlNode d = new WbxmlNode(1544);
       if (this.CollectionId != null) {
-        HP dd = new HP(1546);
+        WbxmlNode dd = new WbxmlNode(1546);
         dd.Text = this.CollectionId;
         d.Add(dd);
       }
       // Estimate is a byte, so it cannot hold counts above 255. The invariant culture keeps the
       // digits culture-neutral.
       if (this.Estimate.HasValue) {
-        HP dd = new HP(1548);
+        WbxmlNode dd = new WbxmlNode(1548);
         dd.Text = this.Estimate.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

@@ -1,4 +1,5 @@
 using System;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateCollectionRequest {
@@ -9,9 +10,9 @@ namespace A {
     internal GetItemEstimateOptionsRequest Options;
     internal uint? FilterType;
 
-    internal GetItemEstimateCollectionRequest(HP d) {
+    internal GetItemEstimateCollectionRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 11:
             this.SyncKey = dIter.Text;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateCollectionsRequest {
@@ -9,9 +10,9 @@ namespace A {
     /// Items is created lazily and stays null when no child matches 1544. Other children are
     /// ignored.
     /// </summary>
-    internal GetItemEstimateCollectionsRequest(HP d) {
+    internal GetItemEstimateCollectionsRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 1544:
             if (this.Items == null) {

@@ -1,4 +1,5 @@
 using System;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateOptionsRequest {
@@ -11,9 +12,9 @@ namespace A {
     /// Each field stays null until a matching child appears. UInt32.Parse throws on text that is
     /// not an unsigned 32-bit number.
     /// </summary>
-    internal GetItemEstimateOptionsRequest(HP d) {
+    internal GetItemEstimateOptionsRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 16:
             this.Class = dIter.Text;

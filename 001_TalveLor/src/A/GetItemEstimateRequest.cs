@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class GetItemEstimateRequest {
 
@@ -6,9 +8,9 @@ namespace A {
     /// <summary>
     /// Only a child matching 1543 is read, and a later one replaces an earlier one.
     /// </summary>
-    internal GetItemEstimateRequest(HP d) {
+    internal GetItemEstimateRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 1543:
             this.Collections = new GetItemEstimateCollectionsRequest(dIter);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateResponse {
@@ -11,9 +12,9 @@ namespace A {
     /// <summary>
     /// When Responses is null, F is never called. Otherwise entries keep their list order.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1541);
+      WbxmlNode d = new WbxmlNode(1541);
       if (this.Responses != null) {
         foreach (GetItemEstimateResult meIter in this.Responses) {
           d.Add(meIter.ToNode());

@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class GetItemEstimateResult {
@@ -13,11 +14,11 @@ namespace A {
     /// Status is a byte, so it ranges from 0 to 255. The collection block is skipped when
     /// Collection is null.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(1549);
+      WbxmlNode d = new WbxmlNode(1549);
       if (this.Status.HasValue) {
-        HP dd = new HP(1550);
+        WbxmlNode dd = new WbxmlNode(1550);
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace A
     /// </summary>
     internal interface KN
     {
-        HP A();
+        WbxmlNode A();
 
         int C(KN other);
     }

@@ -1,4 +1,5 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class ProvisionDeviceInformation {
@@ -13,11 +14,11 @@ namespace A {
     /// When Status is set, it comes before the remote wipe part. Either can be absent, and then F
     /// is not called for it.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(4630);
+      WbxmlNode d = new WbxmlNode(4630);
       if (this.Status.HasValue) {
-        HP dd = new HP(4614);
+        WbxmlNode dd = new WbxmlNode(4614);
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

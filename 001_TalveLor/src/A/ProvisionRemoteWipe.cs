@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class ProvisionRemoteWipe {
 
@@ -8,9 +10,9 @@ namespace A {
     /// <summary>
     /// No fields are read, and nothing is ever passed to F here.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(3596);
+      WbxmlNode d = new WbxmlNode(3596);
       return d;
     }
   }

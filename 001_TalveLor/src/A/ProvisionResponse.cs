@@ -1,11 +1,12 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class ProvisionResponse {
 
     internal ProvisionDeviceInformation DeviceInformation;
     internal byte? Status;
-    internal BF Policies;
+    internal ProvisionPolicies Policies;
 
     public ProvisionResponse() {
 
@@ -15,14 +16,14 @@ namespace A {
     /// The order is device information, status, then policies. Each part is skipped when it is null
     /// or has no value.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(3589);
+      WbxmlNode d = new WbxmlNode(3589);
       if (this.DeviceInformation != null) {
         d.Add(this.DeviceInformation.ToNode());
       }
       if (this.Status.HasValue) {
-        HP dd = new HP(3595);
+        WbxmlNode dd = new WbxmlNode(3595);
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A
 {
     using System;
@@ -16,9 +18,9 @@ namespace A
         /// Collects the text of each 278 child in order and ignores other children. Categories
         /// stays null when there is no such child.
         /// </summary>
-        internal R(HP item)
+        internal R(WbxmlNode item)
         {
-            foreach(HP ol in item.Children)
+            foreach(WbxmlNode ol in item.Children)
             {
                 switch(ol.Tag)
                 {
@@ -41,14 +43,14 @@ namespace A
         /// Builds a 277 item with one 278 child per name. A null or empty list gives an item with
         /// no children.
         /// </summary>
-        public HP ToItem()
+        public WbxmlNode ToItem()
         {
-            HP item = new HP(277);
+            WbxmlNode item = new WbxmlNode(277);
             if(Categories != null)
             {
                 foreach(var name in Categories)
                 {
-                    HP subItem = new HP(278);
+                    WbxmlNode subItem = new WbxmlNode(278);
                     subItem.Text = name;
                     item.Add(subItem);
                 }

@@ -12,7 +12,7 @@ namespace A
         private uint[] _words;
         private long _length;
 
-        internal RK(XK K, long totalLength)
+        internal RK(DBIO K, long totalLength)
         {
             _length = totalLength;
             // Rounds up to whole words: 70 bits need 2 + 1 = 3 words, while 64 bits need exactly
@@ -23,7 +23,7 @@ namespace A
 
         internal long Low() => _length;
 
-        internal void Set(XK K, long pos)
+        internal void Set(DBIO K, long pos)
         {
             long w = pos / 32;
             int off = (int)(pos & 31);
@@ -31,7 +31,7 @@ namespace A
             _words[w] |= mask;
         }
 
-        internal void Clear(XK K, long pos)
+        internal void Clear(DBIO K, long pos)
         {
             long w = pos / 32;
             int off = (int)(pos & 31);
@@ -48,7 +48,7 @@ namespace A
         /// <summary>
         /// Enumerate positions of all set bits in a single forward pass, skipping zero words instantly via word-level comparison.
         /// </summary>
-        internal IEnumerable<long> SetBitPositions(XK K)
+        internal IEnumerable<long> SetBitPositions(DBIO K)
         {
             K.BB.StartOrWait();
             for (long w = 0L; w< _words.Length; w++)
@@ -71,7 +71,7 @@ namespace A
                     K.BB.StartOrWait();
                 }
             }
-            // Pairs with the C at the start, and also runs when no bit is set.
+            // Pairs with the StartOrWait at the start, and also runs when no bit is set.
             K.BB.Done();
         }
     }

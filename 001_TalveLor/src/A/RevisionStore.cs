@@ -46,7 +46,7 @@ namespace A
         /// <param name="revision">revision to create</param>
         /// <param name="ID">ID to which to attach the revision</param>
         /// <returns>true if record created successfully, false otherwise</returns>
-        internal static bool Create(GB revision, long ID)
+        internal static bool Create(SrsItem revision, long ID)
         {
             // The number is reserved before the insert. It is both this row's own number and the
             // key that child records are attached to. ID is not that key.
@@ -54,13 +54,13 @@ namespace A
 
             using (var cmd = new SQLiteCommand(AR.A(105495), _db))
             {
-                // df, dj, di and dr are each stored with a presence flag. A null revision still
+                // field1031, field1038, field4362 and field4384 are each stored with a presence flag. A null revision still
                 // writes a row of false flags and NULLs instead of being skipped.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111113), revision != null && revision.field1031 != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.field1045 != null ? (object)revision.field1045 : (object)DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.field1046 == null ? DBNull.Value : (object)revision.field1046));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111232), revision == null || revision.field1042 == null ? DBNull.Value : (object)revision.field1042));
-                // The flag is kept apart from the fields, so Read can tell an absent di from one
+                // The flag is kept apart from the fields, so Read can tell an absent field4362 from one
                 // whose fields are all null.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(46984), revision != null && revision.field4362 != null));
                 // uint values fit in a 64-bit column and come back through GetInt64.
@@ -71,7 +71,7 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.field4362 != null && revision.field4362.Part != null ? (object)revision.field4362.Part : (object)DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.field4362 == null || revision.field4362.Preview == null ? DBNull.Value : (object)revision.field4362.Preview));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.field1047 == null ? DBNull.Value : (object)revision.field1047));
-                // Only the presence of dj goes into this row. Its entries are written after the
+                // Only the presence of field1038 goes into this row. Its entries are written after the
                 // insert.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111286), revision != null && revision.field1038 != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.field1061 != null ? (object)revision.field1061 : (object)DBNull.Value));
@@ -84,7 +84,7 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.field1078 != null ? (object)revision.field1078 : (object)DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.field1063 == null ? DBNull.Value : (object)revision.field1063));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.field1062 == null ? DBNull.Value : (object)revision.field1062));
-                // dr's fields get their own columns, but Read only rebuilds them when this flag is
+                // field4384's fields get their own columns, but Read only rebuilds them when this flag is
                 // true.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111636), revision != null && revision.field4384 != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.field4384 == null || revision.field4384.field4393 == null ? DBNull.Value : (object)revision.field4384.field4393));
@@ -111,7 +111,7 @@ namespace A
                 // can find them through column 38.
                 if (revision != null)
                 {
-                    // Besides its presence flag, cu is the only part of df that is written. A null
+                    // Besides its presence flag, Items is the only part of field1031 that is written. A null
                     // list writes nothing.
                     if (revision.field1031 != null)
                         if (revision.field1031.Items != null)
@@ -134,9 +134,9 @@ namespace A
         /// </summary>
         /// <param name="ID">ID to query</param>
         /// <returns>list of revision records</returns>
-        internal static List<GB> Read(long ID)
+        internal static List<SrsItem> Read(long ID)
         {
-            var list = new List<GB>();
+            var list = new List<SrsItem>();
 
             // Indices 0 to 38 below must stay in step with the column order of the select query.
             using (var cmd = new SQLiteCommand(AR.A(112113), _db))
@@ -146,21 +146,21 @@ namespace A
                 {
                     while (rdr.Read())
                     {
-                        var record = new GB();
+                        var record = new SrsItem();
 
-                        // Only an empty AB is rebuilt from the flag. Its cu list is filled below
+                        // Only an empty TaggedItemList is rebuilt from the flag. Its Items list is filled below
                         // from the stored seq.
                         if (rdr.GetBoolean(0))
-                            record.field1031 = new AB();
+                            record.field1031 = new TaggedItemList();
 
                         record.field1045 = rdr.IsDBNull(1) ? null : (byte?)rdr.GetInt32(1);
                         record.field1046 = rdr.IsDBNull(2) ? null : rdr.GetString(2);
                         record.field1042 = rdr.IsDBNull(3) ? null : rdr.GetString(3);
-                        // di's columns are read only when the flag is set, so an absent di stays
+                        // field4362's columns are read only when the flag is set, so an absent field4362 stays
                         // null even if those columns hold values.
                         if (rdr.GetBoolean(4))
                         {
-                            record.field4362 = new Z();
+                            record.field4362 = new T();
                             // uint values are read as 64-bit integers and cast back to uint.
                             record.field4362.Type = rdr.IsDBNull(5) ? null : (uint?)rdr.GetInt64(5);
                             record.field4362.EstimatedDataSize = rdr.IsDBNull(6) ? null : (uint?)rdr.GetInt64(6);
@@ -172,7 +172,7 @@ namespace A
                         }
                         record.field1047 = rdr.IsDBNull(11) ? null : rdr.GetString(11);
                         if (rdr.GetBoolean(12))
-                            record.field1038 = new CB();
+                            record.field1038 = new CalendarCategories();
 
                         // Byte values are stored as integers and narrowed back to byte on read.
                         record.field1061 = rdr.IsDBNull(13) ? null : (byte?)rdr.GetInt32(13);
@@ -185,11 +185,11 @@ namespace A
                         record.field1078 = rdr.IsDBNull(20) ? null : (byte?)rdr.GetInt32(20);
                         record.field1063 = rdr.IsDBNull(21) ? null : rdr.GetString(21);
                         record.field1062 = rdr.IsDBNull(22) ? null : rdr.GetString(22);
-                        // dr is rebuilt only when its flag is true. Otherwise it stays null and
+                        // field4384 is rebuilt only when its flag is true. Otherwise it stays null and
                         // columns 24 to 36 are not read.
                         if (rdr.GetBoolean(23))
                         {
-                            record.field4384 = new HB();
+                            record.field4384 = new SrsItemDetails();
                             record.field4384.field4393 = rdr.IsDBNull(24) ? null : rdr.GetString(24);
                             record.field4384.field4394 = rdr.IsDBNull(25) ? null : rdr.GetString(25);
                             record.field4384.field4395 = rdr.IsDBNull(26) ? null : rdr.GetString(26);

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A
 {
     using System;
@@ -16,9 +18,9 @@ namespace A
         /// Collects the text of each 280 child in order and ignores other children. Children stays
         /// null when there is no such child.
         /// </summary>
-        internal S(HP item)
+        internal S(WbxmlNode item)
         {
-            foreach(HP ol in item.Children)
+            foreach(WbxmlNode ol in item.Children)
             {
                 switch(ol.Tag)
                 {
@@ -41,14 +43,14 @@ namespace A
         /// Builds a 279 item with one 280 child per name. A null or empty list gives an item with
         /// no children.
         /// </summary>
-        public HP ToItem()
+        public WbxmlNode ToItem()
         {
-            HP item = new HP(279);
+            WbxmlNode item = new WbxmlNode(279);
             if(Children != null)
             {
                 foreach(var name in Children)
                 {
-                    HP subItem = new HP(280);
+                    WbxmlNode subItem = new WbxmlNode(280);
                     subItem.Text = name;
                     item.Add(subItem);
                 }

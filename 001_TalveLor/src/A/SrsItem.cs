@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using TalveLor;
 
 namespace A {
 #pragma warning disable CS0660, CS0661
@@ -8,13 +9,13 @@ namespace A {
     /// leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
     internal sealed class SrsItem : IComparable<SrsItem> {
-        internal AB field1031;
+        internal TaggedItemList field1031;
         internal Byte? field1045;
         internal String field1046;
         internal String field1042;
-        internal Z field4362;
+        internal T field4362;
         internal String field1047;
-        internal CB field1038;
+        internal CalendarCategories field1038;
         internal Byte? field1061;
         internal Byte? field1037;
         internal Byte? field1030;
@@ -32,11 +33,11 @@ namespace A {
         /// tag in any order. Tags with no case are skipped, and a repeated tag overwrites the
         /// earlier value, so the last one wins.
         /// </summary>
-        internal SrsItem(HP node) {
+        internal SrsItem(WbxmlNode node) {
             foreach (var child in node.Children) {
                 switch (child.Tag) {
                     case 1031:
-                        field1031 = new AB(child);
+                        field1031 = new TaggedItemList(child);
                         continue;
                     case 1045:
                         // A present tag with null text leaves the field null. Non-numeric text, or
@@ -51,13 +52,13 @@ namespace A {
                         field1042 = child.Text;
                         continue;
                     case 4362:
-                        field4362 = new Z(child);
+                        field4362 = new T(child);
                         continue;
                     case 1047:
                         field1047 = child.Text;
                         continue;
                     case 1038:
-                        field1038 = new CB(child);
+                        field1038 = new CalendarCategories(child);
                         continue;
                     case 1061:
                         field1061 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
@@ -115,20 +116,20 @@ namespace A {
         /// the comparison order. The constructor matches by tag, so reading back does not depend on
         /// this order.
         /// </summary>
-        public HP A() {
-            HP node = new HP(1043);
+        public WbxmlNode A() {
+            WbxmlNode node = new WbxmlNode(1043);
             if (field1041 != null) {
-                var child = new HP(1041);
+                var child = new WbxmlNode(1041);
                 child.Text = field1041;
                 node.Add(child);
             }
             if (field1063 != null) {
-                var child = new HP(1063);
+                var child = new WbxmlNode(1063);
                 child.Text = field1063;
                 node.Add(child);
             }
             if (field1062 != null) {
-                var child = new HP(1062);
+                var child = new WbxmlNode(1062);
                 child.Text = field1062;
                 node.Add(child);
             }
@@ -139,12 +140,12 @@ namespace A {
                 node.Add(field1031.ToNode());
             }
             if (field1047 != null) {
-                var child = new HP(1047);
+                var child = new WbxmlNode(1047);
                 child.Text = field1047;
                 node.Add(child);
             }
             if (field1042 != null) {
-                var child = new HP(1042);
+                var child = new WbxmlNode(1042);
                 child.Text = field1042;
                 node.Add(child);
             }
@@ -156,49 +157,49 @@ namespace A {
                 node.Add(field1038.ToElement());
             }
             if (field1061.HasValue) {
-                var child = new HP(1061);
+                var child = new WbxmlNode(1061);
                 // Numbers are written with the invariant culture so the text does not change with
                 // the machine's regional settings.
                 child.Text = field1061.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1037.HasValue) {
-                var child = new HP(1037);
+                var child = new WbxmlNode(1037);
                 child.Text = field1037.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1030.HasValue) {
-                var child = new HP(1030);
+                var child = new WbxmlNode(1030);
                 child.Text = field1030.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1060.HasValue) {
-                var child = new HP(1060);
+                var child = new WbxmlNode(1060);
                 child.Text = field1060.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1048.HasValue) {
-                var child = new HP(1048);
+                var child = new WbxmlNode(1048);
                 child.Text = field1048.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1045.HasValue) {
-                var child = new HP(1045);
+                var child = new WbxmlNode(1045);
                 child.Text = field1045.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1046 != null) {
-                var child = new HP(1046);
+                var child = new WbxmlNode(1046);
                 child.Text = field1046;
                 node.Add(child);
             }
             if (field1077 != null) {
-                var child = new HP(1077);
+                var child = new WbxmlNode(1077);
                 child.Text = field1077;
                 node.Add(child);
             }
             if (field1078.HasValue) {
-                var child = new HP(1078);
+                var child = new WbxmlNode(1078);
                 child.Text = field1078.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
@@ -207,7 +208,7 @@ namespace A {
                 node.Add(field4384.A());
             }
             if (field4397 != null) {
-                var child = new HP(4397);
+                var child = new WbxmlNode(4397);
                 child.Text = field4397;
                 node.Add(child);
             }

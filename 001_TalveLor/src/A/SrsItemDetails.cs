@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using TalveLor;
 
 namespace A {
 #pragma warning disable CS0660, CS0661
@@ -26,7 +27,7 @@ namespace A {
         /// keeps its last value. Text is stored as given, so an empty string stays distinct from
         /// null.
         /// </summary>
-        internal SrsItemDetails(HP node) {
+        internal SrsItemDetails(WbxmlNode node) {
             foreach (var child in node.Children) {
                 switch (child.Tag) {
                     case 4393:
@@ -85,70 +86,70 @@ namespace A {
         /// out, but empty strings are written, so reading the node back restores each field
         /// exactly. Children go out in the same order that CompareTo uses.
         /// </summary>
-        public HP A() {
-            HP node = new HP(4384);
+        public WbxmlNode A() {
+            WbxmlNode node = new WbxmlNode(4384);
             if (field4393 != null) {
-                var child = new HP(4393);
+                var child = new WbxmlNode(4393);
                 child.Text = field4393;
                 node.Add(child);
             }
             if (field4394 != null) {
-                var child = new HP(4394);
+                var child = new WbxmlNode(4394);
                 child.Text = field4394;
                 node.Add(child);
             }
             if (field4395 != null) {
-                var child = new HP(4395);
+                var child = new WbxmlNode(4395);
                 child.Text = field4395;
                 node.Add(child);
             }
             if (field4385 != null) {
-                var child = new HP(4385);
+                var child = new WbxmlNode(4385);
                 child.Text = field4385;
                 node.Add(child);
             }
             if (field4387 != null) {
-                var child = new HP(4387);
+                var child = new WbxmlNode(4387);
                 child.Text = field4387;
                 node.Add(child);
             }
             if (field4389 != null) {
-                var child = new HP(4389);
+                var child = new WbxmlNode(4389);
                 child.Text = field4389;
                 node.Add(child);
             }
             if (field4368 != null) {
-                var child = new HP(4368);
+                var child = new WbxmlNode(4368);
                 child.Text = field4368;
                 node.Add(child);
             }
             if (field4391 != null) {
-                var child = new HP(4391);
+                var child = new WbxmlNode(4391);
                 child.Text = field4391;
                 node.Add(child);
             }
             if (field4396 != null) {
-                var child = new HP(4396);
+                var child = new WbxmlNode(4396);
                 child.Text = field4396;
                 node.Add(child);
             }
             if (field4392 != null) {
-                var child = new HP(4392);
+                var child = new WbxmlNode(4392);
                 child.Text = field4392;
                 node.Add(child);
             }
             if (field4390 != null) {
-                var child = new HP(4390);
+                var child = new WbxmlNode(4390);
                 child.Text = field4390;
                 node.Add(child);
             }
             if (field4388 != null) {
-                var child = new HP(4388);
+                var child = new WbxmlNode(4388);
                 child.Text = field4388;
                 node.Add(child);
             }
             if (field4386 != null) {
-                var child = new HP(4386);
+                var child = new WbxmlNode(4386);
                 child.Text = field4386;
                 node.Add(child);
             }

@@ -42,7 +42,7 @@ namespace A
         /// <param name="summary">summary to create</param>
         /// <param name="ID">ID of revision to which to attach summary</param>
         /// <returns>true if record created successfully, false otherwise</returns>
-        internal static bool Create(BB summary, long ID)
+        internal static bool Create(CalendarAttendee summary, long ID)
         {
             // The number is reserved before the insert runs, so concurrent callers never share
             // one. A number whose insert fails is not handed out again.
@@ -69,9 +69,9 @@ namespace A
         /// </summary>
         /// <param name="ID">ID of revision to query</param>
         /// <returns>list of summary records</returns>
-        internal static List<BB> Read(long ID)
+        internal static List<CalendarAttendee> Read(long ID)
         {
-            var list = new List<BB>();
+            var list = new List<CalendarAttendee>();
 
             using (var cmd = new SQLiteCommand(AR.A(104007), _db))
             {
@@ -80,7 +80,7 @@ namespace A
                 {
                     while (rdr.Read())
                     {
-                        var record = new BB();
+                        var record = new CalendarAttendee();
                         // Column positions must stay in step with the order of the select query.
                         record.Email = rdr.IsDBNull(0) ? null : rdr.GetString(0);
                         record.Name = rdr.IsDBNull(1) ? null : rdr.GetString(1);

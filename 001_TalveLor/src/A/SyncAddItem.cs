@@ -1,11 +1,12 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncAddItem {
 
     internal string ClientId;
     internal string ServerId;
-    internal HP ApplicationData;
+    internal WbxmlNode ApplicationData;
     internal string Class;
     internal uint? Status;
 
@@ -17,16 +18,16 @@ namespace A {
     /// A null field adds nothing. The checks fix the order: client id, server id, application data,
     /// class, then status.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(7);
+      WbxmlNode d = new WbxmlNode(7);
       if (this.ClientId != null) {
-        HP dd = new HP(12);
+        WbxmlNode dd = new WbxmlNode(12);
         dd.Text = this.ClientId;
         d.Add(dd);
       }
       if (this.ServerId != null) {
-        HP dd = new HP(13);
+        WbxmlNode dd = new WbxmlNode(13);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
@@ -34,12 +35,12 @@ namespace A {
         d.Add(this.ApplicationData);
       }
       if (this.Class != null) {
-        HP dd = new HP(16);
+        WbxmlNode dd = new WbxmlNode(16);
         dd.Text = this.Class;
         d.Add(dd);
       }
       if (this.Status.HasValue) {
-        HP dd = new HP(14);
+        WbxmlNode dd = new WbxmlNode(14);
         // Invariant culture means the text never follows the machine's regional settings.
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);

@@ -1,17 +1,19 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncAddRequest {
 
     internal string ClientId;
-    internal HP ApplicationData;
+    internal WbxmlNode ApplicationData;
     internal string Class;
     internal string Send;
 
     /// <summary>
     /// Fields with no matching child stay null. If a child repeats, the last one wins.
     /// </summary>
-    internal SyncAddRequest(HP d) {
+    internal SyncAddRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 12:
             this.ClientId = dIter.Text;

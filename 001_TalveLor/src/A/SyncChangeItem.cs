@@ -1,11 +1,12 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncChangeItem {
 
     internal string ServerId;
     internal string Class;
-    internal HP ApplicationData;
+    internal WbxmlNode ApplicationData;
     internal uint? Status;
     internal string InstanceId;
 
@@ -17,16 +18,16 @@ namespace A {
     /// All five fields are optional. Null strings, a null ApplicationData and a Status without a
     /// value are each skipped.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(8);
+      WbxmlNode d = new WbxmlNode(8);
       if (this.ServerId != null) {
-        HP dd = new HP(13);
+        WbxmlNode dd = new WbxmlNode(13);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
       if (this.Class != null) {
-        HP dd = new HP(16);
+        WbxmlNode dd = new WbxmlNode(16);
         dd.Text = this.Class;
         d.Add(dd);
       }
@@ -34,14 +35,14 @@ namespace A {
         d.Add(this.ApplicationData);
       }
       if (this.Status.HasValue) {
-        HP dd = new HP(14);
+        WbxmlNode dd = new WbxmlNode(14);
         // With the invariant culture, a status of 1 always becomes "1", whatever the regional
         // settings.
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);
       }
       if (this.InstanceId != null) {
-        HP dd = new HP(4397);
+        WbxmlNode dd = new WbxmlNode(4397);
         dd.Text = this.InstanceId;
         d.Add(dd);
       }

@@ -1,8 +1,10 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncChangeRequest {
 
     internal string ServerId;
-    internal HP ApplicationData;
+    internal WbxmlNode ApplicationData;
     internal string InstanceId;
     internal string Send;
 
@@ -10,9 +12,9 @@ namespace A {
     /// Any of the four fields can stay null. For a repeated child, only the last occurrence is
     /// kept.
     /// </summary>
-    internal SyncChangeRequest(HP d) {
+    internal SyncChangeRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 13:
             this.ServerId = dIter.Text;

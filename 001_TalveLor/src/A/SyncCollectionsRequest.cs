@@ -1,19 +1,20 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncCollectionsRequest {
 
-    internal List<AE> Items;
+    internal List<SyncCollectionRequest> Items;
 
-    internal SyncCollectionsRequest(HP d) {
+    internal SyncCollectionsRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         if (dIter.Tag == 15) {
           // Items stays null when no child matches 15, so readers must check for null.
           if (this.Items == null) {
-            this.Items = new List<AE>();
+            this.Items = new List<SyncCollectionRequest>();
           }
-          this.Items.Add(new AE(dIter));
+          this.Items.Add(new SyncCollectionRequest(dIter));
         }
       }
     }

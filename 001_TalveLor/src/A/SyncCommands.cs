@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncCommands {
@@ -15,9 +16,9 @@ namespace A {
     /// Null lists are skipped, so a null list adds nothing. The blocks run in a fixed order: adds,
     /// deletes, changes, then soft deletes.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(22);
+      WbxmlNode d = new WbxmlNode(22);
       if (this.Adds != null) {
         foreach (SyncAddItem udIter in this.Adds) {
           d.Add(udIter.ToNode());

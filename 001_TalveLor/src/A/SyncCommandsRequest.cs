@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncCommandsRequest {
@@ -13,9 +14,9 @@ namespace A {
     /// Children matching none of the four cases are dropped. Order within each list follows the
     /// input.
     /// </summary>
-    internal SyncCommandsRequest(HP d) {
+    internal SyncCommandsRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 7:
             if (this.Adds == null) {

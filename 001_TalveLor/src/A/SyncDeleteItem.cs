@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncDeleteItem {
 
@@ -13,21 +15,21 @@ namespace A {
     /// Any of the three fields may be null and is then left out. With all three null, F is never
     /// called.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(9);
+      WbxmlNode d = new WbxmlNode(9);
       if (this.ServerId != null) {
-        HP dd = new HP(13);
+        WbxmlNode dd = new WbxmlNode(13);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
       if (this.Class != null) {
-        HP dd = new HP(16);
+        WbxmlNode dd = new WbxmlNode(16);
         dd.Text = this.Class;
         d.Add(dd);
       }
       if (this.InstanceId != null) {
-        HP dd = new HP(4397);
+        WbxmlNode dd = new WbxmlNode(4397);
         dd.Text = this.InstanceId;
         d.Add(dd);
       }

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncDeleteRequest {
 
@@ -7,9 +9,9 @@ namespace A {
     /// <summary>
     /// Both fields stay null unless a matching child appears, and the last match wins.
     /// </summary>
-    internal SyncDeleteRequest(HP d) {
+    internal SyncDeleteRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 13:
             this.ServerId = dIter.Text;

@@ -1,10 +1,12 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncEmptyElementRequest {
 
     /// <summary>
     /// The argument is never read, and the object carries no data.
     /// </summary>
-    internal SyncEmptyElementRequest(HP d) {
+    internal SyncEmptyElementRequest(WbxmlNode d) {
 
     }
   }

@@ -1,11 +1,12 @@
 using System.Globalization;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncFetchItem {
 
     internal string ServerId;
     internal uint? Status;
-    internal HP ApplicationData;
+    internal WbxmlNode ApplicationData;
 
     public SyncFetchItem() {
 
@@ -14,16 +15,16 @@ namespace A {
     /// <summary>
     /// Each field is passed on only when it is set.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(10);
+      WbxmlNode d = new WbxmlNode(10);
       if (this.ServerId != null) {
-        HP dd = new HP(13);
+        WbxmlNode dd = new WbxmlNode(13);
         dd.Text = this.ServerId;
         d.Add(dd);
       }
       if (this.Status.HasValue) {
-        HP dd = new HP(14);
+        WbxmlNode dd = new WbxmlNode(14);
         // Invariant culture keeps the digits independent of the thread's culture settings.
         dd.Text = this.Status.Value.ToString(CultureInfo.InvariantCulture);
         d.Add(dd);

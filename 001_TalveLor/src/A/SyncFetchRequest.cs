@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncFetchRequest {
 
@@ -6,9 +8,9 @@ namespace A {
     /// <summary>
     /// When several children match 13, the last one sets ServerId.
     /// </summary>
-    internal SyncFetchRequest(HP d) {
+    internal SyncFetchRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         if (dIter.Tag == 13) {
           this.ServerId = dIter.Text;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TalveLor;
 
 namespace A
 {
@@ -8,25 +9,25 @@ namespace A
     {
         internal string SyncKey;
         internal string CollectionId;
-        internal BE Supported;
+        internal SyncEmptyElementRequest Supported;
         internal bool? DeletesAsMoves;
         internal bool? GetChanges;
         internal uint? WindowSize;
         internal bool? ConversationMode;
         internal List<SyncOptions> Options;
-        internal FE Commands;
+        internal SyncCommandsRequest Commands;
 
-        internal SyncCollectionRequest(HP element)
+        internal SyncCollectionRequest(WbxmlNode element)
         {
             // Children whose A matches no case are skipped. If a single-valued field appears
             // twice, the later child overwrites the earlier one.
-            foreach (HP child in element.Children)
+            foreach (WbxmlNode child in element.Children)
             {
                 switch (child.Tag)
                 {
                     case 11: { SyncKey = child.Text; break; }
                     case 18: { CollectionId = child.Text; break; }
-                    case 32: { Supported = new BE(child); break; }
+                    case 32: { Supported = new SyncEmptyElementRequest(child); break; }
                     // A null C counts as true, so a bare element with no text turns the flag on.
                     // Otherwise 0 is false and any other integer is true. Non-integer text makes
                     // int.Parse throw, and the whole request fails to build.
@@ -39,7 +40,7 @@ namespace A
                     // Options may repeat, and each one adds an entry in document order. The list
                     // stays null when none are present.
                     case 23: { if (Options == null) Options = new List<SyncOptions>(); Options.Add(new SyncOptions(child)); break; }
-                    case 22: { Commands = new FE(child); break; }
+                    case 22: { Commands = new SyncCommandsRequest(child); break; }
                 }
             }
         }
@@ -54,12 +55,12 @@ namespace A
         internal string ClassName;
         internal uint? MaxItems;
         internal List<BodyPreference> BodyPreferences;
-        internal EE BodyPartPreference;
+        internal BodyPreferenceRequest BodyPartPreference;
         internal bool? RightsManagementSupport;
 
-        internal SyncOptions(HP element)
+        internal SyncOptions(WbxmlNode element)
         {
-            foreach (HP child in element.Children)
+            foreach (WbxmlNode child in element.Children)
             {
                 switch (child.Tag)
                 {
@@ -74,7 +75,7 @@ namespace A
                     // Preferences accumulate in document order. The list stays null if none
                     // appear.
                     case 4357: { if (BodyPreferences == null) BodyPreferences = new List<BodyPreference>(); BodyPreferences.Add(new BodyPreference(child)); break; }
-                    case 4377: { BodyPartPreference = new EE(child); break; }
+                    case 4377: { BodyPartPreference = new BodyPreferenceRequest(child); break; }
                     case 6149: { RightsManagementSupport = (child.Text == null || int.Parse(child.Text) != 0); break; }
                 }
             }
@@ -88,9 +89,9 @@ namespace A
         internal bool? AllOrNone;
         internal byte? Preview;
 
-        internal BodyPreference(HP element)
+        internal BodyPreference(WbxmlNode element)
         {
-            foreach (HP child in element.Children)
+            foreach (WbxmlNode child in element.Children)
             {
                 switch (child.Tag)
                 {
@@ -107,9 +108,9 @@ namespace A
     {
         internal List<ProvisionPolicy> Policies;
 
-        public HP Build()
+        public WbxmlNode Build()
         {
-            HP element = new HP(3590);
+            WbxmlNode element = new WbxmlNode(3590);
 
             // A null list still yields the outer element, just with no children.
             if (Policies != null)
@@ -135,20 +136,20 @@ namespace A
         /// Children are added in the order type, status, key, data. A null field is left out
         /// instead of being written empty.
         /// </summary>
-        public HP Build()
+        public WbxmlNode Build()
         {
-            HP element = new HP(3591);
+            WbxmlNode element = new WbxmlNode(3591);
 
             if (PolicyType != null)
             {
-                HP policyTypeElement = new HP(3592);
+                WbxmlNode policyTypeElement = new WbxmlNode(3592);
                 policyTypeElement.Text = PolicyType;
                 element.Add(policyTypeElement);
             }
 
             if (Status != null)
             {
-                HP statusElement = new HP(3595);
+                WbxmlNode statusElement = new WbxmlNode(3595);
                 // Invariant culture keeps the digits the same on every locale, so 1 is always
                 // written as "1".
                 statusElement.Text = Status.Value.ToString(CultureInfo.InvariantCulture);
@@ -157,7 +158,7 @@ namespace A
 
             if (PolicyKey != null)
             {
-                HP policyKeyElement = new HP(3593);
+                WbxmlNode policyKeyElement = new WbxmlNode(3593);
                 policyKeyElement.Text = PolicyKey;
                 element.Add(policyKeyElement);
             }
@@ -173,11 +174,11 @@ namespace A
 
     internal sealed class ProvisionData
     {
-        internal EF ProvisionDocument;
+        internal EasProvisionDoc ProvisionDocument;
 
-        public HP Build()
+        public WbxmlNode Build()
         {
-            HP element = new HP(3594);
+            WbxmlNode element = new WbxmlNode(3594);
 
             if (ProvisionDocument != null)
             {

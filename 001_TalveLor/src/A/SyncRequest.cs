@@ -1,4 +1,5 @@
 using System;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncRequest {
@@ -12,9 +13,9 @@ namespace A {
     /// <summary>
     /// Unmatched children are ignored, and a repeated child overwrites the earlier value.
     /// </summary>
-    internal SyncRequest(HP d) {
+    internal SyncRequest(WbxmlNode d) {
 
-      foreach (HP dIter in d.Children) {
+      foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 28:
             this.Collections = new SyncCollectionsRequest(dIter);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TalveLor;
 
 namespace A {
   internal sealed class SyncResponses {
@@ -16,9 +17,9 @@ namespace A {
     /// Null lists are skipped. The order differs from SyncCommands: adds, fetches, changes, then
     /// deletes. Reordering these blocks changes the order handed to F.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(6);
+      WbxmlNode d = new WbxmlNode(6);
       if (this.Adds != null) {
         foreach (SyncAddItem udIter in this.Adds) {
           d.Add(udIter.ToNode());

@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A {
   internal sealed class SyncSoftDeleteItem {
 
@@ -10,11 +12,11 @@ namespace A {
     /// <summary>
     /// When ServerId is null, F is never called on the result.
     /// </summary>
-    public HP ToNode() {
+    public WbxmlNode ToNode() {
 
-      HP d = new HP(33);
+      WbxmlNode d = new WbxmlNode(33);
       if (this.ServerId != null) {
-        HP dd = new HP(13);
+        WbxmlNode dd = new WbxmlNode(13);
         dd.Text = this.ServerId;
         d.Add(dd);
       }

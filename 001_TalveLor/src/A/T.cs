@@ -1,3 +1,5 @@
+using TalveLor;
+
 namespace A
 {
     using System;
@@ -20,9 +22,9 @@ namespace A
         /// Unknown tags are skipped, and a repeated tag overwrites the earlier value. Numeric text
         /// goes through uint.Parse, so non-numeric or negative text throws.
         /// </summary>
-        internal T(HP item)
+        internal T(WbxmlNode item)
         {
-            foreach(HP ol in item.Children)
+            foreach(WbxmlNode ol in item.Children)
             {
                 switch(ol.Tag)
                 {
@@ -71,42 +73,42 @@ namespace A
         /// reads back through the constructor. Truncated is written as "1" or "0", so a read value
         /// of "5" comes back as "1".
         /// </summary>
-        public HP ToItem()
+        public WbxmlNode ToItem()
         {
-            HP item = new HP(4362);
+            WbxmlNode item = new WbxmlNode(4362);
             if(Type.HasValue)
             {
-                HP subItem = new HP(4358);
+                WbxmlNode subItem = new WbxmlNode(4358);
                 subItem.Text = Type.Value.ToString(CultureInfo.InvariantCulture);
                 item.Add(subItem);
             }
             if(EstimatedDataSize.HasValue)
             {
-                HP subItem = new HP(4364);
+                WbxmlNode subItem = new WbxmlNode(4364);
                 subItem.Text = EstimatedDataSize.Value.ToString(CultureInfo.InvariantCulture);
                 item.Add(subItem);
             }
             if(Truncated.HasValue)
             {
-                HP subItem = new HP(4365);
+                WbxmlNode subItem = new WbxmlNode(4365);
                 subItem.Text = Truncated.Value ? "1" : "0";
                 item.Add(subItem);
             }
             if(Data != null)
             {
-                HP subItem = new HP(4363);
+                WbxmlNode subItem = new WbxmlNode(4363);
                 subItem.Text = Data;
                 item.Add(subItem);
             }
             if(Part.HasValue)
             {
-                HP subItem = new HP(5137);
+                WbxmlNode subItem = new WbxmlNode(5137);
                 subItem.Text = Part.Value.ToString(CultureInfo.InvariantCulture);
                 item.Add(subItem);
             }
             if(Preview != null)
             {
-                HP subItem = new HP(4376);
+                WbxmlNode subItem = new WbxmlNode(4376);
                 subItem.Text = Preview;
                 item.Add(subItem);
             }

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalveLor;
 
 namespace A
 {
     internal sealed class TaggedItemList : IComparable<TaggedItemList>
     {
         #region Property
-        internal List<BB> Items;
+        internal List<CalendarAttendee> Items;
         #endregion
 
         #region Constructor
@@ -15,13 +16,13 @@ namespace A
         /// Items stays null, not empty, when no child carries tag 1032; children with other tags
         /// are skipped.
         /// </summary>
-        internal TaggedItemList(HP node)
+        internal TaggedItemList(WbxmlNode node)
         {
-            foreach (HP child in node.Children)
+            foreach (WbxmlNode child in node.Children)
             {
                 if (child.Tag != 1032) { continue; }
-                if (Items == null) { Items = new List<BB>(); }
-                Items.Add(new BB(child));
+                if (Items == null) { Items = new List<CalendarAttendee>(); }
+                Items.Add(new CalendarAttendee(child));
             }
         }
 
@@ -34,12 +35,12 @@ namespace A
         /// <summary>
         /// When Items is null, the returned 1031 node has no children.
         /// </summary>
-        public HP ToNode()
+        public WbxmlNode ToNode()
         {
-            HP node = new HP(1031);
+            WbxmlNode node = new WbxmlNode(1031);
             if (Items != null)
             {
-                foreach (BB item in Items)
+                foreach (CalendarAttendee item in Items)
                 {
                     node.Add(item.ToElement());
                 }
@@ -71,8 +72,8 @@ namespace A
                 {
                     // Sorting copies leaves Items in read order and makes the comparison ignore
                     // entry order.
-                    BB[] dArray = Items.ToArray();
-                    BB[] otherArray = other.Items.ToArray();
+                    CalendarAttendee[] dArray = Items.ToArray();
+                    CalendarAttendee[] otherArray = other.Items.ToArray();
 
                     Array.Sort(dArray);
                     Array.Sort(otherArray);

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using TalveLor;
 
 namespace A
 {
@@ -18,10 +19,10 @@ namespace A
         /// <summary>
         /// Fills only the fields whose children appear. Fields with no matching child stay null.
         /// </summary>
-        internal TaskRecurrence(HP node)
+        internal TaskRecurrence(WbxmlNode node)
         {
             // A repeated child overwrites the field, so the last occurrence wins.
-            foreach (HP child in node.Children)
+            foreach (WbxmlNode child in node.Children)
             {
                 // Children whose A matches no case are skipped without error.
                 switch (child.Tag)
@@ -61,12 +62,12 @@ namespace A
         /// Emits one child per non-null field, in field order, so a value read in and written back
         /// keeps its null or present state.
         /// </summary>
-        public HP ToNode()
+        public WbxmlNode ToNode()
         {
-            var node = new HP(2319);
+            var node = new WbxmlNode(2319);
             if (RecurrenceType != null)
             {
-                var child = new HP(2320);
+                var child = new WbxmlNode(2320);
                 // Invariant formatting gives plain digits, for example 7 becomes "7", whatever the
                 // machine's regional settings.
                 child.Text = RecurrenceType.Value.ToString(CultureInfo.InvariantCulture);
@@ -75,7 +76,7 @@ namespace A
 
             if (Start != null)
             {
-                var child = new HP(2321);
+                var child = new WbxmlNode(2321);
                 // Start and Until are passed through as text with no parsing or reformatting.
                 child.Text = Start;
                 node.Add(child);
@@ -83,21 +84,21 @@ namespace A
 
             if (Until != null)
             {
-                var child = new HP(2322);
+                var child = new WbxmlNode(2322);
                 child.Text = Until;
                 node.Add(child);
             }
 
             if (Occurrences != null)
             {
-                var child = new HP(2323);
+                var child = new WbxmlNode(2323);
                 child.Text = Occurrences.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (Interval != null)
             {
-                var child = new HP(2324);
+                var child = new WbxmlNode(2324);
                 child.Text = Interval.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
@@ -106,63 +107,63 @@ namespace A
             {
                 // 2326 goes out ahead of 2325, matching the order in which the fields are declared
                 // and compared.
-                var child = new HP(2326);
+                var child = new WbxmlNode(2326);
                 child.Text = DayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (DayOfMonth != null)
             {
-                var child = new HP(2325);
+                var child = new WbxmlNode(2325);
                 child.Text = DayOfMonth.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (WeekOfMonth != null)
             {
-                var child = new HP(2327);
+                var child = new WbxmlNode(2327);
                 child.Text = WeekOfMonth.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (MonthOfYear != null)
             {
-                var child = new HP(2328);
+                var child = new WbxmlNode(2328);
                 child.Text = MonthOfYear.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (Regenerate != null)
             {
-                var child = new HP(2329);
+                var child = new WbxmlNode(2329);
                 child.Text = Regenerate.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (DeadOccur != null)
             {
-                var child = new HP(2330);
+                var child = new WbxmlNode(2330);
                 child.Text = DeadOccur.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (CalendarType != null)
             {
-                var child = new HP(2340);
+                var child = new WbxmlNode(2340);
                 child.Text = CalendarType.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (IsLeapMonth != null)
             {
-                var child = new HP(2341);
+                var child = new WbxmlNode(2341);
                 child.Text = IsLeapMonth.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
 
             if (FirstDayOfWeek != null)
             {
-                var child = new HP(2342);
+                var child = new WbxmlNode(2342);
                 child.Text = FirstDayOfWeek.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }

@@ -52,7 +52,7 @@ namespace A
         /// returns how many went. A result of 0 means nothing matched and is not treated as an
         /// error.
         /// </summary>
-        static internal int C(XK context, long modTime)
+        static internal int C(DBIO context, long modTime)
         {
             context.contentBump.StartOrWait();
 
@@ -73,7 +73,7 @@ namespace A
         /// two groups apart. Passing the same value twice rewrites the rows unchanged but still
         /// counts them.
         /// </summary>
-        static internal int D(XK context, long modTime, long newModTime)
+        static internal int D(DBIO context, long modTime, long newModTime)
         {
             context.contentBump.StartOrWait();
 
@@ -95,7 +95,7 @@ namespace A
         /// Returns true when exactly one row went and false when none matched. It throws when more
         /// than one was deleted.
         /// </summary>
-        static internal bool E(XK context, string dir, long modTime, long objectId, string objectName)
+        static internal bool E(DBIO context, string dir, long modTime, long objectId, string objectName)
         {
             context.contentFind.StartOrWait();
 
@@ -174,7 +174,7 @@ namespace A
                 deleted = cmd.ExecuteNonQuery();
             }
 
-            // context.H is closed before the possible throw, so an ambiguous delete does not leave
+            // context.contentFind is closed before the possible throw, so an ambiguous delete does not leave
             // it open.
             context.contentFind.Done();
 
@@ -195,7 +195,7 @@ namespace A
         /// that, when invoked, has G turn that ModTime back into the positive value. Nothing is
         /// written until the Action runs.
         /// </summary>
-        static internal Action F(XK context, string dir, long modTime, long objectId)
+        static internal Action F(DBIO context, string dir, long modTime, long objectId)
         {
             context.contentAdd.StartOrWait();
 
@@ -217,7 +217,7 @@ namespace A
                 }
             }
 
-            // Buffered so that context.I can be closed before any logging or throwing.
+            // Buffered so that context.contentAdd can be closed before any logging or throwing.
             List<Tuple<long, string, long>> matches = new List<Tuple<long, string, long>>();
 
             // Matches by object id rather than by name, unlike E.
@@ -274,7 +274,7 @@ namespace A
         /// dir, negated time and object id. The returned row count is ignored, so if the row
         /// vanished since F ran, the update does nothing and reports nothing.
         /// </summary>
-        static internal void G(XK context, string dir, int dirHash, long modTime, long newModTime, long objectId)
+        static internal void G(DBIO context, string dir, int dirHash, long modTime, long newModTime, long objectId)
         {
             using (var cmd = new SQLiteCommand("UPDATE DirSync SET Dir = @NewDir, DirHash = @NewDirHash, ModTime = @NewModTime WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId = @ObjectId", connection))
             {
@@ -291,11 +291,11 @@ namespace A
         }
 
         /// <summary>
-        /// Inserts one DirSync row for the object and its metadata. It then writes the be and bf
+        /// Inserts one DirSync row for the object and its metadata. It then writes the Categories and Children
         /// string lists into the list stores under the new id. Returns true when the row was inserted. A
         /// null appData writes DBNull to every metadata column and false to each presence flag.
         /// </summary>
-        static internal bool H(XK context, long dirId, long objectId, string dir, long modTime, string objectName, Q appData)
+        static internal bool H(DBIO context, long dirId, long objectId, string dir, long modTime, string objectName, ContactApplicationData appData)
         {
             context.contentInsert.StartOrWait();
 
@@ -320,13 +320,13 @@ namespace A
             {
                 cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.Anniversary != null ? appData.Anniversary : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.Birthday != null ? appData.Birthday : (object) DBNull.Value));
-                // For be, bf and bg only their existence is written here, as a boolean. The lists
-                // of be and bf go to the list stores below, and the members of bg get their own
+                // For Categories, Children and Body only their existence is written here, as a boolean. The lists
+                // of Categories and Children go to the list stores below, and the members of Body get their own
                 // columns.
                 cmd.Parameters.Add(new SQLiteParameter("@HexHash",     appData != null && appData.Categories != null));
                 cmd.Parameters.Add(new SQLiteParameter("@VersionName", appData != null && appData.Children != null));
                 cmd.Parameters.Add(new SQLiteParameter("@Size",        appData != null && appData.Body != null));
-                // A member of bg is written only when bg itself is present. Otherwise the column
+                // A member of Body is written only when Body itself is present. Otherwise the column
                 // gets DBNull.
                 cmd.Parameters.Add(new SQLiteParameter("@ContentType", appData != null && appData.Body != null && appData.Body.Type != null ? appData.Body.Type : (object) DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@SpecificHexHash", appData != null && appData.Body != null && appData.Body.EstimatedDataSize != null ? appData.Body.EstimatedDataSize : (object) DBNull.Value));
@@ -442,7 +442,7 @@ namespace A
         /// matches only the first row read is returned, and without ORDER BY the choice among them
         /// is not fixed.
         /// </summary>
-        static internal long? I(XK context, string dir, long dirId, long modTime, bool notEqual)
+        static internal long? I(DBIO context, string dir, long dirId, long modTime, bool notEqual)
         {
             context.contentFindBySourcePath.StartOrWait();
 
@@ -508,8 +508,8 @@ namespace A
                     {
                         {
 
-                            // A fresh Q per row, so entries never share metadata objects.
-                            Q appData = new Q();
+                            // A fresh ContactApplicationData per row, so entries never share metadata objects.
+                            ContactApplicationData appData = new ContactApplicationData();
 
                             MN entry = new MN();
                             entry.appData = appData;
@@ -517,7 +517,7 @@ namespace A
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
                             appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                            // be, bf and bg are created only when their flag column is true. A
+                            // Categories, Children and Body are created only when their flag column is true. A
                             // false flag leaves them null.
                             if ( reader.GetBoolean(2) )
                             {
@@ -533,8 +533,8 @@ namespace A
                             {
                                 appData.Body = new T();
 
-                                // The members of bg are read only inside this branch and stay
-                                // unset when bg is absent.
+                                // The members of Body are read only inside this branch and stay
+                                // unset when Body is absent.
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
                                 appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
@@ -616,7 +616,7 @@ namespace A
                             entry.IdIfKnown = rowId;
 
                             // Lists are fetched only for the objects created above, so an absent
-                            // be or bf costs no extra query.
+                            // Categories or Children costs no extra query.
                             if ( appData != null && appData.Categories != null )
                             {
                                 appData.Categories.Categories = NoteAuthorData.SelectNoteAuthors(rowId);
@@ -641,7 +641,7 @@ namespace A
         /// is, the other objects sharing this directory and time. The list is empty when the object
         /// is alone there.
         /// </summary>
-        static internal List<MN> K(XK context, string dir, long modTime, long objectId)
+        static internal List<MN> K(DBIO context, string dir, long modTime, long objectId)
         {
             context.contentActiveDirTreeBySource.StartOrWait();
 
@@ -668,7 +668,7 @@ namespace A
                     {
                         {
 
-                            Q appData = new Q();
+                            ContactApplicationData appData = new ContactApplicationData();
 
                             MN entry = new MN();
                             entry.appData = appData;
@@ -676,7 +676,7 @@ namespace A
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
                             appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                            // As in J: be, bf and bg exist only when their flag column is true.
+                            // As in J: Categories, Children and Body exist only when their flag column is true.
                             if ( reader.GetBoolean(2) )
                             {
                                 appData.Categories = new R();
@@ -792,7 +792,7 @@ namespace A
             return entries;
         }
 
-        static internal List<MN> L(XK context, long firstKey, long secondKey, string objectName)
+        static internal List<MN> L(DBIO context, long firstKey, long secondKey, string objectName)
         {
             context.contentGetChangedContents.StartOrWait();
 
@@ -820,7 +820,7 @@ namespace A
                     {
                         {
 
-                            Q appData = new Q();
+                            ContactApplicationData appData = new ContactApplicationData();
 
                             MN entry = new MN();
                             entry.appData = appData;
@@ -946,7 +946,7 @@ namespace A
         /// arrives as a long, but rows hold the int hash computed elsewhere in this class, so only
         /// values within int range can match.
         /// </summary>
-        static internal List<MN> M(XK context, long dirId, long dirHash)
+        static internal List<MN> M(DBIO context, long dirId, long dirHash)
         {
             context.contentGetActiveByHash.StartOrWait();
 
@@ -963,7 +963,7 @@ namespace A
                     {
                         {
 
-                            Q appData = new Q();
+                            ContactApplicationData appData = new ContactApplicationData();
 
                             MN entry = new MN();
                             entry.appData = appData;
@@ -983,7 +983,7 @@ namespace A
 
                             if (reader.GetBoolean(4))
                             {
-                                // As in the other readers, the members of bg are filled only when
+                                // As in the other readers, the members of Body are filled only when
                                 // its flag column is true.
                                 appData.Body = new T();
 

@@ -2,7 +2,7 @@ namespace TalveLor
 {
     internal interface IOrderedItem
     {
-        HP GetKey();
+        WbxmlNode GetKey();
 
         /// <summary>
         /// This interface doesn't extend IComparable, so default comparers in sorting helpers won't

@@ -95,8 +95,8 @@ namespace TalveLor
         internal string collectionId;
         internal uint? status;
         internal SyncMoreAvailable moreAvailable;
-        internal SyncCommands commands;
-        internal SyncResponses responses;
+        internal A.SyncCommands commands;
+        internal A.SyncResponses responses;
 
         #endregion
 

@@ -4,8 +4,7 @@ namespace TalveLor
 {
     /// <summary>
     /// One node of a WBXML-style tree: its tag ((code page << 8) | token), its text, and its
-    /// children in order. HP, InfoNode and MessageNode are this class under other names, and speak
-    /// the aliases below.
+    /// children in order.
     /// </summary>
     internal sealed class WbxmlNode
     {

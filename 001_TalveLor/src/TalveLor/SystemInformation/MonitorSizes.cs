@@ -9,9 +9,9 @@ namespace TalveLor.SystemInformation
         /// <summary>
         /// With no Size this still returns a childless 2055 node, never null.
         /// </summary>
-        public InfoNode ToNode()
+        public WbxmlNode ToNode()
         {
-            InfoNode node = new InfoNode(2055);
+            WbxmlNode node = new WbxmlNode(2055);
             if ((this.Size!=null)) node.Add(this.Size.ToNode());
             return node;
         }
@@ -23,14 +23,14 @@ namespace TalveLor.SystemInformation
         internal uint?        MinimumHeight;
         internal string       Name;
         
-        public InfoNode ToNode()
+        public WbxmlNode ToNode()
         {
-            InfoNode node = new InfoNode(2058);
-            if ((this.EnhancedEdid!=null)) node.Add(new InfoNode(2056) { Text = this.EnhancedEdid });
+            WbxmlNode node = new WbxmlNode(2058);
+            if ((this.EnhancedEdid!=null)) node.Add(new WbxmlNode(2056) { Text = this.EnhancedEdid });
             // Invariant culture keeps the number's text the same whatever the machine's regional
             // settings are.
-            if ((this.MinimumHeight!=null)) node.Add(new InfoNode(2059) { Text = this.MinimumHeight.Value.ToString(CultureInfo.InvariantCulture) });
-            if ((this.Name!=null)) node.Add(new InfoNode(2053) { Text = this.Name });
+            if ((this.MinimumHeight!=null)) node.Add(new WbxmlNode(2059) { Text = this.MinimumHeight.Value.ToString(CultureInfo.InvariantCulture) });
+            if ((this.Name!=null)) node.Add(new WbxmlNode(2053) { Text = this.Name });
             return node;
         }
     }

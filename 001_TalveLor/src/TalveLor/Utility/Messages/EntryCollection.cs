@@ -4,18 +4,18 @@ namespace TalveLor.Utility.Messages {
 
     internal sealed class EntryCollection : IComparable<EntryCollection>{
 
-        internal System.Collections.Generic.List<Entry> Entries { get; set; }
+        internal System.Collections.Generic.List<A.SrsItem> Entries { get; set; }
 
         #region - Constructors -
         // Message
-        internal EntryCollection(MessageNode message) {
+        internal EntryCollection(WbxmlNode message) {
             foreach (var child in message.Children) {
                 if (child.Tag == 1043) {
                     // Entries stays null when the message has no child tagged 1043.
                     if (this.Entries == null) {
-                        this.Entries = new System.Collections.Generic.List<Entry>();
+                        this.Entries = new System.Collections.Generic.List<A.SrsItem>();
                     }
-                    this.Entries.Add(new Entry(child));
+                    this.Entries.Add(new A.SrsItem(child));
                 }
             }
         }
@@ -25,9 +25,9 @@ namespace TalveLor.Utility.Messages {
         }
         #endregion
 
-        public MessageNode ToMessage() {
+        public WbxmlNode ToMessage() {
 
-            MessageNode message = new MessageNode((ushort)1044);
+            WbxmlNode message = new WbxmlNode((ushort)1044);
             // A null Entries still yields an empty 1044 node.
             if (this.Entries != null) {
                 foreach (var entry in this.Entries) {
@@ -58,8 +58,8 @@ namespace TalveLor.Utility.Messages {
                 else {
                     // Sorted copies make the comparison ignore entry order and leave both Entries
                     // lists as they were.
-                    Entry[] otherArray = other.Entries.ToArray();
-                    Entry[] thisArray = this.Entries.ToArray();
+                    A.SrsItem[] otherArray = other.Entries.ToArray();
+                    A.SrsItem[] thisArray = this.Entries.ToArray();
                     Array.Sort(thisArray);
                     Array.Sort(otherArray);
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using Libs.Common;
 using Libs.Common.Model;
 using Libs.Common.Model.DirModel;
+using TalveLor;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -10,7 +11,7 @@ namespace Libs.Common.Model.DirModel.Managed
     /// Synced folder record. It is read from a node by numeric tag, written back by A(), and
     /// ordered field by field in CompareTo.
     /// </summary>
-    internal sealed class Folder : KN, IComparable<Folder>
+    internal sealed class Folder : A.KN, IComparable<Folder>
     {
         internal String OfficialPath;
         internal Identity Identity;
@@ -19,7 +20,7 @@ namespace Libs.Common.Model.DirModel.Managed
         internal String GenericPathType;
         internal String SyncToRDevUUID;
         internal Byte? SharingStatus;
-        internal M Options;
+        internal A.TaskRecurrence Options;
         internal Byte? FSWatcherChangeTypes;
         internal String SyncToLocalPath;
         internal Byte? SyncStatus;
@@ -27,11 +28,11 @@ namespace Libs.Common.Model.DirModel.Managed
         internal String NewOfficialPath;
         internal String ParentFolderPath;
 
-        internal Folder(HP d)
+        internal Folder(WbxmlNode d)
         {
             // Child order does not matter when reading. A repeated tag overwrites the earlier
             // value, so the last occurrence wins, and unlisted tags are ignored.
-            foreach (HP node in d.Children)
+            foreach (WbxmlNode node in d.Children)
             {
                 switch (node.Tag)
                 {
@@ -61,7 +62,7 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2315: this.GenericPathType = node.Text; break;
                     case 2316: this.SyncToRDevUUID = node.Text; break;
                     case 2318: this.SharingStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
-                    case 2319: this.Options = new M(node); break;
+                    case 2319: this.Options = new A.TaskRecurrence(node); break;
                     case 2331: this.FSWatcherChangeTypes = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
                     case 2332: this.SyncToLocalPath = node.Text; break;
                     case 2333: this.SyncStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
@@ -83,34 +84,34 @@ namespace Libs.Common.Model.DirModel.Managed
         /// are written with InvariantCulture so byte.Parse can read them back. The write order
         /// differs from the comparison order, which is harmless because reading ignores order.
         /// </summary>
-        public HP A()
+        public WbxmlNode A()
         {
-            HP d = new HP(29);
+            WbxmlNode d = new WbxmlNode(29);
             if (this.Identity != null) { d.Add(this.Identity.A()); }
             if (this.OfficialPath != null)
-            { HP _ = new HP(2336); _.Text = this.OfficialPath; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2336); _.Text = this.OfficialPath; d.Add(_); }
             if (this.SharingStatus != null)
-            { HP _ = new HP(2318); _.Text = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2318); _.Text = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.Settings != null) { d.Add(this.Settings.A()); }
             if (this.ParentFolderPath != null)
-            { HP _ = new HP(2335); _.Text = this.ParentFolderPath; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2335); _.Text = this.ParentFolderPath; d.Add(_); }
             if (this.LoginUsername != null)
-            { HP _ = new HP(2334); _.Text = this.LoginUsername; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2334); _.Text = this.LoginUsername; d.Add(_); }
             if (this.NewOfficialPath != null)
-            { HP _ = new HP(2317); _.Text = this.NewOfficialPath; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2317); _.Text = this.NewOfficialPath; d.Add(_); }
             if (this.SyncToRDevUUID != null)
-            { HP _ = new HP(2316); _.Text = this.SyncToRDevUUID; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2316); _.Text = this.SyncToRDevUUID; d.Add(_); }
             if (this.Options != null) { d.Add(this.Options.ToNode()); }
             if (this.CompilePF != null)
-            { HP _ = new HP(2314); _.Text = this.CompilePF.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2314); _.Text = this.CompilePF.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.GenericPathType != null)
-            { HP _ = new HP(2315); _.Text = this.GenericPathType; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2315); _.Text = this.GenericPathType; d.Add(_); }
             if (this.SyncStatus != null)
-            { HP _ = new HP(2333); _.Text = this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2333); _.Text = this.SyncStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.SyncToLocalPath != null)
-            { HP _ = new HP(2332); _.Text = this.SyncToLocalPath; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2332); _.Text = this.SyncToLocalPath; d.Add(_); }
             if (this.FSWatcherChangeTypes != null)
-            { HP _ = new HP(2331); _.Text = this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(2331); _.Text = this.FSWatcherChangeTypes.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
 
             return d;
         }
@@ -119,7 +120,7 @@ namespace Libs.Common.Model.DirModel.Managed
         /// The argument must be a non-null Folder: another KN type fails the cast, and null fails
         /// on the first field access in CompareTo.
         /// </summary>
-        public int C(KN d)
+        public int C(A.KN d)
         {
             return this.CompareTo((Folder)d);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Libs.Common;
 using Libs.Common.Model;
+using TalveLor;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -17,11 +18,11 @@ namespace Libs.Common.Model.DirModel.Managed
         internal UInt32? Increment;
         internal String Comment;
 
-        internal Identity(HP d)
+        internal Identity(WbxmlNode d)
         {
             // Child order does not matter, a repeated tag keeps the last value, and unlisted tags
             // are ignored.
-            foreach (HP node in d.Children)
+            foreach (WbxmlNode node in d.Children)
             {
                 switch (node.Tag)
                 {
@@ -47,21 +48,21 @@ namespace Libs.Common.Model.DirModel.Managed
         /// Only non-null fields are written, so a null field reads back as absent. Numbers use
         /// InvariantCulture so the Parse calls above accept them.
         /// </summary>
-        public HP A()
+        public WbxmlNode A()
         {
-            HP d = new HP(4362);
+            WbxmlNode d = new WbxmlNode(4362);
             if (this.Id != null)
-            { HP _ = new HP(4358); _.Text = this.Id.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(4358); _.Text = this.Id.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.Revision != null)
-            { HP _ = new HP(4364); _.Text = this.Revision.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(4364); _.Text = this.Revision.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.IsEnabled != null)
-            { HP _ = new HP(4365); _.Text = this.IsEnabled.Value ? AR.A(42) : AR.A(39); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(4365); _.Text = this.IsEnabled.Value ? AR.A(42) : AR.A(39); d.Add(_); }
             if (this.ComponentID != null)
-            { HP _ = new HP(4363); _.Text = this.ComponentID; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(4363); _.Text = this.ComponentID; d.Add(_); }
             if (this.Increment != null)
-            { HP _ = new HP(5137); _.Text = this.Increment.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(5137); _.Text = this.Increment.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
             if (this.Comment != null)
-            { HP _ = new HP(4376); _.Text = this.Comment; d.Add(_); }
+            { WbxmlNode _ = new WbxmlNode(4376); _.Text = this.Comment; d.Add(_); }
 
             return d;
         }

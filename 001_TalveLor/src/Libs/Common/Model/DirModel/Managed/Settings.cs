@@ -5,6 +5,7 @@ using System.Linq;
 
 using Libs.Common;
 using Libs.Common.Model;
+using TalveLor;
 
 namespace Libs.Common.Model.DirModel.Managed
 {
@@ -15,9 +16,9 @@ namespace Libs.Common.Model.DirModel.Managed
     {
         internal List<String> Paths;
 
-        internal Settings(HP d)
+        internal Settings(WbxmlNode d)
         {
-            foreach (HP node in d.Children)
+            foreach (WbxmlNode node in d.Children)
             {
                 if (node.Tag == 2313)
                 {
@@ -32,13 +33,13 @@ namespace Libs.Common.Model.DirModel.Managed
         {
 
         }
-        public HP A()
+        public WbxmlNode A()
         {
-            HP d = new HP(2312);
+            WbxmlNode d = new WbxmlNode(2312);
             if (this.Paths != null)
             {
                 foreach (String path in this.Paths)
-                { HP _ = new HP(2313); _.Text = path; d.Add(_); }
+                { WbxmlNode _ = new WbxmlNode(2313); _.Text = path; d.Add(_); }
             }
             return d;
         }
