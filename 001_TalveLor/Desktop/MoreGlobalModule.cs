@@ -14,7 +14,7 @@ namespace TalveLor
         /// </summary>
         private static int language;
 
-        internal static int CurrentThreadId => A.GI.CurrentThreadId;
+        internal static int CurrentThreadId => A.GlobalModule.CurrentThreadId;
 
         internal static void ApplyFrame(Border frame)
         {

@@ -8,7 +8,7 @@ internal sealed class DBIO {
   internal readonly Gate contentBump = new Gate(), contentFind = new Gate(), contentAdd = new Gate(), contentInsert = new Gate(),
                          contentFindBySourcePath = new Gate(), contentActiveDirTreeBySource = new Gate(),
                          contentGetChangedContents = new Gate(), contentGetActiveByHash = new Gate();
-  internal readonly Gate BB = new Gate();
+  internal readonly Gate setBitPositions = new Gate();
 
   internal sealed class Gate {
     private readonly SemaphoreSlim inside = new SemaphoreSlim(1, 1);

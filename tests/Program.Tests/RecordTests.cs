@@ -32,7 +32,7 @@ public class RecordTests
         SrsItem item = Fill(new SrsItem());
         item.field1062 = subject;
         item.field1031 = new TaggedItemList { Items = new List<CalendarAttendee> { Fill(new CalendarAttendee()) } };
-        item.field4362 = Fill(new T());
+        item.field4362 = Fill(new MessageBody());
         item.field1038 = new CalendarCategories { Items = new List<string> { "Work" } };
         item.field4384 = Fill(new SrsItemDetails());
         return item;
@@ -51,10 +51,10 @@ public class RecordTests
         data.Exceptions = new EntryCollection { Entries = new List<SrsItem> { Exception("Moved"), Exception("Cancelled") } };
         data.LocationDetails = Fill(new SrsItemDetails());
 
-        var read = new CalendarData(data.A());
+        var read = new CalendarData(data.ToNode());
 
-        Assert.Equal(0, read.C(data));
-        Assert.Equal(Dump(data.A()), Dump(read.A()));
+        Assert.Equal(0, read.CompareWith(data));
+        Assert.Equal(Dump(data.ToNode()), Dump(read.ToNode()));
         Assert.Equal(("Uid", "b@x", "Travel", "Cancelled"), (read.Uid, read.Attendees.Items[1].Email, read.Categories.Items[1], read.Exceptions.Entries[1].field1062));
     }
 
@@ -62,14 +62,14 @@ public class RecordTests
     public void TheContactRoundTrips()
     {
         ContactApplicationData contact = Fill(new ContactApplicationData());
-        contact.Categories = new R { Categories = new List<string> { "Family", "Friends" } };
-        contact.Children = new S { Children = new List<string> { "Ann" } };
-        contact.Body = Fill(new T());
+        contact.Categories = new ContactCategories { Categories = new List<string> { "Family", "Friends" } };
+        contact.Children = new ContactChildren { Children = new List<string> { "Ann" } };
+        contact.Body = Fill(new MessageBody());
 
-        var read = new ContactApplicationData(contact.A());
+        var read = new ContactApplicationData(contact.ToNode());
 
-        Assert.Equal(0, read.C(contact));
-        Assert.Equal(Dump(contact.A()), Dump(read.A()));
+        Assert.Equal(0, read.CompareWith(contact));
+        Assert.Equal(Dump(contact.ToNode()), Dump(read.ToNode()));
         Assert.Equal(("MMS", "Friends", true), (read.MMS, read.Categories.Categories[1], read.Body.Truncated.Value));
     }
 
@@ -83,10 +83,10 @@ public class RecordTests
         task.Settings = new Settings { Paths = new List<string> { "/b", "/a" } };
         task.Options = Fill(new TaskRecurrence());
 
-        var read = new Folder(task.A());
+        var read = new Folder(task.ToNode());
 
-        Assert.Equal(0, read.C(task));
-        Assert.Equal(Dump(task.A()), Dump(read.A()));
+        Assert.Equal(0, read.CompareWith(task));
+        Assert.Equal(Dump(task.ToNode()), Dump(read.ToNode()));
         Assert.Equal(("OfficialPath", "ComponentID", "/a", "Until"), (read.OfficialPath, read.Identity.ComponentID, read.Settings.Paths[1], read.Options.Until));
     }
 
@@ -119,7 +119,7 @@ public class RecordTests
     public void SortedListsCompareWithoutTheirOrder()
     {
         Assert.Equal(0, new CalendarCategories { Items = new List<string> { "b", "a" } }.CompareTo(new CalendarCategories { Items = new List<string> { "a", "b" } }));
-        Assert.Equal(0, new R { Categories = new List<string> { "b", "a" } }.CompareTo(new R { Categories = new List<string> { "a", "b" } }));
+        Assert.Equal(0, new ContactCategories { Categories = new List<string> { "b", "a" } }.CompareTo(new ContactCategories { Categories = new List<string> { "a", "b" } }));
         Assert.Equal(0, new Settings { Paths = new List<string> { "/b", "/a" } }.CompareTo(new Settings { Paths = new List<string> { "/a", "/b" } }));
         var attendees = new TaggedItemList { Items = new List<CalendarAttendee> { new CalendarAttendee { Email = "b" }, new CalendarAttendee { Email = "a" } } };
         Assert.Equal(0, attendees.CompareTo(new TaggedItemList { Items = new List<CalendarAttendee> { new CalendarAttendee { Email = "a" }, new CalendarAttendee { Email = "b" } } }));
@@ -127,7 +127,7 @@ public class RecordTests
         Assert.Equal(0, entries.CompareTo(new EntryCollection { Entries = new List<SrsItem> { new SrsItem { field1062 = "a" }, new SrsItem { field1062 = "b" } } }));
 
         // The count decides before the names, and duplicates count.
-        Assert.Equal(-1, new S { Children = new List<string> { "z" } }.CompareTo(new S { Children = new List<string> { "a", "a" } }));
+        Assert.Equal(-1, new ContactChildren { Children = new List<string> { "z" } }.CompareTo(new ContactChildren { Children = new List<string> { "a", "a" } }));
         Assert.Equal(1, new CalendarCategories { Items = new List<string> { "a", "b" } }.CompareTo(new CalendarCategories { Items = new List<string> { "a", "a" } }));
     }
 
@@ -144,6 +144,6 @@ public class RecordTests
         Assert.Throws<OverflowException>(() => new CalendarData(N(29, N(1030, "256"))));
         Assert.Throws<FormatException>(() => new ContactApplicationData(N(29, N(4362, N(4365, "yes")))));
         Assert.Throws<OverflowException>(() => new Folder(N(29, N(2319, N(2323, "-1")))));
-        Assert.Throws<InvalidCastException>(() => new CalendarData().C(new ContactApplicationData()));
+        Assert.Throws<InvalidCastException>(() => new CalendarData().CompareWith(new ContactApplicationData()));
     }
 }

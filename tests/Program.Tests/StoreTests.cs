@@ -38,9 +38,9 @@ public class StoreTests : IDisposable
     static ContactApplicationData Contact(string firstName)
     {
         var contact = new ContactApplicationData { FirstName = firstName, LastName = "Doe", MMS = "mms", RadioPhoneNumber = "1", Picture = "p", NativeBodyType = 2 };
-        contact.Categories = new R { Categories = new List<string> { "Family", "Friends" } };
-        contact.Children = new S { Children = new List<string> { "Ann", "Bo" } };
-        contact.Body = new T { Type = 1, EstimatedDataSize = 10, Truncated = false, Data = "Hello", Part = 3, Preview = "He" };
+        contact.Categories = new ContactCategories { Categories = new List<string> { "Family", "Friends" } };
+        contact.Children = new ContactChildren { Children = new List<string> { "Ann", "Bo" } };
+        contact.Body = new MessageBody { Type = 1, EstimatedDataSize = 10, Truncated = false, Data = "Hello", Part = 3, Preview = "He" };
         return contact;
     }
 
@@ -49,72 +49,72 @@ public class StoreTests : IDisposable
     {
         ContactApplicationData ann = Contact("Ann"), bo = Contact("Bo");
         bo.Categories = null;
-        Assert.True(V.H(gates, 9, 100, "/c", 500, "ann.vcf", ann));
-        Assert.True(V.H(gates, 9, 101, "/c", 500, "bo.vcf", bo));
-        Assert.True(V.H(gates, 9, 102, "/d", 500, "cy.vcf", null));
+        Assert.True(DirSyncStore.AddObject(gates, 9, 100, "/c", 500, "ann.vcf", ann));
+        Assert.True(DirSyncStore.AddObject(gates, 9, 101, "/c", 500, "bo.vcf", bo));
+        Assert.True(DirSyncStore.AddObject(gates, 9, 102, "/d", 500, "cy.vcf", null));
 
-        Assert.Equal(100, V.I(gates, "/c", 0, 500, false));
-        Assert.Null(V.I(gates, "/c", 0, 500, true));
+        Assert.Equal(100, DirSyncStore.FindObjectId(gates, "/c", 0, 500, false));
+        Assert.Null(DirSyncStore.FindObjectId(gates, "/c", 0, 500, true));
 
-        List<MN> stamped = V.J(Scalar("SELECT ModTimeNew FROM DirSync WHERE ObjectId = 100"));
-        MN first = Assert.Single(stamped, row => row.IdIfKnown == 0);
+        List<ManifestEntry> stamped = DirSyncStore.GetByModTimeNew(Scalar("SELECT ModTimeNew FROM DirSync WHERE ObjectId = 100"));
+        ManifestEntry first = Assert.Single(stamped, row => row.IdIfKnown == 0);
         Assert.Equal(0, ((ContactApplicationData)first.appData).CompareTo(ann));
         Assert.Equal((500L, "", ""), (first.ModTime, first.EntryId, first.ActionIfKnown));
 
-        MN other = Assert.Single(V.K(gates, "/c", 500, 100));
+        ManifestEntry other = Assert.Single(DirSyncStore.GetOthersInDir(gates, "/c", 500, 100));
         Assert.Equal(0, ((ContactApplicationData)other.appData).CompareTo(bo));
         Assert.Null(((ContactApplicationData)other.appData).Categories);
 
-        MN byKeys = Assert.Single(V.L(gates, 1, 101, "/c"));
+        ManifestEntry byKeys = Assert.Single(DirSyncStore.GetObject(gates, 1, 101, "/c"));
         Assert.Equal(0, ((ContactApplicationData)byKeys.appData).CompareTo(bo));
-        MN byDir = Assert.Single(V.M(gates, 2, Hash("/d")));
+        ManifestEntry byDir = Assert.Single(DirSyncStore.GetByDirId(gates, 2, Hash("/d")));
         Assert.Equal(0, ((ContactApplicationData)byDir.appData).CompareTo(new ContactApplicationData()));
     }
 
     [Fact]
     public void TheDirSyncStoreMovesAndDeletesRows()
     {
-        V.H(gates, 9, 100, "/c", -1200, "a", Contact("Ann"));
-        V.H(gates, 9, 101, "/c", 700, "b", null);
-        V.H(gates, 9, 102, "/c", 700, "c", null);
+        DirSyncStore.AddObject(gates, 9, 100, "/c", -1200, "a", Contact("Ann"));
+        DirSyncStore.AddObject(gates, 9, 101, "/c", 700, "b", null);
+        DirSyncStore.AddObject(gates, 9, 102, "/c", 700, "c", null);
 
-        Assert.Null(V.F(gates, "/c", 1200, 101));
-        Action move = V.F(gates, "/c", 1200, 100);
+        Assert.Null(DirSyncStore.RestoreModTimeIfExists(gates, "/c", 1200, 101));
+        Action move = DirSyncStore.RestoreModTimeIfExists(gates, "/c", 1200, 100);
         Assert.Equal(0, Scalar("SELECT COUNT(*) FROM DirSync WHERE ModTime = 1200"));
         move();
-        Assert.Equal(100, V.I(gates, "/c", 0, 1200, false));
+        Assert.Equal(100, DirSyncStore.FindObjectId(gates, "/c", 0, 1200, false));
 
-        Assert.Equal(2, V.D(gates, 700, 800));
-        Assert.True(V.E(gates, "/c", 800, 101, "b"));
-        Assert.False(V.E(gates, "/c", 800, 101, "b"));
-        Assert.Equal(1, V.C(gates, 800));
-        Assert.Equal(1, V.C(gates, 1200));
+        Assert.Equal(2, DirSyncStore.MoveModTime(gates, 700, 800));
+        Assert.True(DirSyncStore.DeleteObject(gates, "/c", 800, 101, "b"));
+        Assert.False(DirSyncStore.DeleteObject(gates, "/c", 800, 101, "b"));
+        Assert.Equal(1, DirSyncStore.DeleteByModTime(gates, 800));
+        Assert.Equal(1, DirSyncStore.DeleteByModTime(gates, 1200));
         Assert.Equal(0, Scalar("SELECT COUNT(*) FROM DirSync"));
     }
 
     [Fact]
     public void DirSyncIdsStayUniqueAfterDeletesAndARestart()
     {
-        V.H(gates, 9, 100, "/c", 1, "a", null);
-        V.H(gates, 9, 101, "/c", 2, "b", Contact("Bo"));
-        V.C(gates, 1);
+        DirSyncStore.AddObject(gates, 9, 100, "/c", 1, "a", null);
+        DirSyncStore.AddObject(gates, 9, 101, "/c", 2, "b", Contact("Bo"));
+        DirSyncStore.DeleteByModTime(gates, 1);
         CoreModule.Initialize();
-        V.H(gates, 9, 102, "/c", 3, "c", Contact("Cy"));
+        DirSyncStore.AddObject(gates, 9, 102, "/c", 3, "c", Contact("Cy"));
 
-        Assert.Equal(new long[] { 1, 2 }, V.K(gates, "/c", 2, 0).Concat(V.K(gates, "/c", 3, 0)).Select(row => row.IdIfKnown));
+        Assert.Equal(new long[] { 1, 2 }, DirSyncStore.GetOthersInDir(gates, "/c", 2, 0).Concat(DirSyncStore.GetOthersInDir(gates, "/c", 3, 0)).Select(row => row.IdIfKnown));
         // Each row still has its own lists.
-        Assert.Equal(new[] { "Ann", "Bo" }, ((ContactApplicationData)V.K(gates, "/c", 3, 0)[0].appData).Children.Children);
+        Assert.Equal(new[] { "Ann", "Bo" }, ((ContactApplicationData)DirSyncStore.GetOthersInDir(gates, "/c", 3, 0)[0].appData).Children.Children);
     }
 
     [Fact]
     public void ADuplicateMatchThrows()
     {
-        V.H(gates, 9, 100, "/c", -5, "a", null);
-        V.H(gates, 9, 100, "/c", -5, "a", null);
-        Assert.StartsWith("MoveC", Assert.Throws<Exception>(() => V.F(gates, "/c", 5, 100)).Message);
-        V.D(gates, -5, 5);
+        DirSyncStore.AddObject(gates, 9, 100, "/c", -5, "a", null);
+        DirSyncStore.AddObject(gates, 9, 100, "/c", -5, "a", null);
+        Assert.StartsWith("MoveC", Assert.Throws<Exception>(() => DirSyncStore.RestoreModTimeIfExists(gates, "/c", 5, 100)).Message);
+        DirSyncStore.MoveModTime(gates, -5, 5);
         // The delete runs before the throw.
-        Assert.StartsWith("LongBB", Assert.Throws<Exception>(() => V.E(gates, "/c", 5, 100, "a")).Message);
+        Assert.StartsWith("LongBB", Assert.Throws<Exception>(() => DirSyncStore.DeleteObject(gates, "/c", 5, 100, "a")).Message);
         Assert.Equal(0, Scalar("SELECT COUNT(*) FROM DirSync"));
     }
 
@@ -230,20 +230,20 @@ public class StoreTests : IDisposable
     [Fact]
     public void DirSyncChildrenAndContentLinksUnderOneNumberStayApart()
     {
-        V.H(gates, 9, 100, "/c", 1, "a", null);
-        V.H(gates, 9, 101, "/c", 2, "b", Contact("Bo"));
+        DirSyncStore.AddObject(gates, 9, 100, "/c", 1, "a", null);
+        DirSyncStore.AddObject(gates, 9, 101, "/c", 2, "b", Contact("Bo"));
         Content(1, "a", 1, 1, "/h", true, path: "/src/a", sourceKey: "/src", links: true);
         BlobDat.AddLinkTarget("t", 1);
         BlobDat.AddLinkTarget(null, 1);
 
-        Assert.Equal(new[] { "Ann", "Bo" }, ((ContactApplicationData)Assert.Single(V.L(gates, 1, 101, "/c")).appData).Children.Children);
+        Assert.Equal(new[] { "Ann", "Bo" }, ((ContactApplicationData)Assert.Single(DirSyncStore.GetObject(gates, 1, 101, "/c")).appData).Children.Children);
         Assert.Equal(new[] { "t", null }, Assert.Single(Contents.ForeachActiveBySource(1)).appData.Links.linkTargetPieces);
     }
 
     [Fact]
     public void TheBitsetSetsClearsAndEnumerates()
     {
-        var bits = new RK(gates, 70);
+        var bits = new BitSet(gates, 70);
         bits.Set(gates, 3);
         bits.Set(gates, 69);
         bits.Set(gates, 32);

@@ -6,11 +6,11 @@ namespace A
 {
 	/// <summary>
 	/// Holds one contact's fields as carried in a tagged element tree. Each field corresponds to
-	/// exactly one tag. The constructor reads the fields, A() writes them, and CompareTo orders two
+	/// exactly one tag. The constructor reads the fields, ToNode() writes them, and CompareTo orders two
 	/// instances so that a result of 0 means no stored field differs.
 	/// </summary>
 	internal sealed class ContactApplicationData :
-		KN,
+		IApplicationData,
 		IComparable<ContactApplicationData>
 	{
 		// Properties
@@ -20,9 +20,9 @@ namespace A
 		/// Categories, Children and Body hold parsed sub-elements. Every other field holds a tag's
 		/// raw text, or null when the tag was absent.
 		/// </summary>
-		internal R Categories;
-		internal S Children;
-		internal T Body;
+		internal ContactCategories Categories;
+		internal ContactChildren Children;
+		internal MessageBody Body;
 		internal string AssistantName;
 		internal string AssistantPhoneNumber;
 		internal string Business2PhoneNumber;
@@ -94,11 +94,11 @@ namespace A
 		/// </summary>
 		internal ContactApplicationData(WbxmlNode data)
 		{
-			// Only the direct children of data are read. Nested content is handled by R, S and T.
+			// Only the direct children of data are read. Nested content is handled by ContactCategories, ContactChildren and MessageBody.
 			foreach (var child in data.Children)
 			{
 				// Tags with no case fall out of the switch and are dropped. They are not stored
-				// anywhere, so A() cannot write them back, and CompareTo never sees them.
+				// anywhere, so ToNode() cannot write them back, and CompareTo never sees them.
 				switch (child.Tag)
 				{
 				case 261:
@@ -108,15 +108,15 @@ namespace A
 					Birthday = child.Text;
 					break;
 				// Tags 277, 279 and 4362 carry sub-elements. The whole child element is therefore
-				// passed to R, S and T instead of reading its text.
+				// passed to ContactCategories, ContactChildren and MessageBody instead of reading its text.
 				case 277:
-					Categories = new R(child);
+					Categories = new ContactCategories(child);
 					break;
 				case 279:
-					Children = new S(child);
+					Children = new ContactChildren(child);
 					break;
 				case 4362:
-					Body = new T(child);
+					Body = new MessageBody(child);
 					break;
 				case 262:
 					AssistantName = child.Text;
@@ -315,7 +315,7 @@ namespace A
 		/// writing it back can reorder its children. Moving a block changes the output. A contact
 		/// made with the empty constructor produces the wrapper element with no children.
 		/// </summary>
-		public WbxmlNode A()
+		public WbxmlNode ToNode()
 		{
 			// Children are appended to d in call order, and each appended element is created
 			// afresh for this call.
@@ -344,7 +344,7 @@ namespace A
 				d.Add(element);
 			}
 
-			// A nested value writes its own element through its A(). That element is added as it
+			// A nested value writes its own element through its ToItem(). That element is added as it
 			// is, with no extra wrapper from this method.
 			if (Body != null)
 			{
@@ -770,11 +770,11 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Entry point for KN callers. The cast throws InvalidCastException when other is some
-		/// other KN type. A null other passes the cast and then fails inside CompareTo when its
+		/// Entry point for IApplicationData callers. The cast throws InvalidCastException when other is some
+		/// other IApplicationData type. A null other passes the cast and then fails inside CompareTo when its
 		/// first field is read.
 		/// </summary>
-		public int C(KN other) 
+		public int CompareWith(IApplicationData other) 
 		{
 			return CompareTo((ContactApplicationData)other); 
 		}
@@ -1428,7 +1428,7 @@ namespace A
 			if (NativeBodyType == null && other.NativeBodyType != null) return -1;
 			if (NativeBodyType != null && other.NativeBodyType == null) return  1;
 			// NativeBodyType is the last key. A new field must be added here as well as to the
-			// constructor switch and to A(). Otherwise a change to that field leaves two contacts
+			// constructor switch and to ToNode(). Otherwise a change to that field leaves two contacts
 			// comparing equal and goes unnoticed.
 			if (NativeBodyType != null && other.NativeBodyType != null)
 			{

@@ -18,7 +18,7 @@ namespace A
 {
     /// <summary>
     /// All members share one static connection. Most methods bracket their database work between
-    /// StartOrWait() and Done() on one member of xk, and each method uses a different member. A
+    /// StartOrWait() and Done() on one member of dbIO, and each method uses a different member. A
     /// throw between the two calls leaves Done() unrun.
     /// </summary>
     static class Data
@@ -51,11 +51,11 @@ namespace A
             SqliteDatabaseUtil.SetConn(Db);
         }
 
-        internal static int DeleteAllFolderEntries(DBIO xk, long idOfEnclFolder)
+        internal static int DeleteAllFolderEntries(DBIO dbIO, long idOfEnclFolder)
         {
             // The return value is the number of rows the command removed, which is 0 when the
             // folder had none.
-            xk.contentBump.StartOrWait();
+            dbIO.contentBump.StartOrWait();
 
             int result;
 
@@ -65,15 +65,15 @@ namespace A
                 result = cmd.ExecuteNonQuery();
             }
 
-            xk.contentBump.Done();
+            dbIO.contentBump.Done();
 
             return result;
         }
 
-        internal static int DeleteIfExtraFileExists(DBIO xk, long idOfEnclFolder, long idOfEntry)
+        internal static int DeleteIfExtraFileExists(DBIO dbIO, long idOfEnclFolder, long idOfEntry)
         {
             // This returns 0 when no row matched the folder and entry pair.
-            xk.contentBump.StartOrWait();
+            dbIO.contentBump.StartOrWait();
 
             int result;
 
@@ -84,14 +84,14 @@ namespace A
                 result = cmd.ExecuteNonQuery();  // returns # of rows actually deleted
             }
 
-            xk.contentBump.Done();
+            dbIO.contentBump.Done();
 
             return result;
         }
 
-        internal static bool AddIfEntryExists(DBIO xk, string name, long modTime, long idOfEnclFolder, string type)
+        internal static bool AddIfEntryExists(DBIO dbIO, string name, long modTime, long idOfEnclFolder, string type)
         {
-            xk.contentFind.StartOrWait();
+            dbIO.contentFind.StartOrWait();
 
             int rowsAffected;
 
@@ -133,11 +133,11 @@ namespace A
                     // A count line is logged only when several rows match. Each matching row is
                     // then logged on its own line.
                     if (names.Count > 1)
-                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(909) + names.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
+                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(909) + names.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
                     for (int i = 0; i < names.Count; i++)
                     {
                         var n = names[i];
-                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1021) + n.Item1.ToString() + AR.A(906) + type + AR.A(906) + n.Item2.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
+                        Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(1021) + n.Item1.ToString() + AR.A(906) + type + AR.A(906) + n.Item2.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
                     }
                 }
             }
@@ -154,9 +154,9 @@ namespace A
                 rowsAffected = cmd.ExecuteNonQuery();
             }
 
-            xk.contentFind.Done();
+            dbIO.contentFind.Done();
 
-            // The throw comes after xk.contentFind.Done(), so the bracket is already closed when more than one
+            // The throw comes after dbIO.contentFind.Done(), so the bracket is already closed when more than one
             // row was changed. The result is true only when exactly one row was affected.
             if (rowsAffected > 1)
                 throw new Exception(AR.A(1403) + rowsAffected.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
@@ -164,11 +164,11 @@ namespace A
             return (rowsAffected != 0);
         }
 
-        internal static Action AddOrDeleteIfExtraFileExists(DBIO xk, string name, long modTime, long idOfEnclFolder)
+        internal static Action AddOrDeleteIfExtraFileExists(DBIO dbIO, string name, long modTime, long idOfEnclFolder)
         {
-            // Only the lookup runs between xk.contentAdd.StartOrWait() and xk.contentAdd.Done(). The logging, the exception and
+            // Only the lookup runs between dbIO.contentAdd.StartOrWait() and dbIO.contentAdd.Done(). The logging, the exception and
             // the callback creation happen after the bracket is released.
-            xk.contentAdd.StartOrWait();
+            dbIO.contentAdd.StartOrWait();
 
             int nameLen = name.Length;
             long negativeModTime = -modTime;
@@ -203,18 +203,18 @@ namespace A
                 }
             }
 
-            xk.contentAdd.Done();
+            dbIO.contentAdd.Done();
 
             // Every match is logged, including the single match in the normal case, before the
             // count is checked.
             if (ids.Count > 1)
-                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1768) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
+                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(1768) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
             for (int i = 0; i < ids.Count; i++)
             {
-                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(1803) + ids[i].Item1.ToString() + AR.A(906) + ids[i].Item2 + AR.A(906) + ids[i].Item3.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
+                Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(1803) + ids[i].Item1.ToString() + AR.A(906) + ids[i].Item2 + AR.A(906) + ids[i].Item3.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
             }
 
-            // As in AddIfEntryExists, this check runs after xk.contentAdd.Done(), so the bracket is closed
+            // As in AddIfEntryExists, this check runs after dbIO.contentAdd.Done(), so the bracket is closed
             // before the exception leaves.
             if (ids.Count > 1)
                 throw new Exception(AR.A(1834) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
@@ -225,7 +225,7 @@ namespace A
             {
                 // The callback captures the values computed above, so it binds the same five
                 // values the lookup used.
-                var callback = new Action(delegate { ExecuteAddOrDelete(xk, name, nameHash, negativeModTime, modTime, idOfEnclFolder); });
+                var callback = new Action(delegate { ExecuteAddOrDelete(dbIO, name, nameHash, negativeModTime, modTime, idOfEnclFolder); });
                 return callback;
             }
 
@@ -234,9 +234,9 @@ namespace A
 
         /// <summary>
         /// This makes no StartOrWait()/Done() calls of its own. It runs when the callback from
-        /// AddOrDeleteIfExtraFileExists is invoked, which happens after xk.contentAdd.Done() in that method.
+        /// AddOrDeleteIfExtraFileExists is invoked, which happens after dbIO.contentAdd.Done() in that method.
         /// </summary>
-        internal static void ExecuteAddOrDelete(DBIO xk, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
+        internal static void ExecuteAddOrDelete(DBIO dbIO, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12700), Db))
             {
@@ -249,9 +249,9 @@ namespace A
             }
         }
 
-        internal static bool AddFolder(DBIO xk, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, Folder appData)
+        internal static bool AddFolder(DBIO dbIO, long idOfEnclFolder, long modTime, string nameOfFile, long idOfFile, string expectedType, Folder appData)
         {
-            xk.contentInsert.StartOrWait();
+            dbIO.contentInsert.StartOrWait();
 
             int rowsAffected;
 
@@ -260,7 +260,7 @@ namespace A
             // Unlike the lookups, the modification time is stored here as given, not negated.
             long partialModTime = modTime;
             // Interlocked.Increment gives each concurrent caller a distinct id even though the
-            // other writers bracket their work with different members of xk. The id is used up
+            // other writers bracket their work with different members of dbIO. The id is used up
             // even when the insert below affects no rows, so stored ids can have gaps.
             long maxEntryId = System.Threading.Interlocked.Increment(ref EntryIdForIgnoredScanEntry);
 
@@ -336,17 +336,17 @@ namespace A
                     SqliteDatabaseUtil.InsertDirPath(dataBlock, maxEntryId);
             }
 
-            Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GI.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
-            // The log line is written before xk.contentInsert.Done(), so it stays inside the bracket.
-            xk.contentInsert.Done();
+            Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
+            // The log line is written before dbIO.contentInsert.Done(), so it stays inside the bracket.
+            dbIO.contentInsert.Done();
 
             // This returns true when the insert changed at least one row.
             return rowsAffected > 0;
         }
 
-        internal static long? FindFolder(DBIO xk, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
+        internal static long? FindFolder(DBIO dbIO, string nameOfFile, long idOfEnclFolder, long modTime, bool exists)
         {
-            xk.contentFindBySourcePath.StartOrWait();
+            dbIO.contentFindBySourcePath.StartOrWait();
 
             long? result = null;
             string sql;
@@ -389,16 +389,16 @@ namespace A
                 }
             }
 
-            xk.contentFindBySourcePath.Done();
+            dbIO.contentFindBySourcePath.Done();
 
             return result;
         }
 
         //  NOTE:  the caller of this method is responsible for making the call in the proper circumstances!
 
-        internal static List<MN> GetExtraFileInfo(long idOfEnclFolder)
+        internal static List<ManifestEntry> GetExtraFileInfo(long idOfEnclFolder)
         {
-            var result = new List<MN>();
+            var result = new List<ManifestEntry>();
 
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(21518), Db))
             {
@@ -409,11 +409,11 @@ namespace A
                     {
 
                         var appData = new Folder();
-                        var ma = new MN();
+                        var ma = new ManifestEntry();
                         ma.appData = appData;
 
                         // The four readers share this column layout. Columns 0 to 33 fill Folder and
-                        // its Identity and TaskRecurrence parts, and 34 to 37 fill MN. A change to the column order in
+                        // its Identity and TaskRecurrence parts, and 34 to 37 fill ManifestEntry. A change to the column order in
                         // one query needs the same change in the other three and in AddFolder's
                         // parameters.
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
@@ -489,11 +489,11 @@ namespace A
         //  NOTE:  the caller of this method is responsible for making the call in the proper circumstances!
         //  NOTE:  this somewhat duplicates the above GetExtraFileInfo() method (but has different query)
 
-        internal static List<MN> GetScannedFileInfo(DBIO xk, string name, long idOfEnclFolder, long modTime)
+        internal static List<ManifestEntry> GetScannedFileInfo(DBIO dbIO, string name, long idOfEnclFolder, long modTime)
         {
-            xk.contentActiveDirTreeBySource.StartOrWait();
+            dbIO.contentActiveDirTreeBySource.StartOrWait();
 
-            var result = new List<MN>();
+            var result = new List<ManifestEntry>();
             var nameLen = name.Length;
             int nameHash = 0;
             // The hash must match the one AddFolder stored for the same name, or no row will be
@@ -515,7 +515,7 @@ namespace A
                     while (reader.Read())
                     {
                         var appData = new Folder();
-                        var ma = new MN();
+                        var ma = new ManifestEntry();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
@@ -578,7 +578,7 @@ namespace A
                 }
             }
 
-            xk.contentActiveDirTreeBySource.Done();
+            dbIO.contentActiveDirTreeBySource.Done();
 
             return result;
         }
@@ -587,11 +587,11 @@ namespace A
         /// nameHash is not computed here, so the caller must pass the value hashed the same way as
         /// in the other methods.
         /// </summary>
-        internal static List<MN> GetScanEntriesByDateOfEnclFolder(DBIO xk, long idOfEnclFolder, long nameHash, string name)
+        internal static List<ManifestEntry> GetScanEntriesByDateOfEnclFolder(DBIO dbIO, long idOfEnclFolder, long nameHash, string name)
         {
-            xk.contentGetChangedContents.StartOrWait();
+            dbIO.contentGetChangedContents.StartOrWait();
 
-            var result = new List<MN>();
+            var result = new List<ManifestEntry>();
 
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(27496), Db))
             {
@@ -604,7 +604,7 @@ namespace A
                     {
 
                         var appData = new Folder();
-                        var ma = new MN();
+                        var ma = new ManifestEntry();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
@@ -667,16 +667,16 @@ namespace A
                 }
             }
 
-            xk.contentGetChangedContents.Done();
+            dbIO.contentGetChangedContents.Done();
 
             return result;
         }
 
-        internal static List<MN> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(DBIO xk, long idOfEnclFolder, long modTime)
+        internal static List<ManifestEntry> GetAllFilesInSubTreeWhoseExtraUpdatesExistDesc(DBIO dbIO, long idOfEnclFolder, long modTime)
         {
-            xk.contentGetActiveByHash.StartOrWait();
+            dbIO.contentGetActiveByHash.StartOrWait();
 
-            var result = new List<MN>();
+            var result = new List<ManifestEntry>();
 
             // Rows are added in the order the query returns them.
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(30552), Db))
@@ -689,7 +689,7 @@ namespace A
                     {
 
                         var appData = new Folder();
-                        var ma = new MN();
+                        var ma = new ManifestEntry();
                         ma.appData = appData;
 
                         appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
@@ -752,7 +752,7 @@ namespace A
                 }
             }
 
-            xk.contentGetActiveByHash.Done();
+            dbIO.contentGetActiveByHash.Done();
 
             return result;
         }

@@ -160,7 +160,7 @@ namespace A
                         // null even if those columns hold values.
                         if (rdr.GetBoolean(4))
                         {
-                            record.field4362 = new T();
+                            record.field4362 = new MessageBody();
                             // uint values are read as 64-bit integers and cast back to uint.
                             record.field4362.Type = rdr.IsDBNull(5) ? null : (uint?)rdr.GetInt64(5);
                             record.field4362.EstimatedDataSize = rdr.IsDBNull(6) ? null : (uint?)rdr.GetInt64(6);

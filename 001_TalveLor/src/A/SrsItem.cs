@@ -5,7 +5,7 @@ using TalveLor;
 namespace A {
 #pragma warning disable CS0660, CS0661
     /// <summary>
-    /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent. A()
+    /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent. ToNode()
     /// leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
     internal sealed class SrsItem : IComparable<SrsItem> {
@@ -13,7 +13,7 @@ namespace A {
         internal Byte? field1045;
         internal String field1046;
         internal String field1042;
-        internal T field4362;
+        internal MessageBody field4362;
         internal String field1047;
         internal CalendarCategories field1038;
         internal Byte? field1061;
@@ -52,7 +52,7 @@ namespace A {
                         field1042 = child.Text;
                         continue;
                     case 4362:
-                        field4362 = new T(child);
+                        field4362 = new MessageBody(child);
                         continue;
                     case 1047:
                         field1047 = child.Text;
@@ -105,7 +105,7 @@ namespace A {
         }
 
         /// <summary>
-        /// Leaves every field null. A() on such an item yields a 1043 node with no children.
+        /// Leaves every field null. ToNode() on such an item yields a 1043 node with no children.
         /// </summary>
         public SrsItem() {
         }
@@ -116,7 +116,7 @@ namespace A {
         /// the comparison order. The constructor matches by tag, so reading back does not depend on
         /// this order.
         /// </summary>
-        public WbxmlNode A() {
+        public WbxmlNode ToNode() {
             WbxmlNode node = new WbxmlNode(1043);
             if (field1041 != null) {
                 var child = new WbxmlNode(1041);
@@ -203,9 +203,9 @@ namespace A {
                 child.Text = field1078.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
-            // SrsItemDetails.A() tags its node 4384, matching the case the constructor reads.
+            // SrsItemDetails.ToNode() tags its node 4384, matching the case the constructor reads.
             if (field4384 != null) {
-                node.Add(field4384.A());
+                node.Add(field4384.ToNode());
             }
             if (field4397 != null) {
                 var child = new WbxmlNode(4397);

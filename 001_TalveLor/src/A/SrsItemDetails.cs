@@ -76,7 +76,7 @@ namespace A {
         }
 
         /// <summary>
-        /// Leaves every field null. A() then returns a 4384 node with no children.
+        /// Leaves every field null. ToNode() then returns a 4384 node with no children.
         /// </summary>
         public SrsItemDetails() {
         }
@@ -86,7 +86,7 @@ namespace A {
         /// out, but empty strings are written, so reading the node back restores each field
         /// exactly. Children go out in the same order that CompareTo uses.
         /// </summary>
-        public WbxmlNode A() {
+        public WbxmlNode ToNode() {
             WbxmlNode node = new WbxmlNode(4384);
             if (field4393 != null) {
                 var child = new WbxmlNode(4393);

@@ -40,9 +40,9 @@ namespace TalveLor
                 command.ExecuteNonQuery();
             }
 
-            // V starts its two list stores, NoteAuthorData and SqliteDatabaseUtil, and Contents
+            // DirSyncStore starts its two list stores, NoteAuthorData and SqliteDatabaseUtil, and Contents
             // its link store, BlobDat.
-            V.A(connection);
+            DirSyncStore.Init(connection);
             NoteData.Connect(connection);
             Contents.Initialize(connection);
             previous?.Dispose();

@@ -31,7 +31,7 @@ namespace TalveLor.Utility.Messages {
             // A null Entries still yields an empty 1044 node.
             if (this.Entries != null) {
                 foreach (var entry in this.Entries) {
-                    message.Add(entry.A());
+                    message.Add(entry.ToNode());
                 }
             }
             return message;

@@ -8,10 +8,10 @@ using TalveLor;
 namespace Libs.Common.Model.DirModel.Managed
 {
     /// <summary>
-    /// Synced folder record. It is read from a node by numeric tag, written back by A(), and
+    /// Synced folder record. It is read from a node by numeric tag, written back by ToNode(), and
     /// ordered field by field in CompareTo.
     /// </summary>
-    internal sealed class Folder : A.KN, IComparable<Folder>
+    internal sealed class Folder : A.IApplicationData, IComparable<Folder>
     {
         internal String OfficialPath;
         internal Identity Identity;
@@ -51,10 +51,10 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2329:
                     case 2330: break;
                     case 2336: this.OfficialPath = node.Text; break;
-                    // Identity.A() emits a node tagged 4362, so a written Folder rebuilds its
+                    // Identity.ToNode() emits a node tagged 4362, so a written Folder rebuilds its
                     // Identity through this case.
                     case 4362: this.Identity = new Model.DirModel.Managed.Identity(node); break;
-                    // Settings.A() emits a node tagged 2312, matching this case on read.
+                    // Settings.ToNode() emits a node tagged 2312, matching this case on read.
                     case 2312: this.Settings = new Model.DirModel.Managed.Settings(node); break;
                     // A missing value leaves the field null. byte.Parse throws on text that is not
                     // a number or is above 255; tags 2318, 2331 and 2333 follow the same rule.
@@ -73,7 +73,7 @@ namespace Libs.Common.Model.DirModel.Managed
             }
         }
         /// <summary>
-        /// All fields start null, and A() then emits only the empty container node.
+        /// All fields start null, and ToNode() then emits only the empty container node.
         /// </summary>
         public Folder()
         {
@@ -84,15 +84,15 @@ namespace Libs.Common.Model.DirModel.Managed
         /// are written with InvariantCulture so byte.Parse can read them back. The write order
         /// differs from the comparison order, which is harmless because reading ignores order.
         /// </summary>
-        public WbxmlNode A()
+        public WbxmlNode ToNode()
         {
             WbxmlNode d = new WbxmlNode(29);
-            if (this.Identity != null) { d.Add(this.Identity.A()); }
+            if (this.Identity != null) { d.Add(this.Identity.ToNode()); }
             if (this.OfficialPath != null)
             { WbxmlNode _ = new WbxmlNode(2336); _.Text = this.OfficialPath; d.Add(_); }
             if (this.SharingStatus != null)
             { WbxmlNode _ = new WbxmlNode(2318); _.Text = this.SharingStatus.Value.ToString(CultureInfo.InvariantCulture); d.Add(_); }
-            if (this.Settings != null) { d.Add(this.Settings.A()); }
+            if (this.Settings != null) { d.Add(this.Settings.ToNode()); }
             if (this.ParentFolderPath != null)
             { WbxmlNode _ = new WbxmlNode(2335); _.Text = this.ParentFolderPath; d.Add(_); }
             if (this.LoginUsername != null)
@@ -117,10 +117,10 @@ namespace Libs.Common.Model.DirModel.Managed
         }
 
         /// <summary>
-        /// The argument must be a non-null Folder: another KN type fails the cast, and null fails
+        /// The argument must be a non-null Folder: another IApplicationData type fails the cast, and null fails
         /// on the first field access in CompareTo.
         /// </summary>
-        public int C(A.KN d)
+        public int CompareWith(A.IApplicationData d)
         {
             return this.CompareTo((Folder)d);
         }

@@ -48,7 +48,7 @@ namespace Libs.Common.Model.DirModel.Managed
         /// Only non-null fields are written, so a null field reads back as absent. Numbers use
         /// InvariantCulture so the Parse calls above accept them.
         /// </summary>
-        public WbxmlNode A()
+        public WbxmlNode ToNode()
         {
             WbxmlNode d = new WbxmlNode(4362);
             if (this.Id != null)

@@ -22,7 +22,7 @@ namespace Libs.Common.Model.DirModel.Managed
             {
                 if (node.Tag == 2313)
                 {
-                    // Paths stays null when no 2313 child exists, which A() and CompareTo treat
+                    // Paths stays null when no 2313 child exists, which ToNode() and CompareTo treat
                     // differently from an empty list. Null path values are kept.
                     if (Paths == null) { Paths = new List<String>(); }
                     Paths.Add(node.Text);
@@ -33,7 +33,7 @@ namespace Libs.Common.Model.DirModel.Managed
         {
 
         }
-        public WbxmlNode A()
+        public WbxmlNode ToNode()
         {
             WbxmlNode d = new WbxmlNode(2312);
             if (this.Paths != null)

@@ -5,10 +5,10 @@ namespace A
     /// <summary>
     /// An item record that writes itself as a node and compares with another of its kind.
     /// </summary>
-    internal interface KN
+    internal interface IApplicationData
     {
-        WbxmlNode A();
+        WbxmlNode ToNode();
 
-        int C(KN other);
+        int CompareWith(IApplicationData other);
     }
 }

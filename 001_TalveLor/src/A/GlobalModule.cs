@@ -2,7 +2,7 @@ using System;
 
 namespace A
 {
-    internal static class GI
+    internal static class GlobalModule
     {
         /// <summary>
         /// The managed id of the calling thread, as the log lines show it.

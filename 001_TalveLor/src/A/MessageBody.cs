@@ -9,7 +9,7 @@ namespace A
     /// Message body record held as optional fields, each mapped to one child tag. Absent fields
     /// stay null and are not written back.
     /// </summary>
-    internal sealed class T : IComparable<T>
+    internal sealed class MessageBody : IComparable<MessageBody>
     {
         internal uint? Type;
         internal uint? EstimatedDataSize;
@@ -22,7 +22,7 @@ namespace A
         /// Unknown tags are skipped, and a repeated tag overwrites the earlier value. Numeric text
         /// goes through uint.Parse, so non-numeric or negative text throws.
         /// </summary>
-        internal T(WbxmlNode item)
+        internal MessageBody(WbxmlNode item)
         {
             foreach(WbxmlNode ol in item.Children)
             {
@@ -64,7 +64,7 @@ namespace A
             }
         }
 
-        public T()
+        public MessageBody()
         {
         }
 
@@ -120,7 +120,7 @@ namespace A
         /// Preview, and the first difference decides. Within each field, a missing value sorts
         /// first.
         /// </summary>
-        public int CompareTo(T other)
+        public int CompareTo(MessageBody other)
         {
             if(!Type.HasValue && other.Type.HasValue)
                 return -1;

@@ -10,7 +10,7 @@ namespace A
     /// Category list of a 277 item, ordered by content so that the order of names in the list does
     /// not matter.
     /// </summary>
-    internal sealed class R : IComparable<R>
+    internal sealed class ContactCategories : IComparable<ContactCategories>
     {
         internal List<string> Categories;
 
@@ -18,7 +18,7 @@ namespace A
         /// Collects the text of each 278 child in order and ignores other children. Categories
         /// stays null when there is no such child.
         /// </summary>
-        internal R(WbxmlNode item)
+        internal ContactCategories(WbxmlNode item)
         {
             foreach(WbxmlNode ol in item.Children)
             {
@@ -35,7 +35,7 @@ namespace A
             }
         }
 
-        public R()
+        public ContactCategories()
         {
         }
 
@@ -63,7 +63,7 @@ namespace A
         /// the sorted names are compared ordinally in turn. Duplicate names count toward the
         /// length.
         /// </summary>
-        public int CompareTo(R other)
+        public int CompareTo(ContactCategories other)
         {
             if(Categories == null && other.Categories != null)
                 return -1;

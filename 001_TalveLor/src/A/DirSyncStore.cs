@@ -9,18 +9,18 @@ namespace A
 {
     /// <summary>
     /// Static store over the DirSync table. Every member shares one connection and one id counter.
-    /// A must run once before any other method, because the connection field stays null until then
+    /// Init must run once before any other method, because the connection field stays null until then
     /// and every command below runs on it.
     /// </summary>
-    static class V
+    static class DirSyncStore
     {
         /// <summary>
-        /// Assigned only by A. All commands in this class run on it.
+        /// Assigned only by Init. All commands in this class run on it.
         /// </summary>
         static SQLiteConnection connection = null;
         /// <summary>
-        /// Last DirId handed out. A seeds it and only H advances it afterwards, through
-        /// Interlocked.Increment, so two concurrent calls to H never draw the same value.
+        /// Last DirId handed out. Init seeds it and only AddObject advances it afterwards, through
+        /// Interlocked.Increment, so two concurrent calls to AddObject never draw the same value.
         /// </summary>
         static long lastDirId = -1;
 
@@ -28,11 +28,11 @@ namespace A
         /// Binds the store to an open connection and seeds the id counter. The field is assigned
         /// first because the count query below runs on it.
         /// </summary>
-        static internal void A(SQLiteConnection dbConnection)
+        static internal void Init(SQLiteConnection dbConnection)
         {
             connection = dbConnection;
             // The counter starts at the largest DirId, so ids stay unique after deletes. With a
-            // largest DirId of 5, the first call to H draws 6.
+            // largest DirId of 5, the first call to AddObject draws 6.
             using (var cmd = new SQLiteCommand("SELECT MAX(DirId) FROM DirSync", connection))
             {
                 var result = cmd.ExecuteScalar();
@@ -52,7 +52,7 @@ namespace A
         /// returns how many went. A result of 0 means nothing matched and is not treated as an
         /// error.
         /// </summary>
-        static internal int C(DBIO context, long modTime)
+        static internal int DeleteByModTime(DBIO context, long modTime)
         {
             context.contentBump.StartOrWait();
 
@@ -73,7 +73,7 @@ namespace A
         /// two groups apart. Passing the same value twice rewrites the rows unchanged but still
         /// counts them.
         /// </summary>
-        static internal int D(DBIO context, long modTime, long newModTime)
+        static internal int MoveModTime(DBIO context, long modTime, long newModTime)
         {
             context.contentBump.StartOrWait();
 
@@ -95,11 +95,11 @@ namespace A
         /// Returns true when exactly one row went and false when none matched. It throws when more
         /// than one was deleted.
         /// </summary>
-        static internal bool E(DBIO context, string dir, long modTime, long objectId, string objectName)
+        static internal bool DeleteObject(DBIO context, string dir, long modTime, long objectId, string objectName)
         {
             context.contentFind.StartOrWait();
 
-            // Rows can hold a ModTime either as given or negated, because F and G search for the
+            // Rows can hold a ModTime either as given or negated, because RestoreModTimeIfExists and ExecuteRestoreModTime search for the
             // negated form and restore it. This method matches only the value as given.
             long positiveModTime = modTime;
             long negatedModTime = -modTime;
@@ -146,14 +146,14 @@ namespace A
                     if ( rows.Count > 1 )
                     {
                         // Log layout: local time, thread id, a tag, then the values. The tags
-                        // LongB here, MoveA and MoveB in F and InsertA in H mark which method
+                        // LongB here, MoveA and MoveB in RestoreModTimeIfExists and InsertA in AddObject mark which method
                         // wrote the line.
-                        Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "LongB   " + rows.Count.ToString() + "   " + objectId.ToString() + "   " + positiveModTime.ToString() + "   " + "  " + dir);
+                        Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "LongB   " + rows.Count.ToString() + "   " + objectId.ToString() + "   " + positiveModTime.ToString() + "   " + "  " + dir);
                     }
 
                     for (int rowIndex = 0; rowIndex < rows.Count; ++rowIndex)
                     {
-                        Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "LongB   " + rows[rowIndex].Item1.ToString()  +  "   " + objectName + "   " + rows[rowIndex].Item2.ToString() +  "   " +   objectId.ToString() + "   " + positiveModTime.ToString() + "   " + "  " + dir);
+                        Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "LongB   " + rows[rowIndex].Item1.ToString()  +  "   " + objectName + "   " + rows[rowIndex].Item2.ToString() +  "   " +   objectId.ToString() + "   " + positiveModTime.ToString() + "   " + "  " + dir);
                     }
                 }
             }
@@ -192,10 +192,10 @@ namespace A
         /// <summary>
         /// Looks for the row of objectId in dir that carries the negated modTime. Returns null when
         /// there is none and throws when there is more than one. Otherwise it returns an Action
-        /// that, when invoked, has G turn that ModTime back into the positive value. Nothing is
+        /// that, when invoked, has ExecuteRestoreModTime turn that ModTime back into the positive value. Nothing is
         /// written until the Action runs.
         /// </summary>
-        static internal Action F(DBIO context, string dir, long modTime, long objectId)
+        static internal Action RestoreModTimeIfExists(DBIO context, string dir, long modTime, long objectId)
         {
             context.contentAdd.StartOrWait();
 
@@ -205,7 +205,7 @@ namespace A
 
             long newModTime = modTime;
 
-            // Same hash as in the other methods. The returned Action captures it, so G keys on the
+            // Same hash as in the other methods. The returned Action captures it, so ExecuteRestoreModTime keys on the
             // exact value used by this search.
             int dirHash = 0;
             {
@@ -220,7 +220,7 @@ namespace A
             // Buffered so that context.contentAdd can be closed before any logging or throwing.
             List<Tuple<long, string, long>> matches = new List<Tuple<long, string, long>>();
 
-            // Matches by object id rather than by name, unlike E.
+            // Matches by object id rather than by name, unlike DeleteObject.
             using (var cmdSelect = new SQLiteCommand("SELECT DirId, ObjectName, ObjectId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId = @ObjectId", connection))
             {
                 cmdSelect.Parameters.Add(new SQLiteParameter("@NewModTime", newModTime));
@@ -242,19 +242,19 @@ namespace A
                 }
             }
 
-            // context.I is closed right after the read, before the logging and the possible throw.
+            // context.contentAdd is closed right after the read, before the logging and the possible throw.
             // The returned Action therefore runs outside it.
             context.contentAdd.Done();
 
             if ( matches.Count > 1)
             {
-                Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "MoveA   " + matches.Count.ToString() + "   " + objectId.ToString() + "   " + negatedModTime.ToString() + "   " + "  " + dir);
+                Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "MoveA   " + matches.Count.ToString() + "   " + objectId.ToString() + "   " + negatedModTime.ToString() + "   " + "  " + dir);
             }
 
             // Every match is logged with its DirId, name and object id, even a single one.
             for (int matchIndex = 0; matchIndex < matches.Count; ++matchIndex)
             {
-                Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "MoveB   " + matches[matchIndex].Item1.ToString() + "   " + matches[matchIndex].Item2 + "   " + matches[matchIndex].Item3.ToString() + "   " + objectId.ToString() + "   " + negatedModTime.ToString() + "   " + "  " + dir);
+                Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "MoveB   " + matches[matchIndex].Item1.ToString() + "   " + matches[matchIndex].Item2 + "   " + matches[matchIndex].Item3.ToString() + "   " + objectId.ToString() + "   " + negatedModTime.ToString() + "   " + "  " + dir);
             }
 
             // More than one negated row for the same object is refused outright. No Action is
@@ -266,15 +266,15 @@ namespace A
 
             // The lambda captures this call's locals. None of them change after this point, so the
             // Action applies exactly the keys and times seen by the search.
-            return matches.Count > 0 ? new Action(() => V.G(context, dir, dirHash, negatedModTime, newModTime, objectId)) : (Action) null;
+            return matches.Count > 0 ? new Action(() => DirSyncStore.ExecuteRestoreModTime(context, dir, dirHash, negatedModTime, newModTime, objectId)) : (Action) null;
         }
 
         /// <summary>
-        /// Applies the change found by F. The WHERE clause uses the same keys F searched on: hash,
+        /// Applies the change found by RestoreModTimeIfExists. The WHERE clause uses the same keys it searched on: hash,
         /// dir, negated time and object id. The returned row count is ignored, so if the row
-        /// vanished since F ran, the update does nothing and reports nothing.
+        /// vanished since RestoreModTimeIfExists ran, the update does nothing and reports nothing.
         /// </summary>
-        static internal void G(DBIO context, string dir, int dirHash, long modTime, long newModTime, long objectId)
+        static internal void ExecuteRestoreModTime(DBIO context, string dir, int dirHash, long modTime, long newModTime, long objectId)
         {
             using (var cmd = new SQLiteCommand("UPDATE DirSync SET Dir = @NewDir, DirHash = @NewDirHash, ModTime = @NewModTime WHERE DirHash = @DirHash AND Dir = @Dir AND ModTime = @ModTime AND ObjectId = @ObjectId", connection))
             {
@@ -295,7 +295,7 @@ namespace A
         /// string lists into the list stores under the new id. Returns true when the row was inserted. A
         /// null appData writes DBNull to every metadata column and false to each presence flag.
         /// </summary>
-        static internal bool H(DBIO context, long dirId, long objectId, string dir, long modTime, string objectName, ContactApplicationData appData)
+        static internal bool AddObject(DBIO context, long dirId, long objectId, string dir, long modTime, string objectName, ContactApplicationData appData)
         {
             context.contentInsert.StartOrWait();
 
@@ -427,7 +427,7 @@ namespace A
                 }
 
                 // Logs both the freshly drawn id and the dirId passed in.
-                Console.WriteLine(DateTime.Now.ToString() + "   " + GI.CurrentThreadId + "   " + "InsertA   " + newDirId.ToString() + "   " +       objectName + "   " +     ticks.ToString() + "   " + dir + "   " +      dirId.ToString());
+                Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "InsertA   " + newDirId.ToString() + "   " +       objectName + "   " +     ticks.ToString() + "   " + dir + "   " +      dirId.ToString());
 
                 context.contentInsert.Done();
 
@@ -442,7 +442,7 @@ namespace A
         /// matches only the first row read is returned, and without ORDER BY the choice among them
         /// is not fixed.
         /// </summary>
-        static internal long? I(DBIO context, string dir, long dirId, long modTime, bool notEqual)
+        static internal long? FindObjectId(DBIO context, string dir, long dirId, long modTime, bool notEqual)
         {
             context.contentFindBySourcePath.StartOrWait();
 
@@ -490,13 +490,13 @@ namespace A
         }
 
         /// <summary>
-        /// Loads every row whose ModTimeNew equals modTimeNew into MN entries. Returns an empty
+        /// Loads every row whose ModTimeNew equals modTimeNew into ManifestEntry entries. Returns an empty
         /// list when none match. Unlike the other readers, it takes no context and opens no
         /// bracket.
         /// </summary>
-        static internal List<MN> J(long modTimeNew)
+        static internal List<ManifestEntry> GetByModTimeNew(long modTimeNew)
         {
-            List<MN> entries = new List<MN>();
+            List<ManifestEntry> entries = new List<ManifestEntry>();
 
             using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE ModTimeNew = @ModTimeNew", connection))
             {
@@ -511,7 +511,7 @@ namespace A
                             // A fresh ContactApplicationData per row, so entries never share metadata objects.
                             ContactApplicationData appData = new ContactApplicationData();
 
-                            MN entry = new MN();
+                            ManifestEntry entry = new ManifestEntry();
                             entry.appData = appData;
 
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
@@ -521,17 +521,17 @@ namespace A
                             // false flag leaves them null.
                             if ( reader.GetBoolean(2) )
                             {
-                                appData.Categories = new R();
+                                appData.Categories = new ContactCategories();
                             }
 
                             if ( reader.GetBoolean(3) )
                             {
-                                appData.Children = new S();
+                                appData.Children = new ContactChildren();
                             }
 
                             if ( reader.GetBoolean(4) )
                             {
-                                appData.Body = new T();
+                                appData.Body = new MessageBody();
 
                                 // The members of Body are read only inside this branch and stay
                                 // unset when Body is absent.
@@ -641,11 +641,11 @@ namespace A
         /// is, the other objects sharing this directory and time. The list is empty when the object
         /// is alone there.
         /// </summary>
-        static internal List<MN> K(DBIO context, string dir, long modTime, long objectId)
+        static internal List<ManifestEntry> GetOthersInDir(DBIO context, string dir, long modTime, long objectId)
         {
             context.contentActiveDirTreeBySource.StartOrWait();
 
-            List<MN> entries = new List<MN>();
+            List<ManifestEntry> entries = new List<ManifestEntry>();
 
             // Same hash as in the other methods. Stored rows carry this value in DirHash.
             int dirHash = 0;
@@ -670,26 +670,26 @@ namespace A
 
                             ContactApplicationData appData = new ContactApplicationData();
 
-                            MN entry = new MN();
+                            ManifestEntry entry = new ManifestEntry();
                             entry.appData = appData;
 
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
                             appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                            // As in J: Categories, Children and Body exist only when their flag column is true.
+                            // As in GetByModTimeNew: Categories, Children and Body exist only when their flag column is true.
                             if ( reader.GetBoolean(2) )
                             {
-                                appData.Categories = new R();
+                                appData.Categories = new ContactCategories();
                             }
 
                             if ( reader.GetBoolean(3) )
                             {
-                                appData.Children = new S();
+                                appData.Children = new ContactChildren();
                             }
 
                             if ( reader.GetBoolean(4) )
                             {
-                                appData.Body = new T();
+                                appData.Body = new MessageBody();
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
@@ -792,27 +792,27 @@ namespace A
             return entries;
         }
 
-        static internal List<MN> L(DBIO context, long firstKey, long secondKey, string objectName)
+        static internal List<ManifestEntry> GetObject(DBIO context, long dirId, long objectId, string dir)
         {
             context.contentGetChangedContents.StartOrWait();
 
-            List<MN> entries = new List<MN>();
+            List<ManifestEntry> entries = new List<ManifestEntry>();
 
             // objectName is the rows' Dir, hashed as in the other methods. firstKey is their DirId
             // and secondKey their ObjectId.
             int dirHash = 0;
-            for ( int length = objectName.Length, index = 0; index < length; ++index )
+            for ( int length = dir.Length, index = 0; index < length; ++index )
             {
-                int character = objectName[index];
+                int character = dir[index];
                 dirHash = 31 * dirHash + character;
             }
 
             using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirHash = @DirHash AND Dir = @Dir AND DirId = @DirId AND ObjectId = @ObjectId", connection))
             {
-                cmdSelect.Parameters.Add(new SQLiteParameter("@DirId", firstKey));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@DirId", dirId));
                 cmdSelect.Parameters.Add(new SQLiteParameter("@DirHash", dirHash));
-                cmdSelect.Parameters.Add(new SQLiteParameter("@Dir", objectName));
-                cmdSelect.Parameters.Add(new SQLiteParameter("@ObjectId", secondKey));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@Dir", dir));
+                cmdSelect.Parameters.Add(new SQLiteParameter("@ObjectId", objectId));
 
                 using (var reader = cmdSelect.ExecuteReader())
                 {
@@ -822,7 +822,7 @@ namespace A
 
                             ContactApplicationData appData = new ContactApplicationData();
 
-                            MN entry = new MN();
+                            ManifestEntry entry = new ManifestEntry();
                             entry.appData = appData;
 
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
@@ -830,17 +830,17 @@ namespace A
 
                             if (reader.GetBoolean(2))
                             {
-                                appData.Categories = new R();
+                                appData.Categories = new ContactCategories();
                             }
 
                             if (reader.GetBoolean(3))
                             {
-                                appData.Children = new S();
+                                appData.Children = new ContactChildren();
                             }
 
                             if (reader.GetBoolean(4))
                             {
-                                appData.Body = new T();
+                                appData.Body = new MessageBody();
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
@@ -946,11 +946,11 @@ namespace A
         /// arrives as a long, but rows hold the int hash computed elsewhere in this class, so only
         /// values within int range can match.
         /// </summary>
-        static internal List<MN> M(DBIO context, long dirId, long dirHash)
+        static internal List<ManifestEntry> GetByDirId(DBIO context, long dirId, long dirHash)
         {
             context.contentGetActiveByHash.StartOrWait();
 
-            List<MN> entries = new List<MN>();
+            List<ManifestEntry> entries = new List<ManifestEntry>();
 
             using (var cmdSelect = new SQLiteCommand("SELECT DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTime, EntryId, ActionIfKnown, DirId FROM DirSync WHERE DirId = @DirId AND DirHash = @DirHash", connection))
             {
@@ -965,7 +965,7 @@ namespace A
 
                             ContactApplicationData appData = new ContactApplicationData();
 
-                            MN entry = new MN();
+                            ManifestEntry entry = new ManifestEntry();
                             entry.appData = appData;
 
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
@@ -973,19 +973,19 @@ namespace A
 
                             if (reader.GetBoolean(2))
                             {
-                                appData.Categories = new R();
+                                appData.Categories = new ContactCategories();
                             }
 
                             if (reader.GetBoolean(3))
                             {
-                                appData.Children = new S();
+                                appData.Children = new ContactChildren();
                             }
 
                             if (reader.GetBoolean(4))
                             {
                                 // As in the other readers, the members of Body are filled only when
                                 // its flag column is true.
-                                appData.Body = new T();
+                                appData.Body = new MessageBody();
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;

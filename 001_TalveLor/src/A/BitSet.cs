@@ -6,13 +6,13 @@ namespace A
     /// <summary>
     /// A fixed-size bitset packed into 32-bit words.
     /// </summary>
-    internal sealed class RK
+    internal sealed class BitSet
     {
         // Same packing as BitArray: bit i lives at word i/32, offset i%32.
         private uint[] _words;
         private long _length;
 
-        internal RK(DBIO K, long totalLength)
+        internal BitSet(DBIO dbIO, long totalLength)
         {
             _length = totalLength;
             // Rounds up to whole words: 70 bits need 2 + 1 = 3 words, while 64 bits need exactly
@@ -23,7 +23,7 @@ namespace A
 
         internal long Low() => _length;
 
-        internal void Set(DBIO K, long pos)
+        internal void Set(DBIO dbIO, long pos)
         {
             long w = pos / 32;
             int off = (int)(pos & 31);
@@ -31,7 +31,7 @@ namespace A
             _words[w] |= mask;
         }
 
-        internal void Clear(DBIO K, long pos)
+        internal void Clear(DBIO dbIO, long pos)
         {
             long w = pos / 32;
             int off = (int)(pos & 31);
@@ -48,9 +48,9 @@ namespace A
         /// <summary>
         /// Enumerate positions of all set bits in a single forward pass, skipping zero words instantly via word-level comparison.
         /// </summary>
-        internal IEnumerable<long> SetBitPositions(DBIO K)
+        internal IEnumerable<long> SetBitPositions(DBIO dbIO)
         {
-            K.BB.StartOrWait();
+            dbIO.setBitPositions.StartOrWait();
             for (long w = 0L; w< _words.Length; w++)
             {
                 if (_words[w] == 0u)
@@ -65,14 +65,14 @@ namespace A
                         continue;
                     // D runs before each yield and C after the caller resumes, so the caller's
                     // loop body runs between them.
-                    K.BB.Done();
+                    dbIO.setBitPositions.Done();
                     // For example, word 2 bit 5 gives 2 * 32 + 5 = 69.
                     yield return w * 32L + bit;
-                    K.BB.StartOrWait();
+                    dbIO.setBitPositions.StartOrWait();
                 }
             }
             // Pairs with the StartOrWait at the start, and also runs when no bit is set.
-            K.BB.Done();
+            dbIO.setBitPositions.Done();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace A
     /// Calendar entry read from and written to a node tree. Every field is optional: null means the
     /// element was absent, and an absent field is neither written nor equal to a present one.
     /// </summary>
-    internal sealed class CalendarData : KN, IComparable<CalendarData>
+    internal sealed class CalendarData : IApplicationData, IComparable<CalendarData>
     {
         internal string Uid;
         internal string TimeZone;
@@ -36,7 +36,7 @@ namespace A
         /// <summary>
         /// Fields are filled by each child's A code. Codes not listed are ignored, and a code
         /// seen twice keeps the later value. Numeric text is parsed with the current culture, while
-        /// A() writes it with the invariant culture. Null text leaves the field null; text out of
+        /// ToNode() writes it with the invariant culture. Null text leaves the field null; text out of
         /// range, such as "256" for a byte field, throws OverflowException, and non-numeric text
         /// throws FormatException.
         /// </summary>
@@ -56,7 +56,7 @@ namespace A
                         this.AllDayEvent = child.Text == null ? new byte?() : byte.Parse(child.Text);
                         break;
                     // BodyData.ToNode writes this same 4362 code back, so a body read here
-                    // survives a round trip through A().
+                    // survives a round trip through ToNode().
                     case 4362:
                         this.Body = new BodyData(child);
                         break;
@@ -118,7 +118,7 @@ namespace A
         }
 
         /// <summary>
-        /// Entry with every field null; A() on it yields a node with no children.
+        /// Entry with every field null; ToNode() on it yields a node with no children.
         /// </summary>
         public CalendarData()
         {
@@ -129,7 +129,7 @@ namespace A
         /// from the order CompareTo checks fields; the constructor accepts children in any order.
         /// Each scalar code written here is one the constructor reads back into the same field.
         /// </summary>
-        public WbxmlNode A()
+        public WbxmlNode ToNode()
         {
             WbxmlNode node = new WbxmlNode(29);
             if (this.TimeZone != null)
@@ -266,7 +266,7 @@ namespace A
 
             if (this.LocationDetails != null)
             {
-                node.Add(this.LocationDetails.A());
+                node.Add(this.LocationDetails.ToNode());
             }
 
             return node;
@@ -276,7 +276,7 @@ namespace A
         /// Non-generic entry point. other must be a CalendarData, or the cast throws
         /// InvalidCastException.
         /// </summary>
-        public int C(KN other)
+        public int CompareWith(IApplicationData other)
         {
             return this.CompareTo((CalendarData)other);
         }

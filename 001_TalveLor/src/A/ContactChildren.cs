@@ -10,7 +10,7 @@ namespace A
     /// Child list of a 279 item, ordered by content so that the order of names in the list does not
     /// matter.
     /// </summary>
-    internal sealed class S : IComparable<S>
+    internal sealed class ContactChildren : IComparable<ContactChildren>
     {
         internal List<string> Children;
 
@@ -18,7 +18,7 @@ namespace A
         /// Collects the text of each 280 child in order and ignores other children. Children stays
         /// null when there is no such child.
         /// </summary>
-        internal S(WbxmlNode item)
+        internal ContactChildren(WbxmlNode item)
         {
             foreach(WbxmlNode ol in item.Children)
             {
@@ -35,7 +35,7 @@ namespace A
             }
         }
 
-        public S()
+        public ContactChildren()
         {
         }
 
@@ -63,7 +63,7 @@ namespace A
         /// the sorted names are compared ordinally in turn. Duplicate names count toward the
         /// length.
         /// </summary>
-        public int CompareTo(S other)
+        public int CompareTo(ContactChildren other)
         {
             if(Children == null && other.Children != null)
                 return -1;
