@@ -30,11 +30,11 @@ public class RecordTests
     static SrsItem Exception(string subject)
     {
         SrsItem item = Fill(new SrsItem());
-        item.field1062 = subject;
-        item.field1031 = new TaggedItemList { Items = new List<CalendarAttendee> { Fill(new CalendarAttendee()) } };
-        item.field4362 = Fill(new MessageBody());
-        item.field1038 = new CalendarCategories { Items = new List<string> { "Work" } };
-        item.field4384 = Fill(new SrsItemDetails());
+        item.Subject = subject;
+        item.Attendees = new TaggedItemList { Items = new List<CalendarAttendee> { Fill(new CalendarAttendee()) } };
+        item.Body = Fill(new MessageBody());
+        item.Categories = new CalendarCategories { Items = new List<string> { "Work" } };
+        item.LocationDetails = Fill(new SrsItemDetails());
         return item;
     }
 
@@ -55,7 +55,7 @@ public class RecordTests
 
         Assert.Equal(0, read.CompareWith(data));
         Assert.Equal(Dump(data.ToNode()), Dump(read.ToNode()));
-        Assert.Equal(("Uid", "b@x", "Travel", "Cancelled"), (read.Uid, read.Attendees.Items[1].Email, read.Categories.Items[1], read.Exceptions.Entries[1].field1062));
+        Assert.Equal(("Uid", "b@x", "Travel", "Cancelled"), (read.Uid, read.Attendees.Items[1].Email, read.Categories.Items[1], read.Exceptions.Entries[1].Subject));
     }
 
     [Fact]
@@ -123,8 +123,8 @@ public class RecordTests
         Assert.Equal(0, new Settings { Paths = new List<string> { "/b", "/a" } }.CompareTo(new Settings { Paths = new List<string> { "/a", "/b" } }));
         var attendees = new TaggedItemList { Items = new List<CalendarAttendee> { new CalendarAttendee { Email = "b" }, new CalendarAttendee { Email = "a" } } };
         Assert.Equal(0, attendees.CompareTo(new TaggedItemList { Items = new List<CalendarAttendee> { new CalendarAttendee { Email = "a" }, new CalendarAttendee { Email = "b" } } }));
-        var entries = new EntryCollection { Entries = new List<SrsItem> { new SrsItem { field1062 = "b" }, new SrsItem { field1062 = "a" } } };
-        Assert.Equal(0, entries.CompareTo(new EntryCollection { Entries = new List<SrsItem> { new SrsItem { field1062 = "a" }, new SrsItem { field1062 = "b" } } }));
+        var entries = new EntryCollection { Entries = new List<SrsItem> { new SrsItem { Subject = "b" }, new SrsItem { Subject = "a" } } };
+        Assert.Equal(0, entries.CompareTo(new EntryCollection { Entries = new List<SrsItem> { new SrsItem { Subject = "a" }, new SrsItem { Subject = "b" } } }));
 
         // The count decides before the names, and duplicates count.
         Assert.Equal(-1, new ContactChildren { Children = new List<string> { "z" } }.CompareTo(new ContactChildren { Children = new List<string> { "a", "a" } }));
@@ -135,7 +135,7 @@ public class RecordTests
     public void TheStampsTakePartInTheComparison()
     {
         Assert.Equal(-1, new CalendarData { Uid = "u", DtStamp = "1" }.CompareTo(new CalendarData { Uid = "u", DtStamp = "2" }));
-        Assert.Equal(1, new SrsItem { field1041 = "2" }.CompareTo(new SrsItem { field1041 = "1" }));
+        Assert.Equal(1, new SrsItem { DtStamp = "2" }.CompareTo(new SrsItem { DtStamp = "1" }));
     }
 
     [Fact]

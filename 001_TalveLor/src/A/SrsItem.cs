@@ -9,24 +9,24 @@ namespace A {
     /// leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
     internal sealed class SrsItem : IComparable<SrsItem> {
-        internal TaggedItemList field1031;
+        internal TaggedItemList Attendees;
         internal Byte? field1045;
         internal String field1046;
-        internal String field1042;
-        internal MessageBody field4362;
-        internal String field1047;
-        internal CalendarCategories field1038;
-        internal Byte? field1061;
-        internal Byte? field1037;
-        internal Byte? field1030;
-        internal UInt32? field1060;
-        internal String field1041;
-        internal Byte? field1048;
+        internal String EndTime;
+        internal MessageBody Body;
+        internal String Location;
+        internal CalendarCategories Categories;
+        internal Byte? Sensitivity;
+        internal Byte? BusyStatus;
+        internal Byte? AllDayEvent;
+        internal UInt32? Reminder;
+        internal String DtStamp;
+        internal Byte? MeetingStatus;
         internal String field1077;
         internal Byte? field1078;
-        internal String field1063;
-        internal String field1062;
-        internal SrsItemDetails field4384;
+        internal String StartTime;
+        internal String Subject;
+        internal SrsItemDetails LocationDetails;
         internal String field4397;
         /// <summary>
         /// Reads only the children of node; node's own tag is not checked. Children are matched by
@@ -37,7 +37,7 @@ namespace A {
             foreach (var child in node.Children) {
                 switch (child.Tag) {
                     case 1031:
-                        field1031 = new TaggedItemList(child);
+                        Attendees = new TaggedItemList(child);
                         continue;
                     case 1045:
                         // A present tag with null text leaves the field null. Non-numeric text, or
@@ -49,36 +49,36 @@ namespace A {
                         field1046 = child.Text;
                         continue;
                     case 1042:
-                        field1042 = child.Text;
+                        EndTime = child.Text;
                         continue;
                     case 4362:
-                        field4362 = new MessageBody(child);
+                        Body = new MessageBody(child);
                         continue;
                     case 1047:
-                        field1047 = child.Text;
+                        Location = child.Text;
                         continue;
                     case 1038:
-                        field1038 = new CalendarCategories(child);
+                        Categories = new CalendarCategories(child);
                         continue;
                     case 1061:
-                        field1061 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        Sensitivity = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1037:
-                        field1037 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        BusyStatus = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1030:
-                        field1030 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        AllDayEvent = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1060:
                         // Same rule as the Byte fields, but the accepted range is 0..4294967295;
                         // text outside it throws.
-                        field1060 = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
+                        Reminder = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
                         continue;
                     case 1041:
-                        field1041 = child.Text;
+                        DtStamp = child.Text;
                         continue;
                     case 1048:
-                        field1048 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        MeetingStatus = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1077:
                         field1077 = child.Text;
@@ -87,15 +87,15 @@ namespace A {
                         field1078 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
                         continue;
                     case 1063:
-                        field1063 = child.Text;
+                        StartTime = child.Text;
                         continue;
                     case 1062:
-                        field1062 = child.Text;
+                        Subject = child.Text;
                         continue;
                     case 4384:
                         // The nested block is read by SrsItemDetails in the same tag-by-tag way.
                         // Its fields are plain text, so it adds no parse failures.
-                        field4384 = new SrsItemDetails(child);
+                        LocationDetails = new SrsItemDetails(child);
                         continue;
                     case 4397:
                         field4397 = child.Text;
@@ -118,69 +118,69 @@ namespace A {
         /// </summary>
         public WbxmlNode ToNode() {
             WbxmlNode node = new WbxmlNode(1043);
-            if (field1041 != null) {
+            if (DtStamp != null) {
                 var child = new WbxmlNode(1041);
-                child.Text = field1041;
+                child.Text = DtStamp;
                 node.Add(child);
             }
-            if (field1063 != null) {
+            if (StartTime != null) {
                 var child = new WbxmlNode(1063);
-                child.Text = field1063;
+                child.Text = StartTime;
                 node.Add(child);
             }
-            if (field1062 != null) {
+            if (Subject != null) {
                 var child = new WbxmlNode(1062);
-                child.Text = field1062;
+                child.Text = Subject;
                 node.Add(child);
             }
             // The nested object builds its own node. To survive a round trip, that node must carry
             // tag 1031, the tag the constructor dispatches on; a node with any other tag is
             // skipped on read.
-            if (field1031 != null) {
-                node.Add(field1031.ToNode());
+            if (Attendees != null) {
+                node.Add(Attendees.ToNode());
             }
-            if (field1047 != null) {
+            if (Location != null) {
                 var child = new WbxmlNode(1047);
-                child.Text = field1047;
+                child.Text = Location;
                 node.Add(child);
             }
-            if (field1042 != null) {
+            if (EndTime != null) {
                 var child = new WbxmlNode(1042);
-                child.Text = field1042;
+                child.Text = EndTime;
                 node.Add(child);
             }
             // The same tag rule holds here for 4362 and below for 1038.
-            if (field4362 != null) {
-                node.Add(field4362.ToItem());
+            if (Body != null) {
+                node.Add(Body.ToItem());
             }
-            if (field1038 != null) {
-                node.Add(field1038.ToElement());
+            if (Categories != null) {
+                node.Add(Categories.ToElement());
             }
-            if (field1061.HasValue) {
+            if (Sensitivity.HasValue) {
                 var child = new WbxmlNode(1061);
                 // Numbers are written with the invariant culture so the text does not change with
                 // the machine's regional settings.
-                child.Text = field1061.Value.ToString(CultureInfo.InvariantCulture);
+                child.Text = Sensitivity.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
-            if (field1037.HasValue) {
+            if (BusyStatus.HasValue) {
                 var child = new WbxmlNode(1037);
-                child.Text = field1037.Value.ToString(CultureInfo.InvariantCulture);
+                child.Text = BusyStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
-            if (field1030.HasValue) {
+            if (AllDayEvent.HasValue) {
                 var child = new WbxmlNode(1030);
-                child.Text = field1030.Value.ToString(CultureInfo.InvariantCulture);
+                child.Text = AllDayEvent.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
-            if (field1060.HasValue) {
+            if (Reminder.HasValue) {
                 var child = new WbxmlNode(1060);
-                child.Text = field1060.Value.ToString(CultureInfo.InvariantCulture);
+                child.Text = Reminder.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
-            if (field1048.HasValue) {
+            if (MeetingStatus.HasValue) {
                 var child = new WbxmlNode(1048);
-                child.Text = field1048.Value.ToString(CultureInfo.InvariantCulture);
+                child.Text = MeetingStatus.Value.ToString(CultureInfo.InvariantCulture);
                 node.Add(child);
             }
             if (field1045.HasValue) {
@@ -204,8 +204,8 @@ namespace A {
                 node.Add(child);
             }
             // SrsItemDetails.ToNode() tags its node 4384, matching the case the constructor reads.
-            if (field4384 != null) {
-                node.Add(field4384.ToNode());
+            if (LocationDetails != null) {
+                node.Add(LocationDetails.ToNode());
             }
             if (field4397 != null) {
                 var child = new WbxmlNode(4397);
@@ -224,16 +224,16 @@ namespace A {
         public int CompareTo(SrsItem other) {
             // Null against non-null gives -1 and the reverse gives 1. Two nulls fall through to
             // the next field, as in every block below.
-            if (field1031 == null && other.field1031 != null) {
+            if (Attendees == null && other.Attendees != null) {
                 return -1;
             }
-            if (field1031 != null && other.field1031 == null) {
+            if (Attendees != null && other.Attendees == null) {
                 return 1;
             }
-            if (field1031 != null && other.field1031 != null) {
+            if (Attendees != null && other.Attendees != null) {
                 // The nested CompareTo result is folded to -1 or 1. A 0 moves on to the next
                 // field.
-                var result = field1031.CompareTo(other.field1031);
+                var result = Attendees.CompareTo(other.Attendees);
                 if (result < 0) {
                     return -1;
                 }
@@ -282,14 +282,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field1042 == null && other.field1042 != null) {
+            if (EndTime == null && other.EndTime != null) {
                 return -1;
             }
-            if (field1042 != null && other.field1042 == null) {
+            if (EndTime != null && other.EndTime == null) {
                 return 1;
             }
-            if (field1042 != null && other.field1042 != null) {
-                var result = String.Compare(field1042, other.field1042, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+            if (EndTime != null && other.EndTime != null) {
+                var result = String.Compare(EndTime, other.EndTime, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
                 if (result < 0) {
                     return -1;
                 }
@@ -297,14 +297,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field4362 == null && other.field4362 != null) {
+            if (Body == null && other.Body != null) {
                 return -1;
             }
-            if (field4362 != null && other.field4362 == null) {
+            if (Body != null && other.Body == null) {
                 return 1;
             }
-            if (field4362 != null && other.field4362 != null) {
-                var result = field4362.CompareTo(other.field4362);
+            if (Body != null && other.Body != null) {
+                var result = Body.CompareTo(other.Body);
                 if (result < 0) {
                     return -1;
                 }
@@ -312,14 +312,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field1047 == null && other.field1047 != null) {
+            if (Location == null && other.Location != null) {
                 return -1;
             }
-            if (field1047 != null && other.field1047 == null) {
+            if (Location != null && other.Location == null) {
                 return 1;
             }
-            if (field1047 != null && other.field1047 != null) {
-                var result = String.Compare(field1047, other.field1047, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+            if (Location != null && other.Location != null) {
+                var result = String.Compare(Location, other.Location, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
                 if (result < 0) {
                     return -1;
                 }
@@ -327,14 +327,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field1038 == null && other.field1038 != null) {
+            if (Categories == null && other.Categories != null) {
                 return -1;
             }
-            if (field1038 != null && other.field1038 == null) {
+            if (Categories != null && other.Categories == null) {
                 return 1;
             }
-            if (field1038 != null && other.field1038 != null) {
-                var result = field1038.CompareTo(other.field1038);
+            if (Categories != null && other.Categories != null) {
+                var result = Categories.CompareTo(other.Categories);
                 if (result < 0) {
                     return -1;
                 }
@@ -342,102 +342,102 @@ namespace A {
                     return 1;
                 }
             }
-            if (!field1061.HasValue && other.field1061.HasValue) {
+            if (!Sensitivity.HasValue && other.Sensitivity.HasValue) {
                 return -1;
             }
-            if (field1061.HasValue && !other.field1061.HasValue) {
+            if (Sensitivity.HasValue && !other.Sensitivity.HasValue) {
                 return 1;
             }
-            if (field1061.HasValue && other.field1061.HasValue) {
+            if (Sensitivity.HasValue && other.Sensitivity.HasValue) {
                 int? left;
                 int? right;
-                left = field1061;
-                right = other.field1061;
+                left = Sensitivity;
+                right = other.Sensitivity;
 
                 if (left < right) {
                     return -1;
                 }
-                left = field1061;
-                right = other.field1061;
+                left = Sensitivity;
+                right = other.Sensitivity;
 
                 if (left > right) {
                     return 1;
                 }
             }
-            if (!field1037.HasValue && other.field1037.HasValue) {
+            if (!BusyStatus.HasValue && other.BusyStatus.HasValue) {
                 return -1;
             }
-            if (field1037.HasValue && !other.field1037.HasValue) {
+            if (BusyStatus.HasValue && !other.BusyStatus.HasValue) {
                 return 1;
             }
-            if (field1037.HasValue && other.field1037.HasValue) {
+            if (BusyStatus.HasValue && other.BusyStatus.HasValue) {
                 int? left;
                 int? right;
-                left = field1037;
-                right = other.field1037;
+                left = BusyStatus;
+                right = other.BusyStatus;
 
                 if (left < right) {
                     return -1;
                 }
-                left = field1037;
-                right = other.field1037;
+                left = BusyStatus;
+                right = other.BusyStatus;
 
                 if (left > right) {
                     return 1;
                 }
             }
-            if (!field1030.HasValue && other.field1030.HasValue) {
+            if (!AllDayEvent.HasValue && other.AllDayEvent.HasValue) {
                 return -1;
             }
-            if (field1030.HasValue && !other.field1030.HasValue) {
+            if (AllDayEvent.HasValue && !other.AllDayEvent.HasValue) {
                 return 1;
             }
-            if (field1030.HasValue && other.field1030.HasValue) {
+            if (AllDayEvent.HasValue && other.AllDayEvent.HasValue) {
                 int? left;
                 int? right;
-                left = field1030;
-                right = other.field1030;
+                left = AllDayEvent;
+                right = other.AllDayEvent;
 
                 if (left < right) {
                     return -1;
                 }
-                left = field1030;
-                right = other.field1030;
+                left = AllDayEvent;
+                right = other.AllDayEvent;
 
                 if (left > right) {
                     return 1;
                 }
             }
-            if (!field1060.HasValue && other.field1060.HasValue) {
+            if (!Reminder.HasValue && other.Reminder.HasValue) {
                 return -1;
             }
-            if (field1060.HasValue && !other.field1060.HasValue) {
+            if (Reminder.HasValue && !other.Reminder.HasValue) {
                 return 1;
             }
-            if (field1060.HasValue && other.field1060.HasValue) {
+            if (Reminder.HasValue && other.Reminder.HasValue) {
                 // The value stays unsigned, so the whole 0..4294967295 range orders correctly;
                 // 4000000000 sorts above 1.
                 UInt32? left;
                 UInt32? right;
-                left = field1060;
-                right = other.field1060;
+                left = Reminder;
+                right = other.Reminder;
                 if (left < right) {
                     return -1;
                 }
-                left = field1060;
-                right = other.field1060;
+                left = Reminder;
+                right = other.Reminder;
                 if (left > right) {
                     return 1;
                 }
             }
-            if (field1041 == null && other.field1041 != null) {
+            if (DtStamp == null && other.DtStamp != null) {
                 return -1;
             }
-            if (field1041 != null && other.field1041 == null) {
+            if (DtStamp != null && other.DtStamp == null) {
                 return 1;
             }
-            if (field1041 != null && other.field1041 != null) {
-                var result = String.Compare(field1041, other.field1041, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+            if (DtStamp != null && other.DtStamp != null) {
+                var result = String.Compare(DtStamp, other.DtStamp, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
                 if (result < 0) {
                     return -1;
                 }
@@ -445,23 +445,23 @@ namespace A {
                     return 1;
                 }
             }
-            if (!field1048.HasValue && other.field1048.HasValue) {
+            if (!MeetingStatus.HasValue && other.MeetingStatus.HasValue) {
                 return -1;
             }
-            if (field1048.HasValue && !other.field1048.HasValue) {
+            if (MeetingStatus.HasValue && !other.MeetingStatus.HasValue) {
                 return 1;
             }
-            if (field1048.HasValue && other.field1048.HasValue) {
+            if (MeetingStatus.HasValue && other.MeetingStatus.HasValue) {
                 int? left;
                 int? right;
-                left = field1048;
-                right = other.field1048;
+                left = MeetingStatus;
+                right = other.MeetingStatus;
 
                 if (left < right) {
                     return -1;
                 }
-                left = field1048;
-                right = other.field1048;
+                left = MeetingStatus;
+                right = other.MeetingStatus;
 
                 if (left > right) {
                     return 1;
@@ -504,14 +504,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field1063 == null && other.field1063 != null) {
+            if (StartTime == null && other.StartTime != null) {
                 return -1;
             }
-            if (field1063 != null && other.field1063 == null) {
+            if (StartTime != null && other.StartTime == null) {
                 return 1;
             }
-            if (field1063 != null && other.field1063 != null) {
-                var result = String.Compare(field1063, other.field1063, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+            if (StartTime != null && other.StartTime != null) {
+                var result = String.Compare(StartTime, other.StartTime, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
                 if (result < 0) {
                     return -1;
                 }
@@ -519,14 +519,14 @@ namespace A {
                     return 1;
                 }
             }
-            if (field1062 == null && other.field1062 != null) {
+            if (Subject == null && other.Subject != null) {
                 return -1;
             }
-            if (field1062 != null && other.field1062 == null) {
+            if (Subject != null && other.Subject == null) {
                 return 1;
             }
-            if (field1062 != null && other.field1062 != null) {
-                var result = String.Compare(field1062, other.field1062, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
+            if (Subject != null && other.Subject != null) {
+                var result = String.Compare(Subject, other.Subject, CultureInfo.InvariantCulture, CompareOptions.Ordinal);
                 if (result < 0) {
                     return -1;
                 }
@@ -536,14 +536,14 @@ namespace A {
             }
             // Nested details are compared by SrsItemDetails.CompareTo, and only after every scalar
             // field of this record has tied.
-            if (field4384 == null && other.field4384 != null) {
+            if (LocationDetails == null && other.LocationDetails != null) {
                 return -1;
             }
-            if (field4384 != null && other.field4384 == null) {
+            if (LocationDetails != null && other.LocationDetails == null) {
                 return 1;
             }
-            if (field4384 != null && other.field4384 != null) {
-                var result = field4384.CompareTo(other.field4384);
+            if (LocationDetails != null && other.LocationDetails != null) {
+                var result = LocationDetails.CompareTo(other.LocationDetails);
                 if (result < 0) {
                     return -1;
                 }

@@ -40,8 +40,8 @@ namespace TalveLor
                 command.ExecuteNonQuery();
             }
 
-            // DirSyncStore starts its two list stores, NoteAuthorData and SqliteDatabaseUtil, and Contents
-            // its link store, BlobDat.
+            // DirSyncStore starts its two list stores, NoteAuthorData and SqliteDatabaseUtil, and
+            // Contents its link store, BlobDat.
             DirSyncStore.Init(connection);
             NoteData.Connect(connection);
             Contents.Initialize(connection);
