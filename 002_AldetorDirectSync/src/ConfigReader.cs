@@ -7,8 +7,7 @@ namespace Aldetor.DirectSync
 		/// </summary>
 		internal static Redemption.RDOStore TryUnwrap(Redemption.RDOStores stores, Redemption.RDOStore store)
 		{
-			Redemption.RDOStore unwrapped = stores.UnwrapStore(store);
-			return unwrapped != null ? unwrapped : store;
+			return stores.UnwrapStore(store) ?? store;
 		}
 
 		internal static void WaitAndLogOff(Redemption.RDOSession session)

@@ -798,8 +798,7 @@ namespace A
 
             List<ManifestEntry> entries = new List<ManifestEntry>();
 
-            // objectName is the rows' Dir, hashed as in the other methods. firstKey is their DirId
-            // and secondKey their ObjectId.
+            // The dir is hashed as in the other methods.
             int dirHash = 0;
             for ( int length = dir.Length, index = 0; index < length; ++index )
             {
