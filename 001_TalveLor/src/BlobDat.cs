@@ -20,7 +20,7 @@ internal static class BlobDat {
     using (var dbCmd = new SQLiteCommand("INSERT INTO LinkTargets (Id, ContentId, Piece) VALUES (@id, @contentId, @piece)", dbCon)) {
       dbCmd.Parameters.Add(new SQLiteParameter("id", Interlocked.Increment(ref lastId)));
       dbCmd.Parameters.Add(new SQLiteParameter("contentId", contentId));
-      dbCmd.Parameters.Add(new SQLiteParameter("piece", (piece != null) ? (object)piece : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter("piece", (piece != null) ? piece : DBNull.Value));
       dbCmd.ExecuteNonQuery();
     }
   }

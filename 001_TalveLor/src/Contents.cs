@@ -242,15 +242,15 @@ internal static class Contents {
       // Stored as a flag, so readers can tell "no source data" apart from source data whose fields
       // are all null.
       dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4875), source != null));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4894), (source != null && source.attributes.HasValue) ? (object) source.attributes.Value : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4913), (source != null && source.modTime.HasValue) ? (object) source.modTime.Value : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4958), (source != null && source.attributesPresent.HasValue) ? (object) source.attributesPresent.Value : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4987), (source != null && source.target != null) ? (object) source.target : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5006), (source != null && source.length.HasValue) ? (object) source.length.Value : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5025), (source != null && source.altName != null) ? (object) source.altName : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5050), (appData != null && appData.sourcePath != null) ? (object) appData.sourcePath : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5075), (appData != null && appData.ContentHome != null) ? (object) appData.ContentHome : DBNull.Value));
-      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5110), (appData != null && appData.relPath != null) ? (object) appData.relPath : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4894), (source != null && source.attributes.HasValue) ? source.attributes.Value : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4913), (source != null && source.modTime.HasValue) ? source.modTime.Value : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4958), (source != null && source.attributesPresent.HasValue) ? source.attributesPresent.Value : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(4987), (source != null && source.target != null) ? source.target : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5006), (source != null && source.length.HasValue) ? source.length.Value : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5025), (source != null && source.altName != null) ? source.altName : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5050), (appData != null && appData.sourcePath != null) ? appData.sourcePath : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5075), (appData != null && appData.ContentHome != null) ? appData.ContentHome : DBNull.Value));
+      dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5110), (appData != null && appData.relPath != null) ? appData.relPath : DBNull.Value));
       // True whenever Links exists, even if it has no target pieces.
       dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5153), appData != null && appData.Links != null));
       dbCmd.Parameters.Add(new SQLiteParameter(AR.A(5186), contentSize));
@@ -348,7 +348,7 @@ internal static class Contents {
             appData.SourceData = new SourceInfo();
             appData.SourceData.attributes = (!dbRdr.IsDBNull(1)) ? (UInt32?) dbRdr.GetInt64(1) : null;
             appData.SourceData.modTime = (!dbRdr.IsDBNull(2)) ? (UInt32?) dbRdr.GetInt64(2) : null;
-            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (bool?) (dbRdr.GetInt32(3) != 0) : null;
+            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (dbRdr.GetInt32(3) != 0) : null;
             appData.SourceData.target = (!dbRdr.IsDBNull(4)) ? dbRdr.GetString(4) : null;
             appData.SourceData.length = (!dbRdr.IsDBNull(5)) ? (UInt32?) dbRdr.GetInt64(5) : null;
             appData.SourceData.altName = (!dbRdr.IsDBNull(6)) ? dbRdr.GetString(6) : null;
@@ -411,7 +411,7 @@ internal static class Contents {
             appData.SourceData = new SourceInfo();
             appData.SourceData.attributes = (!dbRdr.IsDBNull(1)) ? (UInt32?) dbRdr.GetInt64(1) : null;
             appData.SourceData.modTime = (!dbRdr.IsDBNull(2)) ? (UInt32?) dbRdr.GetInt64(2) : null;
-            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (bool?) (dbRdr.GetInt32(3) != 0) : null;
+            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (dbRdr.GetInt32(3) != 0) : null;
             appData.SourceData.target = (!dbRdr.IsDBNull(4)) ? dbRdr.GetString(4) : null;
             appData.SourceData.length = (!dbRdr.IsDBNull(5)) ? (UInt32?) dbRdr.GetInt64(5) : null;
             appData.SourceData.altName = (!dbRdr.IsDBNull(6)) ? dbRdr.GetString(6) : null;
@@ -463,7 +463,7 @@ internal static class Contents {
             appData.SourceData = new SourceInfo();
             appData.SourceData.attributes = (!dbRdr.IsDBNull(1)) ? (UInt32?) dbRdr.GetInt64(1) : null;
             appData.SourceData.modTime = (!dbRdr.IsDBNull(2)) ? (UInt32?) dbRdr.GetInt64(2) : null;
-            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (bool?) (dbRdr.GetInt32(3) != 0) : null;
+            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (dbRdr.GetInt32(3) != 0) : null;
             appData.SourceData.target = (!dbRdr.IsDBNull(4)) ? dbRdr.GetString(4) : null;
             appData.SourceData.length = (!dbRdr.IsDBNull(5)) ? (UInt32?) dbRdr.GetInt64(5) : null;
             appData.SourceData.altName = (!dbRdr.IsDBNull(6)) ? dbRdr.GetString(6) : null;
@@ -508,7 +508,7 @@ internal static class Contents {
             appData.SourceData = new SourceInfo();
             appData.SourceData.attributes = (!dbRdr.IsDBNull(1)) ? (UInt32?) dbRdr.GetInt64(1) : null;
             appData.SourceData.modTime = (!dbRdr.IsDBNull(2)) ? (UInt32?) dbRdr.GetInt64(2) : null;
-            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (bool?) (dbRdr.GetInt32(3) != 0) : null;
+            appData.SourceData.attributesPresent = (!dbRdr.IsDBNull(3)) ? (dbRdr.GetInt32(3) != 0) : null;
             appData.SourceData.target = (!dbRdr.IsDBNull(4)) ? dbRdr.GetString(4) : null;
             appData.SourceData.length = (!dbRdr.IsDBNull(5)) ? (UInt32?) dbRdr.GetInt64(5) : null;
             appData.SourceData.altName = (!dbRdr.IsDBNull(6)) ? dbRdr.GetString(6) : null;

@@ -13,7 +13,7 @@ namespace Aldetor.DirectSync
 		internal static void ListCalendarEvents(String requestedProfileName, String storeId, String folderId, Boolean skipUnwrap)
 		{
 			Redemption.RDOSession rdoSession = Interop.Redemption.RedemptionLoader.new_RDOSession();
-			rdoSession.Logon(requestedProfileName, null, (Object)false, System.Type.Missing, System.Type.Missing, System.Type.Missing);
+			rdoSession.Logon(requestedProfileName, null, false, System.Type.Missing, System.Type.Missing, System.Type.Missing);
 			try
 			{
 				Redemption.RDOStores stores = rdoSession.Stores;

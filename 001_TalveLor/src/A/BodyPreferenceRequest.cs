@@ -14,10 +14,10 @@ namespace A {
       foreach (WbxmlNode dIter in d.Children) {
         switch (dIter.Tag) {
           case 4358:
-            this.Type = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.Type = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
           case 4359:
-            this.TruncationSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.TruncationSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
           case 4360:
             // A null C counts as true. Any non-zero integer is true, and only 0 gives false.
@@ -26,7 +26,7 @@ namespace A {
             break;
           case 4376:
             // Byte.Parse throws above 255, for example on 256.
-            this.Preview = (dIter.Text != null ? Byte.Parse(dIter.Text) : (byte?)null);
+            this.Preview = (dIter.Text != null ? Byte.Parse(dIter.Text) : null);
             break;
         }
       }

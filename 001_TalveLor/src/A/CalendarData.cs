@@ -347,8 +347,8 @@ namespace A
                 // Values are widened to int before comparing. Both sides are known to have values
                 // here, so the HasValue tests in these conditions always pass. Equal values fall
                 // through to the next field. For example, AllDayEvent 0 against 1 returns -1.
-                int? left = (int?)this.AllDayEvent;
-                int? right = (int?)other.AllDayEvent;
+                int? left = this.AllDayEvent;
+                int? right = other.AllDayEvent;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
@@ -356,8 +356,8 @@ namespace A
 
                 // The names are swapped for the greater-than test: right now holds this entry's
                 // value and left the other's.
-                right = (int?)this.AllDayEvent;
-                left = (int?)other.AllDayEvent;
+                right = this.AllDayEvent;
+                left = other.AllDayEvent;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -396,15 +396,15 @@ namespace A
             }
             else if (this.BusyStatus.HasValue != false && other.BusyStatus.HasValue != false)
             {
-                int? left = (int?)this.BusyStatus;
-                int? right = (int?)other.BusyStatus;
+                int? left = this.BusyStatus;
+                int? right = other.BusyStatus;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (int?)this.BusyStatus;
-                left = (int?)other.BusyStatus;
+                right = this.BusyStatus;
+                left = other.BusyStatus;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -528,15 +528,15 @@ namespace A
             {
                 // Values are compared rather than subtracted. With uint, 0 - 1 would wrap to
                 // 4294967295 and give the wrong sign.
-                uint? left = (uint?)this.Reminder;
-                uint? right = (uint?)other.Reminder;
+                uint? left = this.Reminder;
+                uint? right = other.Reminder;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (uint?)this.Reminder;
-                left = (uint?)other.Reminder;
+                right = this.Reminder;
+                left = other.Reminder;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -553,15 +553,15 @@ namespace A
             }
             else if (this.Sensitivity.HasValue != false && other.Sensitivity.HasValue != false)
             {
-                int? left = (int?)this.Sensitivity;
-                int? right = (int?)other.Sensitivity;
+                int? left = this.Sensitivity;
+                int? right = other.Sensitivity;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (int?)this.Sensitivity;
-                left = (int?)other.Sensitivity;
+                right = this.Sensitivity;
+                left = other.Sensitivity;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -620,15 +620,15 @@ namespace A
             }
             else if (this.MeetingStatus.HasValue != false && other.MeetingStatus.HasValue != false)
             {
-                int? left = (int?)this.MeetingStatus;
-                int? right = (int?)other.MeetingStatus;
+                int? left = this.MeetingStatus;
+                int? right = other.MeetingStatus;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (int?)this.MeetingStatus;
-                left = (int?)other.MeetingStatus;
+                right = this.MeetingStatus;
+                left = other.MeetingStatus;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -731,15 +731,15 @@ namespace A
             }
             else if (this.NativeBodyType.HasValue != false && other.NativeBodyType.HasValue != false)
             {
-                uint? left = (uint?)this.NativeBodyType;
-                uint? right = (uint?)other.NativeBodyType;
+                uint? left = this.NativeBodyType;
+                uint? right = other.NativeBodyType;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (uint?)this.NativeBodyType;
-                left = (uint?)other.NativeBodyType;
+                right = this.NativeBodyType;
+                left = other.NativeBodyType;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -895,15 +895,15 @@ namespace A
             }
             else if (this.Type.HasValue != false && other.Type.HasValue != false)
             {
-                uint? left = (uint?)this.Type;
-                uint? right = (uint?)other.Type;
+                uint? left = this.Type;
+                uint? right = other.Type;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (uint?)this.Type;
-                left = (uint?)other.Type;
+                right = this.Type;
+                left = other.Type;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -920,15 +920,15 @@ namespace A
             }
             else if (this.EstimatedDataSize.HasValue != false && other.EstimatedDataSize.HasValue != false)
             {
-                uint? left = (uint?)this.EstimatedDataSize;
-                uint? right = (uint?)other.EstimatedDataSize;
+                uint? left = this.EstimatedDataSize;
+                uint? right = other.EstimatedDataSize;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (uint?)this.EstimatedDataSize;
-                left = (uint?)other.EstimatedDataSize;
+                right = this.EstimatedDataSize;
+                left = other.EstimatedDataSize;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;
@@ -989,15 +989,15 @@ namespace A
             }
             else if (this.Part.HasValue != false && other.Part.HasValue != false)
             {
-                uint? left = (uint?)this.Part;
-                uint? right = (uint?)other.Part;
+                uint? left = this.Part;
+                uint? right = other.Part;
                 if (left.GetValueOrDefault() < right.GetValueOrDefault() && (left.HasValue && right.HasValue))
                 {
                     return -1;
                 }
 
-                right = (uint?)this.Part;
-                left = (uint?)other.Part;
+                right = this.Part;
+                left = other.Part;
                 if (right.GetValueOrDefault() > left.GetValueOrDefault() && (right.HasValue && left.HasValue))
                 {
                     return 1;

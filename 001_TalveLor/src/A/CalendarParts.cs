@@ -36,10 +36,10 @@ namespace A
                             break;
                         case 1065:
                             // A null value leaves the field null rather than failing the parse.
-                            Status = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            Status = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1066:
-                            Type = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            Type = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                     }
                 }
@@ -356,38 +356,38 @@ namespace A
                     switch (child.Tag)
                     {
                         case 1052:
-                            Type = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            Type = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1054:
-                            Occurrences = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
+                            Occurrences = child.Text != null ? UInt32.Parse(child.Text) : null;
                             break;
                         case 1055:
-                            Interval = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
+                            Interval = child.Text != null ? UInt32.Parse(child.Text) : null;
                             break;
                         case 1058:
-                            WeekOfMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            WeekOfMonth = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1056:
-                            DayOfWeek = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            DayOfWeek = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1059:
-                            MonthOfYear = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            MonthOfYear = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1053:
                             // Until is kept as the raw string and is never parsed or checked.
                             Until = child.Text;
                             break;
                         case 1057:
-                            DayOfMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            DayOfMonth = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1079:
-                            CalendarType = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            CalendarType = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1080:
-                            IsLeapMonth = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            IsLeapMonth = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                         case 1081:
-                            FirstDayOfWeek = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                            FirstDayOfWeek = child.Text != null ? Byte.Parse(child.Text) : null;
                             break;
                     }
                 }

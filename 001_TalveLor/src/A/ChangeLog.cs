@@ -21,7 +21,7 @@ namespace A {
 			var stamp = Interlocked.Increment(ref lastStamp);
 			using (SQLiteCommand cmd = new SQLiteCommand(AR.A(33651), connection)) {
 				// A null parent is stored as SQL NULL.
-				cmd.Parameters.Add(new SQLiteParameter(AR.A(11644), parent == null ? DBNull.Value : (object) parent));
+				cmd.Parameters.Add(new SQLiteParameter(AR.A(11644), parent == null ? DBNull.Value : parent));
 				cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), size));
 				cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), stamp));
 				return cmd.ExecuteNonQuery() > 0;

@@ -295,7 +295,7 @@ namespace A
 					// exception ends the constructor, so the caller gets no contact at all rather
 					// than one with this field missing. If the element has no text, the field is
 					// left null rather than set to 0.
-					NativeBodyType = child.Text != null ? uint.Parse(child.Text) : ((uint?)null);
+					NativeBodyType = child.Text != null ? uint.Parse(child.Text) : null;
 					break;
 				}
 			}

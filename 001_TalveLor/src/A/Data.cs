@@ -280,42 +280,42 @@ namespace A
                 // flags below get 0. The flags record whether Identity, Settings and Options exist. The readers use
                 // columns 1, 8 and 13 to decide whether to build Identity, Settings and TaskRecurrence, so a flag of 0 makes
                 // them ignore the columns of that group.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.OfficialPath == null ? DBNull.Value : (object)appData.OfficialPath));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.OfficialPath == null ? DBNull.Value : appData.OfficialPath));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.Identity != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.Identity != null && appData.Identity.Id != null ? (object)appData.Identity.Id : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19407), appData != null && appData.Identity != null && appData.Identity.Revision != null ? (object)appData.Identity.Revision : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19452), appData != null && appData.Identity != null && appData.Identity.IsEnabled != null ? (object)appData.Identity.IsEnabled : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.Identity != null && appData.Identity.ComponentID != null ? (object)appData.Identity.ComponentID : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.Identity != null && appData.Identity.Increment != null ? (object)appData.Identity.Increment : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.Identity != null && appData.Identity.Comment != null ? (object)appData.Identity.Comment : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.Identity != null && appData.Identity.Id != null ? appData.Identity.Id : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19407), appData != null && appData.Identity != null && appData.Identity.Revision != null ? appData.Identity.Revision : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19452), appData != null && appData.Identity != null && appData.Identity.IsEnabled != null ? appData.Identity.IsEnabled : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.Identity != null && appData.Identity.ComponentID != null ? appData.Identity.ComponentID : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.Identity != null && appData.Identity.Increment != null ? appData.Identity.Increment : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.Identity != null && appData.Identity.Comment != null ? appData.Identity.Comment : DBNull.Value));
                 // Only the presence of Settings becomes a column. Its Paths are written to the path store
                 // with maxEntryId, and the readers refill Paths from it with the id in column 37.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.Settings != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.CompilePF != null ? (object)appData.CompilePF : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.GenericPathType != null ? (object)appData.GenericPathType : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19641), appData != null && appData.SyncToRDevUUID != null ? (object)appData.SyncToRDevUUID : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19668), appData != null && appData.SharingStatus != null ? (object)appData.SharingStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.CompilePF != null ? appData.CompilePF : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.GenericPathType != null ? appData.GenericPathType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19641), appData != null && appData.SyncToRDevUUID != null ? appData.SyncToRDevUUID : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19668), appData != null && appData.SharingStatus != null ? appData.SharingStatus : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19701), appData != null && appData.Options != null ? 1 : 0));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19734), appData != null && appData.Options != null && appData.Options.RecurrenceType != null ? (object)appData.Options.RecurrenceType : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19775), appData != null && appData.Options != null && appData.Options.Start != null ? (object)appData.Options.Start : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19818), appData != null && appData.Options != null && appData.Options.Until != null ? (object)appData.Options.Until : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19861), appData != null && appData.Options != null && appData.Options.Occurrences != null ? (object)appData.Options.Occurrences : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19916), appData != null && appData.Options != null && appData.Options.Interval != null ? (object)appData.Options.Interval : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(19965), appData != null && appData.Options != null && appData.Options.DayOfWeek != null ? (object)appData.Options.DayOfWeek : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20016), appData != null && appData.Options != null && appData.Options.DayOfMonth != null ? (object)appData.Options.DayOfMonth : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20069), appData != null && appData.Options != null && appData.Options.WeekOfMonth != null ? (object)appData.Options.WeekOfMonth : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20124), appData != null && appData.Options != null && appData.Options.MonthOfYear != null ? (object)appData.Options.MonthOfYear : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20179), appData != null && appData.Options != null && appData.Options.Regenerate != null ? (object)appData.Options.Regenerate : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20232), appData != null && appData.Options != null && appData.Options.DeadOccur != null ? (object)appData.Options.DeadOccur : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20283), appData != null && appData.Options != null && appData.Options.CalendarType != null ? (object)appData.Options.CalendarType : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20320), appData != null && appData.Options != null && appData.Options.IsLeapMonth != null ? (object)appData.Options.IsLeapMonth : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20355), appData != null && appData.Options != null && appData.Options.FirstDayOfWeek != null ? (object)appData.Options.FirstDayOfWeek : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20396), appData != null && appData.FSWatcherChangeTypes != null ? (object)appData.FSWatcherChangeTypes : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20431), appData != null && appData.SyncToLocalPath != null ? (object)appData.SyncToLocalPath : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20468), appData != null && appData.SyncStatus != null ? (object)appData.SyncStatus : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20503), appData != null && appData.LoginUsername != null ? (object)appData.LoginUsername : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20534), appData != null && appData.NewOfficialPath != null ? (object)appData.NewOfficialPath : DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(20567), appData != null && appData.ParentFolderPath != null ? (object)appData.ParentFolderPath : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19734), appData != null && appData.Options != null && appData.Options.RecurrenceType != null ? appData.Options.RecurrenceType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19775), appData != null && appData.Options != null && appData.Options.Start != null ? appData.Options.Start : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19818), appData != null && appData.Options != null && appData.Options.Until != null ? appData.Options.Until : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19861), appData != null && appData.Options != null && appData.Options.Occurrences != null ? appData.Options.Occurrences : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19916), appData != null && appData.Options != null && appData.Options.Interval != null ? appData.Options.Interval : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(19965), appData != null && appData.Options != null && appData.Options.DayOfWeek != null ? appData.Options.DayOfWeek : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20016), appData != null && appData.Options != null && appData.Options.DayOfMonth != null ? appData.Options.DayOfMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20069), appData != null && appData.Options != null && appData.Options.WeekOfMonth != null ? appData.Options.WeekOfMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20124), appData != null && appData.Options != null && appData.Options.MonthOfYear != null ? appData.Options.MonthOfYear : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20179), appData != null && appData.Options != null && appData.Options.Regenerate != null ? appData.Options.Regenerate : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20232), appData != null && appData.Options != null && appData.Options.DeadOccur != null ? appData.Options.DeadOccur : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20283), appData != null && appData.Options != null && appData.Options.CalendarType != null ? appData.Options.CalendarType : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20320), appData != null && appData.Options != null && appData.Options.IsLeapMonth != null ? appData.Options.IsLeapMonth : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20355), appData != null && appData.Options != null && appData.Options.FirstDayOfWeek != null ? appData.Options.FirstDayOfWeek : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20396), appData != null && appData.FSWatcherChangeTypes != null ? appData.FSWatcherChangeTypes : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20431), appData != null && appData.SyncToLocalPath != null ? appData.SyncToLocalPath : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20468), appData != null && appData.SyncStatus != null ? appData.SyncStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20503), appData != null && appData.LoginUsername != null ? appData.LoginUsername : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20534), appData != null && appData.NewOfficialPath != null ? appData.NewOfficialPath : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(20567), appData != null && appData.ParentFolderPath != null ? appData.ParentFolderPath : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5186), idOfFile));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(265), idOfEnclFolder));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(448), partialModTime));
@@ -416,52 +416,52 @@ namespace A
                         // its Identity and TaskRecurrence parts, and 34 to 37 fill ManifestEntry. A change to the column order in
                         // one query needs the same change in the other three and in AddFolder's
                         // parameters.
-                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
                             appData.Identity = new Identity();
                             // The casts are unchecked. A stored uint above its range wraps, and a
                             // byte column keeps only its low 8 bits, so 300 reads back as 44.
-                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
+                            appData.Identity.Id = reader.IsDBNull(2) ? null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? null : (uint)reader.GetInt64(3);
                             // Any nonzero stored value reads as true.
-                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
                             appData.Settings = new Settings();
                         }
-                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
                             appData.Options = new TaskRecurrence();
-                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? null : (byte)reader.GetInt32(27);
                         }
-                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? null : reader.GetString(33);
 
                         // Columns 34 to 37 are read without a null check, so a NULL there throws.
                         // Column 35 is read as text.
@@ -518,49 +518,49 @@ namespace A
                         var ma = new ManifestEntry();
                         ma.appData = appData;
 
-                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
                             appData.Identity = new Identity();
-                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity.Id = reader.IsDBNull(2) ? null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
                             appData.Settings = new Settings();
                         }
-                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
                             appData.Options = new TaskRecurrence();
-                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? null : (byte)reader.GetInt32(27);
                         }
-                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);
@@ -607,49 +607,49 @@ namespace A
                         var ma = new ManifestEntry();
                         ma.appData = appData;
 
-                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
                             appData.Identity = new Identity();
-                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity.Id = reader.IsDBNull(2) ? null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
                             appData.Settings = new Settings();
                         }
-                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
                             appData.Options = new TaskRecurrence();
-                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? null : (byte)reader.GetInt32(27);
                         }
-                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);
@@ -692,49 +692,49 @@ namespace A
                         var ma = new ManifestEntry();
                         ma.appData = appData;
 
-                        appData.OfficialPath = reader.IsDBNull(0) ? (string)null : reader.GetString(0);
+                        appData.OfficialPath = reader.IsDBNull(0) ? null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
                             appData.Identity = new Identity();
-                            appData.Identity.Id = reader.IsDBNull(2) ? (uint?)null : (uint)reader.GetInt64(2);
-                            appData.Identity.Revision = reader.IsDBNull(3) ? (uint?)null : (uint)reader.GetInt64(3);
-                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? (bool?)null : (0 != reader.GetInt32(4));
-                            appData.Identity.ComponentID = reader.IsDBNull(5) ? (string)null : reader.GetString(5);
-                            appData.Identity.Increment = reader.IsDBNull(6) ? (uint?)null : (uint)reader.GetInt64(6);
-                            appData.Identity.Comment = reader.IsDBNull(7) ? (string)null : reader.GetString(7);
+                            appData.Identity.Id = reader.IsDBNull(2) ? null : (uint)reader.GetInt64(2);
+                            appData.Identity.Revision = reader.IsDBNull(3) ? null : (uint)reader.GetInt64(3);
+                            appData.Identity.IsEnabled = reader.IsDBNull(4) ? null : (0 != reader.GetInt32(4));
+                            appData.Identity.ComponentID = reader.IsDBNull(5) ? null : reader.GetString(5);
+                            appData.Identity.Increment = reader.IsDBNull(6) ? null : (uint)reader.GetInt64(6);
+                            appData.Identity.Comment = reader.IsDBNull(7) ? null : reader.GetString(7);
                         }
                         if (reader.GetBoolean(8))
                         {
                             appData.Settings = new Settings();
                         }
-                        appData.CompilePF = reader.IsDBNull(9) ? (byte?)null : (byte)reader.GetInt32(9);
-                        appData.GenericPathType = reader.IsDBNull(10) ? (string)null : reader.GetString(10);
-                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? (string)null : reader.GetString(11);
-                        appData.SharingStatus = reader.IsDBNull(12) ? (byte?)null : (byte)reader.GetInt32(12);
+                        appData.CompilePF = reader.IsDBNull(9) ? null : (byte)reader.GetInt32(9);
+                        appData.GenericPathType = reader.IsDBNull(10) ? null : reader.GetString(10);
+                        appData.SyncToRDevUUID = reader.IsDBNull(11) ? null : reader.GetString(11);
+                        appData.SharingStatus = reader.IsDBNull(12) ? null : (byte)reader.GetInt32(12);
                         if (reader.GetBoolean(13))
                         {
                             appData.Options = new TaskRecurrence();
-                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? (byte?)null : (byte)reader.GetInt32(14);
-                            appData.Options.Start = reader.IsDBNull(15) ? (string)null : reader.GetString(15);
-                            appData.Options.Until = reader.IsDBNull(16) ? (string)null : reader.GetString(16);
-                            appData.Options.Occurrences = reader.IsDBNull(17) ? (uint?)null : (uint)reader.GetInt64(17);
-                            appData.Options.Interval = reader.IsDBNull(18) ? (uint?)null : (uint)reader.GetInt64(18);
-                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? (byte?)null : (byte)reader.GetInt32(19);
-                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? (byte?)null : (byte)reader.GetInt32(20);
-                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? (byte?)null : (byte)reader.GetInt32(21);
-                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? (byte?)null : (byte)reader.GetInt32(22);
-                            appData.Options.Regenerate = reader.IsDBNull(23) ? (byte?)null : (byte)reader.GetInt32(23);
-                            appData.Options.DeadOccur = reader.IsDBNull(24) ? (byte?)null : (byte)reader.GetInt32(24);
-                            appData.Options.CalendarType = reader.IsDBNull(25) ? (byte?)null : (byte)reader.GetInt32(25);
-                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? (byte?)null : (byte)reader.GetInt32(26);
-                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? (byte?)null : (byte)reader.GetInt32(27);
+                            appData.Options.RecurrenceType = reader.IsDBNull(14) ? null : (byte)reader.GetInt32(14);
+                            appData.Options.Start = reader.IsDBNull(15) ? null : reader.GetString(15);
+                            appData.Options.Until = reader.IsDBNull(16) ? null : reader.GetString(16);
+                            appData.Options.Occurrences = reader.IsDBNull(17) ? null : (uint)reader.GetInt64(17);
+                            appData.Options.Interval = reader.IsDBNull(18) ? null : (uint)reader.GetInt64(18);
+                            appData.Options.DayOfWeek = reader.IsDBNull(19) ? null : (byte)reader.GetInt32(19);
+                            appData.Options.DayOfMonth = reader.IsDBNull(20) ? null : (byte)reader.GetInt32(20);
+                            appData.Options.WeekOfMonth = reader.IsDBNull(21) ? null : (byte)reader.GetInt32(21);
+                            appData.Options.MonthOfYear = reader.IsDBNull(22) ? null : (byte)reader.GetInt32(22);
+                            appData.Options.Regenerate = reader.IsDBNull(23) ? null : (byte)reader.GetInt32(23);
+                            appData.Options.DeadOccur = reader.IsDBNull(24) ? null : (byte)reader.GetInt32(24);
+                            appData.Options.CalendarType = reader.IsDBNull(25) ? null : (byte)reader.GetInt32(25);
+                            appData.Options.IsLeapMonth = reader.IsDBNull(26) ? null : (byte)reader.GetInt32(26);
+                            appData.Options.FirstDayOfWeek = reader.IsDBNull(27) ? null : (byte)reader.GetInt32(27);
                         }
-                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? (byte?)null : (byte)reader.GetInt32(28);
-                        appData.SyncToLocalPath = reader.IsDBNull(29) ? (string)null : reader.GetString(29);
-                        appData.SyncStatus = reader.IsDBNull(30) ? (byte?)null : (byte)reader.GetInt32(30);
-                        appData.LoginUsername = reader.IsDBNull(31) ? (string)null : reader.GetString(31);
-                        appData.NewOfficialPath = reader.IsDBNull(32) ? (string)null : reader.GetString(32);
-                        appData.ParentFolderPath = reader.IsDBNull(33) ? (string)null : reader.GetString(33);
+                        appData.FSWatcherChangeTypes = reader.IsDBNull(28) ? null : (byte)reader.GetInt32(28);
+                        appData.SyncToLocalPath = reader.IsDBNull(29) ? null : reader.GetString(29);
+                        appData.SyncStatus = reader.IsDBNull(30) ? null : (byte)reader.GetInt32(30);
+                        appData.LoginUsername = reader.IsDBNull(31) ? null : reader.GetString(31);
+                        appData.NewOfficialPath = reader.IsDBNull(32) ? null : reader.GetString(32);
+                        appData.ParentFolderPath = reader.IsDBNull(33) ? null : reader.GetString(33);
 
                         ma.ModTime = reader.GetInt64(34);
                         ma.EntryId = reader.GetString(35);

@@ -266,7 +266,7 @@ namespace A
 
             // The lambda captures this call's locals. None of them change after this point, so the
             // Action applies exactly the keys and times seen by the search.
-            return matches.Count > 0 ? new Action(() => DirSyncStore.ExecuteRestoreModTime(context, dir, dirHash, negatedModTime, newModTime, objectId)) : (Action) null;
+            return matches.Count > 0 ? new Action(() => DirSyncStore.ExecuteRestoreModTime(context, dir, dirHash, negatedModTime, newModTime, objectId)) : null;
         }
 
         /// <summary>
@@ -318,8 +318,8 @@ namespace A
             using (var cmd = new SQLiteCommand("INSERT INTO DirSync (DirId, ObjectId, Dir, DirHash, ObjectName, ModTime, DisplayName, Status, HexHash, VersionName, Size, ContentType, SpecificHexHash, ImageHeight, ImageWidth, HasFakeJoinLuid, VendorFingerprint, ObjectUniqueImmutableTag, ObjectUniqueTag, SectionName, HasAppData, CreationTime, LastModified, LastModifierDisplayName, LastModifierEMailAddress, FileMetadataVersion, AppDataDisplayName, AppDataFileName, AppDataContentType, AppDataFileSize, ExtendedAttributesContentType, ExtendedAttributesInteropVersion, ExtendedAttributesContentPrimaryCategory, ExtendedAttributesContentCategories, ExtendedAttributesHasUniqueShortcutId, ExtendedAttributesRequiresNewUniqueShortcutId, ExtendedAttributesDocumentServer, ExtendedAttributesTargetFileExtension, ExtendedAttributesContentFilterName, ExtendedAttributesContentAttributes, ExtendedAttributesTargetMajorVersion, ExtendedAttributesForExchange, ExtendedAttributesCreationTime, ExtendedAttributesLastModificationTime, ExtendedAttributesLastModifierCompany, ExtendedAttributesLastModifierPersonalName, ExtendedAttributesLastModifierMailingAddress, ExtendedAttributesLastModifierLanguageTag, ExtendedAttributesLastModifierEMailAddress, ExtendedAttributesLastModifierWin32Sid, ExtendedAttributesLastModifierComputerName, ExtendedAttributesLastModifierUserName, ExtendedAttributesCreatorCompany, ExtendedAttributesCreatorPersonalName, ExtendedAttributesCreatorMailingAddress, ExtendedAttributesCreatorLanguageTag, ExtendedAttributesCreatorEMailAddress, ExtendedAttributesCreatorWin32Sid, ExtendedAttributesCreatorComputerName, ExtendedAttributesCreatorUserName, ExtendedAttributesCreatorLocalApplicationId, ExtendedAttributeIsDeleted, ModTimeNewText, ModifierTimeNewText, VersionNumberNew, ContentLengthNew, HydrationNew, RecycleBinItemLocationNew, RecycleBinItemOnlyUploadFromFileUriPartNew, RecycleBinItemTotalParentsPathComponentCountNew, LastSameParentPathComponentCountNew, NotMarkedNew, PinnedNew, MarkedForManualUploadNew, ExtendedAttributeContentBasedName, ModTimeNew, ModifierTimeNew, NotNullNew ) " +
                                                              " VALUES             (@DirId, @ObjectId, @Dir, @DirHash, @ObjectName, @ModTime, @DisplayName, @Status, @HexHash, @VersionName, @Size, @ContentType, @SpecificHexHash, @ImageHeight, @ImageWidth, @HasFakeJoinLuid, @VendorFingerprint, @ObjectUniqueImmutableTag, @ObjectUniqueTag, @SectionName, @HasAppData, @CreationTime, @LastModified, @LastModifierDisplayName, @LastModifierEMailAddress, @FileMetadataVersion, @AppDataDisplayName, @AppDataFileName, @AppDataContentType, @AppDataFileSize, @ExtendedAttributesContentType, @ExtendedAttributesInteropVersion, @ExtendedAttributesContentPrimaryCategory, @ExtendedAttributesContentCategories, @ExtendedAttributesHasUniqueShortcutId, @ExtendedAttributesRequiresNewUniqueShortcutId, @ExtendedAttributesDocumentServer, @ExtendedAttributesTargetFileExtension, @ExtendedAttributesContentFilterName, @ExtendedAttributesContentAttributes, @ExtendedAttributesTargetMajorVersion, @ExtendedAttributesForExchange, @ExtendedAttributesCreationTime, @ExtendedAttributesLastModificationTime, @ExtendedAttributesLastModifierCompany, @ExtendedAttributesLastModifierPersonalName, @ExtendedAttributesLastModifierMailingAddress, @ExtendedAttributesLastModifierLanguageTag, @ExtendedAttributesLastModifierEMailAddress, @ExtendedAttributesLastModifierWin32Sid, @ExtendedAttributesLastModifierComputerName, @ExtendedAttributesLastModifierUserName, @ExtendedAttributesCreatorCompany, @ExtendedAttributesCreatorPersonalName, @ExtendedAttributesCreatorMailingAddress, @ExtendedAttributesCreatorLanguageTag, @ExtendedAttributesCreatorEMailAddress, @ExtendedAttributesCreatorWin32Sid, @ExtendedAttributesCreatorComputerName, @ExtendedAttributesCreatorUserName, @ExtendedAttributesCreatorLocalApplicationId, @ExtendedAttributeIsDeleted, @ModTimeNewText, @ModifierTimeNewText, @VersionNumberNew, @ContentLengthNew, @HydrationNew, @RecycleBinItemLocationNew, @RecycleBinItemOnlyUploadFromFileUriPartNew, @RecycleBinItemTotalParentsPathComponentCountNew, @LastSameParentPathComponentCountNew, @NotMarkedNew, @PinnedNew, @MarkedForManualUploadNew, @ExtendedAttributeContentBasedName, @ModTimeNew, @ModifierTimeNew, @NotNullNew) ", connection))
             {
-                cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.Anniversary != null ? appData.Anniversary : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.Birthday != null ? appData.Birthday : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.Anniversary != null ? appData.Anniversary : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.Birthday != null ? appData.Birthday : DBNull.Value));
                 // For Categories, Children and Body only their existence is written here, as a boolean. The lists
                 // of Categories and Children go to the list stores below, and the members of Body get their own
                 // columns.
@@ -328,70 +328,70 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter("@Size",        appData != null && appData.Body != null));
                 // A member of Body is written only when Body itself is present. Otherwise the column
                 // gets DBNull.
-                cmd.Parameters.Add(new SQLiteParameter("@ContentType", appData != null && appData.Body != null && appData.Body.Type != null ? appData.Body.Type : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@SpecificHexHash", appData != null && appData.Body != null && appData.Body.EstimatedDataSize != null ? appData.Body.EstimatedDataSize : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ImageHeight", appData != null && appData.Body != null && appData.Body.Truncated != null ? appData.Body.Truncated : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ImageWidth",  appData != null && appData.Body != null && appData.Body.Data != null ? appData.Body.Data : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HasFakeJoinLuid", appData != null && appData.Body != null && appData.Body.Part != null ? appData.Body.Part : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@VendorFingerprint", appData != null && appData.Body != null && appData.Body.Preview != null ? appData.Body.Preview : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueImmutableTag", appData != null && appData.AssistantName != null ? appData.AssistantName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueTag", appData != null && appData.AssistantPhoneNumber != null ? appData.AssistantPhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@SectionName", appData != null && appData.Business2PhoneNumber != null ? appData.Business2PhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HasAppData", appData != null && appData.BusinessAddressCity != null ? appData.BusinessAddressCity : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@CreationTime", appData != null && appData.BusinessPhoneNumber != null ? appData.BusinessPhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModified", appData != null && appData.WebPage != null ? appData.WebPage : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModifierDisplayName", appData != null && appData.BusinessAddressCountry != null ? appData.BusinessAddressCountry : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastModifierEMailAddress", appData != null && appData.Department != null ? appData.Department : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@FileMetadataVersion", appData != null && appData.Email1Address != null ? appData.Email1Address : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataDisplayName", appData != null && appData.Email2Address != null ? appData.Email2Address : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileName", appData != null && appData.Email3Address != null ? appData.Email3Address : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataContentType", appData != null && appData.BusinessFaxNumber != null ? appData.BusinessFaxNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileSize", appData != null && appData.FileAs != null ? appData.FileAs : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentType", appData != null && appData.Alias != null ? appData.Alias : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesInteropVersion", appData != null && appData.FirstName != null ? appData.FirstName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentPrimaryCategory", appData != null && appData.MiddleName != null ? appData.MiddleName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentCategories", appData != null && appData.HomeAddressCity != null ? appData.HomeAddressCity : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesHasUniqueShortcutId", appData != null && appData.HomeAddressCountry != null ? appData.HomeAddressCountry : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesRequiresNewUniqueShortcutId", appData != null && appData.HomeFaxNumber != null ? appData.HomeFaxNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesDocumentServer", appData != null && appData.HomePhoneNumber != null ? appData.HomePhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetFileExtension", appData != null && appData.Home2PhoneNumber != null ? appData.Home2PhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentFilterName", appData != null && appData.HomeAddressPostalCode != null ? appData.HomeAddressPostalCode : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentAttributes", appData != null && appData.HomeAddressState != null ? appData.HomeAddressState : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetMajorVersion", appData != null && appData.HomeAddressStreet != null ? appData.HomeAddressStreet : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesForExchange", appData != null && appData.MobilePhoneNumber != null ? appData.MobilePhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreationTime", appData != null && appData.Suffix != null ? appData.Suffix : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModificationTime", appData != null && appData.CompanyName != null ? appData.CompanyName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierCompany", appData != null && appData.OtherAddressCity != null ? appData.OtherAddressCity : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierPersonalName", appData != null && appData.OtherAddressCountry != null ? appData.OtherAddressCountry : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierMailingAddress", appData != null && appData.CarPhoneNumber != null ? appData.CarPhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierLanguageTag", appData != null && appData.OtherAddressPostalCode != null ? appData.OtherAddressPostalCode : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierEMailAddress", appData != null && appData.OtherAddressState != null ? appData.OtherAddressState : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierWin32Sid", appData != null && appData.OtherAddressStreet != null ? appData.OtherAddressStreet : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierComputerName", appData != null && appData.PagerNumber != null ? appData.PagerNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierUserName", appData != null && appData.Title != null ? appData.Title : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorCompany", appData != null && appData.BusinessAddressPostalCode != null ? appData.BusinessAddressPostalCode : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorPersonalName", appData != null && appData.LastName != null ? appData.LastName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorMailingAddress", appData != null && appData.Spouse != null ? appData.Spouse : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLanguageTag", appData != null && appData.BusinessAddressState != null ? appData.BusinessAddressState : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorEMailAddress", appData != null && appData.BusinessAddressStreet != null ? appData.BusinessAddressStreet : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorWin32Sid", appData != null && appData.JobTitle != null ? appData.JobTitle : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorComputerName", appData != null && appData.YomiFirstName != null ? appData.YomiFirstName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorUserName", appData != null && appData.YomiLastName != null ? appData.YomiLastName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLocalApplicationId", appData != null && appData.YomiCompanyName != null ? appData.YomiCompanyName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeIsDeleted", appData != null && appData.OfficeLocation != null ? appData.OfficeLocation : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNewText", appData != null && appData.RadioPhoneNumber != null ? appData.RadioPhoneNumber : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNewText", appData != null && appData.Picture != null ? appData.Picture : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@VersionNumberNew", appData != null && appData.CustomerId != null ? appData.CustomerId : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ContentLengthNew", appData != null && appData.GovernmentId != null ? appData.GovernmentId : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@HydrationNew", appData != null && appData.IMAddress != null ? appData.IMAddress : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemLocationNew", appData != null && appData.IMAddress2 != null ? appData.IMAddress2 : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemOnlyUploadFromFileUriPartNew", appData != null && appData.IMAddress3 != null ? appData.IMAddress3 : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemTotalParentsPathComponentCountNew", appData != null && appData.ManagerName != null ? appData.ManagerName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@LastSameParentPathComponentCountNew", appData != null && appData.CompanyMainPhone != null ? appData.CompanyMainPhone : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@NotMarkedNew", appData != null && appData.AccountName != null ? appData.AccountName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@PinnedNew", appData != null && appData.NickName != null ? appData.NickName : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@MarkedForManualUploadNew", appData != null && appData.MMS != null ? appData.MMS : (object) DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeContentBasedName", appData != null && appData.NativeBodyType != null ? appData.NativeBodyType : (object) DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ContentType", appData != null && appData.Body != null && appData.Body.Type != null ? appData.Body.Type : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@SpecificHexHash", appData != null && appData.Body != null && appData.Body.EstimatedDataSize != null ? appData.Body.EstimatedDataSize : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ImageHeight", appData != null && appData.Body != null && appData.Body.Truncated != null ? appData.Body.Truncated : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ImageWidth",  appData != null && appData.Body != null && appData.Body.Data != null ? appData.Body.Data : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HasFakeJoinLuid", appData != null && appData.Body != null && appData.Body.Part != null ? appData.Body.Part : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@VendorFingerprint", appData != null && appData.Body != null && appData.Body.Preview != null ? appData.Body.Preview : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueImmutableTag", appData != null && appData.AssistantName != null ? appData.AssistantName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ObjectUniqueTag", appData != null && appData.AssistantPhoneNumber != null ? appData.AssistantPhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@SectionName", appData != null && appData.Business2PhoneNumber != null ? appData.Business2PhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HasAppData", appData != null && appData.BusinessAddressCity != null ? appData.BusinessAddressCity : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@CreationTime", appData != null && appData.BusinessPhoneNumber != null ? appData.BusinessPhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModified", appData != null && appData.WebPage != null ? appData.WebPage : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModifierDisplayName", appData != null && appData.BusinessAddressCountry != null ? appData.BusinessAddressCountry : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastModifierEMailAddress", appData != null && appData.Department != null ? appData.Department : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@FileMetadataVersion", appData != null && appData.Email1Address != null ? appData.Email1Address : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataDisplayName", appData != null && appData.Email2Address != null ? appData.Email2Address : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileName", appData != null && appData.Email3Address != null ? appData.Email3Address : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataContentType", appData != null && appData.BusinessFaxNumber != null ? appData.BusinessFaxNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@AppDataFileSize", appData != null && appData.FileAs != null ? appData.FileAs : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentType", appData != null && appData.Alias != null ? appData.Alias : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesInteropVersion", appData != null && appData.FirstName != null ? appData.FirstName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentPrimaryCategory", appData != null && appData.MiddleName != null ? appData.MiddleName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentCategories", appData != null && appData.HomeAddressCity != null ? appData.HomeAddressCity : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesHasUniqueShortcutId", appData != null && appData.HomeAddressCountry != null ? appData.HomeAddressCountry : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesRequiresNewUniqueShortcutId", appData != null && appData.HomeFaxNumber != null ? appData.HomeFaxNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesDocumentServer", appData != null && appData.HomePhoneNumber != null ? appData.HomePhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetFileExtension", appData != null && appData.Home2PhoneNumber != null ? appData.Home2PhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentFilterName", appData != null && appData.HomeAddressPostalCode != null ? appData.HomeAddressPostalCode : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesContentAttributes", appData != null && appData.HomeAddressState != null ? appData.HomeAddressState : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesTargetMajorVersion", appData != null && appData.HomeAddressStreet != null ? appData.HomeAddressStreet : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesForExchange", appData != null && appData.MobilePhoneNumber != null ? appData.MobilePhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreationTime", appData != null && appData.Suffix != null ? appData.Suffix : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModificationTime", appData != null && appData.CompanyName != null ? appData.CompanyName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierCompany", appData != null && appData.OtherAddressCity != null ? appData.OtherAddressCity : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierPersonalName", appData != null && appData.OtherAddressCountry != null ? appData.OtherAddressCountry : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierMailingAddress", appData != null && appData.CarPhoneNumber != null ? appData.CarPhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierLanguageTag", appData != null && appData.OtherAddressPostalCode != null ? appData.OtherAddressPostalCode : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierEMailAddress", appData != null && appData.OtherAddressState != null ? appData.OtherAddressState : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierWin32Sid", appData != null && appData.OtherAddressStreet != null ? appData.OtherAddressStreet : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierComputerName", appData != null && appData.PagerNumber != null ? appData.PagerNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesLastModifierUserName", appData != null && appData.Title != null ? appData.Title : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorCompany", appData != null && appData.BusinessAddressPostalCode != null ? appData.BusinessAddressPostalCode : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorPersonalName", appData != null && appData.LastName != null ? appData.LastName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorMailingAddress", appData != null && appData.Spouse != null ? appData.Spouse : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLanguageTag", appData != null && appData.BusinessAddressState != null ? appData.BusinessAddressState : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorEMailAddress", appData != null && appData.BusinessAddressStreet != null ? appData.BusinessAddressStreet : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorWin32Sid", appData != null && appData.JobTitle != null ? appData.JobTitle : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorComputerName", appData != null && appData.YomiFirstName != null ? appData.YomiFirstName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorUserName", appData != null && appData.YomiLastName != null ? appData.YomiLastName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributesCreatorLocalApplicationId", appData != null && appData.YomiCompanyName != null ? appData.YomiCompanyName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeIsDeleted", appData != null && appData.OfficeLocation != null ? appData.OfficeLocation : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModTimeNewText", appData != null && appData.RadioPhoneNumber != null ? appData.RadioPhoneNumber : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ModifierTimeNewText", appData != null && appData.Picture != null ? appData.Picture : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@VersionNumberNew", appData != null && appData.CustomerId != null ? appData.CustomerId : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ContentLengthNew", appData != null && appData.GovernmentId != null ? appData.GovernmentId : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@HydrationNew", appData != null && appData.IMAddress != null ? appData.IMAddress : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemLocationNew", appData != null && appData.IMAddress2 != null ? appData.IMAddress2 : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemOnlyUploadFromFileUriPartNew", appData != null && appData.IMAddress3 != null ? appData.IMAddress3 : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@RecycleBinItemTotalParentsPathComponentCountNew", appData != null && appData.ManagerName != null ? appData.ManagerName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@LastSameParentPathComponentCountNew", appData != null && appData.CompanyMainPhone != null ? appData.CompanyMainPhone : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@NotMarkedNew", appData != null && appData.AccountName != null ? appData.AccountName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@PinnedNew", appData != null && appData.NickName != null ? appData.NickName : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@MarkedForManualUploadNew", appData != null && appData.MMS != null ? appData.MMS : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter("@ExtendedAttributeContentBasedName", appData != null && appData.NativeBodyType != null ? appData.NativeBodyType : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@ModTime", modTime));
                 cmd.Parameters.Add(new SQLiteParameter("@DirId", dirId));
                 cmd.Parameters.Add(new SQLiteParameter("@ObjectId", objectId));
@@ -537,7 +537,7 @@ namespace A
                                 // unset when Body is absent.
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
-                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (reader.GetInt32(7) != 0) : null;
                                 appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
                                 appData.Body.Part = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
                                 appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
@@ -693,7 +693,7 @@ namespace A
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?) reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?) reader.GetInt64(6) : null;
-                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?) (reader.GetInt32(7) != 0) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (reader.GetInt32(7) != 0) : null;
                                 appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
                                 appData.Body.Part = !reader.IsDBNull(9) ? (uint?) reader.GetInt64(9) : null;
                                 appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
@@ -843,7 +843,7 @@ namespace A
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
-                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (reader.GetInt32(7) != 0) : null;
                                 appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
                                 appData.Body.Part = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
                                 appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;
@@ -988,7 +988,7 @@ namespace A
 
                                 appData.Body.Type = !reader.IsDBNull(5) ? (uint?)reader.GetInt64(5) : null;
                                 appData.Body.EstimatedDataSize = !reader.IsDBNull(6) ? (uint?)reader.GetInt64(6) : null;
-                                appData.Body.Truncated = !reader.IsDBNull(7) ? (bool?)(reader.GetInt32(7) != 0) : null;
+                                appData.Body.Truncated = !reader.IsDBNull(7) ? (reader.GetInt32(7) != 0) : null;
                                 appData.Body.Data = !reader.IsDBNull(8) ? reader.GetString(8) : null;
                                 appData.Body.Part = !reader.IsDBNull(9) ? (uint?)reader.GetInt64(9) : null;
                                 appData.Body.Preview = !reader.IsDBNull(10) ? reader.GetString(10) : null;

@@ -436,7 +436,7 @@ namespace A {
                         // Byte.Parse throws FormatException for non-numeric text and
                         // OverflowException above 255. Either one aborts building the whole
                         // Provision. A null text leaves Status null instead.
-                        Status = child.Text != null ? Byte.Parse(child.Text) : (byte?)null;
+                        Status = child.Text != null ? Byte.Parse(child.Text) : null;
                         break;
                 }
             }

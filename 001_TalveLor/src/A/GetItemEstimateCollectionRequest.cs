@@ -31,7 +31,7 @@ namespace A {
           case 24:
             // This top-level FilterType is separate from the one inside Options, and both may be
             // set.
-            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
         }
       }

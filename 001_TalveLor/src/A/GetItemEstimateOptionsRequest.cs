@@ -20,10 +20,10 @@ namespace A {
             this.Class = dIter.Text;
             break;
           case 24:
-            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.FilterType = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
           case 40:
-            this.MaxItems = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.MaxItems = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
         }
       }

@@ -36,7 +36,7 @@ namespace A
             long timestamp = Interlocked.Increment(ref lastTimestamp);
             using (SQLiteCommand command = new SQLiteCommand(AR.A(72430), dbConnection))
             {
-                command.Parameters.Add(new SQLiteParameter(AR.A(11644), id == null ? DBNull.Value : (object)id));
+                command.Parameters.Add(new SQLiteParameter(AR.A(11644), id == null ? DBNull.Value : id));
                 command.Parameters.Add(new SQLiteParameter(AR.A(11671), value));
                 command.Parameters.Add(new SQLiteParameter(AR.A(5270), timestamp));
                 return command.ExecuteNonQuery() > 0;

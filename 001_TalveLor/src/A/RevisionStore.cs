@@ -57,50 +57,50 @@ namespace A
                 // Attendees, Categories, Body and LocationDetails are each stored with a presence flag. A null revision still
                 // writes a row of false flags and NULLs instead of being skipped.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111113), revision != null && revision.Attendees != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.field1045 != null ? (object)revision.field1045 : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.field1046 == null ? DBNull.Value : (object)revision.field1046));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111232), revision == null || revision.EndTime == null ? DBNull.Value : (object)revision.EndTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.field1045 != null ? revision.field1045 : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.field1046 == null ? DBNull.Value : revision.field1046));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111232), revision == null || revision.EndTime == null ? DBNull.Value : revision.EndTime));
                 // The flag is kept apart from the fields, so Read can tell an absent Body from one
                 // whose fields are all null.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(46984), revision != null && revision.Body != null));
                 // uint values fit in a 64-bit column and come back through GetInt64.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47003), revision != null && revision.Body != null && revision.Body.Type != null ? (object)revision.Body.Type : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47022), revision != null && revision.Body != null && revision.Body.EstimatedDataSize != null ? (object)revision.Body.EstimatedDataSize : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47067), revision != null && revision.Body != null && revision.Body.Truncated != null ? (object)revision.Body.Truncated : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47096), revision == null || revision.Body == null || revision.Body.Data == null ? DBNull.Value : (object)revision.Body.Data));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.Body != null && revision.Body.Part != null ? (object)revision.Body.Part : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.Body == null || revision.Body.Preview == null ? DBNull.Value : (object)revision.Body.Preview));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.Location == null ? DBNull.Value : (object)revision.Location));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47003), revision != null && revision.Body != null && revision.Body.Type != null ? revision.Body.Type : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47022), revision != null && revision.Body != null && revision.Body.EstimatedDataSize != null ? revision.Body.EstimatedDataSize : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47067), revision != null && revision.Body != null && revision.Body.Truncated != null ? revision.Body.Truncated : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47096), revision == null || revision.Body == null || revision.Body.Data == null ? DBNull.Value : revision.Body.Data));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.Body != null && revision.Body.Part != null ? revision.Body.Part : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.Body == null || revision.Body.Preview == null ? DBNull.Value : revision.Body.Preview));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.Location == null ? DBNull.Value : revision.Location));
                 // Only the presence of Categories goes into this row. Its entries are written after the
                 // insert.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111286), revision != null && revision.Categories != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.Sensitivity != null ? (object)revision.Sensitivity : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111354), revision != null && revision.BusyStatus != null ? (object)revision.BusyStatus : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111387), revision != null && revision.AllDayEvent != null ? (object)revision.AllDayEvent : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(84123), revision != null && revision.Reminder != null ? (object)revision.Reminder : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111422), revision == null || revision.DtStamp == null ? DBNull.Value : (object)revision.DtStamp));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111449), revision != null && revision.MeetingStatus != null ? (object)revision.MeetingStatus : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111488), revision == null || revision.field1077 == null ? DBNull.Value : (object)revision.field1077));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.field1078 != null ? (object)revision.field1078 : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.StartTime == null ? DBNull.Value : (object)revision.StartTime));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.Subject == null ? DBNull.Value : (object)revision.Subject));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.Sensitivity != null ? revision.Sensitivity : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111354), revision != null && revision.BusyStatus != null ? revision.BusyStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111387), revision != null && revision.AllDayEvent != null ? revision.AllDayEvent : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(84123), revision != null && revision.Reminder != null ? revision.Reminder : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111422), revision == null || revision.DtStamp == null ? DBNull.Value : revision.DtStamp));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111449), revision != null && revision.MeetingStatus != null ? revision.MeetingStatus : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111488), revision == null || revision.field1077 == null ? DBNull.Value : revision.field1077));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.field1078 != null ? revision.field1078 : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.StartTime == null ? DBNull.Value : revision.StartTime));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.Subject == null ? DBNull.Value : revision.Subject));
                 // LocationDetails's fields get their own columns, but Read only rebuilds them when this flag is
                 // true.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111636), revision != null && revision.LocationDetails != null));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4393 == null ? DBNull.Value : (object)revision.LocationDetails.field4393));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111714), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4394 == null ? DBNull.Value : (object)revision.LocationDetails.field4394));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111743), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4395 == null ? DBNull.Value : (object)revision.LocationDetails.field4395));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111788), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4385 == null ? DBNull.Value : (object)revision.LocationDetails.field4385));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111821), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4387 == null ? DBNull.Value : (object)revision.LocationDetails.field4387));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111842), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4389 == null ? DBNull.Value : (object)revision.LocationDetails.field4389));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111869), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4368 == null ? DBNull.Value : (object)revision.LocationDetails.field4368));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111904), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4391 == null ? DBNull.Value : (object)revision.LocationDetails.field4391));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111933), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4396 == null ? DBNull.Value : (object)revision.LocationDetails.field4396));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111968), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4392 == null ? DBNull.Value : (object)revision.LocationDetails.field4392));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(111999), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4390 == null ? DBNull.Value : (object)revision.LocationDetails.field4390));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112032), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4388 == null ? DBNull.Value : (object)revision.LocationDetails.field4388));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112055), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4386 == null ? DBNull.Value : (object)revision.LocationDetails.field4386));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(112080), revision == null || revision.field4397 == null ? DBNull.Value : (object)revision.field4397));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4393 == null ? DBNull.Value : revision.LocationDetails.field4393));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111714), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4394 == null ? DBNull.Value : revision.LocationDetails.field4394));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111743), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4395 == null ? DBNull.Value : revision.LocationDetails.field4395));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111788), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4385 == null ? DBNull.Value : revision.LocationDetails.field4385));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111821), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4387 == null ? DBNull.Value : revision.LocationDetails.field4387));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111842), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4389 == null ? DBNull.Value : revision.LocationDetails.field4389));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111869), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4368 == null ? DBNull.Value : revision.LocationDetails.field4368));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111904), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4391 == null ? DBNull.Value : revision.LocationDetails.field4391));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111933), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4396 == null ? DBNull.Value : revision.LocationDetails.field4396));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111968), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4392 == null ? DBNull.Value : revision.LocationDetails.field4392));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(111999), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4390 == null ? DBNull.Value : revision.LocationDetails.field4390));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112032), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4388 == null ? DBNull.Value : revision.LocationDetails.field4388));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112055), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4386 == null ? DBNull.Value : revision.LocationDetails.field4386));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(112080), revision == null || revision.field4397 == null ? DBNull.Value : revision.field4397));
                 // ID is the parent identifier that Read filters on. seq identifies the row itself.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), ID));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), seq));
@@ -165,7 +165,7 @@ namespace A
                             record.Body.Type = rdr.IsDBNull(5) ? null : (uint?)rdr.GetInt64(5);
                             record.Body.EstimatedDataSize = rdr.IsDBNull(6) ? null : (uint?)rdr.GetInt64(6);
                             // Stored as an integer, and any nonzero value reads back as true.
-                            record.Body.Truncated = rdr.IsDBNull(7) ? null : (bool?)(rdr.GetInt32(7) != 0);
+                            record.Body.Truncated = rdr.IsDBNull(7) ? null : (rdr.GetInt32(7) != 0);
                             record.Body.Data = rdr.IsDBNull(8) ? null : rdr.GetString(8);
                             record.Body.Part = rdr.IsDBNull(9) ? null : (uint?)rdr.GetInt64(9);
                             record.Body.Preview = rdr.IsDBNull(10) ? null : rdr.GetString(10);

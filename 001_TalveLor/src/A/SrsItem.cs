@@ -43,7 +43,7 @@ namespace A {
                         // A present tag with null text leaves the field null. Non-numeric text, or
                         // a number outside 0..255, makes Byte.Parse throw, and that aborts the
                         // whole record. The same applies to every Byte field below.
-                        field1045 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        field1045 = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1046:
                         field1046 = child.Text;
@@ -61,30 +61,30 @@ namespace A {
                         Categories = new CalendarCategories(child);
                         continue;
                     case 1061:
-                        Sensitivity = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        Sensitivity = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1037:
-                        BusyStatus = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        BusyStatus = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1030:
-                        AllDayEvent = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        AllDayEvent = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1060:
                         // Same rule as the Byte fields, but the accepted range is 0..4294967295;
                         // text outside it throws.
-                        Reminder = child.Text != null ? UInt32.Parse(child.Text) : (UInt32?)null;
+                        Reminder = child.Text != null ? UInt32.Parse(child.Text) : null;
                         continue;
                     case 1041:
                         DtStamp = child.Text;
                         continue;
                     case 1048:
-                        MeetingStatus = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        MeetingStatus = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1077:
                         field1077 = child.Text;
                         continue;
                     case 1078:
-                        field1078 = child.Text != null ? Byte.Parse(child.Text) : (Byte?)null;
+                        field1078 = child.Text != null ? Byte.Parse(child.Text) : null;
                         continue;
                     case 1063:
                         StartTime = child.Text;

@@ -52,10 +52,10 @@ namespace A
             {
                 // A null summary or null field is stored as NULL rather than skipped, so a row is
                 // written either way.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103861), summary == null || summary.Email == null ? DBNull.Value : (object)summary.Email));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103898), summary == null || summary.Name == null ? DBNull.Value : (object)summary.Name));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103933), summary != null && summary.Status != null ? (object)summary.Status : (object)DBNull.Value));
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(103972), summary != null && summary.Type != null ? (object)summary.Type : (object)DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103861), summary == null || summary.Email == null ? DBNull.Value : summary.Email));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103898), summary == null || summary.Name == null ? DBNull.Value : summary.Name));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103933), summary != null && summary.Status != null ? summary.Status : DBNull.Value));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(103972), summary != null && summary.Type != null ? summary.Type : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), ID));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), seq));
 

@@ -35,7 +35,7 @@ namespace A
                     case 19: { GetChanges = (child.Text == null || int.Parse(child.Text) != 0); break; }
                     // uint.Parse throws on negative or too-large text. A null C leaves the size
                     // null rather than zero.
-                    case 21: { WindowSize = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 21: { WindowSize = (child.Text != null ? uint.Parse(child.Text) : null); break; }
                     case 39: { ConversationMode = (child.Text == null || int.Parse(child.Text) != 0); break; }
                     // Options may repeat, and each one adds an entry in document order. The list
                     // stays null when none are present.
@@ -66,12 +66,12 @@ namespace A
                 {
                     // byte.Parse throws above 255, so any value from 256 up fails the whole
                     // options block.
-                    case 24: { FilterType = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
-                    case 27: { Conflict = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
-                    case 35: { MimeTruncation = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
-                    case 34: { MimeSupport = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 24: { FilterType = (child.Text != null ? byte.Parse(child.Text) : null); break; }
+                    case 27: { Conflict = (child.Text != null ? byte.Parse(child.Text) : null); break; }
+                    case 35: { MimeTruncation = (child.Text != null ? byte.Parse(child.Text) : null); break; }
+                    case 34: { MimeSupport = (child.Text != null ? byte.Parse(child.Text) : null); break; }
                     case 16: { ClassName = child.Text; break; }
-                    case 40: { MaxItems = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 40: { MaxItems = (child.Text != null ? uint.Parse(child.Text) : null); break; }
                     // Preferences accumulate in document order. The list stays null if none
                     // appear.
                     case 4357: { if (BodyPreferences == null) BodyPreferences = new List<BodyPreference>(); BodyPreferences.Add(new BodyPreference(child)); break; }
@@ -95,10 +95,10 @@ namespace A
             {
                 switch (child.Tag)
                 {
-                    case 4358: { Type = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
-                    case 4359: { TruncationSize = (child.Text != null ? uint.Parse(child.Text) : (uint?) null); break; }
+                    case 4358: { Type = (child.Text != null ? uint.Parse(child.Text) : null); break; }
+                    case 4359: { TruncationSize = (child.Text != null ? uint.Parse(child.Text) : null); break; }
                     case 4360: { AllOrNone = (child.Text == null || int.Parse(child.Text) != 0); break; }
-                    case 4376: { Preview = (child.Text != null ? byte.Parse(child.Text) : (byte?) null); break; }
+                    case 4376: { Preview = (child.Text != null ? byte.Parse(child.Text) : null); break; }
                 }
             }
         }

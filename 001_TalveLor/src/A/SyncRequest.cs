@@ -26,13 +26,13 @@ namespace A {
           case 36:
             // A null C leaves the field null. Non-numeric or out-of-range text, such as
             // 4294967296, makes UInt32.Parse throw.
-            this.Wait = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.Wait = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
           case 41:
-            this.HeartbeatInterval = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.HeartbeatInterval = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
           case 21:
-            this.WindowSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : (uint?)null);
+            this.WindowSize = (dIter.Text != null ? UInt32.Parse(dIter.Text) : null);
             break;
         }
       }

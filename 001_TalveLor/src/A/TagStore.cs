@@ -51,7 +51,7 @@ namespace A
             {
                 // A null tag is stored as NULL and read back as null, so the returned list can
                 // hold null entries.
-                cmd.Parameters.Add(new SQLiteParameter(AR.A(11644), tag == null ? DBNull.Value : (object)tag));
+                cmd.Parameters.Add(new SQLiteParameter(AR.A(11644), tag == null ? DBNull.Value : tag));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(11671), ID));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(5270), seq));
 

@@ -30,22 +30,22 @@ namespace A
                     // A null C leaves the field null. Text that is not a plain number throws
                     // FormatException, and a value above 255 or below 0 throws OverflowException,
                     // which aborts the whole read.
-                    case 2320: RecurrenceType = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2320: RecurrenceType = child.Text != null ? byte.Parse(child.Text) : null; break;
                     case 2321: Start = child.Text; break;
                     case 2322: Until = child.Text; break;
                     // uint.Parse accepts 0 to 4294967295. Anything outside that range throws
                     // OverflowException.
-                    case 2323: Occurrences = child.Text != null ? (uint?) uint.Parse(child.Text) : null; break;
-                    case 2324: Interval = child.Text != null ? (uint?) uint.Parse(child.Text) : null; break;
-                    case 2326: DayOfWeek = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2325: DayOfMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2327: WeekOfMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2328: MonthOfYear = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2329: Regenerate = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2330: DeadOccur = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2340: CalendarType = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2341: IsLeapMonth = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
-                    case 2342: FirstDayOfWeek = child.Text != null ? (byte?) byte.Parse(child.Text) : null; break;
+                    case 2323: Occurrences = child.Text != null ? uint.Parse(child.Text) : null; break;
+                    case 2324: Interval = child.Text != null ? uint.Parse(child.Text) : null; break;
+                    case 2326: DayOfWeek = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2325: DayOfMonth = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2327: WeekOfMonth = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2328: MonthOfYear = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2329: Regenerate = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2330: DeadOccur = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2340: CalendarType = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2341: IsLeapMonth = child.Text != null ? byte.Parse(child.Text) : null; break;
+                    case 2342: FirstDayOfWeek = child.Text != null ? byte.Parse(child.Text) : null; break;
                 }
             }
         }

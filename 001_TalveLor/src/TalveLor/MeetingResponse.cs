@@ -59,7 +59,7 @@ namespace TalveLor
                 switch (child.Tag)
                 {
                     case 2060:
-                        this.userResponse = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.userResponse = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 2054:
                         this.collectionId = child.Text;

@@ -66,9 +66,9 @@ namespace TalveLor
             {
                 // A null name is stored as SQL NULL and later comes back as a null entry from
                 // SelectNoteAuthors.
-                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@Name", (name != null) ? (object)name : DBNull.Value));
-                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@NoteAuthorId", (object)noteAuthorId));
-                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@ListSequence", (object)listSequence));
+                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@Name", (name != null) ? name : DBNull.Value));
+                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@NoteAuthorId", noteAuthorId));
+                insertNoteAuthor.Parameters.Add(new SQLiteParameter("@ListSequence", listSequence));
                 return insertNoteAuthor.ExecuteNonQuery() > 0;
             }
         }
@@ -86,7 +86,7 @@ namespace TalveLor
             // are kept as separate entries.
             using (SQLiteCommand selectNoteAuthor = new SQLiteCommand("SELECT Name, NoteAuthorId FROM NoteAuthor WHERE ListSequence = @ListSequence", NoteAuthorData.connection))
             {
-                selectNoteAuthor.Parameters.Add(new SQLiteParameter("@ListSequence", (object)listSequence));
+                selectNoteAuthor.Parameters.Add(new SQLiteParameter("@ListSequence", listSequence));
 
                 using (SQLiteDataReader reader = selectNoteAuthor.ExecuteReader())
                 {

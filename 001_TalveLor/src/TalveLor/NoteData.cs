@@ -69,12 +69,12 @@ namespace TalveLor
             {
                 // A null note or a null field is stored as SQL NULL instead of failing. With a
                 // null note, only NoteId and ListSequence hold values.
-                insertNote.Parameters.Add(new SQLiteParameter("@Title", (note != null && note.Title != null) ? (object)note.Title : DBNull.Value));
-                insertNote.Parameters.Add(new SQLiteParameter("@Uri", (note != null && note.Uri != null) ? (object)note.Uri : DBNull.Value));
-                insertNote.Parameters.Add(new SQLiteParameter("@Progress", (note != null && note.Progress.HasValue) ? (object)note.Progress : DBNull.Value));
-                insertNote.Parameters.Add(new SQLiteParameter("@Date", (note != null && note.Date.HasValue) ? (object)note.Date : DBNull.Value));
-                insertNote.Parameters.Add(new SQLiteParameter("@NoteId", (object)noteId));
-                insertNote.Parameters.Add(new SQLiteParameter("@ListSequence", (object)listSequence));
+                insertNote.Parameters.Add(new SQLiteParameter("@Title", (note != null && note.Title != null) ? note.Title : DBNull.Value));
+                insertNote.Parameters.Add(new SQLiteParameter("@Uri", (note != null && note.Uri != null) ? note.Uri : DBNull.Value));
+                insertNote.Parameters.Add(new SQLiteParameter("@Progress", (note != null && note.Progress.HasValue) ? note.Progress : DBNull.Value));
+                insertNote.Parameters.Add(new SQLiteParameter("@Date", (note != null && note.Date.HasValue) ? note.Date : DBNull.Value));
+                insertNote.Parameters.Add(new SQLiteParameter("@NoteId", noteId));
+                insertNote.Parameters.Add(new SQLiteParameter("@ListSequence", listSequence));
                 // A constraint or SQL error comes out of ExecuteNonQuery as an exception, not as
                 // false.
                 return insertNote.ExecuteNonQuery() > 0;
@@ -94,7 +94,7 @@ namespace TalveLor
             // sequence gives an empty list, never null.
             using (SQLiteCommand selectNote = new SQLiteCommand("SELECT Title, Uri, Progress, Date, NoteId FROM Note WHERE ListSequence = @ListSequence", NoteData.connection))
             {
-                selectNote.Parameters.Add(new SQLiteParameter("@ListSequence", (object)listSequence));
+                selectNote.Parameters.Add(new SQLiteParameter("@ListSequence", listSequence));
 
                 using (SQLiteDataReader reader = selectNote.ExecuteReader())
                 {

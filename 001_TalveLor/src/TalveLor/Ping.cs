@@ -124,7 +124,7 @@ namespace TalveLor
                 switch (child.Tag)
                 {
                     case 3336:
-                        this.heartbeatInterval = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.heartbeatInterval = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 3337:
                         this.folders = new PingFoldersRequest(child);

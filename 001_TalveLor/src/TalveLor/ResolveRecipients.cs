@@ -393,13 +393,13 @@ namespace TalveLor
                 switch (child.Tag)
                 {
                     case 2577:
-                        this.certificateRetrieval = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.certificateRetrieval = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 2579:
-                        this.maxCertificates = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.maxCertificates = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 2580:
-                        this.maxAmbiguousRecipients = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.maxAmbiguousRecipients = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 2582:
                         // Availability and picture options use the same tags as the
@@ -482,10 +482,10 @@ namespace TalveLor
                 switch (child.Tag)
                 {
                     case 2587:
-                        this.maxSize = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.maxSize = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 2589:
-                        this.maxPictures = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.maxPictures = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     default:
                         break;

@@ -533,7 +533,7 @@ namespace TalveLor
                         this.userAgent = child.Text;
                         break;
                     case 4641:
-                        this.enableOutboundSms = child.Text != null ? (uint?)uint.Parse(child.Text) : null;
+                        this.enableOutboundSms = child.Text != null ? uint.Parse(child.Text) : null;
                         break;
                     case 4642:
                         this.mobileOperator = child.Text;

@@ -43,7 +43,7 @@ namespace TalveLor.Common.DatabaseUtil
             using (SQLiteCommand command = new SQLiteCommand(Consts.INSERT_DIRPATH__INSERT_ROW1, sConnection))
             {
                 // A null path is stored as SQL NULL.
-                command.Parameters.Add(new SQLiteParameter(Consts.INSERT_DIRPATH__INSERT_ROW1__TBJPDIR__FPATH, (dirpath != null) ? ((object)dirpath) : DBNull.Value));
+                command.Parameters.Add(new SQLiteParameter(Consts.INSERT_DIRPATH__INSERT_ROW1__TBJPDIR__FPATH, (dirpath != null) ? (dirpath) : DBNull.Value));
                 command.Parameters.Add(new SQLiteParameter(Consts.INSERT_DIRPATH__INSERT_ROW1__TBDIRCOMPILEPF__COMPILEPF, compilePF));
                 command.Parameters.Add(new SQLiteParameter(Consts.INSERT_DIRPATH__INSERT_ROW1__TBJPDIR__FID, idTmp));
                 return (command.ExecuteNonQuery() > 0);

@@ -27,7 +27,7 @@ namespace TalveLor.Utility.Messages {
 
         public WbxmlNode ToMessage() {
 
-            WbxmlNode message = new WbxmlNode((ushort)1044);
+            WbxmlNode message = new WbxmlNode(1044);
             // A null Entries still yields an empty 1044 node.
             if (this.Entries != null) {
                 foreach (var entry in this.Entries) {

@@ -58,14 +58,14 @@ namespace Libs.Common.Model.DirModel.Managed
                     case 2312: this.Settings = new Model.DirModel.Managed.Settings(node); break;
                     // A missing value leaves the field null. byte.Parse throws on text that is not
                     // a number or is above 255; tags 2318, 2331 and 2333 follow the same rule.
-                    case 2314: this.CompilePF = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2314: this.CompilePF = (node.Text != null) ? byte.Parse(node.Text) : null; break;
                     case 2315: this.GenericPathType = node.Text; break;
                     case 2316: this.SyncToRDevUUID = node.Text; break;
-                    case 2318: this.SharingStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2318: this.SharingStatus = (node.Text != null) ? byte.Parse(node.Text) : null; break;
                     case 2319: this.Options = new A.TaskRecurrence(node); break;
-                    case 2331: this.FSWatcherChangeTypes = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2331: this.FSWatcherChangeTypes = (node.Text != null) ? byte.Parse(node.Text) : null; break;
                     case 2332: this.SyncToLocalPath = node.Text; break;
-                    case 2333: this.SyncStatus = (node.Text != null) ? (Byte?)byte.Parse(node.Text) : null; break;
+                    case 2333: this.SyncStatus = (node.Text != null) ? byte.Parse(node.Text) : null; break;
                     case 2334: this.LoginUsername = node.Text; break;
                     case 2317: this.NewOfficialPath = node.Text; break;
                     case 2335: this.ParentFolderPath = node.Text; break;

@@ -28,13 +28,13 @@ namespace Libs.Common.Model.DirModel.Managed
                 {
                     // uint.Parse throws on negative text or on values above 4294967295. Tags 4364
                     // and 5137 follow the same rule.
-                    case 4358: Id = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
-                    case 4364: Revision = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
+                    case 4358: Id = (node.Text != null) ? uint.Parse(node.Text) : null; break;
+                    case 4364: Revision = (node.Text != null) ? uint.Parse(node.Text) : null; break;
                     // Once this tag is seen, IsEnabled is never null. A missing value counts as
                     // true, any nonzero integer is true, and int.Parse throws on non-numeric text.
                     case 4365: IsEnabled = (node.Text == null || int.Parse(node.Text) != 0) ? true : false; break;
                     case 4363: ComponentID = node.Text; break;
-                    case 5137: Increment = (node.Text != null) ? (UInt32?)uint.Parse(node.Text) : null; break;
+                    case 5137: Increment = (node.Text != null) ? uint.Parse(node.Text) : null; break;
                     case 4376: Comment = node.Text; break;
                 }
             }
