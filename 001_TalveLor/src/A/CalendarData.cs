@@ -34,10 +34,10 @@ namespace A
         internal SrsItemDetails LocationDetails;
 
         /// <summary>
-        /// Fields are filled by each child's A code. Codes not listed are ignored, and a code
-        /// seen twice keeps the later value. Numeric text is parsed with the current culture, while
-        /// ToNode() writes it with the invariant culture. Null text leaves the field null; text out of
-        /// range, such as "256" for a byte field, throws OverflowException, and non-numeric text
+        /// Fields are filled by each child's A code. Codes not listed are ignored, and a code seen
+        /// twice keeps the later value. Numeric text is parsed with the current culture, while
+        /// ToNode() writes it with the invariant culture. Null text leaves the field null; text out
+        /// of range, such as "256" for a byte field, throws OverflowException, and non-numeric text
         /// throws FormatException.
         /// </summary>
         internal CalendarData(WbxmlNode node)

@@ -6,8 +6,8 @@ namespace A
 {
 	/// <summary>
 	/// Holds one contact's fields as carried in a tagged element tree. Each field corresponds to
-	/// exactly one tag. The constructor reads the fields, ToNode() writes them, and CompareTo orders two
-	/// instances so that a result of 0 means no stored field differs.
+	/// exactly one tag. The constructor reads the fields, ToNode() writes them, and CompareTo
+	/// orders two instances so that a result of 0 means no stored field differs.
 	/// </summary>
 	internal sealed class ContactApplicationData :
 		IApplicationData,
@@ -94,7 +94,8 @@ namespace A
 		/// </summary>
 		internal ContactApplicationData(WbxmlNode data)
 		{
-			// Only the direct children of data are read. Nested content is handled by ContactCategories, ContactChildren and MessageBody.
+			// Only the direct children of data are read. Nested content is handled by
+			// ContactCategories, ContactChildren and MessageBody.
 			foreach (var child in data.Children)
 			{
 				// Tags with no case fall out of the switch and are dropped. They are not stored
@@ -108,7 +109,8 @@ namespace A
 					Birthday = child.Text;
 					break;
 				// Tags 277, 279 and 4362 carry sub-elements. The whole child element is therefore
-				// passed to ContactCategories, ContactChildren and MessageBody instead of reading its text.
+				// passed to ContactCategories, ContactChildren and MessageBody instead of reading
+				// its text.
 				case 277:
 					Categories = new ContactCategories(child);
 					break;
@@ -770,9 +772,9 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Entry point for IApplicationData callers. The cast throws InvalidCastException when other is some
-		/// other IApplicationData type. A null other passes the cast and then fails inside CompareTo when its
-		/// first field is read.
+		/// Entry point for IApplicationData callers. The cast throws InvalidCastException when
+		/// other is some other IApplicationData type. A null other passes the cast and then fails
+		/// inside CompareTo when its first field is read.
 		/// </summary>
 		public int CompareWith(IApplicationData other) 
 		{
@@ -1428,8 +1430,8 @@ namespace A
 			if (NativeBodyType == null && other.NativeBodyType != null) return -1;
 			if (NativeBodyType != null && other.NativeBodyType == null) return  1;
 			// NativeBodyType is the last key. A new field must be added here as well as to the
-			// constructor switch and to ToNode(). Otherwise a change to that field leaves two contacts
-			// comparing equal and goes unnoticed.
+			// constructor switch and to ToNode(). Otherwise a change to that field leaves two
+			// contacts comparing equal and goes unnoticed.
 			if (NativeBodyType != null && other.NativeBodyType != null)
 			{
 				// Both values were checked for null above, so the casts cannot fail here.

@@ -156,8 +156,9 @@ namespace A
 
             dbIO.contentFind.Done();
 
-            // The throw comes after dbIO.contentFind.Done(), so the bracket is already closed when more than one
-            // row was changed. The result is true only when exactly one row was affected.
+            // The throw comes after dbIO.contentFind.Done(), so the bracket is already closed when
+            // more than one row was changed. The result is true only when exactly one row was
+            // affected.
             if (rowsAffected > 1)
                 throw new Exception(AR.A(1403) + rowsAffected.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + modTime.ToString() + AR.A(1000) + name);
 
@@ -166,8 +167,9 @@ namespace A
 
         internal static Action AddOrDeleteIfExtraFileExists(DBIO dbIO, string name, long modTime, long idOfEnclFolder)
         {
-            // Only the lookup runs between dbIO.contentAdd.StartOrWait() and dbIO.contentAdd.Done(). The logging, the exception and
-            // the callback creation happen after the bracket is released.
+            // Only the lookup runs between dbIO.contentAdd.StartOrWait() and
+            // dbIO.contentAdd.Done(). The logging, the exception and the callback creation happen
+            // after the bracket is released.
             dbIO.contentAdd.StartOrWait();
 
             int nameLen = name.Length;
@@ -214,8 +216,8 @@ namespace A
                 Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(1803) + ids[i].Item1.ToString() + AR.A(906) + ids[i].Item2 + AR.A(906) + ids[i].Item3.ToString() + AR.A(1054) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
             }
 
-            // As in AddIfEntryExists, this check runs after dbIO.contentAdd.Done(), so the bracket is closed
-            // before the exception leaves.
+            // As in AddIfEntryExists, this check runs after dbIO.contentAdd.Done(), so the bracket
+            // is closed before the exception leaves.
             if (ids.Count > 1)
                 throw new Exception(AR.A(1834) + ids.Count.ToString() + AR.A(946) + idOfEnclFolder.ToString() + AR.A(981) + negativeModTime.ToString() + AR.A(1000) + name);
 
@@ -234,7 +236,8 @@ namespace A
 
         /// <summary>
         /// This makes no StartOrWait()/Done() calls of its own. It runs when the callback from
-        /// AddOrDeleteIfExtraFileExists is invoked, which happens after dbIO.contentAdd.Done() in that method.
+        /// AddOrDeleteIfExtraFileExists is invoked, which happens after dbIO.contentAdd.Done() in
+        /// that method.
         /// </summary>
         internal static void ExecuteAddOrDelete(DBIO dbIO, string name, int nameHash, long negativeModTime, long modTime, long idOfEnclFolder)
         {
@@ -276,10 +279,10 @@ namespace A
 
             using (SQLiteCommand cmd = new SQLiteCommand(AR.A(12994), Db))
             {
-                // With appData null, every optional column gets DBNull and the three presence
-                // flags below get 0. The flags record whether Identity, Settings and Options exist. The readers use
-                // columns 1, 8 and 13 to decide whether to build Identity, Settings and TaskRecurrence, so a flag of 0 makes
-                // them ignore the columns of that group.
+                // With appData null, every optional column gets DBNull and the three presence flags
+                // below get 0. The flags record whether Identity, Settings and Options exist. The
+                // readers use columns 1, 8 and 13 to decide whether to build Identity, Settings and
+                // TaskRecurrence, so a flag of 0 makes them ignore the columns of that group.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19344), appData == null || appData.OfficialPath == null ? DBNull.Value : appData.OfficialPath));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19369), appData != null && appData.Identity != null ? 1 : 0));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19388), appData != null && appData.Identity != null && appData.Identity.Id != null ? appData.Identity.Id : DBNull.Value));
@@ -288,8 +291,9 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19481), appData != null && appData.Identity != null && appData.Identity.ComponentID != null ? appData.Identity.ComponentID : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19500), appData != null && appData.Identity != null && appData.Identity.Increment != null ? appData.Identity.Increment : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19519), appData != null && appData.Identity != null && appData.Identity.Comment != null ? appData.Identity.Comment : DBNull.Value));
-                // Only the presence of Settings becomes a column. Its Paths are written to the path store
-                // with maxEntryId, and the readers refill Paths from it with the id in column 37.
+                // Only the presence of Settings becomes a column. Its Paths are written to the path
+                // store with maxEntryId, and the readers refill Paths from it with the id in column
+                // 37.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19544), appData != null && appData.Settings != null ? 1 : 0));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19575), appData != null && appData.CompilePF != null ? appData.CompilePF : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(19602), appData != null && appData.GenericPathType != null ? appData.GenericPathType : DBNull.Value));
@@ -337,7 +341,8 @@ namespace A
             }
 
             Console.WriteLine(DateTime.Now.ToString() + AR.A(906) + GlobalModule.CurrentThreadId + AR.A(5277) + maxEntryId.ToString() + AR.A(906) + expectedType + AR.A(906) + nowTicks.ToString() + AR.A(906) + nameOfFile + AR.A(5300) + idOfEnclFolder.ToString());
-            // The log line is written before dbIO.contentInsert.Done(), so it stays inside the bracket.
+            // The log line is written before dbIO.contentInsert.Done(), so it stays inside the
+            // bracket.
             dbIO.contentInsert.Done();
 
             // This returns true when the insert changed at least one row.
@@ -412,10 +417,10 @@ namespace A
                         var ma = new ManifestEntry();
                         ma.appData = appData;
 
-                        // The four readers share this column layout. Columns 0 to 33 fill Folder and
-                        // its Identity and TaskRecurrence parts, and 34 to 37 fill ManifestEntry. A change to the column order in
-                        // one query needs the same change in the other three and in AddFolder's
-                        // parameters.
+                        // The four readers share this column layout. Columns 0 to 33 fill Folder
+                        // and its Identity and TaskRecurrence parts, and 34 to 37 fill
+                        // ManifestEntry. A change to the column order in one query needs the same
+                        // change in the other three and in AddFolder's parameters.
                         appData.OfficialPath = reader.IsDBNull(0) ? null : reader.GetString(0);
                         if (reader.GetBoolean(1))
                         {
@@ -473,8 +478,8 @@ namespace A
 
                         if ((appData != null) && (appData.Settings != null))
                         {
-                            // Paths is refilled only when column 8 marked Settings present, and it is keyed
-                            // by the id from column 37.
+                            // Paths is refilled only when column 8 marked Settings present, and it
+                            // is keyed by the id from column 37.
                             appData.Settings.Paths = SqliteDatabaseUtil.GetDirpathsByCompilePF(n);
                         }
 

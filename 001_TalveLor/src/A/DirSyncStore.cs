@@ -99,8 +99,9 @@ namespace A
         {
             context.contentFind.StartOrWait();
 
-            // Rows can hold a ModTime either as given or negated, because RestoreModTimeIfExists and ExecuteRestoreModTime search for the
-            // negated form and restore it. This method matches only the value as given.
+            // Rows can hold a ModTime either as given or negated, because RestoreModTimeIfExists
+            // and ExecuteRestoreModTime search for the negated form and restore it. This method
+            // matches only the value as given.
             long positiveModTime = modTime;
             long negatedModTime = -modTime;
 
@@ -145,9 +146,9 @@ namespace A
                     // still logged by the loop below, without it.
                     if ( rows.Count > 1 )
                     {
-                        // Log layout: local time, thread id, a tag, then the values. The tags
-                        // LongB here, MoveA and MoveB in RestoreModTimeIfExists and InsertA in AddObject mark which method
-                        // wrote the line.
+                        // Log layout: local time, thread id, a tag, then the values. The tags LongB
+                        // here, MoveA and MoveB in RestoreModTimeIfExists and InsertA in AddObject
+                        // mark which method wrote the line.
                         Console.WriteLine(DateTime.Now.ToString() + "   " + GlobalModule.CurrentThreadId + "   " + "LongB   " + rows.Count.ToString() + "   " + objectId.ToString() + "   " + positiveModTime.ToString() + "   " + "  " + dir);
                     }
 
@@ -174,8 +175,8 @@ namespace A
                 deleted = cmd.ExecuteNonQuery();
             }
 
-            // context.contentFind is closed before the possible throw, so an ambiguous delete does not leave
-            // it open.
+            // context.contentFind is closed before the possible throw, so an ambiguous delete does
+            // not leave it open.
             context.contentFind.Done();
 
             // The exception is raised after the DELETE has already run. Nothing in this method
@@ -192,8 +193,8 @@ namespace A
         /// <summary>
         /// Looks for the row of objectId in dir that carries the negated modTime. Returns null when
         /// there is none and throws when there is more than one. Otherwise it returns an Action
-        /// that, when invoked, has ExecuteRestoreModTime turn that ModTime back into the positive value. Nothing is
-        /// written until the Action runs.
+        /// that, when invoked, has ExecuteRestoreModTime turn that ModTime back into the positive
+        /// value. Nothing is written until the Action runs.
         /// </summary>
         static internal Action RestoreModTimeIfExists(DBIO context, string dir, long modTime, long objectId)
         {
@@ -205,8 +206,8 @@ namespace A
 
             long newModTime = modTime;
 
-            // Same hash as in the other methods. The returned Action captures it, so ExecuteRestoreModTime keys on the
-            // exact value used by this search.
+            // Same hash as in the other methods. The returned Action captures it, so
+            // ExecuteRestoreModTime keys on the exact value used by this search.
             int dirHash = 0;
             {
                 int length = dir.Length;
@@ -242,8 +243,8 @@ namespace A
                 }
             }
 
-            // context.contentAdd is closed right after the read, before the logging and the possible throw.
-            // The returned Action therefore runs outside it.
+            // context.contentAdd is closed right after the read, before the logging and the
+            // possible throw. The returned Action therefore runs outside it.
             context.contentAdd.Done();
 
             if ( matches.Count > 1)
@@ -270,9 +271,10 @@ namespace A
         }
 
         /// <summary>
-        /// Applies the change found by RestoreModTimeIfExists. The WHERE clause uses the same keys it searched on: hash,
-        /// dir, negated time and object id. The returned row count is ignored, so if the row
-        /// vanished since RestoreModTimeIfExists ran, the update does nothing and reports nothing.
+        /// Applies the change found by RestoreModTimeIfExists. The WHERE clause uses the same keys
+        /// it searched on: hash, dir, negated time and object id. The returned row count is
+        /// ignored, so if the row vanished since RestoreModTimeIfExists ran, the update does
+        /// nothing and reports nothing.
         /// </summary>
         static internal void ExecuteRestoreModTime(DBIO context, string dir, int dirHash, long modTime, long newModTime, long objectId)
         {
@@ -291,9 +293,10 @@ namespace A
         }
 
         /// <summary>
-        /// Inserts one DirSync row for the object and its metadata. It then writes the Categories and Children
-        /// string lists into the list stores under the new id. Returns true when the row was inserted. A
-        /// null appData writes DBNull to every metadata column and false to each presence flag.
+        /// Inserts one DirSync row for the object and its metadata. It then writes the Categories
+        /// and Children string lists into the list stores under the new id. Returns true when the
+        /// row was inserted. A null appData writes DBNull to every metadata column and false to
+        /// each presence flag.
         /// </summary>
         static internal bool AddObject(DBIO context, long dirId, long objectId, string dir, long modTime, string objectName, ContactApplicationData appData)
         {
@@ -320,9 +323,9 @@ namespace A
             {
                 cmd.Parameters.Add(new SQLiteParameter("@DisplayName", appData != null && appData.Anniversary != null ? appData.Anniversary : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter("@Status",      appData != null && appData.Birthday != null ? appData.Birthday : DBNull.Value));
-                // For Categories, Children and Body only their existence is written here, as a boolean. The lists
-                // of Categories and Children go to the list stores below, and the members of Body get their own
-                // columns.
+                // For Categories, Children and Body only their existence is written here, as a
+                // boolean. The lists of Categories and Children go to the list stores below, and
+                // the members of Body get their own columns.
                 cmd.Parameters.Add(new SQLiteParameter("@HexHash",     appData != null && appData.Categories != null));
                 cmd.Parameters.Add(new SQLiteParameter("@VersionName", appData != null && appData.Children != null));
                 cmd.Parameters.Add(new SQLiteParameter("@Size",        appData != null && appData.Body != null));
@@ -404,8 +407,8 @@ namespace A
 
                 cmd.Parameters.Add(new SQLiteParameter("@DirId", newDirId));
 
-                // Runs before the list writes, so the list stores only ever receive the id of a row that
-                // was inserted without throwing.
+                // Runs before the list writes, so the list stores only ever receive the id of a row
+                // that was inserted without throwing.
                 int inserted = cmd.ExecuteNonQuery();
 
                 // One call per string, each keyed by newDirId. Duplicates are passed on as they
@@ -490,9 +493,9 @@ namespace A
         }
 
         /// <summary>
-        /// Loads every row whose ModTimeNew equals modTimeNew into ManifestEntry entries. Returns an empty
-        /// list when none match. Unlike the other readers, it takes no context and opens no
-        /// bracket.
+        /// Loads every row whose ModTimeNew equals modTimeNew into ManifestEntry entries. Returns
+        /// an empty list when none match. Unlike the other readers, it takes no context and opens
+        /// no bracket.
         /// </summary>
         static internal List<ManifestEntry> GetByModTimeNew(long modTimeNew)
         {
@@ -508,7 +511,8 @@ namespace A
                     {
                         {
 
-                            // A fresh ContactApplicationData per row, so entries never share metadata objects.
+                            // A fresh ContactApplicationData per row, so entries never share
+                            // metadata objects.
                             ContactApplicationData appData = new ContactApplicationData();
 
                             ManifestEntry entry = new ManifestEntry();
@@ -517,8 +521,8 @@ namespace A
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
                             appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                            // Categories, Children and Body are created only when their flag column is true. A
-                            // false flag leaves them null.
+                            // Categories, Children and Body are created only when their flag column
+                            // is true. A false flag leaves them null.
                             if ( reader.GetBoolean(2) )
                             {
                                 appData.Categories = new ContactCategories();
@@ -676,7 +680,8 @@ namespace A
                             appData.Anniversary = reader.IsDBNull(0) ? null : reader.GetString(0);
                             appData.Birthday = reader.IsDBNull(1) ? null : reader.GetString(1);
 
-                            // As in GetByModTimeNew: Categories, Children and Body exist only when their flag column is true.
+                            // As in GetByModTimeNew: Categories, Children and Body exist only when
+                            // their flag column is true.
                             if ( reader.GetBoolean(2) )
                             {
                                 appData.Categories = new ContactCategories();

@@ -54,8 +54,9 @@ namespace A
 
             using (var cmd = new SQLiteCommand(AR.A(105495), _db))
             {
-                // Attendees, Categories, Body and LocationDetails are each stored with a presence flag. A null revision still
-                // writes a row of false flags and NULLs instead of being skipped.
+                // Attendees, Categories, Body and LocationDetails are each stored with a presence
+                // flag. A null revision still writes a row of false flags and NULLs instead of
+                // being skipped.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111113), revision != null && revision.Attendees != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111142), revision != null && revision.field1045 != null ? revision.field1045 : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111185), revision == null || revision.field1046 == null ? DBNull.Value : revision.field1046));
@@ -71,8 +72,8 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(47115), revision != null && revision.Body != null && revision.Body.Part != null ? revision.Body.Part : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(47134), revision == null || revision.Body == null || revision.Body.Preview == null ? DBNull.Value : revision.Body.Preview));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111257), revision == null || revision.Location == null ? DBNull.Value : revision.Location));
-                // Only the presence of Categories goes into this row. Its entries are written after the
-                // insert.
+                // Only the presence of Categories goes into this row. Its entries are written after
+                // the insert.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111286), revision != null && revision.Categories != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111319), revision != null && revision.Sensitivity != null ? revision.Sensitivity : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111354), revision != null && revision.BusyStatus != null ? revision.BusyStatus : DBNull.Value));
@@ -84,8 +85,8 @@ namespace A
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111541), revision != null && revision.field1078 != null ? revision.field1078 : DBNull.Value));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111578), revision == null || revision.StartTime == null ? DBNull.Value : revision.StartTime));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111609), revision == null || revision.Subject == null ? DBNull.Value : revision.Subject));
-                // LocationDetails's fields get their own columns, but Read only rebuilds them when this flag is
-                // true.
+                // LocationDetails's fields get their own columns, but Read only rebuilds them when
+                // this flag is true.
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111636), revision != null && revision.LocationDetails != null));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111685), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4393 == null ? DBNull.Value : revision.LocationDetails.field4393));
                 cmd.Parameters.Add(new SQLiteParameter(AR.A(111714), revision == null || revision.LocationDetails == null || revision.LocationDetails.field4394 == null ? DBNull.Value : revision.LocationDetails.field4394));
@@ -111,8 +112,8 @@ namespace A
                 // can find them through column 38.
                 if (revision != null)
                 {
-                    // Besides its presence flag, Items is the only part of Attendees that is written. A null
-                    // list writes nothing.
+                    // Besides its presence flag, Items is the only part of Attendees that is
+                    // written. A null list writes nothing.
                     if (revision.Attendees != null)
                         if (revision.Attendees.Items != null)
                             foreach (var record in revision.Attendees.Items)
@@ -148,8 +149,8 @@ namespace A
                     {
                         var record = new SrsItem();
 
-                        // Only an empty TaggedItemList is rebuilt from the flag. Its Items list is filled below
-                        // from the stored seq.
+                        // Only an empty TaggedItemList is rebuilt from the flag. Its Items list is
+                        // filled below from the stored seq.
                         if (rdr.GetBoolean(0))
                             record.Attendees = new TaggedItemList();
 
@@ -185,8 +186,8 @@ namespace A
                         record.field1078 = rdr.IsDBNull(20) ? null : (byte?)rdr.GetInt32(20);
                         record.StartTime = rdr.IsDBNull(21) ? null : rdr.GetString(21);
                         record.Subject = rdr.IsDBNull(22) ? null : rdr.GetString(22);
-                        // LocationDetails is rebuilt only when its flag is true. Otherwise it stays null and
-                        // columns 24 to 36 are not read.
+                        // LocationDetails is rebuilt only when its flag is true. Otherwise it stays
+                        // null and columns 24 to 36 are not read.
                         if (rdr.GetBoolean(23))
                         {
                             record.LocationDetails = new SrsItemDetails();

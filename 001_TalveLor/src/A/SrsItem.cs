@@ -5,8 +5,8 @@ using TalveLor;
 namespace A {
 #pragma warning disable CS0660, CS0661
     /// <summary>
-    /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent. ToNode()
-    /// leaves null fields out, so a null field is still null after a write and a read.
+    /// One record held as nullable fields keyed by tag numbers. Null means the tag was absent.
+    /// ToNode() leaves null fields out, so a null field is still null after a write and a read.
     /// </summary>
     internal sealed class SrsItem : IComparable<SrsItem> {
         internal TaggedItemList Attendees;

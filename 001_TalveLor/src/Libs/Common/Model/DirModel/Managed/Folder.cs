@@ -117,8 +117,8 @@ namespace Libs.Common.Model.DirModel.Managed
         }
 
         /// <summary>
-        /// The argument must be a non-null Folder: another IApplicationData type fails the cast, and null fails
-        /// on the first field access in CompareTo.
+        /// The argument must be a non-null Folder: another IApplicationData type fails the cast,
+        /// and null fails on the first field access in CompareTo.
         /// </summary>
         public int CompareWith(A.IApplicationData d)
         {
